@@ -1,0 +1,28 @@
+using PoINT.Instrumentation;
+using PoINT.ClusterSvc.Communication;
+using PoINT.Net;
+using System.Runtime.Remoting;
+
+namespace PoINT.ClusterSvc.Core
+{
+    /// <summary>
+    /// Event handler shapes used for typed custom events and for connection events from the
+    /// communication service.
+    /// </summary>
+    internal delegate void CustomEventHandler<T>(object sender, CustomEventArgs<T> args);
+    internal delegate void CommSvcConnectionEventHandler(object sender, CommSvcConnectionEventArgs args);
+
+    /// <summary>
+    /// Implemented by objects that want to be told when a remoted object has disconnected.
+    /// </summary>
+    internal interface IObjectDisposedListener
+    {
+        void TriggerObjectDisconnectedEvent(object obj);
+    }
+
+    internal interface IClientRequestHandler
+    {
+        IProductionUnit[] GetProductionUnits();
+        void UpdateLicense();
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Collections;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Remoting.Channels;
+
+using PoINT.ClusterSvc.Core;
+using System.Runtime.Serialization.Formatters;
+
+namespace PoINT.ClusterSvc
+{
+    internal class ClusterSvcHost : IDisposable
+    {
+        private TcpChannel _tcpChannel = null;
+
+        private ClusterCore _clusterCore = null;
+
+        public ClusterSvcHost()
+        {
+            this.RegisterTcpChannel();
+        }
+
+        public void Dispose()
+        {
+
+            if (_clusterCore != null)
+            {
+                _clusterCore.Dispose();
+                _clusterCore = null;
+            }
+
+            this.UnregisterTcpChannel();
+        }
+
+        private void RegisterTcpChannel()
+        {
+            if (_tcpChannel == null)
+            {
+                BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
+                serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                ClusterSvcHost.LinkIpInjectionSinkProvider(serverProvider);
+
+                IDictionary channelProperties = new Hashtable();
+                channelProperties["name"] = "tcp_clustersvc";
+                channelProperties["port"] = 8089;
+
+                _tcpChannel = new TcpChannel(channelProperties, null, serverProvider);
+                ChannelServices.RegisterChannel(_tcpChannel, true);
+            }
+        }
+
+        private static void LinkIpInjectionSinkProvider(BinaryServerFormatterSinkProvider serverProvider)
+        {
+            if (serverProvider != null)
+            {
+                ClientIPInjectorSinkProvider clientIPInjectorSinkProvider = new ClientIPInjectorSinkProvider();
+                serverProvider.Next = clientIPInjectorSinkProvider;
+            }
+        }
+
+        public void Connect(IRegSvcClient regSvcClient)
+        {
+            if (_clusterCore == null)
+            {
+                _clusterCore = new ClusterCore(regSvcClient);
+
+                if (_clusterCore != null)
+                {
+                    _clusterCore.Connect();
+                }
+            }
+        }
+
+        public void Disconnect()
+        {
+          _clusterCore.Disconnect();
+        }
+
+        private void UnregisterTcpChannel()
+        {
+            if (_tcpChannel != null)
+            {
+                ChannelServices.UnregisterChannel(_tcpChannel);
+                _tcpChannel = null;
+            }
+        }
+    }
+}

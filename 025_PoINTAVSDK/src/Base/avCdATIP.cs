@@ -1,0 +1,18 @@
+using System.Runtime.InteropServices;
+
+namespace PoINT.AVSDK.Base {
+// This struct can be used to get ATIP (Absolute Time In Pre-groove) Information.
+// more infos inside mmc-3 documentation in the Section 'ReadTOC/PMA/ATIP' see T10/1363-D revision 9 page 242
+	[StructLayout(LayoutKind.Sequential)]
+	public struct avCdATIP
+	{
+		/// <summary>
+		/// Data holds raw ATIP bytes as a fixed 28-char string; nData tells how many of them are
+		/// valid.
+		/// </summary>
+		public uint StructLength;
+		public uint nData;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 28)]
+		public string Data;
+	}
+}
