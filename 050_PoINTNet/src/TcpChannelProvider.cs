@@ -68,7 +68,7 @@ namespace PoINT.Net
                 tcpProps["name"] = "tcp";
 
                 provider._tcpChannel = new TcpChannel(tcpProps, null, binSinkProv);
-                ChannelServices.RegisterChannel(provider._tcpChannel, true);
+                ChannelServices.RegisterChannel(provider._tcpChannel, false);
             }
         }
 
