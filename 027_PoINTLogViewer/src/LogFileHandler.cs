@@ -1,4 +1,4 @@
-using System.Runtime.CompilerServices;
+using System.Collections.Generic;
 
 namespace PoINT.LogViewer
 {
@@ -41,6 +41,63 @@ namespace PoINT.LogViewer
         public virtual LogEntry[] GetEntries()
         {
             return GetEntries(0UL, uint.MaxValue);
+        }
+
+        /// <summary>
+        /// Reads up to noOfEntries entries, one a line, starting at the first line at or after
+        /// offset. A line the parser refuses, such as an empty one, is counted to the entry before
+        /// it, so a read to the end ends with the file's size as NextEntryOffset.
+        /// </summary>
+        public virtual LogEntry[] GetEntries(ulong offset, uint noOfEntries)
+        {
+            List<LogEntry> entries = new List<LogEntry>();
+            CheckError(Module1.LfaReadLines(_fileName, offset, delegate(string line, ulong lineOffset, ulong nextOffset)
+            {
+                LogEntry entry = new LogEntry(lineOffset, nextOffset);
+                if (_entryParser.ParseLine(line, entry))
+                {
+                    // Only the next accepted line ends the read, so refused lines before it
+                    // still join the last entry.
+                    if (entries.Count == noOfEntries)
+                    {
+                        return false;
+                    }
+                    entries.Add(entry);
+                }
+                else if (entries.Count > 0)
+                {
+                    LogEntry last = entries[entries.Count - 1];
+                    entry = new LogEntry(last.Offset, nextOffset);
+                    entry.ApplicationId = last.ApplicationId;
+                    foreach (LogMessage message in last.Messages)
+                    {
+                        entry.AddLogMessage(message);
+                    }
+                    entries[entries.Count - 1] = entry;
+                }
+                return true;
+            }));
+            return entries.ToArray();
+        }
+
+        public virtual ulong GetFileSize()
+        {
+            ulong fileSize;
+            CheckError(Module1.LfaGetFileSize(_fileName, out fileSize));
+            return fileSize;
+        }
+
+        public virtual void WriteEntry(string logEntry)
+        {
+            CheckError(Module1.LfaWriteEntry(_fileName, logEntry));
+        }
+
+        private static void CheckError(global::LogFileError error)
+        {
+            if (error != global::LogFileError.LogNoError)
+            {
+                throw new LogFileException(MapLogFileError(error));
+            }
         }
 
         /// <summary>

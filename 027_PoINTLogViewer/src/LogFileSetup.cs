@@ -1,10 +1,15 @@
-using Microsoft.VisualC;
-using System.Runtime.CompilerServices;
-
 namespace PoINT.LogViewer
 {
     public partial class LogFileSetup : ILogSetup
     {
+        public virtual void SetResources(ResourceInfo[] resourceList)
+        {
+            foreach (ResourceInfo resourceInfo in resourceList)
+            {
+                Module1.LfaSetResource(MapModuleID(resourceInfo.ModuleID), resourceInfo.LibraryPath);
+            }
+        }
+
         /// <summary>
         /// Hands unload preparation to the native side; this method does no managed cleanup itself.
         /// </summary>
