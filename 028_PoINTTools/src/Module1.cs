@@ -1,11 +1,25 @@
 using System;
 using System.Runtime.InteropServices;
+using System.Text;
 
 namespace PoINT.Tools
 {
     public sealed class OemInfo
     {
         private OemInfo() { }
+
+        /// <summary>
+        /// Reads the OEM of an installation from the UID file at uidPath. A missing or unreadable
+        /// file gives OemType.Unknown.
+        /// </summary>
+        public unsafe static OemType GetOemInfo(string uidPath)
+        {
+            // Room for the zero-terminated ANSI copy of the path the native reader takes.
+            int size = Encoding.UTF8.GetMaxByteCount(uidPath.Length) + 1;
+            sbyte* unmanagedPath = stackalloc sbyte[size];
+            ManagedToUnmanagedString(uidPath, unmanagedPath, size);
+            return MapOemIdToOemType(UidReader.GetOemId(unmanagedPath));
+        }
 
         private unsafe static void ManagedToUnmanagedString(string managedString, sbyte* unmanagedString, int size)
         {

@@ -1,8 +1,8 @@
-namespace PoINT.CommSvc.Net.Tools
+namespace PoINT.Tools
 {
     using System;
 
-    class Timeout
+    public class Timeout
     {
         private DateTime m_startTime;
         private Int32 m_intervall = 0;
@@ -24,6 +24,14 @@ namespace PoINT.CommSvc.Net.Tools
                 // has passed. Wall-clock time, so clock changes shift it.
                 return (DateTime.Now - m_startTime).TotalMilliseconds > m_intervall;
             }
+        }
+
+        /// <summary>
+        /// Starts the same interval again from now.
+        /// </summary>
+        public void Restart()
+        {
+            m_startTime = System.DateTime.Now;
         }
     }
 }
