@@ -168,7 +168,7 @@ namespace PoINT.CommSvc {
             }
 
             PoINT.Tools.OemType oemType = PoINT.Tools.OemInfo.GetOemInfo(uidPath);
-            result = (oemType == Tools.OemType.Pelbevan);
+            result = (oemType == Tools.OemType.PELBEVAN);
 
             return result;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Threading;
-using PoINT.IO.File;
+using static PoINT.IO.File;
 using PoINT.DORRODOR.Net;
 using Publisher.SDK;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Publisher.Communication;
 using System.Xml.XPath;
-using PoINT.IO.File;
+using static PoINT.IO.File;
 using PoINT.DORRODOR.Net;
 using PoINT.Tools.Logging;
 

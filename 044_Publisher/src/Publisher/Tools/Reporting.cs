@@ -6,7 +6,7 @@ using PoINT.Resources;
 using System.Windows.Forms;
 using System.IO;
 using System.ComponentModel;
-using PoINT.IO.File;
+using static PoINT.IO.File;
 
 namespace Publisher.Tools
 {

@@ -115,7 +115,7 @@ namespace PoINT.DORRODOR.Tools
                 case PoINT.Tools.OemType.Torlafen:
                     ret = OEMType.Torlafen;
                     break;
-                case PoINT.Tools.OemType.Pelbevan:
+                case PoINT.Tools.OemType.PELBEVAN:
                     ret = OEMType.Pelbevan;
                     break;
             }
