@@ -29,7 +29,7 @@ namespace PoINT.Tools
                 sbyte* value = (sbyte*)ptr;
                 // The distance between the destination and source buffers, so each write lands at
                 // the same index in the destination as the byte just read.
-                int num = (int)((long)unmanagedString - (long)ptr);
+                long num = (long)unmanagedString - (long)ptr;
                 sbyte value2;
                 // The test runs after the store, so the terminating zero is copied too.
                 do
