@@ -611,7 +611,7 @@ namespace PoINT.AVSDK
 			avErr err = avErr.AVE_NO_ERROR;
 
 			// Create the CD.
-			avLiaLoaType what = bFinalise ? avLiaLoaType.avLLT_WLead : avLiaLoaType.avLLT_WOLead;
+			avLiaLoaType what = bFinalise ? avLiaLoaType.avLLT_CloseDisc : avLiaLoaType.avLLT_OpenNextSession;
 				
 			if( !AvVolume.AvVolWriteToDisc( m_hWnd, ref err, m_avVolHandle, what ) )
 				Resources.ThrowAvException( MessageId.WriteDiscFailed, err ); 
@@ -744,7 +744,7 @@ namespace PoINT.AVSDK
 			recOptions.StructLength = (uint) Marshal.SizeOf( recOptions.GetType() );
 
 			// Set the verification mode.
-			recOptions.VeriMode = bEnable ? avVerify.avV_ReRead : avVerify.avV_NoVerify;
+			recOptions.VeriMode = bEnable ? avVerify.avVM_VerifyByReadingData : avVerify.avVM_DontVerify;
 
 			// Report error?
 			avErr err = avErr.AVE_NO_ERROR;

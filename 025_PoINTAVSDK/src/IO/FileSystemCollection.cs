@@ -150,7 +150,7 @@ namespace PoINT.AVSDK.IO
 			{
 				// Only the directory bit is tested; any other attribute bits on the entry are
 				// ignored.
-				if ((findInfo.dwFileAttributes & (uint)avFileAttribute.Directory) == (uint)avFileAttribute.Directory)
+				if ((findInfo.dwFileAttributes & (uint)avFileAttributes.OBJ_ATTRIBUTE_DIRECTORY) == (uint)avFileAttributes.OBJ_ATTRIBUTE_DIRECTORY)
 				{
 					m_current = new AvDirectory(findInfo, sbFileName.ToString());
 				}
