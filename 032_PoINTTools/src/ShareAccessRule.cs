@@ -16,7 +16,11 @@ namespace PoINT.Tools
         Read = 1,
         Write = 2,
         All = 8,
-        Execute = 4
+        Execute = 4,
+        /// <summary>
+        /// The Windows share permission "Change": read, write and execute, short of All.
+        /// </summary>
+        Change = Read | Write | Execute
     }
 
     //*********************************************************************************

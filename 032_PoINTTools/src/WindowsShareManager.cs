@@ -126,19 +126,19 @@ namespace PoINT.Tools
 
             if ((shareAccessType & ShareAccessType.All) == ShareAccessType.All)
             {
-                accessType = accessType | AccessType.Generic_ALL;
+                accessType = accessType | AccessType.All;
             }
             if ((shareAccessType & ShareAccessType.Execute) == ShareAccessType.Execute)
             {
-                accessType = accessType | AccessType.Generic_EXECUTE;
+                accessType = accessType | AccessType.Execute;
             }
             if ((shareAccessType & ShareAccessType.Read) == ShareAccessType.Read)
             {
-                accessType = accessType | AccessType.Generic_READ;
+                accessType = accessType | AccessType.Read;
             }
             if ((shareAccessType & ShareAccessType.Write) == ShareAccessType.Write)
             {
-                accessType = accessType | AccessType.Generic_WRITE;
+                accessType = accessType | AccessType.Write;
             }
 
             return accessType;
@@ -352,8 +352,8 @@ namespace PoINT.Tools
         //*********************************************************************************
         private static SecurityDescriptor GetEveryoneSD()
         {
-            return new SecurityDescriptor(GetEveryoneTextualSID(), AccessType.Generic_READ |
-                AccessType.Generic_EXECUTE);
+            return new SecurityDescriptor(GetEveryoneTextualSID(), AccessType.Read |
+                AccessType.Execute);
         }
 
         private static string GetEveryoneTextualSID()
@@ -418,7 +418,9 @@ namespace PoINT.Tools
                 Directory.CreateDirectory(path);
             }
 
-            if (identity != null)
+            // Mono has no folder ACLs (GetAccessControl throws PlatformNotSupportedException): there
+            // the folder keeps its file system rights.
+            if (identity != null && Environment.OSVersion.Platform != PlatformID.Unix)
             {
                 DirectorySecurity directorySecurity = Directory.GetAccessControl(path);
                 // Turns off inheritance and drops inherited rules, so only the rules added here

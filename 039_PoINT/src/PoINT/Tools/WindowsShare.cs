@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Tools.NT.Security;
 using Tools.NT.Sharing;
 
 #pragma warning disable 1591
@@ -8,61 +9,23 @@ namespace PoINT.Tools
 {
 	internal partial class WindowsShare : IWindowsShare, IDisposable
 	{
-		private unsafe CNetShare* _pNetShare;
+		private CNetShare _pNetShare;
 		private String _shareName;
 		private Boolean _createdOrQueried;
 
-		public unsafe WindowsShare(String shareName)
+		public WindowsShare(String shareName)
 		{
 			// Both null and empty names are rejected with ArgumentNullException.
 			if (String.IsNullOrEmpty(shareName))
 				throw new ArgumentNullException("shareName");
 
-			_pNetShare = null;
-
-			// Fixed 124-byte native block; if allocation returns null, opened stays null and
-			// OutOfMemoryException is raised below.
-			CNetShare* allocated = (CNetShare*)Module1.AllocateMemory(124u);
-			CNetShare* opened;
-
-			try
-			{
-				opened = allocated != null ? Module1.OpenShare(allocated, null) : null;
-			}
-			catch
-			{
-				// The block is freed here only when OpenShare throws, then the exception is
-				// rethrown.
-				Module1.delete((void*)allocated);
-				throw;
-			}
-
-			// Fields are set before the throw, so a finalizer on a failed instance finds a null
-			// pointer and does nothing.
-			_pNetShare = opened;
+			_pNetShare = new CNetShare();
 			_shareName = shareName;
 			_createdOrQueried = false;
-
-			if (opened == null)
-				throw new OutOfMemoryException();
 		}
 
-		~WindowsShare()
-		{
-			Dispose(false);
-		}
-
-		private unsafe void DestroyUnmanaged()
-		{
-			CNetShare* ns = _pNetShare;
-			if (ns != null)
-			{
-				Module1.ReleaseShare(ns);
-				Module1.delete((void*)ns);
-				// Clearing the pointer makes repeated Dispose or finalizer calls no-ops.
-				_pNetShare = null;
-			}
-		}
+		// No finalizer: the share object holds no native memory, and the manager's finalizer still
+		// removes its shares through these objects, in no set order with theirs.
 
 		#region IDisposable Members
 
@@ -70,20 +33,13 @@ namespace PoINT.Tools
 		{
 			if (disposing)
 			{
-				unsafe
+				CNetShare ns = _pNetShare;
+				if (ns != null)
 				{
-					CNetShare* ns = _pNetShare;
-					if (ns != null)
-					{
-						Module1.ReleaseShare(ns);
-						Module1.delete((void*)ns);
-						_pNetShare = null;
-					}
+					Module1.DestroyShare(ns);
+					// Clearing the reference makes repeated Dispose calls no-ops.
+					_pNetShare = null;
 				}
-			}
-			else
-			{
-				DestroyUnmanaged();
 			}
 		}
 
@@ -103,51 +59,70 @@ namespace PoINT.Tools
 			{
 				Boolean exists;
 
-				unsafe
+				_createdOrQueried = true;
+
+				if (_pNetShare.GetInfo(_shareName))
+					exists = true;
+				else
 				{
-					using (NStringW us = new NStringW(_shareName))
-					{
-						_createdOrQueried = true;
-
-						if (Module1.DeleteShare(_pNetShare, us.op_Implicit()))
-							exists = true;
-						else
-						{
-							CNetShare* ns = _pNetShare;
-
-							// Status is the value at offset 120 if nonzero, otherwise the value at
-							// offset 116.
-							UInt32 u1 = *(UInt32*)((byte*)ns + 120) == 0 ? *(UInt32*)((byte*)ns + 116) : *(UInt32*)((byte*)ns + 120);
-
-							// A failed call still counts as existing when that status is 5.
-							exists = (u1 == 5u);
-						}
-					}
+					// A failed call still counts as existing when that status is 5.
+					exists = (_pNetShare.Status == 5u);
 				}
 
 				return exists;
 			}
 		}
 
+		public virtual String ShareName
+		{
+			get { return _shareName; }
+		}
+
+		/// <summary>
+		/// The local path of the share; a share neither created nor queried by this object is
+		/// queried first, which throws if it does not exist.
+		/// </summary>
+		public virtual String DirectoryName
+		{
+			get
+			{
+				if (!_createdOrQueried)
+					Query();
+
+				return _pNetShare.LocalPath;
+			}
+		}
+
 		public virtual void Query()
 		{
-			unsafe
-			{
-				using (NStringW us = new NStringW(_shareName))
-				{
-					_createdOrQueried = true;
+			_createdOrQueried = true;
 
-					if (Module1.DeleteShare(_pNetShare, us.op_Implicit()))
-						return;
+			if (_pNetShare.GetInfo(_shareName))
+				return;
 
-					CNetShare* ns = _pNetShare;
+			// Turns the native status into an exception when the call fails.
+			Module1.ThrowForStatus(_pNetShare.Status);
+		}
 
-					UInt32 u1 = *(UInt32*)((byte*)ns + 120) == 0 ? *(UInt32*)((byte*)ns + 116) : *(UInt32*)((byte*)ns + 120);
+		public virtual void SetPermissions(SecurityDescriptor[] sd)
+		{
+			if (!_createdOrQueried)
+				Query();
 
-					// Turns the native status into an exception when the call fails.
-					Module1.ThrowForStatus(u1);
-				}
-			}
+			if (_pNetShare.SetSecurity(ToSecurityDescriptor(sd)))
+				return;
+
+			Module1.ThrowForStatus(_pNetShare.Status);
+		}
+
+		public virtual void Create(String localPath, SecurityDescriptor[] sd, String comment)
+		{
+			_createdOrQueried = true;
+
+			if (_pNetShare.Add(_shareName, localPath, ToSecurityDescriptor(sd), comment))
+				return;
+
+			Module1.ThrowForStatus(_pNetShare.Status);
 		}
 
 		public virtual void Create(String localPath, SecurityDescriptor[] sd)
@@ -157,21 +132,24 @@ namespace PoINT.Tools
 
 		public virtual void Remove()
 		{
-			unsafe
-			{
-				using (NStringW us = new NStringW(_shareName))
-				{
-					if (Module1.ValidateShareName(_pNetShare, us.op_Implicit()))
-						return;
+			if (_pNetShare.Delete(_shareName))
+				return;
 
-					CNetShare* ns = _pNetShare;
-
-					UInt32 u1 = *(UInt32*)((byte*)ns + 120) == 0 ? *(UInt32*)((byte*)ns + 116) : *(UInt32*)((byte*)ns + 120);
-
-					Module1.ThrowForStatus(u1);
-				}
-			}
+			Module1.ThrowForStatus(_pNetShare.Status);
 		}
 		#endregion
+
+		/// <summary>
+		/// One access-allowed entry per descriptor, with the AccessType flags as generic rights.
+		/// </summary>
+		private static CSecurityDescriptor ToSecurityDescriptor(SecurityDescriptor[] sd)
+		{
+			CSecurityDescriptor descriptor = new CSecurityDescriptor();
+
+			foreach (SecurityDescriptor item in sd)
+				descriptor.AddAccessAllowedAce(item.SID, Module1.ToAccessMask(item.Type));
+
+			return descriptor;
+		}
 	}
 }
