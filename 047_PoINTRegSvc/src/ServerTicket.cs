@@ -78,6 +78,9 @@ namespace PoINT.RegSvc
 		NoPermission = 1,
 		AccessDenied = 2,
 		BadParam = 3,
-		Internal = 4
+		Internal = 4,
+		WriteFailure = 5,
+		UnknownFailure = 6,
+		PathTooLong = 7
 	}
 } // namespace PoINT.RegSvc

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using PoINT.RegSvc;
 
-using RegistrationInterface;
-
 namespace PoINT.RegSvc
 {
 	/// <summary>
@@ -18,7 +16,7 @@ namespace PoINT.RegSvc
 
 			foreach (IServerTicket ticket in CommSvcServerList.GetInstance().GetServerTicketList())
 			{
-					if (ticket.ClusterStatus != ClusterStatus.Member)
+					if (ticket.ClusterStatus != ClusterStatus.Client)
 					{
 						result.Add(ticket);
 					}

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using PoINT.RegSvc;
 
-using RegistrationInterface;
-
 namespace PoINT.RegSvc
 {
 	/// <summary>
@@ -21,7 +19,7 @@ namespace PoINT.RegSvc
 			
 			foreach (IServerTicket ticket in CommSvcServerList.GetInstance().GetServerTicketList())
 			{
-				if (ticket.ClusterStatus == ClusterStatus.Member)
+				if (ticket.ClusterStatus == ClusterStatus.Client)
 				{
 					clusterList.Add(ticket);
 				}

@@ -7,8 +7,6 @@ using System.Net;
 
 using PoINT.RegSvc;
 
-using RegistrationInterface;
-
 namespace PoINT.RegSvc
 {
 	/// <summary>
@@ -234,7 +232,7 @@ namespace PoINT.RegSvc
 			{
 				foreach (ServerInstance si in _serverList.ServerInstance)
 				{
-					ticketList.Add(new ServerTicket(si.Name, si.PortNumber, (si.IsClusterMember ? ClusterStatus.Member : ClusterStatus.Registered)));
+					ticketList.Add(new ServerTicket(si.Name, si.PortNumber, (si.IsClusterMember ? ClusterStatus.Client : ClusterStatus.NotSet)));
 				}
 			}
 
@@ -243,7 +241,7 @@ namespace PoINT.RegSvc
 			{
 				// The local entry always uses port 8089, the same default ServerInstance gives
 				// PortNumber.
-				ticketList.Add(new ServerTicket(GetLocalHostName(), 8089, ClusterStatus.Local));
+				ticketList.Add(new ServerTicket(GetLocalHostName(), 8089, ClusterStatus.Server));
 			}
 
 			return (ticketList.ToArray());
@@ -264,14 +262,14 @@ namespace PoINT.RegSvc
 			foreach (IServerTicket ticket in serverTicketList)
 			{
 				//ignore the local host
-				if (ticket.ClusterStatus != ClusterStatus.Local)
+				if (ticket.ClusterStatus != ClusterStatus.Server)
 				{
 					ServerInstance si = new ServerInstance();
 					si.Name = ticket.ServerName;
 					si.PortNumber = ticket.PortNumber;
 					// Any status other than Member, including Registered, is stored as a
 					// non-member.
-					si.IsClusterMember = (ticket.ClusterStatus == ClusterStatus.Member) ? true : false;
+					si.IsClusterMember = (ticket.ClusterStatus == ClusterStatus.Client) ? true : false;
 
 					list.Add(si);
 				}
@@ -442,7 +440,7 @@ namespace PoINT.RegSvc
 
 			if (!String.IsNullOrEmpty(hostName))
 			{
-				ticket =  new ServerTicket(hostName, 8089, ClusterStatus.Registered);
+				ticket =  new ServerTicket(hostName, 8089, ClusterStatus.NotSet);
 			}
 
 			return (ticket);

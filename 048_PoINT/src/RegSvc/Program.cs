@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.ServiceProcess;
 using System.Configuration.Install;
@@ -180,6 +181,13 @@ namespace PoINT.RegSvc
 			{
 				Process[] procList = Process.GetProcessesByName(currentProcess.ProcessName);
 
+				//under Mono other instances are named after the runtime (mono-sgen):
+				//they are found by this program among their modules
+				if (Type.GetType("Mono.Runtime") != null)
+				{
+					procList = GetRuntimeProcessesByModule(currentProcess);
+				}
+
 				//check all running processes for the same process id as the 
 				//current process
 
@@ -198,5 +206,37 @@ namespace PoINT.RegSvc
 
 			return (result);
 		}//IsInstanceRunning
+
+		/// <summary>
+		/// Processes of the runtime running this program; a process that ends or cannot be read
+		/// meanwhile is skipped.
+		/// </summary>
+		private static Process[] GetRuntimeProcessesByModule(Process currentProcess)
+		{
+			List<Process> result = new List<Process>();
+
+			string moduleName = currentProcess.MainModule.ModuleName;
+			string runtimeName = Path.GetFileNameWithoutExtension(currentProcess.MainModule.FileName);
+
+			foreach (Process p in Process.GetProcessesByName(runtimeName))
+			{
+				try
+				{
+					foreach (ProcessModule module in p.Modules)
+					{
+						if (String.Compare(module.ModuleName, moduleName, true) == 0)
+						{
+							result.Add(p);
+							break;
+						}
+					}
+				}
+				catch (Exception)
+				{
+				}
+			}
+
+			return (result.ToArray());
+		}//GetRuntimeProcessesByModule
 	}//class Program
 }//namespace PoINT.RegSvc

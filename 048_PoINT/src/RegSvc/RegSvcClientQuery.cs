@@ -5,8 +5,6 @@ using System.Threading;
 
 using PoINT.RegSvc;
 
-using RegistrationInterface;
-
 namespace PoINT.RegSvc
 {
 	/// <summary>
@@ -112,29 +110,23 @@ namespace PoINT.RegSvc
 		/// </summary>
 		private bool IsLocalAdmin()
 		{
-			// Any failure other than SecurityException escapes to the caller, e.g. a non-Windows
-			// identity makes identity null and the loop throws.
+			// Any failure other than SecurityException escapes to the caller.
 			bool isAdmin = false;
 
 			try
 			{
 				WindowsIdentity identity = Thread.CurrentPrincipal.Identity as WindowsIdentity;
 
-				//SID for local administrator is always 'S-1-5-32-544'
-				SecurityIdentifier adminSid = new SecurityIdentifier("S-1-5-32-544");
-
-				//check if SID is present in the users SID list.
-				//this will work regardless of the domain id of a user SID.
-				foreach (IdentityReference reference in identity.Groups)
+				//a remoting call under Mono carries no windows identity:
+				//the account of the service stands in for the caller
+				if (identity == null)
 				{
-					// Group SIDs are compared, not names, so the test does not depend on the
-					// language of the group name.
-					if (adminSid.Equals(reference))
-					{
-						isAdmin = true;
-						break;
-					}
+					identity = WindowsIdentity.GetCurrent();
 				}
+
+				//SID for local administrator is always 'S-1-5-32-544' (BUILTIN\Administrators).
+				//the role check tests the same group and works under Mono, identity.Groups does not.
+				isAdmin = new WindowsPrincipal(identity).IsInRole(WindowsBuiltInRole.Administrator);
 
 				if (!isAdmin)
 				{

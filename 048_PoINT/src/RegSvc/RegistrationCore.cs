@@ -2,8 +2,6 @@ using System;
 
 using PoINT.RegSvc;
 
-using RegistrationInterface;
-
 namespace PoINT.RegSvc
 {
 	/// <summary>
