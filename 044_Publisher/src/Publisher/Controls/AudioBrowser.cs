@@ -805,7 +805,7 @@ namespace Publisher.Controls
             StaticTools.SetProgressBarValue(progressBarCapacity, (Int32)value);
 
             // update colors
-            progressBarCapacity.ProgressBarColor = (isOverflown ? ProgressBarColor.Red : ProgressBarColor.Green);
+            progressBarCapacity.ProgressBarColor = (isOverflown ? ProgressBarColor.Red : ProgressBarColor.Default);
         }
 
         #endregion

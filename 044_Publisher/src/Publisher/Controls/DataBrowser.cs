@@ -2282,7 +2282,7 @@ namespace Publisher.Controls
 
             // update the progress
             StaticTools.SetProgressBarValue(this.progressBarCapacity, progress);
-            this.progressBarCapacity.ProgressBarColor = (bOverSize ? ProgressBarColor.ProgressBarRed : ProgressBarColor.ProgressBarCapacityGreen);
+            this.progressBarCapacity.ProgressBarColor = (bOverSize ? ProgressBarColor.Red : ProgressBarColor.Default);
 
             // reposition usage label and max label to match progress bar
             int height = 0;

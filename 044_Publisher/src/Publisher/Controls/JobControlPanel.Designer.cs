@@ -1,3 +1,5 @@
+using PoINT.Common;
+
 namespace Publisher.Controls
 {
     partial class JobControlPanel

@@ -1363,7 +1363,7 @@ namespace Publisher.Views
                 if (volCap > 0) { percentage = (int)((usedSpace * 100) / volCap); }
                 StaticTools.SetProgressBarValue(progressBarUsedSpace, percentage);
 
-                progressBarUsedSpace.ProgressBarColor = bOversized ? ProgressBarColor.Red : ProgressBarColor.Blue;
+                progressBarUsedSpace.ProgressBarColor = bOversized ? ProgressBarColor.Red : ProgressBarColor.Default;
                 labelUsedSpace.ForeColor = bOversized ? Color.Red : Color.Black;
                 labelUsedSpace.Font = new Font(labelUsedSpace.Font, bOversized ? FontStyle.Bold : FontStyle.Regular);
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
 
-namespace Publisher.Controls
+namespace PoINT.Common
 {
   /// <summary>
   /// Summary description for BitmapButton.

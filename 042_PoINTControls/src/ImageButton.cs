@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 
-namespace DiscReader
+namespace PoINT.Controls
 {
 	/// <summary>
 	/// Swaps Image according to hover, press and enabled state; any state image left null keeps
