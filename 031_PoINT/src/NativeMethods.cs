@@ -2,7 +2,7 @@
 /// Declarations into msvcrt.dll, called with the Cdecl convention. Security checks are suppressed
 /// on each call, so callers must pass valid pointers and sizes.
 /// </summary>
-internal static class NativeMethods {
+internal static partial class NativeMethods {
     [System.Runtime.InteropServices.DllImport("msvcrt.dll", EntryPoint = "strcpy_s", SetLastError = true, CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Unmanaged)]
     [System.Security.SuppressUnmanagedCodeSecurity]

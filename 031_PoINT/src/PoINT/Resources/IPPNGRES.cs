@@ -28,6 +28,10 @@ namespace PoINT.Resources
 		/// Error
 		/// </summary>
 		Error = 2,
+		/// <summary>
+		/// Debug
+		/// </summary>
+		MTDebug = 4,
 	}
 
 	/// <summary>

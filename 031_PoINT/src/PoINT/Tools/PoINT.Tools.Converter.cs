@@ -134,12 +134,12 @@ namespace PoINT.Tools {
                 // so capacity is checked again after conversion.
                 if (*ansi != 0) {
                     do {
-                        end = (sbyte*)((nint)end + 1);
+                        end = (sbyte*)((long)end + 1);
                     } while (*end != 0);
                 }
                 // A strict less-than leaves room for the terminator. Three bytes need a capacity
                 // of at least 4.
-                if (!((nint)end - (nint)ansi < numberOfCharacters)) {
+                if (!((long)end - (long)ansi < numberOfCharacters)) {
                     System.Runtime.InteropServices.Marshal.FreeHGlobal(hGlobal);
                     throw new System.ArgumentOutOfRangeException("managedString");
                 }
@@ -168,12 +168,12 @@ namespace PoINT.Tools {
                 // Walks two bytes at a time to the null character.
                 if (*(short*)unicode != 0) {
                     do {
-                        end = (char*)((nint)end + 2);
+                        end = (char*)((long)end + 2);
                     } while (*(short*)end != 0);
                 }
                 // The byte distance shifted right by one gives the character count, excluding the
                 // terminator.
-                if (!((nint)end - (nint)unicode >> 1 <= numberOfCharacters)) {
+                if (!((long)end - (long)unicode >> 1 <= numberOfCharacters)) {
                     System.Runtime.InteropServices.Marshal.FreeHGlobal(hGlobal);
                     throw new System.ArgumentOutOfRangeException("managedString");
                 }

@@ -576,13 +576,13 @@ namespace Publisher.Tools
                 case PoINT.Resources.MessageType.MTDebug:
                     logType = PoINT.Tools.Logging.LogType.LTPublisherClient;
                     break;
-                case PoINT.Resources.MessageType.MTInformation:
+                case PoINT.Resources.MessageType.Info:
                     logType = PoINT.Tools.Logging.LogType.LTNone;
                     break;
-                case PoINT.Resources.MessageType.MTWarning:
+                case PoINT.Resources.MessageType.Warning:
                     logType = PoINT.Tools.Logging.LogType.LTPublisherClient;
                     break;
-                case PoINT.Resources.MessageType.MTError:
+                case PoINT.Resources.MessageType.Error:
                     logType = PoINT.Tools.Logging.LogType.LTErrorLog;
                     break;
                 default :
@@ -593,17 +593,17 @@ namespace Publisher.Tools
         private static PoINT.Resources.MessageType MapLogTypeToMessageType(PoINT.Tools.Logging.LogType logType)
         {
             // Any log type not listed maps to MTInformation.
-            PoINT.Resources.MessageType messageType = PoINT.Resources.MessageType.MTInformation;
+            PoINT.Resources.MessageType messageType = PoINT.Resources.MessageType.Info;
             switch (logType)
             {
                 case PoINT.Tools.Logging.LogType.LTNone:
-                    messageType = PoINT.Resources.MessageType.MTInformation;
+                    messageType = PoINT.Resources.MessageType.Info;
                     break;
                 case PoINT.Tools.Logging.LogType.LTPublisherClient:
                     messageType = PoINT.Resources.MessageType.MTDebug;
                     break;
                 case PoINT.Tools.Logging.LogType.LTErrorLog:
-                    messageType = PoINT.Resources.MessageType.MTError;
+                    messageType = PoINT.Resources.MessageType.Error;
                     break;
                 default:
                     break;
