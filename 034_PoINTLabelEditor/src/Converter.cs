@@ -103,7 +103,7 @@ namespace PoINT.LabelEditor
               va = ContentAlignment.TopRight;
               break;
             default:
-              throw new LabelEditorException(ErrorCodes.Invalid);
+              throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
           }
           break;
         case FileConstants.V_CENTER:
@@ -119,7 +119,7 @@ namespace PoINT.LabelEditor
               va = ContentAlignment.MiddleRight;
               break;
             default:
-              throw new LabelEditorException(ErrorCodes.Invalid);
+              throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
           }
           break;
         case FileConstants.V_BOTTOM:
@@ -135,11 +135,11 @@ namespace PoINT.LabelEditor
               va = ContentAlignment.BottomRight;
               break;
             default:
-              throw new LabelEditorException(ErrorCodes.Invalid);
+              throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
           }
           break;
         default:
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       return va;
     }

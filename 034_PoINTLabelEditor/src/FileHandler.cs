@@ -41,7 +41,7 @@ namespace PoINT.LabelEditor
         }
         catch(LabelEditorException ex)
         {
-          if(ex.ErrorCode == ErrorCodes.Invalid)
+          if(ex.ErrorCode == ErrorCodes.IllegalFileFormat)
             isOldFileFormat = false;
           else
             throw;
@@ -61,7 +61,7 @@ namespace PoINT.LabelEditor
           }
           catch
           {
-            throw new LabelEditorException(ErrorCodes.Invalid);
+            throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
           }
         }
         else
@@ -143,7 +143,7 @@ namespace PoINT.LabelEditor
         }
         else
         {
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
         }
         labelObject.Position = Converter.ToNewPosition(labelObject.Position, header.OuterDiameterInHoundredsOfMillimeter);
         labelObject.Position = Converter.ToTenthsOfMillimeters(labelObject.Position);
@@ -196,7 +196,7 @@ namespace PoINT.LabelEditor
           textElement.AutomaticSizeAdaption = false;
           break;
         default:
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       if (lf.lfHeight == -1)
       {
@@ -214,7 +214,7 @@ namespace PoINT.LabelEditor
       textRotation = reader.ReadUInt32(); // text format element style
       if (textRotation > 1) // unknown style
       {
-        throw new LabelEditorException(ErrorCodes.Invalid);
+        throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       // check if alignment is supported
       if ((format & FileConstants.TextFormat.DT_CENTER) == FileConstants.TextFormat.DT_CENTER)
@@ -274,7 +274,7 @@ namespace PoINT.LabelEditor
         }
         catch
         {
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
         }
 
         length = reader.ReadInt32();  // text data length
@@ -322,7 +322,7 @@ namespace PoINT.LabelEditor
       }
       if (reader.ReadInt32() == 0)
       {
-        pictureElement.SizeMode = LabelPictureSizeMode.ResizeToogle;
+        pictureElement.SizeMode = LabelPictureSizeMode.StretchImage;
       }
       reader.ReadInt32(); // mirror flag (not used)
       if (version >= FileConstants.VERSION_201)
@@ -365,7 +365,7 @@ namespace PoINT.LabelEditor
           point.X -= size.Width;
           break;
         default:
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       switch (vAlign)
       {
@@ -378,7 +378,7 @@ namespace PoINT.LabelEditor
           point.Y -= size.Height;
           break;
         default:
-          throw new LabelEditorException(ErrorCodes.Invalid);
+          throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       ((ILabelElement)labelElement).Position = point;
       ((ILabelElement)labelElement).Size = size;

@@ -55,13 +55,13 @@ namespace PoINT.LabelEditor
       string fileMagic = new string(ascii.GetChars(headerData, 0, magicStringLength));
       if (fileMagic.CompareTo(magicString) != 0)
       {
-        throw new LabelEditorException(ErrorCodes.Invalid);
+        throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       // check for keyword 'Version'
       string version = new string(ascii.GetChars(headerData, 0 + magicStringLength + 1, versionString.Length));
       if (version.CompareTo(versionString) != 0)
       {
-        throw new LabelEditorException(ErrorCodes.Invalid);
+        throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       int temp = 0 + magicStringLength + 1 + versionString.Length + 1; // startindex for numbers
 
@@ -83,7 +83,7 @@ namespace PoINT.LabelEditor
 
       if (currentVersion < minVersion || currentVersion > (float)majorVersion)
       {
-        throw new LabelEditorException(ErrorCodes.Invalid);
+        throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       // skip module information, doesn't care
     }

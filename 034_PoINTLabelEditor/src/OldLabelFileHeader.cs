@@ -91,7 +91,7 @@ namespace PoINT.LabelEditor
           format = reader.ReadUInt32();
           if (version > FileConstants.VERSION_201 || format > FileConstants.FORMAT_2)
           {
-            throw new LabelEditorException(ErrorCodes.Invalid);
+            throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
           }
           else
           {
@@ -153,7 +153,7 @@ namespace PoINT.LabelEditor
       }
       catch
       {
-        throw new LabelEditorException(ErrorCodes.Invalid);
+        throw new LabelEditorException(ErrorCodes.IllegalFileFormat);
       }
       return retVal;
     }

@@ -311,7 +311,7 @@ namespace PoINT.LabelEditor.Renderer
 
 			if (textElement != null)
 			{
-				if (textElement.Type == LabelTextType.Static)
+				if (textElement.Type == LabelTextType.StaticText)
 				{
 					returnValue = textElement.Text;
 				}

@@ -47,7 +47,7 @@ namespace PoINT.LabelEditor.Renderer
 					SizeF pictureSizeInTenthOfMillimeters = new SizeF(elementSize.Width, labelElement.Size.Height);
 
 					// convert the picture to a bitmap
-					if (pictureElement.Type == LabelPictureType.Static)
+					if (pictureElement.Type == LabelPictureType.Embedded)
 					{
 						MemoryStream s = new MemoryStream(pictureElement.Picture.PictureData, false);
 
@@ -219,7 +219,7 @@ namespace PoINT.LabelEditor.Renderer
 					pictureSizeInTenthOfMillimeters.Width,
 					pictureSizeInTenthOfMillimeters.Height);
 			}
-			else if (mode == LabelPictureSizeMode.ZoomImage)
+			else if (mode == LabelPictureSizeMode.Zoom)
 			{
 				// scale the image
 				GetZoomedImageRectangle(ref picturePositionInTenthOfMillimeters, ref pictureSizeInTenthOfMillimeters, image);
@@ -231,7 +231,7 @@ namespace PoINT.LabelEditor.Renderer
 					pictureSizeInTenthOfMillimeters.Width,
 					pictureSizeInTenthOfMillimeters.Height);
 			}
-			else if (mode == LabelPictureSizeMode.Normal)
+			else if (mode == LabelPictureSizeMode.CenterImage)
 			{
 				// image width, height in tenth of millimeters
 				SizeF imageSize = new SizeF(Converter.ConvertToTenthOfMillimeters(image.Width, image.HorizontalResolution),

@@ -1,0 +1,30 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace PoINT.LabelEditor
+{
+	/// <summary>
+	/// The font of a text element, laid out as the Windows LOGFONT structure. A class, so the
+	/// renderers can change the element's font in place.
+	/// </summary>
+	[Serializable]
+	[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
+	public class LOGFONT
+	{
+		public int lfHeight;
+		public int lfWidth;
+		public int lfEscapement;
+		public int lfOrientation;
+		public int lfWeight;
+		public byte lfItalic;
+		public byte lfUnderline;
+		public byte lfStrikeOut;
+		public byte lfCharSet;
+		public byte lfOutPrecision;
+		public byte lfClipPrecision;
+		public byte lfQuality;
+		public byte lfPitchAndFamily;
+		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
+		public string lfFaceName;
+	}
+}
