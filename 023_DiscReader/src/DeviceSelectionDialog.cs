@@ -280,31 +280,31 @@ namespace DiscReader
 			// nothing.
 			switch (deviceType)
 			{
-				case DeviceType.PrimeraDP2:
+				case DeviceType.Primera_DPII:
 				    image = Resources.Primera_DP2;
 				    break;
 
-				case DeviceType.PrimeraDPPro:
+				case DeviceType.Primera_DPPro:
 				    image = Resources.Primera_DPPro;
 				    break;
 
-				case DeviceType.PrimeraDPXR:
+				case DeviceType.Primera_DPXR:
 				    image = Resources.Primera_DPXR;
 				    break;
 
-				case DeviceType.PrimeraDPXRP:
+				case DeviceType.Primera_DPXRP:
 				    image = Resources.Primera_DPXRP;
 				    break;
 
-				case DeviceType.PelbevanWP55BD:
+				case DeviceType.Pelbevan_WP55T:
 				    image = Resources.PELBEVAN_WP55T;
 				    break;
 
-				case DeviceType.PelbevanWP55CD:
+				case DeviceType.Pelbevan_WP55B:
 				    image = Resources.PELBEVAN_WP55B;
 				    break;
 
-				case DeviceType.PelbevanSP50:
+				case DeviceType.Pelbevan_DiscSprinter:
 				    image = Resources.Pelbevan_Sprinter;
 				    break;
 			}
@@ -318,11 +318,11 @@ namespace DiscReader
 
 			switch (binMode)
 			{
-			    case BinMode.IndividualRejectBins:
+			    case BinMode.Individual:
 			        txt = Resources.BinModeIndividual;
 			        break;
 
-			    case BinMode.IndividualNoRejectBins:
+			    case BinMode.IndividualNoReject:
 			        txt = Resources.BinModeIndividualNoReject;
 			        break;
 
@@ -330,7 +330,7 @@ namespace DiscReader
 			        txt = Resources.BinModeSequential;
 			        break;
 
-			    case BinMode.SequentialNoRejectBins:
+			    case BinMode.SequentialNoReject:
 			        txt = Resources.BinModeSequentialNoReject;
 			        break;
 

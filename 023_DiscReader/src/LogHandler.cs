@@ -206,7 +206,7 @@ namespace DiscReader
             }
 
             // Remove internal path specification from disc image file path because this would lead to a different disc log path for every disc image
-            if (args.CopyMode != CopyMode.DiscTree)
+            if (args.CopyMode != CopyMode.Data)
             {
                 // For images this removes everything from the last backslash on. A destination
                 // with no backslash would make LastIndexOf return -1, and Remove(-1) would throw.
@@ -239,7 +239,7 @@ namespace DiscReader
                 logMessage = MapCopyFinishModeToLogMessage(copyFinishMode);
 
                 // check for errors
-                if (errorCode != ErrorCode.Success)
+                if (errorCode != ErrorCode.NoError)
                     logMessage = csres.LoadMessage("MSGID_STRINGCAT", logMessage, MapErrorCodeToLogMessage(errorCode));
 
                 WriteLogEntryById(logType, level, "MSGID_STRING", logMessage);
@@ -284,10 +284,10 @@ namespace DiscReader
                         logType = LogType.Error;
                         logLevel = LogLevel.Error;
                         break;
-                    case StatusType.Information:
+                    case StatusType.Info:
                         logType = LogType.Info;
                         break;
-                    case StatusType.Internal:
+                    case StatusType.Panic:
                         logType = LogType.Error;
                         logLevel = LogLevel.Error;
                         break;
@@ -346,8 +346,8 @@ namespace DiscReader
                         logLevel = LogLevel.Error;
                         logMessageToDiscLog = true;
                         break;
-                    case CopyStatus.DiscFinishedWithErrors:
-                        if (args.CopyMode == CopyMode.DiscTree)
+                    case CopyStatus.DiscBad:
+                        if (args.CopyMode == CopyMode.Data)
                         {
                             // An empty JobName selects the message variant without a job name.
                             // JobName has no default value, so it must be set before disc events
@@ -392,8 +392,8 @@ namespace DiscReader
                         // disc has been copied finished with errors --> write to disc log
                         WriteToDiscLog(args.DiscNumber, logType, logLevel, message);
                         break;
-                    case CopyStatus.DiscFinishedWithoutErrors:
-                        if (args.CopyMode == CopyMode.DiscTree)
+                    case CopyStatus.DiscGood:
+                        if (args.CopyMode == CopyMode.Data)
                         {
                             if (JobName.Length == 0)
                             {
@@ -482,7 +482,7 @@ namespace DiscReader
                         logLevel = LogLevel.Error;
                         logType = LogType.Error;
                         break;
-                    case CopyStatus.InformDevice:
+                    case CopyStatus.DiscInProgress:
                         // New disc log path
                         discLogIndex = args.DiscNumber - (int)startSequenceNumber;
 
@@ -519,7 +519,7 @@ namespace DiscReader
                 if (string.IsNullOrEmpty(message) == false)
                 {
                     // translate the error code into a message
-                    if (args.ErrorCode != ErrorCode.Success)
+                    if (args.ErrorCode != ErrorCode.NoError)
                     {
                         message = csres.LoadMessage("MSGID_STRINGCAT", message, MapErrorCodeToLogMessage(args.ErrorCode));
                     }
@@ -556,7 +556,7 @@ namespace DiscReader
                 switch (logType)
                 {
                     case LogType.Info:
-                        msgType = MessageType.Information;
+                        msgType = MessageType.Info;
                         break;
                     case LogType.Error:
                         msgType = MessageType.Error;
@@ -692,274 +692,274 @@ namespace DiscReader
 
             switch (errorCode)
             {
-                case ErrorCode.Success:
+                case ErrorCode.NoError:
                     message = string.Empty;
                     break;
-                case ErrorCode.ErrorBadAddress:
+                case ErrorCode.BadAddress:
                     message = csres.LoadMessage("ErrorBadAddress");
                     break;
-                case ErrorCode.ErrorBadHandle:
+                case ErrorCode.BadHandle:
                     message = csres.LoadMessage("ErrorBadHandle");
                     break;
-                case ErrorCode.ErrorBadParm:
+                case ErrorCode.BadParm:
                     message = csres.LoadMessage("ErrorBadParm");
                     break;
-                case ErrorCode.ErrorBadRequest:
+                case ErrorCode.BadRequest:
                     message = csres.LoadMessage("ErrorBadRequest");
                     break;
-                case ErrorCode.ErrorBusy:
+                case ErrorCode.Busy:
                     message = csres.LoadMessage("ErrorBusy");
                     break;
-                case ErrorCode.ErrorCancelled:
+                case ErrorCode.Cancelled:
                     message = csres.LoadMessage("ErrorCancelled");
                     break;
-                case ErrorCode.ErrorDiscAlreadyMounted:
+                case ErrorCode.DiscAlreadyMounted:
                     message = csres.LoadMessage("ErrorDiscAlreadyMounted");
                     break;
-                case ErrorCode.ErrorDiscIllFormat:
+                case ErrorCode.DiscIllFormat:
                     message = csres.LoadMessage("ErrorDiscIllFormat");
                     break;
-                case ErrorCode.ErrorDiscIllType:
+                case ErrorCode.DiscIllType:
                     message = csres.LoadMessage("ErrorDiscIllType");
                     break;
-                case ErrorCode.ErrorDiscLocked:
+                case ErrorCode.DiscLocked:
                     message = csres.LoadMessage("ErrorDiscLocked");
                     break;
-                case ErrorCode.ErrorDiscNoSpace:
+                case ErrorCode.DiscNoSpace:
                     message = csres.LoadMessage("ErrorDiscNoSpace");
                     break;
-                case ErrorCode.ErrorDiscNotEmpty:
+                case ErrorCode.DiscNotEmpty:
                     message = csres.LoadMessage("ErrorDiscNotEmpty");
                     break;
-                case ErrorCode.ErrorDiscNotMounted:
+                case ErrorCode.DiscNotMounted:
                     message = csres.LoadMessage("ErrorDiscNotMounted");
                     break;
-                case ErrorCode.ErrorDiscReadError:
+                case ErrorCode.DiscReadError:
                     message = csres.LoadMessage("ErrorDiscReadError");
                     break;
-                case ErrorCode.ErrorDiscReadOnly:
+                case ErrorCode.DiscReadOnly:
                     message = csres.LoadMessage("ErrorDiscReadOnly");
                     break;
-                case ErrorCode.ErrorDiscUnrecorded:
+                case ErrorCode.DiscUnrecorded:
                     message = csres.LoadMessage("ErrorDiscUnrecorded");
                     break;
-                case ErrorCode.ErrorDiscCopyTimeout:
+                case ErrorCode.DiscCopyTimeout:
                     message = csres.LoadMessage("ErrorDiscCopyTimeout");
                     break;
-                case ErrorCode.ErrorDiscCopyTimeoutOnErrors:
+                case ErrorCode.DiscCopyTimeoutOnErrors:
                     message = csres.LoadMessage("ErrorDiscCopyTimeoutOnErrors");
                     break;
-                case ErrorCode.ErrorDiscWriteError:
+                case ErrorCode.DiscWriteError:
                     message = csres.LoadMessage("ErrorDiscWriteError");
                     break;
-                case ErrorCode.ErrorDriveFailure:
+                case ErrorCode.DriveFailure:
                     message = csres.LoadMessage("ErrorDriveFailure");
                     break;
-                case ErrorCode.ErrorDriveNoAccess:
+                case ErrorCode.DriveNoAccess:
                     message = csres.LoadMessage("ErrorDriveNoAccess");
                     break;
-                case ErrorCode.ErrorDriveNoDisc:
+                case ErrorCode.DriveNoDisc:
                     message = csres.LoadMessage("ErrorDriveNoDisc");
                     break;
-                case ErrorCode.ErrorDriveNoRights:
+                case ErrorCode.DriveNoRights:
                     message = csres.LoadMessage("ErrorDriveNoRights");
                     break;
-                case ErrorCode.ErrorDriveNotPresent:
+                case ErrorCode.DriveNotPresent:
                     message = csres.LoadMessage("ErrorDriveNotPresent");
                     break;
-                case ErrorCode.ErrorDriveNotReady:
+                case ErrorCode.DriveNotReady:
                     message = csres.LoadMessage("ErrorDriveNotReady");
                     break;
-                case ErrorCode.ErrorDriveNotSupported:
+                case ErrorCode.DriveNotSupported:
                     message = csres.LoadMessage("ErrorDriveNotSupported");
                     break;
-                case ErrorCode.ErrorDriveReadOnly:
+                case ErrorCode.DriveReadOnly:
                     message = csres.LoadMessage("ErrorDriveReadOnly");
                     break;
-                case ErrorCode.ErrorDriveWriteError:
+                case ErrorCode.DriveWriteError:
                     message = csres.LoadMessage("ErrorDriveWriteError");
                     break;
-                case ErrorCode.ErrorFDBadFormat:
+                case ErrorCode.FDBadFormat:
                     message = csres.LoadMessage("ErrorFDBadFormat");
                     break;
-                case ErrorCode.ErrorFDBadHandle:
+                case ErrorCode.FDBadHandle:
                     message = csres.LoadMessage("ErrorFDBadHandle");
                     break;
-                case ErrorCode.ErrorFDExists:
+                case ErrorCode.FDExists:
                     message = csres.LoadMessage("ErrorFDExists");
                     break;
-                case ErrorCode.ErrorFDIllName:
+                case ErrorCode.FDIllName:
                     message = csres.LoadMessage("ErrorFDIllName");
                     break;
-                case ErrorCode.ErrorFDIOError:
+                case ErrorCode.FDIOError:
                     message = csres.LoadMessage("ErrorFDIOError");
                     break;
-                case ErrorCode.ErrorFDLevel:
+                case ErrorCode.FDLevel:
                     message = csres.LoadMessage("ErrorFDLevel");
                     break;
-                case ErrorCode.ErrorFDNoAccess:
+                case ErrorCode.FDNoAccess:
                     message = csres.LoadMessage("ErrorFDNoAccess");
                     break;
-                case ErrorCode.ErrorFDNoCDIApp:
+                case ErrorCode.FDNoCDIApp:
                     message = csres.LoadMessage("ErrorFDNoCDIApp");
                     break;
-                case ErrorCode.ErrorFDNoHandle:
+                case ErrorCode.FDNoHandle:
                     message = csres.LoadMessage("ErrorFDNoHandle");
                     break;
-                case ErrorCode.ErrorFDNoSpace:
+                case ErrorCode.FDNoSpace:
                     message = csres.LoadMessage("ErrorFDNoSpace");
                     break;
-                case ErrorCode.ErrorFDNotFound:
+                case ErrorCode.FDNotFound:
                     message = csres.LoadMessage("ErrorFDNotFound");
                     break;
-                case ErrorCode.ErrorFDReadError:
+                case ErrorCode.FDReadError:
                     message = csres.LoadMessage("ErrorFDReadError");
                     break;
-                case ErrorCode.ErrorFDReadOnly:
+                case ErrorCode.FDReadOnly:
                     message = csres.LoadMessage("ErrorFDReadOnly");
                     break;
-                case ErrorCode.ErrorFDWriteError:
+                case ErrorCode.FDWriteError:
                     message = csres.LoadMessage("ErrorFDWriteError");
                     break;
-                case ErrorCode.ErrorIllLicenseKey:
+                case ErrorCode.IllLicenseKey:
                     message = csres.LoadMessage("ErrorIllLicenseKey");
                     break;
-                case ErrorCode.ErrorImageFDIllName:
+                case ErrorCode.ImageFDIllName:
                     message = csres.LoadMessage("ErrorImageFDIllName");
                     break;
-                case ErrorCode.ErrorImageFDNoAccess:
+                case ErrorCode.ImageFDNoAccess:
                     message = csres.LoadMessage("ErrorImageFDNoAccess");
                     break;
-                case ErrorCode.ErrorImageFDNotFound:
+                case ErrorCode.ImageFDNotFound:
                     message = csres.LoadMessage("ErrorImageFDNotFound");
                     break;
-                case ErrorCode.ErrorImageFExists:
+                case ErrorCode.ImageFExists:
                     message = csres.LoadMessage("ErrorImageFExists");
                     break;
-                case ErrorCode.ErrorImageFIllFormat:
+                case ErrorCode.ImageFIllFormat:
                     message = csres.LoadMessage("ErrorImageFIllFormat");
                     break;
-                case ErrorCode.ErrorImageFIllVersion:
+                case ErrorCode.ImageFIllVersion:
                     message = csres.LoadMessage("ErrorImageFIllVersion");
                     break;
-                case ErrorCode.ErrorImageFIOError:
+                case ErrorCode.ImageFIOError:
                     message = csres.LoadMessage("ErrorImageFIOError");
                     break;
-                case ErrorCode.ErrorImageFNoHandles:
+                case ErrorCode.ImageFNoHandles:
                     message = csres.LoadMessage("ErrorImageFNoHandles");
                     break;
-                case ErrorCode.ErrorImageFNoSpace:
+                case ErrorCode.ImageFNoSpace:
                     message = csres.LoadMessage("ErrorImageFNoSpace");
                     break;
-                case ErrorCode.ErrorInternal:
+                case ErrorCode.Internal:
                     message = csres.LoadMessage("ErrorInternal");
                     break;
-                case ErrorCode.ErrorLdrAutoloader:
+                case ErrorCode.LdrError:
                     message = csres.LoadMessage("ErrorLdrAutoloader");
                     break;
-                case ErrorCode.ErrorLdrCommFailure:
+                case ErrorCode.LdrCommFailure:
                     message = csres.LoadMessage("ErrorLdrCommFailure");
                     break;
-                case ErrorCode.ErrorLdrConfigError:
+                case ErrorCode.LdrConfigError:
                     message = csres.LoadMessage("ErrorLdrConfigError");
                     break;
-                case ErrorCode.ErrorLdrCouldNotDrop:
+                case ErrorCode.LdrCouldNotDrop:
                     message = csres.LoadMessage("ErrorLdrCouldNotDrop");
                     break;
-                case ErrorCode.ErrorLdrCouldNotPick:
+                case ErrorCode.LdrCouldNotPick:
                     message = csres.LoadMessage("ErrorLdrCouldNotPick");
                     break;
-                case ErrorCode.ErrorLdrDiscLost:
+                case ErrorCode.LdrDiscLost:
                     message = csres.LoadMessage("ErrorLdrDiscLost");
                     break;
-                case ErrorCode.ErrorLdrDoorOpen:
+                case ErrorCode.LdrDoorOpen:
                     message = csres.LoadMessage("ErrorLdrDoorOpen");
                     break;
-                case ErrorCode.ErrorLdrDriveInvalid:
+                case ErrorCode.LdrDriveInvalid:
                     message = csres.LoadMessage("ErrorLdrDriveInvalid");
                     break;
-                case ErrorCode.ErrorLdrElementFull:
+                case ErrorCode.LdrElementFull:
                     message = csres.LoadMessage("ErrorLdrElementFull");
                     break;
-                case ErrorCode.ErrorLdrGripperEmpty:
+                case ErrorCode.LdrGripperEmpty:
                     message = csres.LoadMessage("ErrorLdrGripperEmpty");
                     break;
-                case ErrorCode.ErrorLdrGripperFull:
+                case ErrorCode.LdrGripperFull:
                     message = csres.LoadMessage("ErrorLdrGripperFull");
                     break;
-                case ErrorCode.ErrorLdrNoAccess:
+                case ErrorCode.LdrNoAccess:
                     message = csres.LoadMessage("ErrorLdrNoAccess");
                     break;
-                case ErrorCode.ErrorLdrNoDisc:
+                case ErrorCode.LdrNoDisc:
                     message = csres.LoadMessage("ErrorLdrNoDisc");
                     break;
-                case ErrorCode.ErrorLdrNotPresent:
+                case ErrorCode.LdrNotPresent:
                     message = csres.LoadMessage("ErrorLdrNotPresent");
                     break;
-                case ErrorCode.ErrorLdrPaused:
+                case ErrorCode.LdrPaused:
                     message = csres.LoadMessage("ErrorLdrPaused");
                     break;
-                case ErrorCode.ErrorLdrPrinterJam:
+                case ErrorCode.LdrPrinterJam:
                     message = csres.LoadMessage("ErrorLdrPrinterJam");
                     break;
-                case ErrorCode.ErrorLdrPrinterNoInk:
+                case ErrorCode.LdrPrinterNoInk:
                     message = csres.LoadMessage("ErrorLdrPrinterNoInk");
                     break;
-                case ErrorCode.ErrorLdrPrinterPaused:
+                case ErrorCode.LdrPrinterPaused:
                     message = csres.LoadMessage("ErrorLdrPrinterPaused");
                     break;
-                case ErrorCode.ErrorLdrPrintError:
+                case ErrorCode.LdrPrintError:
                     message = csres.LoadMessage("ErrorLdrPrintError");
                     break;
-                case ErrorCode.ErrorLdrPutMultipleDiscs:
+                case ErrorCode.LdrPutMultipleDiscs:
                     message = csres.LoadMessage("ErrorLdrPutMultipleDiscs");
                     break;
-                case ErrorCode.ErrorLdrRotFailure:
+                case ErrorCode.LdrRotFailure:
                     message = csres.LoadMessage("ErrorLdrRotFailure");
                     break;
-                case ErrorCode.ErrorLdrRotNotPresent:
+                case ErrorCode.LdrRotNotPresent:
                     message = csres.LoadMessage("ErrorLdrRotNotPresent");
                     break;
-                case ErrorCode.ErrorNoMoreLicenses:
+                case ErrorCode.NoMoreLicenses:
                     message = csres.LoadMessage("ErrorNoMoreLicenses");
                     break;
-                case ErrorCode.ErrorNoUID:
+                case ErrorCode.NoUID:
                     message = csres.LoadMessage("ErrorNoUID");
                     break;
-                case ErrorCode.ErrorOutOfMemory:
+                case ErrorCode.OutOfMemory:
                     message = csres.LoadMessage("ErrorOutOfMemory");
                     break;
-                case ErrorCode.ErrorVolBadCatalog:
+                case ErrorCode.VolBadCatalog:
                     message = csres.LoadMessage("ErrorVolBadCatalog");
                     break;
-                case ErrorCode.ErrorVolBadISRC:
+                case ErrorCode.VolBadISRC:
                     message = csres.LoadMessage("ErrorVolBadISRC");
                     break;
-                case ErrorCode.ErrorVolBadStructure:
+                case ErrorCode.VolBadStructure:
                     message = csres.LoadMessage("ErrorVolBadStructure");
                     break;
-                case ErrorCode.ErrorVolDIllLevel:
+                case ErrorCode.VolDIllLevel:
                     message = csres.LoadMessage("ErrorVolDIllLevel");
                     break;
-                case ErrorCode.ErrorVolFDExists:
+                case ErrorCode.VolFDExists:
                     message = csres.LoadMessage("ErrorVolFDExists");
                     break;
-                case ErrorCode.ErrorVolFDIllName:
+                case ErrorCode.VolFDIllName:
                     message = csres.LoadMessage("ErrorVolFDIllName");
                     break;
-                case ErrorCode.ErrorVolFDIllPath:
+                case ErrorCode.VolFDIllPath:
                     message = csres.LoadMessage("ErrorVolFDIllPath");
                     break;
-                case ErrorCode.ErrorVolFDNoAccess:
+                case ErrorCode.VolFDNoAccess:
                     message = csres.LoadMessage("ErrorVolFDNoAccess");
                     break;
-                case ErrorCode.ErrorVolFDNotFound:
+                case ErrorCode.VolFDNotFound:
                     message = csres.LoadMessage("ErrorVolFDNotFound");
                     break;
-                case ErrorCode.ErrorVolIDNotUnique:
+                case ErrorCode.VolIDNotUnique:
                     message = csres.LoadMessage("ErrorVolIDNotUnique");
                     break;
-                case ErrorCode.ErrorVolVerificationError:
+                case ErrorCode.VolVerificationError:
                     message = csres.LoadMessage("ErrorVolVerificationError");
                     break;
             }

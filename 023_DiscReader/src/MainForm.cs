@@ -463,7 +463,7 @@ namespace DiscReader
 						logHandler.WriteLogEntry(e.FinishMode, e.ErrorCode, discReader.Statistics);
 
 						// A busy device returns to the setup page instead of showing a summary.
-						if(e.FinishMode == CopyFinishMode.Failed && e.ErrorCode == ErrorCode.NETBUSY)
+						if(e.FinishMode == CopyFinishMode.Failed && e.ErrorCode == ErrorCode.Busy)
 						{
 							// The device is used by another application and cannot be used by this tool.
 							// We interpret this as "no device available", so go back to the start page.
@@ -892,8 +892,8 @@ namespace DiscReader
 
 			switch(errorCode)
 			{
-				case ErrorCode.NOARCHIVELICENSE:
-				case ErrorCode.NODISCTYPELICENSE:
+				case ErrorCode.IllLicenseKey:
+				case ErrorCode.NoMoreLicenses:
 					valid = false;
 					break;
 

@@ -492,7 +492,7 @@ namespace Publisher.DiscReader
                 // The header's StructLength must hold the managed marshalled size before the call,
                 // because the library reads it from the buffer it is given; StructureToPtr is what
                 // puts that value into unmanaged memory.
-                Marshal.StructureToPtr(TempLicInfo, (IntPtr)pDevInfo.ToInt32(), false);
+                Marshal.StructureToPtr(TempLicInfo, (IntPtr)pDevInfo.ToInt64(), false);
 
                 // Get license type
                 alcErr = AlcGetLicenseInfo(pDevInfo);
@@ -500,7 +500,7 @@ namespace Publisher.DiscReader
                 {
                     // The result is read back only on ACE_NO_ERROR; otherwise the buffer contents
                     // are ignored.
-                    Marshal.PtrToStructure((IntPtr)pDevInfo.ToInt32(), licInfo);
+                    Marshal.PtrToStructure((IntPtr)pDevInfo.ToInt64(), licInfo);
                     retVal = licInfo.LicenseCode;
                 }
             }
@@ -542,7 +542,7 @@ namespace Publisher.DiscReader
                     {
                         NativeMethods.alcDevInfo TempDevInfo = new NativeMethods.alcDevInfo();
                         TempDevInfo.StructLength = (uint)nStructSizeDev;
-                        Marshal.StructureToPtr(TempDevInfo, (IntPtr)(pDevArr.ToInt32() + (nI * nStructSizeDev)), false);
+                        Marshal.StructureToPtr(TempDevInfo, (IntPtr)(pDevArr.ToInt64() + (nI * nStructSizeDev)), false);
                     }
                     // The second call reuses nDevs as the capacity of the buffer, so it must still
                     // hold the count from the first call at this point.
@@ -554,7 +554,7 @@ namespace Publisher.DiscReader
                         for (int nI = 0; nI < nDevs; nI++)
                         {
                             NativeMethods.alcDevInfo DevInfo = new NativeMethods.alcDevInfo();
-                            Marshal.PtrToStructure((IntPtr)(pDevArr.ToInt32() + (nI * nStructSizeDev)), DevInfo);
+                            Marshal.PtrToStructure((IntPtr)(pDevArr.ToInt64() + (nI * nStructSizeDev)), DevInfo);
 
                             deviceList.Add(DevInfo);
                         }
