@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 
 namespace PoINT.Tools
 {
@@ -45,6 +46,15 @@ namespace PoINT.Tools
             {
                 Process[] processByName = Process.GetProcessesByName(current.ProcessName);
 
+                // Under Mono other copies are named after the runtime (mono-sgen): they are the
+                // runtime's processes that have this program among their modules.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    processByName = Array.FindAll(Process.GetProcessesByName(
+                        Path.GetFileNameWithoutExtension(current.MainModule.FileName)),
+                        p => HasModule(p, current.MainModule.ModuleName));
+                }
+
                 foreach (Process p in processByName)
                 {
                     // Every other process with the same name counts, not only ones started by the
@@ -64,6 +74,27 @@ namespace PoINT.Tools
             }
 
             return retValue;
+        }
+
+        static bool HasModule(Process process, string moduleName)
+        {
+            try
+            {
+                foreach (ProcessModule module in process.Modules)
+                {
+                    if (string.Compare(module.ModuleName, moduleName, true) == 0)
+                    {
+                        return true;
+                    }
+                }
+            }
+
+            catch
+            {
+                // A process that ends or cannot be read meanwhile is no copy of this program.
+            }
+
+            return false;
         }
     }
 }

@@ -38,7 +38,14 @@ namespace PoINT.Tools.Labels
             {
                 // Files the current loader understands are tried first; only when it returns null
                 // are the older binary headers read.
-                var label = PoINT.LabelEditor.Core.BasicOperations.LoadLabelInterfaceFromDisc(labelFile);
+                PoINT.LabelEditor.ILabel label = null;
+                try
+                {
+                    label = PoINT.LabelEditor.Core.BasicOperations.LoadLabelInterfaceFromDisc(labelFile);
+                }
+                catch (PoINT.LabelEditor.LabelEditorException)
+                {
+                }
                 if (label != null)
                 {
                     Parse(label);

@@ -217,8 +217,8 @@ namespace Publisher.Tools
             {
                 p = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
             }
-            p = Path.Combine(p, "Fabrikam");
-            p = Path.Combine(p, "Fabrikam Publisher");
+            p = Path.Combine(p, "PoINT");
+            p = Path.Combine(p, "PoINT Publisher");
 
             return p;
         }
