@@ -164,6 +164,9 @@ namespace PoINT.Net
                 case ErrorCodes.Internal:
                     szMessage = "An internal error occurred.";
                     break;
+                case ErrorCodes.ClusterServerAvailable:
+                    szMessage = "The server is a member of a cluster.";
+                    break;
                 // Leaves the message null for unmapped values; the base class then falls back to
                 // its default text.
                 default:

@@ -46,26 +46,26 @@ namespace PoINT.DORRODOR.Net
                 {
                     retVal = new CommSvcConnection(remoteObject.GetConnection(Process.GetCurrentProcess().Id), this);
 
-                    Reporting.GetInstance().PostLogEntry(LogType.LogInternal, LogLevel.logInformation, (LogMessageId)
-                        LogMessageIds.MsgIdConnectSucceeded, ServerName);
+                    Reporting.GetInstance().PostLogEntry(LogType.Info, LogLevel.Normal,
+                        LogMessageId.MessageConnectionEstablished, ServerName);
                 }
-                catch (PublisherException pe)
+                catch (PoINT.Net.PublisherException pe)
                 {
-                    if ((pe.ErrorCode == (int)PublisherExceptionIds.NotPrimaryServerException) &&
+                    if ((pe.ErrorCode == PoINT.Net.Enums.ErrorCodes.ClusterServerAvailable) &&
                         (!String.IsNullOrEmpty(pe.ComputerName)))
                     {
-                        Reporting.GetInstance().PostLogEntry(LogType.LogInternal, LogLevel.logInformation, (LogMessageId)
-                            LogMessageIds.MsgIdNotPrimaryServerWarning, _commSvcClientInfo.ServerName, pe.ComputerName);
+                        Reporting.GetInstance().PostLogEntry(LogType.Info, LogLevel.Normal,
+                            LogMessageId.ErrorCreateConnectionRedirect, _commSvcClientInfo.ServerName, pe.ComputerName);
                         retVal = GetConnection(pe.ComputerName, _commSvcClientInfo.PortNumber);
                     }
                     else
                     {
-                        Reporting.GetInstance().ReportException((LogMessageId)LogMessageIds.MsgIdConnectionFailed, pe, ServerName);
+                        Reporting.GetInstance().ReportException(LogMessageId.ErrorCreateConnection, pe, ServerName);
                     }
                 }
                 catch (Exception e)
                 {
-                    Reporting.GetInstance().ReportException((LogMessageId)LogMessageIds.MsgIdConnectionFailed, e, ServerName);
+                    Reporting.GetInstance().ReportException(LogMessageId.ErrorCreateConnection, e, ServerName);
                 }
             }
 
@@ -80,7 +80,7 @@ namespace PoINT.DORRODOR.Net
                 localComputerName = "localhost";
             }
 
-            return (ICommunicationServer)RemotingTools.GetObject(localComputerName, portNumber, REMOTE_OBJECT_NAME, typeof(ICommunicationServer));
+            return (ICommunicationServer)Tools.RemotingTools.GetObject(localComputerName, portNumber, REMOTE_OBJECT_NAME, typeof(ICommunicationServer));
         }
 
         public string ServerName

@@ -118,11 +118,11 @@ namespace PoINT.DORRODOR.Net
     /// Never returns null: a missing connection, a failed remote call or a null result all yield an
     /// empty array, and failures are reported rather than thrown.
     /// </summary>
-    public IProductionUnit[] ProductionUnits
+    public PoINT.Net.IProductionUnit[] ProductionUnits
     {
       get 
       {
-        IProductionUnit[] productionUnits = null;
+        PoINT.Net.IProductionUnit[] productionUnits = null;
         if (_connection != null)
         {
           try
@@ -137,7 +137,7 @@ namespace PoINT.DORRODOR.Net
 
         if (productionUnits == null)
         {
-          productionUnits = new IProductionUnit[0];
+          productionUnits = new PoINT.Net.IProductionUnit[0];
         }
 
         return productionUnits;
@@ -182,8 +182,7 @@ namespace PoINT.DORRODOR.Net
     public event RemoteEventHandler NotificationReceived;
 
     /// <summary>
-    /// Job-abort and device-lock messages are dropped, a closed connection raises ConnectionClosed,
-    /// and message types not listed are ignored.
+    /// A closed connection raises ConnectionClosed, and message types not listed are ignored.
     /// </summary>
     private void SendNotification(ServerNotificationEventArgs args)
     {
@@ -194,30 +193,28 @@ namespace PoINT.DORRODOR.Net
 
       switch (args.MessageId)
       {
-        case PoINT.Net.Enums.MessageType.JobAbortChanged:
-        case PoINT.Net.Enums.MessageType.DeviceLocked:
-          break;
-
         case PoINT.Net.Enums.MessageType.ConnectionClosed:
           TriggerConnectionClosedEvent();
           break;
 
-        case PoINT.Net.Enums.MessageType.JobInserted:
+        case PoINT.Net.Enums.MessageType.JobListChanged:
         case PoINT.Net.Enums.MessageType.JobAdded:
         case PoINT.Net.Enums.MessageType.JobRemoved:
-        case PoINT.Net.Enums.MessageType.JobTypeChanged:
-        case PoINT.Net.Enums.MessageType.JobProjectRestartChanged:
-        case PoINT.Net.Enums.MessageType.JobStatusChanged:
-        case PoINT.Net.Enums.MessageType.JobQueuePositionChanged:
-        case PoINT.Net.Enums.MessageType.JobDataChanged:
+        case PoINT.Net.Enums.MessageType.JobChanged:
         case PoINT.Net.Enums.MessageType.DeviceAdded:
         case PoINT.Net.Enums.MessageType.DeviceRemoved:
-        case PoINT.Net.Enums.MessageType.DeviceStatusChanged:
-        case PoINT.Net.Enums.MessageType.DeviceDataChanged:
+        case PoINT.Net.Enums.MessageType.StatusChanged:
+        case PoINT.Net.Enums.MessageType.LoaderDataChanged:
+        case PoINT.Net.Enums.MessageType.ConfigChanged:
+        case PoINT.Net.Enums.MessageType.OperatorRequest:
+        case PoINT.Net.Enums.MessageType.ServerShutdown:
+        case PoINT.Net.Enums.MessageType.PermissionsChanged:
+        case PoINT.Net.Enums.MessageType.GetFile:
+        case PoINT.Net.Enums.MessageType.AbortFile:
           SendNotifcationToClient(new RemoteEventArgs(args));
           break;
 
-        case PoINT.Net.Enums.MessageType.LogMessage:
+        case PoINT.Net.Enums.MessageType.WriteLog:
           SendNotifcationToClient(new RemoteEventArgs(args));
           // Log messages go both to clients and to the local log.
           SendRemoteNotificationToLog(args);
@@ -232,7 +229,7 @@ namespace PoINT.DORRODOR.Net
         return;
       }
 
-      LogMessage logMessage = args.Element as LogMessage;
+      PoINT.Net.LogMessage logMessage = args.Element as PoINT.Net.LogMessage;
       // Only messages with JobNumber -1 reach the local log; job-related messages go to clients
       // only.
       if ((logMessage != null) &&
@@ -260,24 +257,24 @@ namespace PoINT.DORRODOR.Net
     {
       LogType mappedLogType = LogType.Error;
       
-      if (logType == (uint) PoINT.Net.Enums.LogType.Error)
+      if (logType == (uint) LogType.Error)
       {
         mappedLogType = LogType.Error;
       }
-      else if (logType == (uint) PoINT.Net.Enums.LogType.Warning)
+      else if (logType == (uint) LogType.Warning)
       {
         mappedLogType = LogType.Warning;
       }
-      else if (logType == (uint) PoINT.Net.Enums.LogType.Info)
+      else if (logType == (uint) LogType.Info)
       {
-        mappedLogType = LogType.Information;
+        mappedLogType = LogType.Info;
       }
     
 
       return mappedLogType;
     }
 
-    private static bool IsJobMessage(LogMessage message)
+    private static bool IsJobMessage(PoINT.Net.LogMessage message)
     {
       bool bIsJobMessage = false;
 

@@ -226,7 +226,7 @@ namespace PoINT.DORRODOR.Net
         connection.Dispose();
 
         Reporting.GetInstance().PostLogEntry(LogType.Error, LogLevel.Debug, 
-          LogMessageId.PublisherNGServerConnectionLost, connection.ServerName);
+          LogMessageId.MessageConnectionClosed, connection.ServerName);
 
       }
     }

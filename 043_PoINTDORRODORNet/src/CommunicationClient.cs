@@ -150,8 +150,8 @@ namespace PoINT.DORRODOR.Net
 
                             //get cluster device
                             PoINT.Net.Device device = new PoINT.Net.Device();
-                            device.AutoloaderType = PoINT.Net.Enums.AutoloaderType.NONE;
-                            device.AutoloaderMode = PoINT.Net.Flags.AutoloaderMode.NONE;
+                            device.AutoloaderType = PoINT.Net.Enums.AutoloaderType.Unknown;
+                            device.AutoloaderMode = PoINT.Net.Flags.AutoloaderMode.NotSet;
                             device.Name = "Automatic Selection";
 
                             if (1 < machineEntry.Value)
@@ -371,7 +371,7 @@ namespace PoINT.DORRODOR.Net
                 props["port"] = 0;
 
                 _tcpChannel = new TcpChannel(props, null, serverSinkProvider);
-                ChannelServices.RegisterChannel(_tcpChannel, true);
+                ChannelServices.RegisterChannel(_tcpChannel, false);
             }
         }
 

@@ -90,7 +90,7 @@ namespace PoINT.DORRODOR.Net
         {
           // There is a new connection up and running
           // so we need to add a new production unit instance for each device instance.
-          foreach (IProductionUnit productionUnit in connection.ProductionUnits)
+          foreach (PoINT.Net.IProductionUnit productionUnit in connection.ProductionUnits)
           {
             ProductionUnit newProductionUnit = new ProductionUnit(productionUnit, connection.GetConnection());
             lock(_padLock)
@@ -335,7 +335,7 @@ namespace PoINT.DORRODOR.Net
           List<ProductionUnit> removedProductionUnitList = new List<ProductionUnit>();
           List<ProductionUnit> addedProductionUnitList = new List<ProductionUnit>();
 
-          IProductionUnit[] productionUnitList;
+          PoINT.Net.IProductionUnit[] productionUnitList;
           lock(_padLock)
           {
             // The remote call runs inside _padLock, so a slow server blocks all other readers of
@@ -357,7 +357,7 @@ namespace PoINT.DORRODOR.Net
             }
 
             // Find all new production units after connection to server has been established.
-            foreach (IProductionUnit productionUnit in productionUnitList)
+            foreach (PoINT.Net.IProductionUnit productionUnit in productionUnitList)
             {
               if (!IsProductionUnitInList(productionUnit))
               {
@@ -388,7 +388,7 @@ namespace PoINT.DORRODOR.Net
       }
     }
 
-    private bool IsProductionUnitInList(IProductionUnit productionUnit)
+    private bool IsProductionUnitInList(PoINT.Net.IProductionUnit productionUnit)
     {
       bool bFound = false;
 
@@ -416,7 +416,7 @@ namespace PoINT.DORRODOR.Net
       return bFound;
     }
 
-    private bool IsProductionUnitInServerList(ProductionUnit productionUnit, IProductionUnit[] productionUnitList)
+    private bool IsProductionUnitInServerList(ProductionUnit productionUnit, PoINT.Net.IProductionUnit[] productionUnitList)
     {
       bool bFound = false;
 
@@ -424,7 +424,7 @@ namespace PoINT.DORRODOR.Net
       {
         try
         {
-          foreach (IProductionUnit existingProductionUnit in productionUnitList)
+          foreach (PoINT.Net.IProductionUnit existingProductionUnit in productionUnitList)
           {
             if (productionUnit.Id.IsEqual(existingProductionUnit.ServerInfo))
             {

@@ -451,7 +451,7 @@ namespace PoINT.DORRODOR.Net
 			OperatingMode mode = OperatingMode.NotSet;
 			// Each test requires every bit of the named flag to be present. A composite flag value
 			// therefore also matches an earlier, simpler flag when its bits overlap.
-			if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.Individual) == PoINT.Net.Flags.AutoloaderMode.Individual)
+			if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.IndividualNoReject) == PoINT.Net.Flags.AutoloaderMode.IndividualNoReject)
 			{
 				mode = OperatingMode.IndividualNoReject;
 			}
@@ -459,15 +459,15 @@ namespace PoINT.DORRODOR.Net
 			{
 				mode = OperatingMode.IndividualReject;
 			}
-			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.Sequenced) == PoINT.Net.Flags.AutoloaderMode.Sequenced)
+			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.SequentiellNoReject) == PoINT.Net.Flags.AutoloaderMode.SequentiellNoReject)
 			{
 				mode = OperatingMode.SequentiellNoReject;
 			}
-			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.SequencedReject) == PoINT.Net.Flags.AutoloaderMode.SequencedReject)
+			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.SequentiellReject) == PoINT.Net.Flags.AutoloaderMode.SequentiellReject)
 			{
 				mode = OperatingMode.SequentiellReject;
 			}
-			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.Individual31) == PoINT.Net.Flags.AutoloaderMode.Individual31)
+			else if ((autoloaderMode & PoINT.Net.Flags.AutoloaderMode.Individual3To1) == PoINT.Net.Flags.AutoloaderMode.Individual3To1)
 			{
 				mode = OperatingMode.Individual3To1;
 			}
@@ -487,120 +487,120 @@ namespace PoINT.DORRODOR.Net
 			// falls through to Unknown.
 			switch (autoloaderType)
 			{
-				case PoINT.Net.Enums.AutoloaderType.LSK_UNKNOWN:
+				case PoINT.Net.Enums.AutoloaderType.Unknown:
 					result = AutoloaderType.Unknown;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DELTA3:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Delta3:
 					result = AutoloaderType.LSK_Delta3;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DELTA5:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Delta5:
 					result = AutoloaderType.LSK_Delta5;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DELTA7:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Delta7:
 					result = AutoloaderType.LSK_Delta7;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DISCJET3:
+				case PoINT.Net.Enums.AutoloaderType.LSK_DiscJet3:
 					result = AutoloaderType.LSK_DiscJet3;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DISCJET4:
+				case PoINT.Net.Enums.AutoloaderType.LSK_DiscJet4:
 					result = AutoloaderType.LSK_DiscJet4;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DISCJET7:
+				case PoINT.Net.Enums.AutoloaderType.LSK_DiscJet7:
 					result = AutoloaderType.LSK_DiscJet7;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_EAGLEBUS:
+				case PoINT.Net.Enums.AutoloaderType.LSK_EagleBus:
 					result = AutoloaderType.LSK_EagleBus;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_GAMMA2:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Gamma2:
 					result = AutoloaderType.LSK_Gamma2;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_GAMMA4:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Gamma4:
 					result = AutoloaderType.LSK_Gamma4;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_GAMMA8:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Gamma8:
 					result = AutoloaderType.LSK_Gamma8;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_SHUTTLE:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Shuttle:
 					result = AutoloaderType.LSK_Shuttle;
 					break;
 				case PoINT.Net.Enums.AutoloaderType.LSK_OmegaPro:
 					result = AutoloaderType.LSK_OmegaPro;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_ROBOCHAMP7:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_RobotChamp7:
 					result = AutoloaderType.Pelbevan_RobotChamp7;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_SAMURAI2:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_Samurai2:
 					result = AutoloaderType.Pelbevan_Samurai2;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_SAMURAI4:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_Samurai4:
 					result = AutoloaderType.Pelbevan_Samurai4;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_SAMURAI8:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_Samurai8:
 					result = AutoloaderType.Pelbevan_Samurai8;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_WP55T:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_WP55T:
 					result = AutoloaderType.Pelbevan_WP55T;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_WP55B:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_WP55B:
 					result = AutoloaderType.Pelbevan_WP55B;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PELBEVAN_WP3100:
+				case PoINT.Net.Enums.AutoloaderType.Pelbevan_WP3100:
 					result = AutoloaderType.Pelbevan_WP3100;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.TRACE_APS250:
+				case PoINT.Net.Enums.AutoloaderType.Trace_APS:
 					result = AutoloaderType.Trace_APS;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.TRACE_PW4:
+				case PoINT.Net.Enums.AutoloaderType.Trace_PW4:
 					result = AutoloaderType.Trace_PW4;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.TRACE_PS4:
+				case PoINT.Net.Enums.AutoloaderType.Trace_PS4:
 					result = AutoloaderType.Trace_PS4;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_II:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_II:
 					result = AutoloaderType.Primera_DP_II;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_PRO:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_PRO:
 					result = AutoloaderType.Primera_DP_PRO;
 					break;
 				// PRIMERA_DP_XP maps to Primera_DP_XRP and PRIMERA_DP_PRO_X maps to
 				// Primera_DP_PRO_XI; the two enum names do not correspond one to one.
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_XP:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_XRP:
 					result = AutoloaderType.Primera_DP_XRP;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_XR:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_XR:
 					result = AutoloaderType.Primera_DP_XR;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_DP4100:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_4100:
 					result = AutoloaderType.Primera_DP_4100;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.PRIMERA_DP_PRO_X:
+				case PoINT.Net.Enums.AutoloaderType.Primera_DP_PRO_XI:
 					result = AutoloaderType.Primera_DP_PRO_XI;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_DELTA7PC:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Delta7PC:
 					result = AutoloaderType.LSK_Delta7PC;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.TRACE_PW2:
+				case PoINT.Net.Enums.AutoloaderType.Trace_PW2:
 					result = AutoloaderType.Trace_PW2;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.TRACE_PS2:
+				case PoINT.Net.Enums.AutoloaderType.Trace_PS2:
 					result = AutoloaderType.Trace_PS2;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.LSK_ALPHAPRO:
+				case PoINT.Net.Enums.AutoloaderType.LSK_Alpha:
 					result = AutoloaderType.LSK_Alpha;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.RIMAGE_MANUAL:
+				case PoINT.Net.Enums.AutoloaderType.Rimage_Manual:
 					result = AutoloaderType.Rimage_Manual;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.RIMAGE_RM2000I:
+				case PoINT.Net.Enums.AutoloaderType.Rimage_2000i:
 					result = AutoloaderType.Rimage_2000i;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.ALLPROSOL_APOLLO:
+				case PoINT.Net.Enums.AutoloaderType.AllProSol_Apollo:
 					result = AutoloaderType.AllProSol_Apollo;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.CopyProMiniMax:
+				case PoINT.Net.Enums.AutoloaderType.CopyPro_MiniMax:
 					result = AutoloaderType.CopyPro_MiniMax;
 					break;
-				case PoINT.Net.Enums.AutoloaderType.ADR_CYCLONE:
+				case PoINT.Net.Enums.AutoloaderType.ADR_Cyclone:
 					result = AutoloaderType.ADR_Cyclone;
 					break;
 				default: return result;

@@ -195,16 +195,16 @@ namespace PoINT.DORRODOR.Net
 				// Each flag property reads and writes a single bit of the shared Flags word. A
 				// setter sets or clears only its own bit and leaves the other options as they
 				// were.
-				return (_job.Flags & Net.Flags.JobFlags.fBurnProof) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.BurnProof) != 0;
 			}
 			set
 			{
 				// The setter runs in two steps, a read and a write of Flags, so flag setters
 				// called at the same time from different threads can overwrite each other's bits.
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fBurnProof;
+					_job.Flags |= Net.Flags.JobFlags.BurnProof;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fBurnProof;
+					_job.Flags &= ~Net.Flags.JobFlags.BurnProof;
 			}
 		}
 
@@ -215,14 +215,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fFastMediaCheck) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.FastMediaCheck) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fFastMediaCheck;
+					_job.Flags |= Net.Flags.JobFlags.FastMediaCheck;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fFastMediaCheck;
+					_job.Flags &= ~Net.Flags.JobFlags.FastMediaCheck;
 			}
 		}
 
@@ -233,14 +233,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fFullMediaCheck) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.FullMediaCheck) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fFullMediaCheck;
+					_job.Flags |= Net.Flags.JobFlags.FullMediaCheck;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fFullMediaCheck;
+					_job.Flags &= ~Net.Flags.JobFlags.FullMediaCheck;
 			}
 		}
 
@@ -251,14 +251,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fSplittable) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.IsSplittable) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fSplittable;
+					_job.Flags |= Net.Flags.JobFlags.IsSplittable;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fSplittable;
+					_job.Flags &= ~Net.Flags.JobFlags.IsSplittable;
 			}
 		}
 
@@ -269,14 +269,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fSimulator) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.Simulation) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fSimulator;
+					_job.Flags |= Net.Flags.JobFlags.Simulation;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fSimulator;
+					_job.Flags &= ~Net.Flags.JobFlags.Simulation;
 			}
 		}
 
@@ -288,14 +288,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fSorterBin) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.UseSorter) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fSorterBin;
+					_job.Flags |= Net.Flags.JobFlags.UseSorter;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fSorterBin;
+					_job.Flags &= ~Net.Flags.JobFlags.UseSorter;
 			}
 		}
 
@@ -336,14 +336,14 @@ namespace PoINT.DORRODOR.Net
 		{
 			get
 			{
-				return (_job.Flags & Net.Flags.JobFlags.fVerify) != 0;
+				return (_job.Flags & Net.Flags.JobFlags.Verification) != 0;
 			}
 			set
 			{
 				if (value)
-					_job.Flags |= Net.Flags.JobFlags.fVerify;
+					_job.Flags |= Net.Flags.JobFlags.Verification;
 				else
-					_job.Flags &= ~Net.Flags.JobFlags.fVerify;
+					_job.Flags &= ~Net.Flags.JobFlags.Verification;
 			}
 		}
 
@@ -806,7 +806,7 @@ namespace PoINT.DORRODOR.Net
 				case Net.Enums.ExecutionError.IOError:
 					errorCode = ExecutionError.IOError;
 					break;
-				case Net.Enums.ExecutionError.JbxFailure:
+				case Net.Enums.ExecutionError.JBXFailure:
 					errorCode = ExecutionError.JBXFailure;
 					break;
 				case Net.Enums.ExecutionError.Cancelled:
@@ -836,7 +836,7 @@ namespace PoINT.DORRODOR.Net
 				case Net.Enums.ExecutionError.Returned:
 					errorCode = ExecutionError.Returned;
 					break;
-				case Net.Enums.ExecutionError.NotLicensed:
+				case Net.Enums.ExecutionError.NotLiecensed:
 					errorCode = ExecutionError.NotLicensed;
 					break;
 				case Net.Enums.ExecutionError.FormatError:
@@ -913,7 +913,7 @@ namespace PoINT.DORRODOR.Net
 					errorCode = Net.Enums.ExecutionError.IOError;
 					break;
 				case ExecutionError.JBXFailure:
-					errorCode = Net.Enums.ExecutionError.JbxFailure;
+					errorCode = Net.Enums.ExecutionError.JBXFailure;
 					break;
 				case ExecutionError.Cancelled:
 					errorCode = Net.Enums.ExecutionError.Cancelled;
@@ -943,7 +943,7 @@ namespace PoINT.DORRODOR.Net
 					errorCode = Net.Enums.ExecutionError.Returned;
 					break;
 				case ExecutionError.NotLicensed:
-					errorCode = Net.Enums.ExecutionError.NotLicensed;
+					errorCode = Net.Enums.ExecutionError.NotLiecensed;
 					break;
 				case ExecutionError.FormatError:
 					errorCode = Net.Enums.ExecutionError.FormatError;
@@ -1103,35 +1103,35 @@ namespace PoINT.DORRODOR.Net
 			
 			switch (jobType)
 			{
-				case Net.Enums.JobType.Unknown:
+				case Net.Enums.JobType.Invalid:
 					type = JobType.Unknown;
 					break;
 				case Net.Enums.JobType.Print:
 					type = JobType.Print;
 					break;
-				case Net.Enums.JobType.Image:
+				case Net.Enums.JobType.Toc:
 					type = JobType.Image;
 					break;
 				case Net.Enums.JobType.Sdk:
 					type = JobType.Sdk;
 					break;
-				case Net.Enums.JobType.Ddp:
+				case Net.Enums.JobType.DDP:
 					type = JobType.DDP;
 					break;
-				case Net.Enums.JobType.Data:
+				case Net.Enums.JobType.Publisher:
 					type = JobType.Data;
 					break;
 				// Song and Copy both read as Copy, and Copy is written back as Song.
-				case Net.Enums.JobType.Song:
+				case Net.Enums.JobType.CopyDisc:
 				case Net.Enums.JobType.Copy:
 					type = JobType.Copy;
 					break;
 				// An internal Movie job is reported as Audio.
-				case Net.Enums.JobType.Movie:
+				case Net.Enums.JobType.Audio:
 					type = JobType.Audio;
 					break;
 				// The internal ProjectFile type is reported as Project.
-				case Net.Enums.JobType.ProjectFile:
+				case Net.Enums.JobType.Project:
 					type = JobType.Project;
 					break;
 				case Net.Enums.JobType.QualityCheck:
@@ -1148,31 +1148,31 @@ namespace PoINT.DORRODOR.Net
 		/// </summary>
 		static private Net.Enums.JobType MapFromJobType(JobType jobType)
 		{
-			Net.Enums.JobType netIfaceJobType = Net.Enums.JobType.Unknown;
+			Net.Enums.JobType netIfaceJobType = Net.Enums.JobType.Invalid;
 
 			switch (jobType)
 			{
 				case JobType.Unknown:
-					netIfaceJobType = Net.Enums.JobType.Unknown;
+					netIfaceJobType = Net.Enums.JobType.Invalid;
 					break;
 				case JobType.Data:
-					netIfaceJobType = Net.Enums.JobType.Data;
+					netIfaceJobType = Net.Enums.JobType.Publisher;
 					break;
 				// Audio is stored as Data. On reading it back, Data gives Data, not Audio.
 				case JobType.Audio:
-					netIfaceJobType = Net.Enums.JobType.Data;
+					netIfaceJobType = Net.Enums.JobType.Publisher;
 					break;
 				// Video has no internal type of its own and is stored as Data.
 				case JobType.Video:
-					netIfaceJobType = Net.Enums.JobType.Data;
+					netIfaceJobType = Net.Enums.JobType.Publisher;
 					break;
 				// Copy is stored as Song; both Song and Copy read back as Copy.
 				case JobType.Copy:
-					netIfaceJobType = Net.Enums.JobType.Song;
+					netIfaceJobType = Net.Enums.JobType.CopyDisc;
 					break;
 				// Image is stored as Data, not as the internal Image type.
 				case JobType.Image:
-					netIfaceJobType = Net.Enums.JobType.Data;
+					netIfaceJobType = Net.Enums.JobType.Publisher;
 					break;
 				case JobType.Print:
 					netIfaceJobType = Net.Enums.JobType.Print;
@@ -1182,16 +1182,16 @@ namespace PoINT.DORRODOR.Net
 					break;
 				// Publisher is stored as Data.
 				case JobType.Publisher:
-					netIfaceJobType = Net.Enums.JobType.Data;
+					netIfaceJobType = Net.Enums.JobType.Publisher;
 					break;
 				case JobType.Sdk:
 					netIfaceJobType = Net.Enums.JobType.Sdk;
 					break;
 				case JobType.Project:
-					netIfaceJobType = Net.Enums.JobType.ProjectFile;
+					netIfaceJobType = Net.Enums.JobType.Project;
 					break;
 				case JobType.DDP:
-					netIfaceJobType = Net.Enums.JobType.Ddp;
+					netIfaceJobType = Net.Enums.JobType.DDP;
 					break;
 			}
 
@@ -1240,10 +1240,10 @@ namespace PoINT.DORRODOR.Net
 
 			switch (ver)
 			{
-				case Net.Enums.SdkVersion.Sdk1:
+				case Net.Enums.SdkVersion.SdkVersion1:
 					version = SdkVersion.SdkVersion1;
 					break;
-				case Net.Enums.SdkVersion.Sdk2:
+				case Net.Enums.SdkVersion.SdkVersion2:
 					version = SdkVersion.SdkVersion2;
 					break;
 			}
@@ -1256,15 +1256,15 @@ namespace PoINT.DORRODOR.Net
 		/// </summary>
 		static private Net.Enums.SdkVersion MapToSdkVersion(SdkVersion ver)
 		{
-			Net.Enums.SdkVersion version = Net.Enums.SdkVersion.Sdk1;
+			Net.Enums.SdkVersion version = Net.Enums.SdkVersion.SdkVersion1;
 
 			switch (ver)
 			{
 				case SdkVersion.SdkVersion1:
-					version = Net.Enums.SdkVersion.Sdk1;
+					version = Net.Enums.SdkVersion.SdkVersion1;
 					break;
 				case SdkVersion.SdkVersion2:
-					version = Net.Enums.SdkVersion.Sdk2;
+					version = Net.Enums.SdkVersion.SdkVersion2;
 					break;
 			}
 
@@ -1284,13 +1284,13 @@ namespace PoINT.DORRODOR.Net
 				case Net.Enums.Progress.New:
 					progress = Progress.New;
 					break;
-				case Net.Enums.Progress.Created:
+				case Net.Enums.Progress.JobCreated:
 					progress = Progress.Created;
 					break;
 				case Net.Enums.Progress.CreatingImage:
 					progress = Progress.CreatingImage;
 					break;
-				case Net.Enums.Progress.CdImageCreated:
+				case Net.Enums.Progress.CdImgCreated:
 					progress = Progress.CdImageCreated;
 					break;
 				case Net.Enums.Progress.JobInProgress:
@@ -1329,13 +1329,13 @@ namespace PoINT.DORRODOR.Net
 					progress = Net.Enums.Progress.New;
 					break;
 				case Progress.Created:
-					progress = Net.Enums.Progress.Created;
+					progress = Net.Enums.Progress.JobCreated;
 					break;
 				case Progress.CreatingImage:
 					progress = Net.Enums.Progress.CreatingImage;
 					break;
 				case Progress.CdImageCreated:
-					progress = Net.Enums.Progress.CdImageCreated;
+					progress = Net.Enums.Progress.CdImgCreated;
 					break;
 				case Progress.JobInProgress:
 					progress = Net.Enums.Progress.JobInProgress;

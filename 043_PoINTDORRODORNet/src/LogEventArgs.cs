@@ -1,6 +1,5 @@
 using System;
 using PoINT.Tools.Logging;
-using PoINT.Utils;
 
 namespace PoINT.DORRODOR.Net
 {
@@ -176,7 +175,7 @@ namespace PoINT.DORRODOR.Net
                 mappedType = FileType.Print;
                 break;
 
-            case PoINT.Net.Enums.FileType.DAT:
+            case PoINT.Net.Enums.FileType.Dat:
                 mappedType = FileType.DAT;
                 break;
 

@@ -235,23 +235,23 @@ namespace PoINT.DORRODOR.Net
 		{
 			// A value outside the known cases falls back to off rather than throwing;
 			// MapToPrintType below does the same in the other direction.
-			PoINT.Net.Enums.PrintType result = PoINT.Net.Enums.PrintType.PrintTypeOff;
+			PoINT.Net.Enums.PrintType result = PoINT.Net.Enums.PrintType.Off;
 			switch (printType)
 			{
 				case PrintType.Off:
-					result = PoINT.Net.Enums.PrintType.PrintTypeOff;
+					result = PoINT.Net.Enums.PrintType.Off;
 					break;
 				case PrintType.Raw:
-					result = PoINT.Net.Enums.PrintType.PrintTypeRaw;
+					result = PoINT.Net.Enums.PrintType.Raw;
 					break;
 				case PrintType.Advanced:
-					result = PoINT.Net.Enums.PrintType.PrintTypeLabel;
+					result = PoINT.Net.Enums.PrintType.BarTender;
 					break;
 				case PrintType.UserDefined:
-					result = PoINT.Net.Enums.PrintType.PrintTypeUserDefined;
+					result = PoINT.Net.Enums.PrintType.UserDefined;
 					break;
 				case PrintType.CommandLine:
-					result = PoINT.Net.Enums.PrintType.PrintTypeCommandLine;
+					result = PoINT.Net.Enums.PrintType.CommandLine;
 					break;
 			}
 			return result;
@@ -262,19 +262,19 @@ namespace PoINT.DORRODOR.Net
 			PrintType result = PrintType.Off;
 			switch (printType)
 			{
-				case PoINT.Net.Enums.PrintType.PrintTypeOff:
+				case PoINT.Net.Enums.PrintType.Off:
 					result = PrintType.Off;
 					break;
-				case PoINT.Net.Enums.PrintType.PrintTypeRaw:
+				case PoINT.Net.Enums.PrintType.Raw:
 					result = PrintType.Raw;
 					break;
-				case PoINT.Net.Enums.PrintType.PrintTypeLabel:
+				case PoINT.Net.Enums.PrintType.BarTender:
 					result = PrintType.Advanced;
 					break;
-				case PoINT.Net.Enums.PrintType.PrintTypeUserDefined:
+				case PoINT.Net.Enums.PrintType.UserDefined:
 					result = PrintType.UserDefined;
 					break;
-				case PoINT.Net.Enums.PrintType.PrintTypeCommandLine:
+				case PoINT.Net.Enums.PrintType.CommandLine:
 					result = PrintType.CommandLine;
 					break;
 			}

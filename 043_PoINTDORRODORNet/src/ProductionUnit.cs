@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using PoINT.DORRODOR.Registration;
 using PoINT.Tools;
 
 namespace PoINT.DORRODOR.Net
@@ -63,37 +62,37 @@ namespace PoINT.DORRODOR.Net
 			{
                 case TransferError.Aborted:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_ABORTED;
+                        pnse = PoINT.Net.Enums.TransferError.Aborted;
                         break;
                     }
                 case TransferError.NoSpace:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_NO_SPACE;
+                        pnse = PoINT.Net.Enums.TransferError.NoSpace;
                         break;
                     }
                 case TransferError.AccessDenied:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_ACCESS_DENIED;
+                        pnse = PoINT.Net.Enums.TransferError.AccessDenied;
                         break;
                     }
                 case TransferError.IO:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_IO;
+                        pnse = PoINT.Net.Enums.TransferError.IO;
                         break;
                     }
                 case TransferError.Internal:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_INTERNAL;
+                        pnse = PoINT.Net.Enums.TransferError.Internal;
                         break;
                     }
                 case TransferError.SourceNotFound:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_INPUT_FILE_NOT_FOUND;
+                        pnse = PoINT.Net.Enums.TransferError.SourceNotFound;
                         break;
                     }
                 default:
                     {
-                        pnse = PoINT.Net.Enums.TransferError.ERROR_INTERNAL;
+                        pnse = PoINT.Net.Enums.TransferError.Internal;
                         break;
                     }
 			}
@@ -109,32 +108,32 @@ namespace PoINT.DORRODOR.Net
 			PoINT.DORRODOR.Net.TransferError ppnte = PoINT.DORRODOR.Net.TransferError.Internal;
             switch (transferError)
 			{
-                case PoINT.Net.Enums.TransferError.ERROR_ABORTED:
+                case PoINT.Net.Enums.TransferError.Aborted:
                     {
                         ppnte = TransferError.Aborted;
                         break;
                     }
-                case PoINT.Net.Enums.TransferError.ERROR_NO_SPACE:
+                case PoINT.Net.Enums.TransferError.NoSpace:
                     {
                         ppnte = TransferError.NoSpace;
                         break;
                     }
-                case PoINT.Net.Enums.TransferError.ERROR_ACCESS_DENIED:
+                case PoINT.Net.Enums.TransferError.AccessDenied:
                     {
                         ppnte = TransferError.AccessDenied;
                         break;
                     }
-                case PoINT.Net.Enums.TransferError.ERROR_IO:
+                case PoINT.Net.Enums.TransferError.IO:
                     {
                         ppnte = TransferError.IO;
                         break;
                     }
-                case PoINT.Net.Enums.TransferError.ERROR_INTERNAL:
+                case PoINT.Net.Enums.TransferError.Internal:
                     {
                         ppnte = TransferError.Internal;
                         break;
                     }
-                case PoINT.Net.Enums.TransferError.ERROR_INPUT_FILE_NOT_FOUND:
+                case PoINT.Net.Enums.TransferError.SourceNotFound:
                     {
                         ppnte = TransferError.SourceNotFound;
                         break;
@@ -159,22 +158,22 @@ namespace PoINT.DORRODOR.Net
 			{
                 case TransferStatus.Continue:
                     {
-                        pnss = PoINT.Net.Enums.TransferStatus.STATUS_CONTINUE;
+                        pnss = PoINT.Net.Enums.TransferStatus.Continue;
                         break;
                     }
                 case TransferStatus.Complete:
                     {
-                        pnss = PoINT.Net.Enums.TransferStatus.STATUS_COMPLETE;
+                        pnss = PoINT.Net.Enums.TransferStatus.Complete;
                         break;
                     }
                 case TransferStatus.Failed:
                     {
-                        pnss = PoINT.Net.Enums.TransferStatus.STATUS_FAILED;
+                        pnss = PoINT.Net.Enums.TransferStatus.Failed;
                         break;
                     }
                 default:
                     {
-                        pnss = PoINT.Net.Enums.TransferStatus.STATUS_FAILED;
+                        pnss = PoINT.Net.Enums.TransferStatus.Failed;
                         break;
                     }
 			}
@@ -189,17 +188,17 @@ namespace PoINT.DORRODOR.Net
 			PoINT.DORRODOR.Net.TransferStatus ppnts = PoINT.DORRODOR.Net.TransferStatus.Failed;
             switch (status)
 			{
-                case PoINT.Net.Enums.TransferStatus.STATUS_CONTINUE:
+                case PoINT.Net.Enums.TransferStatus.Continue:
                     {
                         ppnts = TransferStatus.Continue;
                         break;
                     }
-                case PoINT.Net.Enums.TransferStatus.STATUS_COMPLETE:
+                case PoINT.Net.Enums.TransferStatus.Complete:
                     {
                         ppnts = TransferStatus.Complete;
                         break;
                     }
-                case PoINT.Net.Enums.TransferStatus.STATUS_FAILED:
+                case PoINT.Net.Enums.TransferStatus.Failed:
                     {
                         ppnts = TransferStatus.Failed;
                         break;
@@ -218,22 +217,22 @@ namespace PoINT.DORRODOR.Net
             {
                 case JobAction.Stop:
                     {
-                        jobAction = PoINT.Net.Enums.JobAction.JOB_STOP;
+                        jobAction = PoINT.Net.Enums.JobAction.Stop;
                         break;
                     }
                 case JobAction.Start:
                     {
-                        jobAction = PoINT.Net.Enums.JobAction.JOB_START;
+                        jobAction = PoINT.Net.Enums.JobAction.Start;
                         break;
                     }
                 case JobAction.Break:
                     {
-                        jobAction = PoINT.Net.Enums.JobAction.JOB_BREAK;
+                        jobAction = PoINT.Net.Enums.JobAction.Break;
                         break;
                     }
                 default:
                     {
-                        jobAction = PoINT.Net.Enums.JobAction.JOB_STOP;
+                        jobAction = PoINT.Net.Enums.JobAction.Stop;
                         break;
                     }
             }
@@ -251,62 +250,62 @@ namespace PoINT.DORRODOR.Net
             {
                 case OIReplyCode.Undefined:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_UNDEFINED;
+                        crc = PoINT.Net.Enums.OIReplyCode.Undefined;
                         break;
                     }
                 case OIReplyCode.Ok:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_OK;
+                        crc = PoINT.Net.Enums.OIReplyCode.Ok;
                         break;
                     }
                 case OIReplyCode.Retry:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_RETRY;
+                        crc = PoINT.Net.Enums.OIReplyCode.Retry;
                         break;
                     }
                 case OIReplyCode.Abort:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_ABORT;
+                        crc = PoINT.Net.Enums.OIReplyCode.Abort;
                         break;
                     }
                 case OIReplyCode.PrintRetry:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_PRINT_RETRY;
+                        crc = PoINT.Net.Enums.OIReplyCode.PrintRetry;
                         break;
                     }
                 case OIReplyCode.PrintAbort:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_PRINT_ABORT;
+                        crc = PoINT.Net.Enums.OIReplyCode.PrintAbort;
                         break;
                     }
                 case OIReplyCode.PrintYes:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_PRINT_YES;
+                        crc = PoINT.Net.Enums.OIReplyCode.PrintYes;
                         break;
                     }
                 case OIReplyCode.PrintNo:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_PRINT_NO;
+                        crc = PoINT.Net.Enums.OIReplyCode.PrintNo;
                         break;
                     }
                 case OIReplyCode.Done:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_DONE;
+                        crc = PoINT.Net.Enums.OIReplyCode.Done;
                         break;
                     }
                 case OIReplyCode.Stop:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_STOP;
+                        crc = PoINT.Net.Enums.OIReplyCode.Stop;
                         break;
                     }
                 case OIReplyCode.Go:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_GO;
+                        crc = PoINT.Net.Enums.OIReplyCode.Go;
                         break;
                     }
                 default:
                     {
-                        crc = PoINT.Net.Enums.OIReplyCode.OIREPLYCODE_UNDEFINED;
+                        crc = PoINT.Net.Enums.OIReplyCode.Undefined;
                         break;
                     }
             }
@@ -723,7 +722,7 @@ namespace PoINT.DORRODOR.Net
 				catch (Exception e)
 				{
                     // jobNumber stays 0 in the report if reading it from the job threw.
-                    Reporting.GetInstance().ReportExceptionAndRethrow(LogMessageId.ErrorRemoveJobFailed, e, jobNumber);
+                    Reporting.GetInstance().ReportExceptionAndRethrow(LogMessageId.ErrorRemoveJob, e, jobNumber);
 				}
 			}
 		}

@@ -118,6 +118,11 @@ namespace PoINT.DORRODOR.Net
         /// <summary>
         /// Server sent error during execution.
         /// </summary>
-        Internal
+        Internal,
+
+        /// <summary>
+        /// The server did not answer in time, e.g. an added job did not show up in its queue.
+        /// </summary>
+        NoResponse
     }
 }

@@ -72,8 +72,8 @@ namespace PoINT.DORRODOR.Net
                     // Both device messages yield a Device here. MapMessageType also folds both
                     // into DeviceChanged, so a client cannot tell a list change from a single
                     // device change.
-                    case PoINT.Net.Enums.MessageType.DeviceChanged:
-                    case PoINT.Net.Enums.MessageType.DeviceListChanged:
+                    case PoINT.Net.Enums.MessageType.LoaderDataChanged:
+                    case PoINT.Net.Enums.MessageType.ConfigChanged:
                         obj = new Device((PoINT.Net.Device)_args.Element, SenderId);
                         break;
 
@@ -136,8 +136,8 @@ namespace PoINT.DORRODOR.Net
                     mt = MessageType.StatusChanged;
                     break;
 
-                case PoINT.Net.Enums.MessageType.DeviceChanged:
-                case PoINT.Net.Enums.MessageType.DeviceListChanged:
+                case PoINT.Net.Enums.MessageType.LoaderDataChanged:
+                case PoINT.Net.Enums.MessageType.ConfigChanged:
                     mt = MessageType.DeviceChanged;
                     break;
 
@@ -794,7 +794,7 @@ namespace PoINT.DORRODOR.Net
         {
             get
             {
-                return ((_defaultInfo.Flags & PoINT.Net.Flags.DefaultFlags.BURNProof) != 0);
+                return ((_defaultInfo.Flags & PoINT.Net.Flags.JobFlags.BurnProof) != 0);
             }
         }
 
@@ -802,7 +802,7 @@ namespace PoINT.DORRODOR.Net
         {
             get
             {
-                return ((_defaultInfo.Flags & PoINT.Net.Flags.DefaultFlags.FastMediaCheck) != 0);
+                return ((_defaultInfo.Flags & PoINT.Net.Flags.JobFlags.FastMediaCheck) != 0);
             }
         }
 
@@ -810,7 +810,7 @@ namespace PoINT.DORRODOR.Net
         {
             get
             {
-                return ((_defaultInfo.Flags & PoINT.Net.Flags.DefaultFlags.FullMediaCheck) != 0);
+                return ((_defaultInfo.Flags & PoINT.Net.Flags.JobFlags.FullMediaCheck) != 0);
             }
         }
 
@@ -818,7 +818,7 @@ namespace PoINT.DORRODOR.Net
         {
             get
             {
-                return ((_defaultInfo.Flags & PoINT.Net.Flags.DefaultFlags.Simulation) != 0);
+                return ((_defaultInfo.Flags & PoINT.Net.Flags.JobFlags.Simulation) != 0);
             }
         }
 
@@ -826,7 +826,7 @@ namespace PoINT.DORRODOR.Net
         {
             get
             {
-                return ((_defaultInfo.Flags & PoINT.Net.Flags.DefaultFlags.Verification) != 0);
+                return ((_defaultInfo.Flags & PoINT.Net.Flags.JobFlags.Verification) != 0);
             }
         }
 

@@ -23,8 +23,8 @@ namespace PoINT.DORRODOR.Net
 
                     if (null == remoteObject)
                     {
-                        Reporting.GetInstance().PostLogEntry(LogType.LogExternal, LogLevel.logError, (LogMessageId)
-                            LogMessageIds.MsgIdRegistrationServerNotFound,
+                        Reporting.GetInstance().PostLogEntry(LogType.Error, LogLevel.Error,
+                            LogMessageId.ErrorRegSvrConnectionFailed,
                             serverName.ToUpper());
                     }
                     else
@@ -35,7 +35,7 @@ namespace PoINT.DORRODOR.Net
                         {
                             if (string.IsNullOrEmpty(ticket.ServerName))
                             {
-                                Reporting.GetInstance().PostLogEntry(LogType.LogExternal, LogLevel.logWarning, 
+                                Reporting.GetInstance().PostLogEntry(LogType.Warning, LogLevel.Normal, 
                                     "The information retrieved from the Registration Server contains invalid data.");
                             }
                             else
@@ -47,7 +47,7 @@ namespace PoINT.DORRODOR.Net
                 }
                 catch (Exception e)
                 {
-                    Reporting.GetInstance().ReportExceptionAndRethrow((LogMessageId)LogMessageIds.MsgIdRegistrationServerNotFound,
+                    Reporting.GetInstance().ReportExceptionAndRethrow(LogMessageId.ErrorRegSvrConnectionFailed,
                         e, serverName.ToUpper());
                 }
             }

@@ -250,7 +250,7 @@ namespace PoINT.DORRODOR.Net
 
             if (e.GetType() == typeof(AuthenticationException))
             {
-                throw new PublisherException(PoINT.Net.Enums.ErrorCodes.LOCAL_ACCESS_DENIED); 
+                throw new PublisherException(PoINT.Net.Enums.ErrorCodes.AccessDenied); 
             }
 
             if (e.GetType() == typeof(InvalidCredentialException))
@@ -311,12 +311,12 @@ namespace PoINT.DORRODOR.Net
                 if (e.GetType() == typeof(RemotingException))
                 {
                     RemotingException rex = e as RemotingException;
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, ErrorReasonCode.NoConnection, rex, args);
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, ErrorReasonCode.NoConnection, rex, args);
                 }
                 else if (e.GetType() == typeof(SocketException))
                 {
                     SocketException sox = e as SocketException;
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, MapSocketErrorToReason(sox.SocketErrorCode), sox, args);
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, MapSocketErrorToReason(sox.SocketErrorCode), sox, args);
                 }
                 else if (e.GetType() == typeof(IOException))
                 {
@@ -332,7 +332,7 @@ namespace PoINT.DORRODOR.Net
                 else if (e.GetType() == typeof(AuthenticationException))
                 {
                     AuthenticationException ax = e as AuthenticationException;
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, ErrorReasonCode.AccessDenied, ax, args);
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, ErrorReasonCode.AccessDenied, ax, args);
                 }
                 else if (e.GetType() == typeof(PoINT.Net.PublisherException))
                 {
@@ -347,16 +347,16 @@ namespace PoINT.DORRODOR.Net
                         argsList.Add(px.ComputerName);
                     }
 
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, MapPublisherErrorToReason(px.ErrorCode), px, argsList.ToArray());
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, MapPublisherErrorToReason(px.ErrorCode), px, argsList.ToArray());
                 }
                 else if (e.GetType() == typeof(InvalidCastException))
                 {
                     // The caller's args are not passed on here, and neither is the exception.
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, MapPublisherErrorToReason(PoINT.Net.Enums.ErrorCodes.BAD_PROTOCOL));
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, MapPublisherErrorToReason(PoINT.Net.Enums.ErrorCodes.IncompatibleProtocol));
                 }
                 else
                 {
-                    PostLogEntry(LogType.System, LogLevel.Error, operation, e, args);
+                    PostLogEntry(LogType.Error, LogLevel.Error, operation, e, args);
                 }
                 
                 if (IsNetworkException(e))
@@ -389,61 +389,59 @@ namespace PoINT.DORRODOR.Net
 
             switch (errorCodes)
             {
-                case PoINT.Net.Enums.ErrorCodes.NO_ERROR:
+                case PoINT.Net.Enums.ErrorCodes.NotSet:
                     // no mapping
                     reasonCode = ErrorReasonCode.Unknown;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.GENERAL_FAILURE:
-                case PoINT.Net.Enums.ErrorCodes.NOT_SUPPORTED:
-                case PoINT.Net.Enums.ErrorCodes.NOT_IMPLEMENTED:
+                case PoINT.Net.Enums.ErrorCodes.Failure:
                     reasonCode = ErrorReasonCode.Unknown;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.COMMAND_NOT_ACCEPTED:
+                case PoINT.Net.Enums.ErrorCodes.Rejected:
                     reasonCode = ErrorReasonCode.OperationRejected;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.SERVER_IS_TERMINATING:
+                case PoINT.Net.Enums.ErrorCodes.Terminating:
                     reasonCode = ErrorReasonCode.ServerTerminating;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.SERVER_IS_STARTING:
+                case PoINT.Net.Enums.ErrorCodes.NotReady:
                     reasonCode = ErrorReasonCode.ServerNotReady;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.INTERNAL_ERROR:
+                case PoINT.Net.Enums.ErrorCodes.Internal:
                     reasonCode = ErrorReasonCode.Internal;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.NO_PERMISSION:
+                case PoINT.Net.Enums.ErrorCodes.NoPermission:
                     reasonCode = ErrorReasonCode.NoPermission;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.NO_LICENSE:
+                case PoINT.Net.Enums.ErrorCodes.NoLicense:
                     reasonCode = ErrorReasonCode.NoLicense;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.BAD_PROTOCOL:
+                case PoINT.Net.Enums.ErrorCodes.IncompatibleProtocol:
                     reasonCode = ErrorReasonCode.BadProtocol;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.BAD_MEDIA_MODE:
+                case PoINT.Net.Enums.ErrorCodes.MediaModeError:
                     reasonCode = ErrorReasonCode.BadMediaMode;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.BUSY:
+                case PoINT.Net.Enums.ErrorCodes.JobBusy:
                     reasonCode = ErrorReasonCode.Busy;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_NO_SERVER:
+                case PoINT.Net.Enums.ErrorCodes.NoSuitableServer:
                     reasonCode = ErrorReasonCode.NoServer;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_TRANSFER_FAILED:
+                case PoINT.Net.Enums.ErrorCodes.FileTransferFailed:
                     reasonCode = ErrorReasonCode.FileTransferFailed;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_ACCESS_DENIED:
+                case PoINT.Net.Enums.ErrorCodes.AccessDenied:
                     reasonCode = ErrorReasonCode.AccessDenied;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_OBJ_NOT_FOUND:
+                case PoINT.Net.Enums.ErrorCodes.JobNotFound:
                     reasonCode = ErrorReasonCode.JobNotFound;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_CLIENT_ID_FAIL:
+                case PoINT.Net.Enums.ErrorCodes.IdentificationFailed:
                     reasonCode = ErrorReasonCode.ClientIdentificationFailed;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_BAD_SERVER:
+                case PoINT.Net.Enums.ErrorCodes.BadServer:
                     reasonCode = ErrorReasonCode.BadServer;
                     break;
-                case PoINT.Net.Enums.ErrorCodes.LOCAL_BAD_PARAMETER:
+                case PoINT.Net.Enums.ErrorCodes.BadParam:
                     reasonCode = ErrorReasonCode.BadParam;
                     break;
                 default:

@@ -89,7 +89,7 @@ namespace PoINT.DORRODOR.Net
                             if (_serverProcess == null)
                             {
                                 // log some info
-                                Reporting.GetInstance().PostLogEntry(LogType.Info, LogLevel.Standard, "Starting PoINT Publisher NG - Server process. (Server Path: '{0}')", serverPath);
+                                Reporting.GetInstance().PostLogEntry(LogType.Info, LogLevel.Normal, "Starting PoINT Publisher NG - Server process. (Server Path: '{0}')", serverPath);
                                 _serverProcess = new Process();
                                 _serverProcess.StartInfo.FileName = serverPath;
 
@@ -100,7 +100,7 @@ namespace PoINT.DORRODOR.Net
                                 catch (Exception e)
                                 {
                                     // Start failures are only logged, not thrown.
-                                    Reporting.GetInstance().PostLogEntry(LogType.Warning, LogLevel.Verbose, "Starting the PoINT Publisher NG - Server process failed. {0}", e.Message);
+                                    Reporting.GetInstance().PostLogEntry(LogType.Warning, LogLevel.Full, "Starting the PoINT Publisher NG - Server process failed. {0}", e.Message);
                                 }
                             }
                         }

@@ -89,6 +89,10 @@ namespace PoINT.Net.Enums
         /// <summary>
         /// Internal error
         /// </summary>
-        Internal
+        Internal,
+        /// <summary>
+        /// The server belongs to a cluster; connect to the cluster server named in the exception
+        /// </summary>
+        ClusterServerAvailable
     }
 }
