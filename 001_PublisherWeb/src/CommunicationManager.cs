@@ -281,12 +281,12 @@ namespace Publisher.Web
                     Reporting.DebugWriteLogEntry("CommunicationManager", "Failed to connect. {0}", ex.Message);
                     // Transport failures are rethrown as a PublisherException with a network error
                     // code so callers handle one exception type.
-                    throw new PublisherException(ErrorCodes.NetworkingCommunicationFailure);
+                    throw new PublisherException(ErrorCodes.NoSuitableServer);
                 }
                 catch (SocketException ex)
                 {
                     Reporting.DebugWriteLogEntry("CommunicationManager", "Failed to connect. {0}", ex.Message);
-                    throw new PublisherException(ErrorCodes.NetworkingCommunicationFailure);
+                    throw new PublisherException(ErrorCodes.NoSuitableServer);
                 }
                 catch (PublisherException ex)
                 {
@@ -303,7 +303,7 @@ namespace Publisher.Web
                     {
                         Reporting.DebugWriteLogEntry("CommunicationManager", "- Inner Exception: {0}", ex.InnerException.Message);
                     }
-                    throw new PublisherException(ErrorCodes.NetworkingCommunicationFailure);
+                    throw new PublisherException(ErrorCodes.NoSuitableServer);
                 }
             }
             return connection;

@@ -112,7 +112,7 @@ namespace Publisher.Web
                     {
                         success = AvCommon.AvAuthorize(auth.GetByteArray());
                     }
-                    else if (err != avErr.avOK && err != avErr.avFailed)
+                    else if (err != avErr.AVE_NO_ERROR && err != avErr.AVE_INTERNAL)
                     {
                         success = false;
                     }
@@ -147,7 +147,7 @@ namespace Publisher.Web
                 throw new ArgumentNullException("m_imagePath");
             }
             
-            DataVolumeOptions dataVolumeOptions = new DataVolumeOptions(avVolFormat.avDataInterchangeFormat20);
+            DataVolumeOptions dataVolumeOptions = new DataVolumeOptions(avVolFormat.avVF_GENDATA);
 
             dataVolumeOptions.FileSystems = MapFileSystems(m_fileSystems);
             if (!string.IsNullOrEmpty(m_volumeName))
@@ -156,13 +156,13 @@ namespace Publisher.Web
             }
 
             ImageOptions imageOptions = new ImageOptions();
-            imageOptions.Type = avImageType.avISOImage;
+            imageOptions.Type = avImageType.avIT_Raw;
             // UInt32.MaxValue is passed for block size and, without a media item, for capacity.
             imageOptions.BlockSize = UInt32.MaxValue;
 
             if (m_mediaItem == null)
             {
-                imageOptions.MediaType = avMediaType.avCDMedium;
+                imageOptions.MediaType = avMediaType.avMT_CdR;
                 imageOptions.Capacity = UInt32.MaxValue;
             }
             else
@@ -194,20 +194,20 @@ namespace Publisher.Web
             avFileSystems avFS = 0;
             if ((fileSystems & FileSystems.ISO9660_1) > 0)
             {
-                avFS |= avFileSystems.avISO9660;
+                avFS |= avFileSystems.AV_VOFS_ISO;
             }
             if ((fileSystems & FileSystems.ISO9660_2) > 0)
             {
-                avFS |= avFileSystems.avISO9660EXT1;
+                avFS |= avFileSystems.AV_VOFS_JOLIET;
             }
             if ((fileSystems & FileSystems.UDF) > 0)
             {
-                avFS |= avFileSystems.avUDF;
+                avFS |= avFileSystems.AV_VOFS_UDF;
             }
             // An empty selection falls back to UDF so the volume always has a file system.
             if (avFS == 0)
             {
-                avFS = avFileSystems.avUDF;
+                avFS = avFileSystems.AV_VOFS_UDF;
             }
             return avFS;
         }

@@ -76,8 +76,8 @@ namespace Publisher.Web
 			// a print type is set, and the data file only when advanced printing reads it from a
 			// file.
 			productionJob.IsImageFileTemporary = true;
-			productionJob.IsPrintFileTemporary = (productionJob.PrintJob.Type != PoINT.Net.Enums.PrintType.PRINT_TYPE_NONE);
-			productionJob.IsDatFileTemporary = (productionJob.PrintJob.Type == PoINT.Net.Enums.PrintType.PRINT_TYPE_ADVANCED
+			productionJob.IsPrintFileTemporary = (productionJob.PrintJob.Type != PoINT.Net.Enums.PrintType.Off);
+			productionJob.IsDatFileTemporary = (productionJob.PrintJob.Type == PoINT.Net.Enums.PrintType.BarTender
 												&& productionJob.PrintJob.LabelData.IsOdbc == false
 												&& string.IsNullOrEmpty(productionJob.PrintJob.LabelData.Data.File) == false);
 
@@ -96,7 +96,7 @@ namespace Publisher.Web
 			if (string.IsNullOrEmpty(_printFilePath))
 			{
 				// No print job.
-				printJob.Type = PoINT.Net.Enums.PrintType.PRINT_TYPE_NONE;
+				printJob.Type = PoINT.Net.Enums.PrintType.Off;
 			}
 			else
 			{
@@ -140,7 +140,7 @@ namespace Publisher.Web
 							}
 
 							// Fill-in common data
-							printJob.Type = PoINT.Net.Enums.PrintType.PRINT_TYPE_ADVANCED;
+							printJob.Type = PoINT.Net.Enums.PrintType.BarTender;
 							// The serial number is set for advanced printing only.
 							printJob.LEStartSerialNumber = (ulong)_serialNumber;
 							break;
@@ -152,7 +152,7 @@ namespace Publisher.Web
 							printJob.UserDefinedData.Length = MapToUnsigned(_printFileLength);
 							printJob.UserDefinedData.User = _printFileOwner;
 							printJob.UserDefinedData.Computer = Environment.MachineName;
-							printJob.Type = PoINT.Net.Enums.PrintType.PRINT_TYPE_USER_DEFINED;
+							printJob.Type = PoINT.Net.Enums.PrintType.UserDefined;
 							break;
 						}
 					case ProductionJobPrintType.Raw:
@@ -162,11 +162,11 @@ namespace Publisher.Web
 							printJob.RawData.Length = MapToUnsigned(_printFileLength);
 							printJob.RawData.User = _printFileOwner;
 							printJob.RawData.Computer = Environment.MachineName;
-							printJob.Type = PoINT.Net.Enums.PrintType.PRINT_TYPE_RAW;
+							printJob.Type = PoINT.Net.Enums.PrintType.Raw;
 							break;
 						}
 					case ProductionJobPrintType.NotSet:
-						printJob.Type = PoINT.Net.Enums.PrintType.PRINT_TYPE_NONE;
+						printJob.Type = PoINT.Net.Enums.PrintType.Off;
 						break;
 				}
 			}
@@ -203,17 +203,17 @@ namespace Publisher.Web
 		private JobType GetJobType()
 		{
 			// Unknown job types fall back to image and print.
-			JobType jobType = JobType.JOB_TYPE_IMAGE_AND_PRINT;
+			JobType jobType = JobType.Toc;
 
 			switch (_type)
 			{
 				case ProductionJobType.Data:
 				case ProductionJobType.Image:
-					jobType = JobType.JOB_TYPE_IMAGE_AND_PRINT;
+					jobType = JobType.Toc;
 					break;
 
 				case ProductionJobType.Print:
-					jobType = JobType.JOB_TYPE_PRINT_ONLY;
+					jobType = JobType.Print;
 					break;
 			}
 
@@ -232,22 +232,22 @@ namespace Publisher.Web
 			// The verification mode is a bit set, so several verification flags can be combined.
 			if ((_flags & ProductionJobVerificationMode.Advanced) > 0)
 			{
-				jobFlags |= JobFlags.JOB_FLG_VERIFICATION_DRIVE_ENABLED;
+				jobFlags |= JobFlags.FullMediaCheck;
 			}
 
 			if ((_flags & ProductionJobVerificationMode.Complete) > 0)
 			{
-				jobFlags |= JobFlags.JOB_FLG_VERIFICATION_ENABLED;
+				jobFlags |= JobFlags.Verification;
 			}
 
 			if ((_flags & ProductionJobVerificationMode.Fast) > 0)
 			{
-				jobFlags |= JobFlags.JOB_FLG_VERIFICATION_ADVANCED_ENABLED;
+				jobFlags |= JobFlags.FastMediaCheck;
 			}
 
 			if (_outputBin == ProductionJobBinType.Sorter)
 			{
-				jobFlags |= JobFlags.JOB_FLG_USE_SORTER;
+				jobFlags |= JobFlags.UseSorter;
 			}
 
 			return jobFlags;

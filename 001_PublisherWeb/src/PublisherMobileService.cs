@@ -97,19 +97,19 @@ public class PublisherMobileService : System.Web.Services.WebService
         DeviceType type = DeviceType.Unknown;
         switch (autoloaderType)
         {
-            case AutoloaderType.DP_II:
+            case AutoloaderType.Primera_DP_II:
                 type = DeviceType.Primera_DP_II;
                 break;
-            case AutoloaderType.DP_PRO:
+            case AutoloaderType.Primera_DP_PRO:
                 type = DeviceType.Primera_DP_PRO;
                 break;
-            case AutoloaderType.DP_XR:
+            case AutoloaderType.Primera_DP_XR:
                 type = DeviceType.Primera_DP_XR;
                 break;
-            case AutoloaderType.DP_XRP:
+            case AutoloaderType.Primera_DP_XRP:
                 type = DeviceType.Primera_DP_XRP;
                 break;
-            case AutoloaderType.DP_PRO_XI:
+            case AutoloaderType.Primera_DP_PRO_XI:
                 type = DeviceType.Primera_DP_PRO_XI;
                 break;
             // Autoloader types not listed here are reported as Unknown.
@@ -180,35 +180,35 @@ public class PublisherMobileService : System.Web.Services.WebService
 
         switch (jobState)
         {
-            case JobState.Unknown :
+            case JobState.Virginal :
                 status = JobStatus.Unknown;
                 break;
             case JobState.Finished:
                 status = JobStatus.Finished;
                 break;
-            case JobState.Error:
+            case JobState.Failed:
                 status = JobStatus.Error;
                 break;
             case JobState.Standby :
                 status = JobStatus.Standby;
                 break;
-            case JobState.PreparingFormatting:
+            case JobState.FormatInPreparation:
                 status = JobStatus.PreparingFormatting;
                 break;
-            case JobState.Formatting:
+            case JobState.FormatInProgress:
                 status = JobStatus.Formatting;
                 break;
-            case JobState.Formatted:
+            case JobState.FormatComplete:
                 status = JobStatus.Formatted;
                 break;
-            case JobState.Recording:
+            case JobState.RecordingInProgress:
                 status = JobStatus.Recording;
                 break;
             // Pausing is reported to clients as RecordingStopped.
-            case JobState.Pausing:
+            case JobState.RecordingStopping:
                 status = JobStatus.RecordingStopped;
                 break;
-            case JobState.CleanUpPreparing:
+            case JobState.CleanUp:
                 status = JobStatus.CleanUp;
                 break;
             case JobState.CleanUpFailed :

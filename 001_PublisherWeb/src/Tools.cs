@@ -113,7 +113,7 @@ namespace Publisher.Web
 		/// <returns>A verification mode flag.</returns>
 		public static JobFlags GetVerficationModeFromList(DropDownList dropDownList)
 		{
-			JobFlags jobFlags = JobFlags.JOB_FLG_NONE;
+			JobFlags jobFlags = JobFlags.NotSet;
 
 			int verification;
 			if (Int32.TryParse(dropDownList.SelectedValue, out verification))
@@ -124,15 +124,15 @@ namespace Publisher.Web
 						break;
 
 					case VerificationModes.Verification:
-						jobFlags |= JobFlags.JOB_FLG_VERIFICATION_ENABLED;
+						jobFlags |= JobFlags.Verification;
 						break;
 
 					case VerificationModes.FastMediaCheck:
-						jobFlags |= JobFlags.JOB_FLG_VERIFICATION_ADVANCED_ENABLED;
+						jobFlags |= JobFlags.FastMediaCheck;
 						break;
 
 					case VerificationModes.FullMediaCheck:
-						jobFlags |= JobFlags.JOB_FLG_VERIFICATION_DRIVE_ENABLED;
+						jobFlags |= JobFlags.FullMediaCheck;
 						break;
 
 					default:
@@ -197,7 +197,7 @@ namespace Publisher.Web
                     {
                         // Only automatic and manual input bins describe loadable media; other bin
                         // types are skipped.
-                        if (bin != null && (bin.Type == BinTypes.BIN_TYPE_AUTO || bin.Type == BinTypes.BIN_TYPE_MANUAL))
+                        if (bin != null && (bin.Type == BinTypes.Import || bin.Type == BinTypes.ImportExport))
                         {
                             mediaTypeList.Add(bin.MediaType);
                         }
@@ -283,7 +283,7 @@ namespace Publisher.Web
 				{
 					foreach (Bin bin in unit.Device.Bins)
 					{
-						if (bin != null && bin.Type == BinTypes.BIN_TYPE_SORTER)
+						if (bin != null && bin.Type == BinTypes.Sorter)
 						{
 							bRes = true;
 							break;
@@ -311,7 +311,7 @@ namespace Publisher.Web
 				throw new ArgumentNullException("connection");
 			}
 			
-			JobFlags verificationMode = JobFlags.JOB_FLG_NONE;
+			JobFlags verificationMode = JobFlags.NotSet;
 
 			try
 			{

@@ -23,7 +23,7 @@ namespace ASP
 				chanProperties["port"] = 0;
 				chanProperties["timeout"] = 20000;
 				TcpChannel chan = new TcpChannel(chanProperties, null, chanSinkProvider);
-				ChannelServices.RegisterChannel(chan, true);
+				ChannelServices.RegisterChannel(chan, false);
 			}
 			catch (System.Runtime.Remoting.RemotingException)
 			{

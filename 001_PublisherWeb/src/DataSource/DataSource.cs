@@ -69,23 +69,23 @@ namespace Publisher.Web.DataSource
 			string statusString = Resources.Resource.MessageStatusUnknown;
 			switch (jobState)
 			{
-				case PoINT.Net.Enums.JobState.JOB_STATE_NOT_STARTED:
-				case PoINT.Net.Enums.JobState.JOB_STATE_INHIBITED:
+				case PoINT.Net.Enums.JobState.Virginal:
+				case PoINT.Net.Enums.JobState.Stopped:
 					statusString = Resources.Resource.MessageStatusStopped;
 					break;
-				case PoINT.Net.Enums.JobState.JOB_STATE_FINISHED:
+				case PoINT.Net.Enums.JobState.Finished:
 					statusString = Resources.Resource.MessageStatusFinished;
 					break;
-				case PoINT.Net.Enums.JobState.JOB_STATE_QUEUED:
+				case PoINT.Net.Enums.JobState.Standby:
 					statusString = Resources.Resource.MessageStatusQueued;
 					break;
-				case PoINT.Net.Enums.JobState.JOB_STATE_RUNNING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_FILLING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_PRINTING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_COPYING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_VERIFYING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_CUTTING:
-				case PoINT.Net.Enums.JobState.JOB_STATE_ABORTING:
+				case PoINT.Net.Enums.JobState.RecordingInProgress:
+				case PoINT.Net.Enums.JobState.FormatInPreparation:
+				case PoINT.Net.Enums.JobState.FormatInProgress:
+				case PoINT.Net.Enums.JobState.FormatComplete:
+				case PoINT.Net.Enums.JobState.CleanUp:
+				case PoINT.Net.Enums.JobState.RecordingStopping:
+				case PoINT.Net.Enums.JobState.RecordingAborting:
 					statusString = Resources.Resource.MessageStatusRunning;
 					break;
 			}
@@ -224,7 +224,7 @@ namespace Publisher.Web.DataSource
 		public void DeleteJob(int jobId)
 		{
 			// First, stop the job.
-			productionUnit.SetJobStatus(new int[] { jobId }, PoINT.Net.Enums.JobAction.JOB_ACTION_REMOVE);
+			productionUnit.SetJobStatus(new int[] { jobId }, PoINT.Net.Enums.JobAction.Stop);
 			// Then remove it.
 			productionUnit.RemoveJob(jobId);
 		}

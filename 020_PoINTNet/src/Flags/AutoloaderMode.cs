@@ -26,5 +26,9 @@ namespace PoINT.Net.Flags
         /// client to release it.
         /// </summary>
         Individual3To1		    = 0x00000010,	// Always overwrite on reject. Wait for client to release.
+
+        AutoloaderWithPrintingModuleStandardMapping = 0x00000020,
+
+        AutoloaderWithPrintingModulePrintThroughMapping = 0x00000040,
     }
 }

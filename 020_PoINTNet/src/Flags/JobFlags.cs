@@ -22,6 +22,8 @@ namespace PoINT.Net.Flags
 	/// Bits 0x20 to 0x80 are left unused, so a new flag placed there does not clash with these.
 	/// </summary>
 	UseSorter      = 0x100,
-        IsSplittable = 0x200
+        IsSplittable = 0x200,
+        JOB_FLG_USE_CACHE = 0x400,
+        JOB_FLG_DELETE_FILES = 0x800
     }
 }
