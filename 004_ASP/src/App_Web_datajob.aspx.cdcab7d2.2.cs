@@ -9,7 +9,7 @@ namespace ASP {
 
 
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
-    public class datajob_aspx : global::DataJob, System.Web.IHttpHandler {
+    public class datajob_aspx : global::ASP.DataJob, System.Web.IHttpHandler {
 
         /// <summary>
         /// These three statics are shared by every instance and filled once, on the first

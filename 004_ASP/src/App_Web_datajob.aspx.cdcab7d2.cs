@@ -180,7 +180,7 @@ namespace ASP {
                 job.OutputBin = (this.CheckBoxUseSorter.Checked ? Publisher.Web.ProductionJobBinType.Sorter : Publisher.Web.ProductionJobBinType.Default);
                 job.NumberOfCopies = int.Parse(this.TextBoxNumberOfCopies.Text);
                 // SetPrintFile must run before SetLabelData. SetLabelData only fills merge data
-                // when PrintType is LabelSetup, and only SetPrintFile sets PrintType.
+                // when PrintType is Advanced, and only SetPrintFile sets PrintType.
                 this.SetImageOptions(job);
                 this.SetPrintFile(job);
                 this.SetLabelData(job);
@@ -203,16 +203,16 @@ namespace ASP {
             }
             Publisher.Web.FileSystems fileSystems = Publisher.Web.FileSystems.Default;
             if (this.CheckBoxISO.Checked) {
-                fileSystems = (fileSystems | Publisher.Web.FileSystems.Iso9660);
+                fileSystems = (fileSystems | Publisher.Web.FileSystems.ISO9660_1);
             }
             if (this.CheckBoxJoliet.Checked) {
-                fileSystems = (fileSystems | Publisher.Web.FileSystems.Joliet);
+                fileSystems = (fileSystems | Publisher.Web.FileSystems.ISO9660_2);
             }
             if (this.CheckBoxUDF.Checked) {
-                fileSystems = (fileSystems | Publisher.Web.FileSystems.Udf);
+                fileSystems = (fileSystems | Publisher.Web.FileSystems.UDF);
             }
             if ((fileSystems == Publisher.Web.FileSystems.Default)) {
-                fileSystems = Publisher.Web.FileSystems.Udf;
+                fileSystems = Publisher.Web.FileSystems.UDF;
             }
             job.ImageOptions.FileSystems = fileSystems;
         }
@@ -223,34 +223,34 @@ namespace ASP {
         private static string GetMediaTypeName(Publisher.Web.MediaItem.MediaTypeName mediaTypeName) {
             string result = string.Empty;
             switch (mediaTypeName) {
-                    case Publisher.Web.MediaItem.MediaTypeName.CD_74_min:
+                    case Publisher.Web.MediaItem.MediaTypeName.CD74:
                     result = Resources.Resource.MediaType_CD74;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.CD_80_min:
+                case Publisher.Web.MediaItem.MediaTypeName.CD80:
                     result = Resources.Resource.MediaType_CD80;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.DVD_R_4_7_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.DVD_R_4_7GB:
                     result = Resources.Resource.MediaType_DVD_R_4_7GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.DVD_R_8_5_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.DVD_R_8_5GB:
                     result = Resources.Resource.MediaType_DVD_R_8_5GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.DVD_PLUS_R_4_7_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.DVD_PLUS_R_4_7GB:
                     result = Resources.Resource.MediaType_DVD_PLUS_R_4_7GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.DVD_PLUS_R_8_5_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.DVD_PLUS_R_8_5GB:
                     result = Resources.Resource.MediaType_DVD_PLUS_R_8_5GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.BD_R_25_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.BD_R_25GB:
                     result = Resources.Resource.MediaType_BD_R_25GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.BD_R_50_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.BD_R_50GB:
                     result = Resources.Resource.MediaType_BD_R_50GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.BD_RE_25_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.BD_RE_25GB:
                     result = Resources.Resource.MediaType_BD_RE_25GB;
                     break;
-                case Publisher.Web.MediaItem.MediaTypeName.BD_RE_50_gb:
+                case Publisher.Web.MediaItem.MediaTypeName.BD_RE_50GB:
                     result = Resources.Resource.MediaType_BD_RE_50GB;
                     break;
             }
@@ -290,15 +290,15 @@ namespace ASP {
         /// ticked but disabled because the server lacks advanced verification adds nothing.
         /// </summary>
         private Publisher.Web.ProductionJobVerificationMode GetSelectedVerificationMode() {
-            Publisher.Web.ProductionJobVerificationMode mode = Publisher.Web.ProductionJobVerificationMode.Disabled;
+            Publisher.Web.ProductionJobVerificationMode mode = Publisher.Web.ProductionJobVerificationMode.NotSet;
             if (this.CheckBoxVerification.Checked) {
-                mode = (mode | Publisher.Web.ProductionJobVerificationMode.Verification);
+                mode = (mode | Publisher.Web.ProductionJobVerificationMode.Complete);
             }
             if ((this.CheckBoxFastMediaCheck.Visible && (this.CheckBoxFastMediaCheck.Enabled && this.CheckBoxFastMediaCheck.Checked))) {
-                mode = (mode | Publisher.Web.ProductionJobVerificationMode.FastMediaScreen);
+                mode = (mode | Publisher.Web.ProductionJobVerificationMode.Fast);
             }
             if ((this.CheckBoxFullMediaCheck.Visible && (this.CheckBoxFullMediaCheck.Enabled && this.CheckBoxFullMediaCheck.Checked))) {
-                mode = (mode | Publisher.Web.ProductionJobVerificationMode.FullMediaScreen);
+                mode = (mode | Publisher.Web.ProductionJobVerificationMode.Advanced);
             }
             return mode;
         }
@@ -311,7 +311,7 @@ namespace ASP {
         /// </summary>
         private Publisher.Web.ProductionJobPrintType GetTypeByExtension(string printFile) {
             Publisher.Web.CommunicationManager communicationManager = (Application["CommunicationManager"] as Publisher.Web.CommunicationManager);
-            Publisher.Web.ProductionJobPrintType result = Publisher.Web.ProductionJobPrintType.NoPrinting;
+            Publisher.Web.ProductionJobPrintType result = Publisher.Web.ProductionJobPrintType.NotSet;
             if (!string.IsNullOrEmpty(printFile)) {
                 string extension = System.IO.Path.GetExtension(printFile);
                 if (!extension.StartsWith(".")) {
@@ -319,22 +319,22 @@ namespace ASP {
                 }
                 if (((string.Compare(extension, ".plf", true) == 0) 
                             || (string.Compare(extension, ".btw", true) == 0))) {
-                    result = Publisher.Web.ProductionJobPrintType.LabelSetup;
+                    result = Publisher.Web.ProductionJobPrintType.Advanced;
                 }
                 else {
                     if ((string.Compare(extension, ".prn", true) == 0)) {
-                        result = Publisher.Web.ProductionJobPrintType.PrintFile;
+                        result = Publisher.Web.ProductionJobPrintType.Raw;
                     }
                     else {
                         // Without a session connection or production units, unknown extensions
-                        // stay NoPrinting.
+                        // stay NotSet.
                         PoINT.Net.IConnection connection = communicationManager.GetConnectionForSession(Session.SessionID);
                         if (((connection != null) 
                                     && (connection.ProductionUnits != null))) {
                             System.Collections.Generic.List<string> suppPrExtensions = Publisher.Web.Tools.GetSupportedPrintExtensionsFromServer(connection);
                             foreach (string ext in suppPrExtensions) {
                                 if ((string.Compare(extension, ext, true) == 0)) {
-                                    result = Publisher.Web.ProductionJobPrintType.SupportedPrint;
+                                    result = Publisher.Web.ProductionJobPrintType.Custom;
                                     break;
                                 }
                             }
@@ -465,7 +465,7 @@ namespace ASP {
         /// </summary>
         private void SetLabelData(Publisher.Web.ProductionJob job) {
             if (((job != null) 
-                        && (job.PrintType == Publisher.Web.ProductionJobPrintType.LabelSetup))) {
+                        && (job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced))) {
                 if (this.RadioButtonDataFile.Checked) {
                     job.PrintDataOptions.DatFile.Path = this.TextBoxDataFile.Text;
                     job.PrintDataOptions.DatFile.Owner = Publisher.Web.Tools.GetUserNameWithoutDomain(System.Web.HttpContext.Current.User.Identity.Name);
@@ -483,7 +483,7 @@ namespace ASP {
                         job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.Odbc;
                     }
                     else {
-                        job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.NoData;
+                        job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.NotSet;
                     }
                 }
             }
@@ -526,7 +526,7 @@ namespace ASP {
                 string printFile = this.TextBoxPrintFile.Text;
                 if (!string.IsNullOrEmpty(printFile)) {
                     job.PrintType = this.GetTypeByExtension(printFile);
-                    if ((job.PrintType != Publisher.Web.ProductionJobPrintType.NoPrinting)) {
+                    if ((job.PrintType != Publisher.Web.ProductionJobPrintType.NotSet)) {
                         job.PrintFile = printFile;
                         job.PrintFileOwner = Publisher.Web.Tools.GetUserNameWithoutDomain(System.Web.HttpContext.Current.User.Identity.Name);
                         printOk = true;

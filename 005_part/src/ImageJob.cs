@@ -170,7 +170,7 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             job.ImagePath = TextBoxImageFile.Text;
             job.MediaType = GetSelectedMediaType();
             job.VerificationMode = GetSelectedVerificationMode();
-            job.OutputBin = (CheckBoxUseSorter.Checked) ? Publisher.Web.ProductionJobBinType.SorterBin : Publisher.Web.ProductionJobBinType.DefaultBin;
+            job.OutputBin = (CheckBoxUseSorter.Checked) ? Publisher.Web.ProductionJobBinType.Sorter : Publisher.Web.ProductionJobBinType.Default;
             // int.Parse cannot fail here because ValidateForm has already required a whole number
             // from 1 to 99 before GenerateJob is reached.
             job.NumberOfCopies = int.Parse(TextBoxNumberOfCopies.Text);
@@ -251,23 +251,23 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
     }
 
     private Publisher.Web.ProductionJobVerificationMode GetSelectedVerificationMode() {
-        // The options are flags, so each checked box ORs its bit onto NoVerification. For example,
+        // The options are flags, so each checked box ORs its bit onto NotSet. For example,
         // file verification plus fast check yields both bits together.
-        Publisher.Web.ProductionJobVerificationMode mode = Publisher.Web.ProductionJobVerificationMode.NoVerification;
+        Publisher.Web.ProductionJobVerificationMode mode = Publisher.Web.ProductionJobVerificationMode.NotSet;
         if (CheckBoxVerification.Checked) {
-            mode |= Publisher.Web.ProductionJobVerificationMode.FileVerification;
+            mode |= Publisher.Web.ProductionJobVerificationMode.Complete;
         }
         // A fast or full media check is added only when its box is visible and enabled. When the
         // server lacks advanced verification the boxes are disabled, so any posted checked state
         // is ignored.
         if (CheckBoxFastMediaCheck.Visible && CheckBoxFastMediaCheck.Enabled) {
             if (CheckBoxFastMediaCheck.Checked) {
-                mode |= Publisher.Web.ProductionJobVerificationMode.FastCheck;
+                mode |= Publisher.Web.ProductionJobVerificationMode.Fast;
             }
         }
         if (CheckBoxFullMediaCheck.Visible && CheckBoxFullMediaCheck.Enabled) {
             if (CheckBoxFullMediaCheck.Checked) {
-                mode |= Publisher.Web.ProductionJobVerificationMode.FullCheck;
+                mode |= Publisher.Web.ProductionJobVerificationMode.Advanced;
             }
         }
         return mode;
@@ -275,7 +275,7 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
 
     private Publisher.Web.ProductionJobPrintType GetTypeByExtension(string printFile) {
         Publisher.Web.CommunicationManager manager = Application["CommunicationManager"] as Publisher.Web.CommunicationManager;
-        Publisher.Web.ProductionJobPrintType type = Publisher.Web.ProductionJobPrintType.None;
+        Publisher.Web.ProductionJobPrintType type = Publisher.Web.ProductionJobPrintType.NotSet;
         if (!string.IsNullOrEmpty(printFile)) {
             string extension = System.IO.Path.GetExtension(printFile);
             // A name without an extension gives an empty string here, which becomes "." and
@@ -283,13 +283,13 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             if (!extension.StartsWith(".")) {
                 extension = "." + extension;
             }
-            // Maps extensions to print types: .plf and .btw give Standard, .prn gives FreeStyle,
-            // and any extension the server lists gives Advanced. Anything else stays None, and
+            // Maps extensions to print types: .plf and .btw give Advanced, .prn gives Raw,
+            // and any extension the server lists gives Custom. Anything else stays NotSet, and
             // SetPrintFile then drops the print file.
             if ((string.Compare(extension, ".plf", true) == 0) || (string.Compare(extension, ".btw", true) == 0)) {
-                type = Publisher.Web.ProductionJobPrintType.Standard;
+                type = Publisher.Web.ProductionJobPrintType.Advanced;
             } else if (string.Compare(extension, ".prn", true) == 0) {
-                type = Publisher.Web.ProductionJobPrintType.FreeStyle;
+                type = Publisher.Web.ProductionJobPrintType.Raw;
             } else {
                 PoINT.Net.IConnection connection = manager.GetConnectionForSession(Session.SessionID);
                 if (connection != null) {
@@ -297,7 +297,7 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
                     Publisher.Web.Tools.GetSupportedPrintExtensionsFromServer(connection);
                     foreach (string currentType in advancedList) {
                         if (string.Compare(extension, currentType, true) == 0) {
-                            type = Publisher.Web.ProductionJobPrintType.Advanced;
+                            type = Publisher.Web.ProductionJobPrintType.Custom;
                             break;
                         }
                     }
@@ -323,9 +323,9 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             PoINT.Net.Flags.JobFlags flags = Publisher.Web.Tools.GetDefaultVerificationOptions(connection);
             // The checkboxes start from the server's default job flags. A flag is treated as set
             // when its masked bits are non-zero.
-            CheckBoxVerification.Checked = ((flags & PoINT.Net.Flags.JobFlags.VALIDATE_DATA) > 0);
-            CheckBoxFastMediaCheck.Checked = ((flags & PoINT.Net.Flags.JobFlags.QUICK_CHECK) > 0);
-            CheckBoxFullMediaCheck.Checked = ((flags & PoINT.Net.Flags.JobFlags.FULL_CHECK) > 0);
+            CheckBoxVerification.Checked = ((flags & PoINT.Net.Flags.JobFlags.Verification) > 0);
+            CheckBoxFastMediaCheck.Checked = ((flags & PoINT.Net.Flags.JobFlags.FastMediaCheck) > 0);
+            CheckBoxFullMediaCheck.Checked = ((flags & PoINT.Net.Flags.JobFlags.FullMediaCheck) > 0);
         }
     }
 
@@ -334,7 +334,7 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
             bool sorterBinAvailable = Publisher.Web.Tools.IsSorterBinAvailable(connection);
             LabelUseSorter.Visible = sorterBinAvailable;
             CheckBoxUseSorter.Visible = sorterBinAvailable;
-            // A hidden sorter box is forced off, so GenerateJob always chooses DefaultBin when no
+            // A hidden sorter box is forced off, so GenerateJob always chooses Default when no
             // sorter bin exists.
             if (!sorterBinAvailable) {
                 CheckBoxUseSorter.Checked = false;
@@ -402,9 +402,9 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
 
     private void SetLabelData(Publisher.Web.ProductionJob job) {
         if (job != null) {
-            // Label data is attached only for Standard print files or embedded data. FreeStyle and
-            // Advanced jobs keep whatever data options the job starts with.
-            if ((job.PrintType == Publisher.Web.ProductionJobPrintType.Standard) ||
+            // Label data is attached only for Advanced print files or embedded data. Raw and
+            // Custom jobs keep whatever data options the job starts with.
+            if ((job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced) ||
                 CheckBoxUseEmbedded.Checked) {
                 if (RadioButtonDataFile.Checked) {
                     // With embedded data no data file path or owner is recorded, but the start
@@ -418,14 +418,14 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
                     // chosen.
                     job.PrintDataOptions.DatFile.StartRecord = int.Parse(TextBoxStartRecord.Text);
                     job.PrintDataOptions.DatFile.IncrementRecordNumbers = CheckBoxIncrement.Checked;
-                    job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.DataFile;
+                    job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.DatFile;
                 } else if (RadioButtonOdbc.Checked) {
                     job.PrintDataOptions.Odbc.QueryString = TextBoxOdbcQuery.Text;
                     job.PrintDataOptions.Odbc.UserName = TextBoxOdbcUserName.Text;
                     job.PrintDataOptions.Odbc.Password = TextBoxOdbcPassword.Text;
                     job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.Odbc;
                 } else {
-                    job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.None;
+                    job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.NotSet;
                 }
             }
         }
@@ -466,7 +466,7 @@ public class ImageJob : System.Web.UI.Page, System.Web.SessionState.IRequiresSes
                 string printFile = TextBoxPrintFile.Text;
                 if (!string.IsNullOrEmpty(printFile)) {
                     job.PrintType = GetTypeByExtension(printFile);
-                    if (job.PrintType != Publisher.Web.ProductionJobPrintType.None) {
+                    if (job.PrintType != Publisher.Web.ProductionJobPrintType.NotSet) {
                         // The print file and its owner are recorded only when the extension maps
                         // to a known print type.
                         job.PrintFile = printFile;

@@ -96,28 +96,28 @@ public partial class JobList : System.Web.UI.Page
         sb.Append(Resources.Resource.ErrorDeleteJobFailed);
         switch (errorCodes)
         {
-            case PoINT.Net.Enums.ErrorCodes.PubJobBusy:
+            case PoINT.Net.Enums.ErrorCodes.JobBusy:
                 sb.AppendFormat(" {0}", Resource.ErrorPubJobBusy);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubFailure:
+            case PoINT.Net.Enums.ErrorCodes.Failure:
                 sb.AppendFormat(" {0}", Resource.ErrorPubFailure);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubDeleteNotReady:
+            case PoINT.Net.Enums.ErrorCodes.NotReady:
                 sb.AppendFormat(" {0}", Resource.ErrorPubDeleteNotReady);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubNoServer:
+            case PoINT.Net.Enums.ErrorCodes.NoSuitableServer:
                 sb.AppendFormat(" {0}", Resource.ErrorPubNoServer);
                 break;           
-            case PoINT.Net.Enums.ErrorCodes.PubIncompatibleProtocol:
+            case PoINT.Net.Enums.ErrorCodes.IncompatibleProtocol:
                 sb.AppendFormat(" {0}", Resource.ErrorPubIncompatibleProtocol);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubRejected:
+            case PoINT.Net.Enums.ErrorCodes.Rejected:
                 sb.AppendFormat(" {0}", Resource.ErrorPubRejected);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubNoLicense:
+            case PoINT.Net.Enums.ErrorCodes.NoLicense:
                 sb.AppendFormat(" {0}", Resource.ErrorPubNoLicense);
                 break;
-            case PoINT.Net.Enums.ErrorCodes.PubNoPermission:
+            case PoINT.Net.Enums.ErrorCodes.NoPermission:
                 sb.AppendFormat(" {0}", Resource.ErrorPubNoPermission);
                 break;
             default:

@@ -171,52 +171,50 @@ public partial class Login : System.Web.UI.Page
     // Check received error code
     switch (errorCodes)
     {
-      case PoINT.Net.Enums.ErrorCodes.SSL_FAILURE:
+      case PoINT.Net.Enums.ErrorCodes.Failure:
 
         // Set message
         message = Resource.ErrorPubFailure;
 
         break;
 
-      case PoINT.Net.Enums.ErrorCodes.WSA_HOST_NOT_FOUND:
-      case PoINT.Net.Enums.ErrorCodes.TRANSPORT_BACKEND_ERROR:
+      case PoINT.Net.Enums.ErrorCodes.NoSuitableServer:
 
         // Set message
         message = Resource.ErrorPubNoServer;
 
         break;
 
-      case PoINT.Net.Enums.ErrorCodes.CONNMGR_INCOMPATIBLE_AO:
+      case PoINT.Net.Enums.ErrorCodes.IncompatibleProtocol:
 
         // Set message
         message = Resource.ErrorPubIncompatibleProtocol;
 
         break;
 
-      case PoINT.Net.Enums.ErrorCodes.USER_AUTHENTICATION_REJECTED:
+      case PoINT.Net.Enums.ErrorCodes.IdentificationFailed:
 
         // Set message
         message = Resource.ErrorPubRejected;
 
         break;
 
-      case PoINT.Net.Enums.ErrorCodes.LICENSE_EXCEED:
+      case PoINT.Net.Enums.ErrorCodes.NoLicense:
 
         // Set message
         message = Resource.ErrorPubNoLicense;
 
         break;
 
-      case PoINT.Net.Enums.ErrorCodes.NO_PERMISSION:
+      case PoINT.Net.Enums.ErrorCodes.NoPermission:
 
         // Set message
         message = Resource.ErrorPubLoginNoPermission;
 
         break;
 
-      // These timeout codes get a fixed English text instead of a localized resource string.
-      case PoINT.Net.Enums.ErrorCodes.FOLDERSTRUCTURE_SYNCHRONIZE_TIMEOUT:
-      case PoINT.Net.Enums.ErrorCodes.DOCUMENT_ADD_TIMEOUT:
+      // This code gets a fixed English text instead of a localized resource string.
+      case PoINT.Net.Enums.ErrorCodes.AccessDenied:
 
         // Set message
         message = "The access to the server has been denied.";

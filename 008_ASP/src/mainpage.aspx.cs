@@ -60,7 +60,7 @@ public partial class MainPage : Page, IRequiresSessionState
         var connection = communicationManager.GetConnectionForSession(Session.SessionID);
         var status = ServerState.Unknown;
         Bin[] binList = null;
-        AutoloaderMode autoloaderMode = AutoloaderMode.Unknown;
+        AutoloaderMode autoloaderMode = AutoloaderMode.NotSet;
 
         if (connection != null)
         {
@@ -203,14 +203,14 @@ public partial class MainPage : Page, IRequiresSessionState
             case ServerState.Unknown:
                 iconPath = "~/Images/LargeErrorIcon.png";
                 break;
-            case ServerState.NoError:
+            case ServerState.Normal:
                 iconPath = "~/Images/LargeNoError.png";
                 break;
-            case ServerState.Warning:
-            case ServerState.Pending:
+            case ServerState.MediaNotAvailable:
+            case ServerState.BinFullOrEmpty:
                 iconPath = "~/Images/LargeWarning.png";
                 break;
-            case ServerState.NotAvailable:
+            case ServerState.AutoloaderNotAvailable:
                 iconPath = "~/Images/LargeErrorIcon.png";
                 break;
             case ServerState.Stopped:
@@ -254,19 +254,19 @@ public partial class MainPage : Page, IRequiresSessionState
 
         switch (status)
         {
-            case ServerState.NotAvailable:
+            case ServerState.AutoloaderNotAvailable:
                 message = Resource.DeviceStatusNotAvailable;
                 break;
-            case ServerState.Pending:
+            case ServerState.BinFullOrEmpty:
                 message = Resource.DeviceStatusBinFullOrEmpty;
                 break;
             case ServerState.Error:
                 message = Resource.DeviceStatusError;
                 break;
-            case ServerState.Warning:
+            case ServerState.MediaNotAvailable:
                 message = Resource.DeviceStatusMediaNotAvailable;
                 break;
-            case ServerState.NoError:
+            case ServerState.Normal:
                 message = Resource.DeviceStatusNormal;
                 break;
             case ServerState.Stopped:
@@ -380,7 +380,7 @@ public partial class MainPage : Page, IRequiresSessionState
     private bool IsInputBin(BinTypes binTypes)
     {
         return 
-            ((binTypes & BinTypes.Input) == BinTypes.Input) || 
-            ((binTypes & BinTypes.DDP) == BinTypes.DDP);
+            ((binTypes & BinTypes.Import) == BinTypes.Import) || 
+            ((binTypes & BinTypes.ImportExport) == BinTypes.ImportExport);
     }
 }

@@ -234,9 +234,9 @@ public partial class PrintJob : System.Web.UI.Page
 
     private void SetLabelData(ProductionJob job)
     {
-        // Data file and query settings are ignored for Datacard and Onserver jobs, and for jobs
-        // whose print type is None. For those jobs DataType is left unset.
-        if (job != null && job.PrintType == ProductionJobPrintType.Leaflet)
+        // Data file and query settings are ignored for Raw and Custom jobs, and for jobs
+        // whose print type is NotSet. For those jobs DataType is left unset.
+        if (job != null && job.PrintType == ProductionJobPrintType.Advanced)
         {
             if (RadioButtonDataFile.Checked)
             {
@@ -247,7 +247,7 @@ public partial class PrintJob : System.Web.UI.Page
                 job.PrintDataOptions.DatFile.StartRecord = int.Parse(TextBoxStartRecord.Text);
                 job.PrintDataOptions.DatFile.IncrementRecordNumbers = CheckBoxIncrement.Checked;
 
-                job.PrintDataOptions.DataType = PrintDataType.Datfile;
+                job.PrintDataOptions.DataType = PrintDataType.DatFile;
             }
             else if (RadioButtonOdbc.Checked)
             {
@@ -259,7 +259,7 @@ public partial class PrintJob : System.Web.UI.Page
             }
             else
             {
-                job.PrintDataOptions.DataType = PrintDataType.None;
+                job.PrintDataOptions.DataType = PrintDataType.NotSet;
             }
         }
     }
@@ -275,7 +275,7 @@ public partial class PrintJob : System.Web.UI.Page
             if (!String.IsNullOrEmpty(printFile))
             {
                 job.PrintType = GetTypeByExtension(printFile);
-                if (job.PrintType != ProductionJobPrintType.None)
+                if (job.PrintType != ProductionJobPrintType.NotSet)
                 {
                     job.PrintFile = printFile;
                     job.PrintFileOwner = Tools.GetUserNameWithoutDomain(System.Web.HttpContext.Current.User.Identity.Name);
@@ -286,7 +286,7 @@ public partial class PrintJob : System.Web.UI.Page
             if (isPrintFileAvailable && CheckBoxSerialNumber.Checked)
             {
                 // The entered serial number is stored plus one, so entering 100 stores 101. The
-                // value is only set when the print file maps to a print type other than None.
+                // value is only set when the print file maps to a print type other than NotSet.
                 job.SerialNumber = long.Parse(TextBoxSerialNumber.Text) + 1;
             }
         }
@@ -363,7 +363,7 @@ public partial class PrintJob : System.Web.UI.Page
     private ProductionJobPrintType GetTypeByExtension(string printFile)
     {
         CommunicationManager communicationManager = Application["CommunicationManager"] as CommunicationManager;
-        ProductionJobPrintType type = ProductionJobPrintType.None;
+        ProductionJobPrintType type = ProductionJobPrintType.NotSet;
 
         if (!String.IsNullOrEmpty(printFile))
         {
@@ -374,15 +374,15 @@ public partial class PrintJob : System.Web.UI.Page
                 ext = "." + ext;
             }
 
-            // .plf and .btw both become Leaflet jobs. Only Leaflet jobs receive label data in
+            // .plf and .btw both become Advanced jobs. Only Advanced jobs receive label data in
             // SetLabelData.
             if (String.Compare(ext, ".plf", true) == 0 || String.Compare(ext, ".btw", true) == 0)
             {
-                type = ProductionJobPrintType.Leaflet;
+                type = ProductionJobPrintType.Advanced;
             }
             else if (String.Compare(ext, ".prn", true) == 0)
             {
-                type = ProductionJobPrintType.Datacard;
+                type = ProductionJobPrintType.Raw;
             }
             else
             {
@@ -397,7 +397,7 @@ public partial class PrintJob : System.Web.UI.Page
                     {
                         if (String.Compare(ext, supportedExtension, true) == 0)
                         {
-                            type = ProductionJobPrintType.Onserver;
+                            type = ProductionJobPrintType.Custom;
                             break;
                         }
                     }

@@ -117,31 +117,31 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
 
             switch (writeStatus)
             {
-                case Publisher.Web.WriteStatus.BadData:
+                case Publisher.Web.WriteStatus.ErrorBadBlock:
                     errorMessage = Resources.Resource.ErrorUploadBadBlock;
                     break;
 
-                case Publisher.Web.WriteStatus.DirNotFound:
+                case Publisher.Web.WriteStatus.ErrorDirectoryNotFound:
                     errorMessage = Resources.Resource.ErrorUploadDirectoryNotFound;
                     break;
 
-                case Publisher.Web.WriteStatus.Forbidden:
+                case Publisher.Web.WriteStatus.ErrorNoAccess:
                     errorMessage = Resources.Resource.ErrorUploadAccessDenied;
                     break;
 
-                case Publisher.Web.WriteStatus.FileFull:
+                case Publisher.Web.WriteStatus.ErrorNoSpace:
                     errorMessage = Resources.Resource.ErrorUploadNoSpace;
                     break;
 
-                case Publisher.Web.WriteStatus.FileMissing:
+                case Publisher.Web.WriteStatus.ErrorTargetFileMissing:
                     errorMessage = Resources.Resource.ErrorUploadTargetFileMissing;
                     break;
 
-                case Publisher.Web.WriteStatus.InvalidFileSignature:
+                case Publisher.Web.WriteStatus.ErrorUnknownFileSignature:
                     errorMessage = Resources.Resource.ErrorUploadInvalidFileSignature;
                     break;
 
-                case Publisher.Web.WriteStatus.NotAppend:
+                case Publisher.Web.WriteStatus.FileExists:
                     errorMessage = Resources.Resource.ErrorUploadFileExists;
                     break;
 				
@@ -151,7 +151,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
                 case Publisher.Web.WriteStatus.InProgress:
                     break;
 
-                case Publisher.Web.WriteStatus.Failed:
+                case Publisher.Web.WriteStatus.Error:
                 default:
                     break;
             }
@@ -208,7 +208,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
                 success = true;
                 // Image-request jobs build their image on the server from the upload. Other jobs
                 // use the uploaded image file directly.
-                if (job.Type == Publisher.Web.ProductionJobType.JobRequestImage)
+                if (job.Type == Publisher.Web.ProductionJobType.Data)
                 {
                     try
                     {
@@ -288,7 +288,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
     /// </summary>
     private void CreateImage(Publisher.Web.ProductionJob job)
     {
-        if (job.Type == Publisher.Web.ProductionJobType.JobRequestImage)
+        if (job.Type == Publisher.Web.ProductionJobType.Data)
         {
             Publisher.Web.FileManager pubFileManager = (Application.Get("FileManager") as Publisher.Web.FileManager);
             long fileId;
@@ -315,21 +315,21 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
                 // A header type not listed here leaves job.PrintType unchanged.
                 switch (header.PrintFileType)
                 {
-                    case PoINT.Tools.PrintFileType.None:
-                        job.PrintType = Publisher.Web.ProductionJobPrintType.NoPrint;
+                    case PoINT.Tools.PrintFileType.Unknown:
+                        job.PrintType = Publisher.Web.ProductionJobPrintType.NotSet;
                         break;
-                    case PoINT.Tools.PrintFileType.FormattedPrintAndData:
-                        job.PrintType = Publisher.Web.ProductionJobPrintType.FormattedPrintWithData;
+                    case PoINT.Tools.PrintFileType.BarTender:
+                        job.PrintType = Publisher.Web.ProductionJobPrintType.Advanced;
                         break;
-                    case PoINT.Tools.PrintFileType.FormattedPrint:
-                        job.PrintType = Publisher.Web.ProductionJobPrintType.FormattedPrint;
+                    case PoINT.Tools.PrintFileType.CommandLine:
+                        job.PrintType = Publisher.Web.ProductionJobPrintType.Custom;
                         break;
-                    case PoINT.Tools.PrintFileType.UnFormattedPrint:
-                        job.PrintType = Publisher.Web.ProductionJobPrintType.UnformattedPrint;
+                    case PoINT.Tools.PrintFileType.Raw:
+                        job.PrintType = Publisher.Web.ProductionJobPrintType.Raw;
                         break;
                 }
                 
-                if (job.PrintType != Publisher.Web.ProductionJobPrintType.NoPrint)
+                if (job.PrintType != Publisher.Web.ProductionJobPrintType.NotSet)
                 {
                     job.PrintFile = job.ImagePath;
                     job.PrintFileOffset = header.PrintFileOffset;
@@ -338,7 +338,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
 
                     // Data settings are taken from the header only when it names a data file.
                     // Otherwise the job's existing data options are kept.
-                    if ((job.PrintType == Publisher.Web.ProductionJobPrintType.FormattedPrintWithData) && 
+                    if ((job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced) && 
                         (!String.IsNullOrEmpty(header.DataFile)))
                     {
                         job.PrintDataOptions.DataType = Publisher.Web.PrintDataType.DatFile;
@@ -365,13 +365,13 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
 
         switch (errorCode)
         {
-            case avErr.avErrCBNoUid:
+            case avErr.AVE_NO_UID:
                 outputBuilder.AppendFormat(" {0}", Resources.Resource.ErrorNoUid);
                 break;
-            case avErr.avErrLicInvalidLicenseKey: 
+            case avErr.AVE_ILL_LICENSE_KEY: 
                 outputBuilder.AppendFormat(" {0}", Resources.Resource.ErrorInvalidLicenseKey);
                 break;
-            case avErr.avErrMBFull: 
+            case avErr.AVE_DISC_NO_SPACE: 
                 outputBuilder.AppendFormat(" {0}", Resources.Resource.ErrorDiscNoSpace);
                 break;
             default:
@@ -394,41 +394,37 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
 
         switch (errorCodes)
         {
-            case ErrorCodes.Failure: 
-            case ErrorCodes.FileCreateFailed: 
-            case ErrorCodes.FileIOError: 
-            case ErrorCodes.ImageCreateFailed:
-            case ErrorCodes.InvalidImageFormat:
-            case ErrorCodes.OSError:
-            case ErrorCodes.UnableToGetLock:
+            case ErrorCodes.FileTransferFailed: 
+            case ErrorCodes.BadParam:
+            case ErrorCodes.Internal:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(errorCodes.ToString()); 
                 break;
-            case ErrorCodes.Busy:
+            case ErrorCodes.JobBusy:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubJobBusy);
                 break;
-            case ErrorCodes.DeleteFailed:
+            case ErrorCodes.Failure:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubFailure);
                 break;
-            case ErrorCodes.DeleteNotReady:
+            case ErrorCodes.NotReady:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubDeleteNotReady);
                 break;
-            case ErrorCodes.FailureToConnect:
+            case ErrorCodes.NoSuitableServer:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubNoServer);
                 break;
-            case ErrorCodes.IncompatibleComm:
+            case ErrorCodes.IncompatibleProtocol:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubIncompatibleProtocol);
                 break;
-            case ErrorCodes.JobRejected:
+            case ErrorCodes.Rejected:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubRejected);
                 break;
-            case ErrorCodes.Licensing:
+            case ErrorCodes.NoLicense:
                 if (outputBuilder.Length > 0) { outputBuilder.Append(" "); }
                 outputBuilder.Append(Resources.Resource.ErrorPubNoLicense);
                 break;
@@ -573,7 +569,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
         {
             success = false;
         }
-        else if (job.PrintType == Publisher.Web.ProductionJobPrintType.FormattedPrintWithData)
+        else if (job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced)
         {
             if ((job.PrintDataOptions.DataType == Publisher.Web.PrintDataType.DatFile) &&
                 (!String.IsNullOrEmpty(job.PrintDataOptions.DatFile.Path)))
@@ -639,7 +635,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
         {
             success = false;
         }
-        else if (job.PrintType != Publisher.Web.ProductionJobPrintType.NoPrint)
+        else if (job.PrintType != Publisher.Web.ProductionJobPrintType.NotSet)
         {
             if (!String.IsNullOrEmpty(job.PrintFile))
             {
@@ -673,7 +669,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
 
         if (job != null)
         {
-            if (job.Type == Publisher.Web.ProductionJobType.JobRequestImage)
+            if (job.Type == Publisher.Web.ProductionJobType.Data)
             {
                 this.HiddenFieldIsDataUpload.Value = "1";
             }
@@ -688,14 +684,14 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
                 this.PanelImage.Visible = true;
             }
 
-            if (job.PrintType != Publisher.Web.ProductionJobPrintType.NoPrint)
+            if (job.PrintType != Publisher.Web.ProductionJobPrintType.NotSet)
             {
                 if (!String.IsNullOrEmpty(job.PrintFile))
                 {
                     this.TextBoxPrintFile.Text = job.PrintFile;
                     this.PanelPrint.Visible = true;
                 }
-                if ((job.PrintType == Publisher.Web.ProductionJobPrintType.FormattedPrintWithData) && 
+                if ((job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced) && 
                     (job.PrintDataOptions.DataType == Publisher.Web.PrintDataType.DatFile) &&
                     (!String.IsNullOrEmpty(job.PrintDataOptions.DatFile.Path)))
                 {
@@ -732,7 +728,7 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
             {
                 SetFileStatusToCommitted(Session.SessionID, HiddenFieldImageUploadId.Value);
             }
-            if (job.PrintType == Publisher.Web.ProductionJobPrintType.FormattedPrintWithData)
+            if (job.PrintType == Publisher.Web.ProductionJobPrintType.Advanced)
             {
                 if ((!String.IsNullOrEmpty(job.PrintFile)) && (!String.IsNullOrEmpty(this.HiddenFieldPrintUploadId.Value)))
                 {
@@ -745,14 +741,14 @@ public partial class Upload : System.Web.UI.Page, System.Web.SessionState.IRequi
                     SetFileStatusToCommitted(Session.SessionID, HiddenFieldDatUploadId.Value);
                 }
             }
-            else if (job.PrintType == Publisher.Web.ProductionJobPrintType.FormattedPrint)
+            else if (job.PrintType == Publisher.Web.ProductionJobPrintType.Custom)
             {
                 if ((!String.IsNullOrEmpty(job.PrintFile)) && (!String.IsNullOrEmpty(this.HiddenFieldPrintUploadId.Value)))
                 {
                     SetFileStatusToCommitted(Session.SessionID, HiddenFieldPrintUploadId.Value);
                 }
             }
-            else if (job.PrintType == Publisher.Web.ProductionJobPrintType.UnformattedPrint)
+            else if (job.PrintType == Publisher.Web.ProductionJobPrintType.Raw)
             {
                 if ((!String.IsNullOrEmpty(job.PrintFile)) && (!String.IsNullOrEmpty(this.HiddenFieldPrintUploadId.Value)))
                 {
