@@ -1,0 +1,58 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Channels;
+using System.Runtime.Remoting.Channels.Tcp;
+using System.Runtime.Serialization.Formatters;
+
+namespace PoINT.DORRODOR.Net.Tests
+{
+  // Remoting on loopback: a free port, a server channel bound to one loopback address, and the
+  // registration service (048) hosted here as its remoting configuration hosts it, on its own server list.
+  internal static class Loopback
+  {
+    private static readonly Assembly RegSvc = Assembly.Load("RegSvc");
+
+    public static int FreePort()
+    {
+      TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+      listener.Start();
+      int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+      listener.Stop();
+      return port;
+    }
+
+    public static TcpChannel Listen(string address, int port)
+    {
+      IDictionary props = new Hashtable();
+      props["name"] = "test " + address + ":" + port;
+      props["port"] = port;
+      props["bindTo"] = address;
+      BinaryServerFormatterSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider();
+      serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+      TcpChannel channel = new TcpChannel(props, null, serverSinkProvider);
+      ChannelServices.RegisterChannel(channel, false);
+      return channel;
+    }
+
+    public static void ServeRegistration(string dir, string serverInstances)
+    {
+      string file = Path.Combine(dir, "ServerInstanceFile.xml");
+      File.WriteAllText(file, "<?xml version=\"1.0\"?><ServerList xmlns=\"http://tempuri.org/CommSvcAssociationSchema.xsd\">"
+        + serverInstances + "</ServerList>");
+      SetStatic("PoINT.RegSvc.Configuration", "_configFilePath", file);
+      SetStatic("PoINT.RegSvc.CommSvcServerList", "_commSvcServerList", null);
+      RemotingServices.Marshal((MarshalByRefObject)Activator.CreateInstance(RegSvc.GetType("PoINT.RegSvc.ClientListQuery", true), true),
+        "ClientQueryInterface.rem");
+    }
+
+    private static void SetStatic(string type, string field, object value)
+    {
+      RegSvc.GetType(type, true).GetField(field, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, value);
+    }
+  }
+}
