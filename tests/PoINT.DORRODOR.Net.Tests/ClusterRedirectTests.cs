@@ -22,15 +22,17 @@ namespace PoINT.DORRODOR.Net.Tests
     private readonly string dir = Path.Combine(Path.GetTempPath(), "dorrodor-" + Guid.NewGuid().ToString("N"));
     private readonly int port = Loopback.FreePort();
     private readonly List<ClientLogEventArgs> log = new List<ClientLogEventArgs>();
-    private TcpChannel memberChannel;
+    private readonly TestServer member = new TestServer();
+    private MarshalByRefObject registration;
     private AppDomain clusterDomain;
 
     public void Dispose()
     {
       if (clusterDomain != null)
         AppDomain.Unload(clusterDomain);
-      if (memberChannel != null)
-        ChannelServices.UnregisterChannel(memberChannel);
+      if (registration != null)
+        RemotingServices.Disconnect(registration);
+      member.Stop();
       Directory.Delete(dir, true);
     }
 
@@ -38,49 +40,47 @@ namespace PoINT.DORRODOR.Net.Tests
     public void AClusterMemberSendsTheClientOnToTheClusterServer()
     {
       Directory.CreateDirectory(dir);
-      memberChannel = Loopback.Listen(MemberAddress, port);
-      Loopback.ServeRegistration(dir, "<ServerInstance Name=\"" + MemberAddress + "\" PortNumber=\"" + port + "\" />");
-      RemotingServices.Marshal(new MemberServer(), "Server.rem");
+      registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"" + MemberAddress + "\" PortNumber=\"" + port + "\" />");
+      member.Listen(MemberAddress, port, ClusterAddress);
 
       clusterDomain = AppDomain.CreateDomain("cluster", null, AppDomain.CurrentDomain.SetupInformation);
-      ClusterServer cluster = (ClusterServer)clusterDomain.CreateInstanceAndUnwrap(typeof(ClusterServer).Assembly.FullName, typeof(ClusterServer).FullName);
-      cluster.Listen(ClusterAddress, port);
+      TestServer cluster = (TestServer)clusterDomain.CreateInstanceAndUnwrap(typeof(TestServer).Assembly.FullName, typeof(TestServer).FullName);
+      cluster.Listen(ClusterAddress, port, null);
 
       using (ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate(object sender, ClientLogEventArgs args) { lock (log) log.Add(args); }, false))
       {
         client.SelectRegistrationServer(MemberAddress, port);
 
+        Assert.Equal(0, member.Connections);
         Assert.Equal(1, cluster.Connections);
         ClientLogEventArgs redirect = log.Find(e => e.LogId == LogMessageId.ErrorCreateConnectionRedirect);
         Assert.Equal(new object[] { MemberAddress, ClusterAddress }, redirect.Arguments);
       }
     }
-
-    private sealed class MemberServer : MarshalByRefObject, ICommunicationServer
-    {
-      public IConnection GetConnection(int processId)
-      {
-        throw new PoINT.Net.PublisherException(ErrorCodes.ClusterServerAvailable, ClusterAddress);
-      }
-
-      public IConnection GetConnection(string clientAddress, int processId) { throw new NotSupportedException(); }
-      public IConnection GetConnection(int clientProcessID, bool isClusterServerConnecting) { throw new NotSupportedException(); }
-      public PoINT.Net.ServerInfo ServerInfo { get { throw new NotSupportedException(); } }
-      public string TempFilePathOnServer { get { throw new NotSupportedException(); } }
-      public string ServerPath { get { throw new NotSupportedException(); } }
-      public void SetClusterServer(string computerName, bool isClusterServer) { throw new NotSupportedException(); }
-    }
   }
 
-  // The cluster server in its own AppDomain: it hands out connections that carry no units and no notifications.
-  public sealed class ClusterServer : MarshalByRefObject, ICommunicationServer
+  // A Communication Server as the client sees it: a cluster member names its cluster server and
+  // refuses; any other hands out connections that carry no units and no notifications.
+  public sealed class TestServer : MarshalByRefObject, ICommunicationServer
   {
+    private string clusterServer;
     private int connections;
+    private TcpChannel channel;
 
-    public void Listen(string address, int port)
+    public void Listen(string address, int port, string clusterServer)
     {
-      Loopback.Listen(address, port);
+      this.clusterServer = clusterServer;
+      channel = Loopback.Listen(address, port);
       RemotingServices.Marshal(this, "Server.rem");
+    }
+
+    public void Stop()
+    {
+      if (channel != null)
+      {
+        RemotingServices.Disconnect(this);
+        ChannelServices.UnregisterChannel(channel);
+      }
     }
 
     public int Connections
@@ -90,6 +90,8 @@ namespace PoINT.DORRODOR.Net.Tests
 
     public IConnection GetConnection(int processId)
     {
+      if (clusterServer != null)
+        throw new PoINT.Net.PublisherException(ErrorCodes.ClusterServerAvailable, clusterServer);
       Interlocked.Increment(ref connections);
       return new IdleConnection();
     }

@@ -39,15 +39,16 @@ namespace PoINT.DORRODOR.Net.Tests
       return channel;
     }
 
-    public static void ServeRegistration(string dir, string serverInstances)
+    public static MarshalByRefObject ServeRegistration(string dir, string serverInstances)
     {
       string file = Path.Combine(dir, "ServerInstanceFile.xml");
       File.WriteAllText(file, "<?xml version=\"1.0\"?><ServerList xmlns=\"http://tempuri.org/CommSvcAssociationSchema.xsd\">"
         + serverInstances + "</ServerList>");
       SetStatic("PoINT.RegSvc.Configuration", "_configFilePath", file);
       SetStatic("PoINT.RegSvc.CommSvcServerList", "_commSvcServerList", null);
-      RemotingServices.Marshal((MarshalByRefObject)Activator.CreateInstance(RegSvc.GetType("PoINT.RegSvc.ClientListQuery", true), true),
-        "ClientQueryInterface.rem");
+      MarshalByRefObject query = (MarshalByRefObject)Activator.CreateInstance(RegSvc.GetType("PoINT.RegSvc.ClientListQuery", true), true);
+      RemotingServices.Marshal(query, "ClientQueryInterface.rem");
+      return query;
     }
 
     private static void SetStatic(string type, string field, object value)
