@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Publisher.Communication;
 using System.Xml.XPath;
 using static PoINT.IO.File;
 using PoINT.DORRODOR.Net;
