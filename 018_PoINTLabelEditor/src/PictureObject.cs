@@ -59,7 +59,8 @@ namespace PoINT.LabelEditor
 						// the data can't be decoded: there is no preview
 					}
 				}
-				return preview;
+				// A copy the caller owns: the renderer disposes the image it has drawn.
+				return (preview != null) ? new Bitmap(preview) : null;
 			}
 		}
 

@@ -139,7 +139,15 @@ namespace PoINT.LabelEditor.Core
             {
                 PrinterSettings printerSettings = new PrinterSettings();
 
-                printerSettings.PrinterName = printerName;
+                // Mono throws while it loads the settings of a printer it does not know; the name
+                // is set by then, so IsValid below reports it.
+                try
+                {
+                    printerSettings.PrinterName = printerName;
+                }
+                catch (System.NullReferenceException)
+                {
+                }
 				if (!printerSettings.IsValid)		// no such printer
 				{
 					// An unknown printer is dropped in both modes, but it counts as an error only
@@ -370,7 +378,8 @@ namespace PoINT.LabelEditor.Core
 		{
 			bool isSwitch = false;
 			
-			if (arg.Length >= 2)
+			// An argument holding a second '/' is a path, as an absolute one on Mono ("/tmp/a.plf").
+			if ((arg.Length >= 2) && (arg.IndexOf('/', 1) == -1))
 			{
 				foreach(string token in switchTokens)
 				{
