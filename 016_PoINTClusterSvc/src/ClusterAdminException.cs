@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.Serialization;
 
 namespace PoINT.ClusterSvc
 {
@@ -6,6 +7,7 @@ namespace PoINT.ClusterSvc
     /// Raised when an admin call is refused; the reason is carried in ErrorCode rather than in the
     /// message.
     /// </summary>
+    [Serializable]
     public class ClusterAdminException : Exception
     {
         private ErrorCode _errorCode; 
@@ -13,6 +15,22 @@ namespace PoINT.ClusterSvc
         public ClusterAdminException(ErrorCode errorCode)
         {
             _errorCode = errorCode;
+        }
+
+        // The ClusterAdminException constructor is needed for serialization when an 
+        // exception propagates from a remoting server to the client. 
+        public ClusterAdminException(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            // info is assumed to be not null
+            _errorCode = (ErrorCode) info.GetUInt32("_errorCode");
+        }
+
+        // This method is called when serializing error code number 
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            // info is assumed to be not null
+            base.GetObjectData(info, context);
+            info.AddValue("_errorCode", _errorCode);
         }
 
         public ErrorCode ErrorCode

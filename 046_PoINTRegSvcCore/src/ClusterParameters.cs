@@ -1,4 +1,5 @@
 using System;
+using FailoverReasons = PoINT.ClusterSvc.FailoverReasons;
 
 namespace PoINT.RegSvc.Core
 {

@@ -19,6 +19,11 @@ namespace PoINT.RegSvc.Core
         const string REMOTE_ADMIN_GUI_OBJECT_NAME = "ClusterSvcAdmin.rem";
 
         /// <summary>
+        /// The port the cluster service listens on.
+        /// </summary>
+        private static int _portNumber = 8089;
+
+        /// <summary>
         /// Private constructor. The class provides only static methods.
         /// </summary>
         private ClusterSvcClient()
@@ -164,7 +169,7 @@ namespace PoINT.RegSvc.Core
         {
             // The cluster service is always contacted on the local machine.
             return (IClusterSvcAdmin)RemotingTools.GetObject("localhost", 
-                8089, 
+                _portNumber, 
                 REMOTE_ADMIN_GUI_OBJECT_NAME, typeof(IClusterSvcAdmin));
         }
     }

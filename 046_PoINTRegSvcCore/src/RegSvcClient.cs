@@ -9,6 +9,10 @@ namespace PoINT.RegSvc.Core
 {
     internal class RegSvcClient
     {
+        /// <summary>
+        /// The port of the registration service, 8090 as in its remoting configuration.
+        /// </summary>
+        private static int _portNumber = 8090;
 
         private RegSvcClient()
         {
@@ -155,7 +159,7 @@ namespace PoINT.RegSvc.Core
             // The registration service is reached on the local machine, port 8090, under this
             // fixed object name.
             return (IRegSvcGUIQuery)RemotingTools.GetObject("localhost", 
-                8090, 
+                _portNumber, 
                 "RegSvcGUIQueryInterface.rem",
                 typeof(IRegSvcGUIQuery));
         }
