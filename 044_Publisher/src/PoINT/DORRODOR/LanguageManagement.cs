@@ -110,6 +110,9 @@ namespace PoINT.DORRODOR
             SupportedLanguages language = SupportedLanguages.English;
 
             string languageToken = LanguageManagement.GetLanguageTokenFromRegistry();
+#if !NO_PUBLISHER_SETTINGS
+            // DiscReader and RegSvcAdmin link this file without the Publisher's client settings
+            // (they define NO_PUBLISHER_SETTINGS), so for them the registry alone decides.
             if (string.IsNullOrEmpty(languageToken))
             {
                 // The application settings are consulted only when both registry hives give
@@ -120,6 +123,7 @@ namespace PoINT.DORRODOR
                     languageToken = commonAppSettings.Language;
                 }
             }
+#endif
 
             if (!string.IsNullOrEmpty(languageToken))
             {
