@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using PoINT.LogViewer;
 using Publisher.DiscReader;
 using PoINT.Resources;
+using MessageType = PoINT.Resources.MessageType;
 using System.IO;
 
 namespace DiscReader
@@ -200,9 +201,9 @@ namespace DiscReader
             string discLogPath = args.DestinationPath;
 
             // Make sure there is no trailing backslash if this is a disc tree (trailing backslash leads to an exception)
-            if (args.DestinationPath.EndsWith(@"\"))
+            if (args.DestinationPath.EndsWith(Path.DirectorySeparatorChar.ToString()))
             {
-                discLogPath = args.DestinationPath.Remove(args.DestinationPath.LastIndexOf(@"\"));
+                discLogPath = args.DestinationPath.Remove(args.DestinationPath.LastIndexOf(Path.DirectorySeparatorChar));
             }
 
             // Remove internal path specification from disc image file path because this would lead to a different disc log path for every disc image
@@ -210,7 +211,7 @@ namespace DiscReader
             {
                 // For images this removes everything from the last backslash on. A destination
                 // with no backslash would make LastIndexOf return -1, and Remove(-1) would throw.
-                discLogPath = discLogPath.Remove(discLogPath.LastIndexOf(@"\"));
+                discLogPath = discLogPath.Remove(discLogPath.LastIndexOf(Path.DirectorySeparatorChar));
             }
 
             discLogPath += ".log";

@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using PoINT.Controls;
+using PoINT.DORRODOR;
 using Publisher.DiscReader;
 using DiscReader.Properties;
 
