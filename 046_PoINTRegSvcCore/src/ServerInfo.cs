@@ -1,5 +1,3 @@
-using System;
-
 namespace PoINT.RegSvc.Core
 {
     /// <summary>
