@@ -118,32 +118,32 @@ namespace dllsdk
             switch (e)
             {
                 case PjlErr.PJL_ERR_NO_ERROR:
-                    n = SdkErrorCode.SUCCESSFUL;
+                    n = SdkErrorCode.NoError;
                     break;
-                // These three internal codes all reach the client as OUT_OF_MEMORY.
+                // These three internal codes all reach the client as InternalError.
                 case PjlErr.PJL_ERR_INT_INTERNAL:
                 case PjlErr.PJL_ERR_FILE_TOO_LARGE:
                 case PjlErr.PJL_ERR_INT_PREMATURE:
-                    n = SdkErrorCode.OUT_OF_MEMORY;
+                    n = SdkErrorCode.InternalError;
                     break;
                 case PjlErr.PJL_ERR_INVALID_DEVICE:
-                    n = SdkErrorCode.INVALID_DEVICE;
+                    n = SdkErrorCode.InvalidDevice;
                     break;
                 case PjlErr.PJL_ERR_OPEN_DATAFILE:
-                    n = SdkErrorCode.OPEN_PRINT_FILE_FAILED;
+                    n = SdkErrorCode.SourceDataNotFound;
                     break;
                 case PjlErr.PJL_ERR_READ_DATAFILE:
-                    n = SdkErrorCode.READ_PRINT_FILE_FAILED;
+                    n = SdkErrorCode.IOError;
                     break;
                 case PjlErr.PJL_ERR_JOB_EXISTS:
-                    n = SdkErrorCode.JOB_EXISTS;
+                    n = SdkErrorCode.JobExists;
                     break;
                 case PjlErr.PJL_ERR_INVALID_ARGS:
-                    n = SdkErrorCode.INVALID_ARGS;
+                    n = SdkErrorCode.InvalidArguments;
                     break;
-                // Any code not listed, including new native codes, becomes FAILURE.
+                // Any code not listed, including new native codes, becomes InternalError.
                 default:
-                    n = SdkErrorCode.FAILURE;
+                    n = SdkErrorCode.InternalError;
                     break;
             }
             return n;
@@ -188,7 +188,7 @@ namespace dllsdk
             {
                 // An unknown job is logged and then thrown, so callers must pass a job that is
                 // still linked.
-                WriteLogEntry(LogType.ERROR_MSG, "SdkManager::RemoveJob(): Cannot find SDK Job");
+                WriteLogEntry(LogType.Error, "SdkManager::RemoveJob(): Cannot find SDK Job");
                 throw new Exception("Cannot identify job");
             }
         }
@@ -201,11 +201,11 @@ namespace dllsdk
             SdkLogEventArgs t;
 
             // The message travels as the single element of the argument array; level and id are
-            // always PRODUCTION and MESSAGE.
+            // always Normal and StringParameter.
             object[] p = new object[1];
 
             p[0] = n;
-            t = new SdkLogEventArgs(e, LogLevel.PRODUCTION, LogId.MESSAGE, p);
+            t = new SdkLogEventArgs(e, LogLevel.Normal, LogId.StringParameter, p);
             raise_LogEntryGenerated(this, t);
         }
         //
@@ -274,18 +274,18 @@ namespace dllsdk
         
         PrintType TocPrintFileType2PrintJobType(PrintFileType pfType)
         {
-            // Any file type other than the three listed maps to LARGE_FILE.
-            PrintType n = PrintType.LARGE_FILE;
+            // Any file type other than the three listed maps to Off.
+            PrintType n = PrintType.Off;
             switch (pfType)
             {
                 case PrintFileType.PF_TYPE1:
-                    n = PrintType.RAW;
+                    n = PrintType.Raw;
                     break;
                 case PrintFileType.PF_TYPE2:
-                    n = PrintType.BT_LABEL;
+                    n = PrintType.Advanced;
                     break;
                 case PrintFileType.PF_TYPE3:
-                    n = PrintType.P3;
+                    n = PrintType.UserDefined;
                     break;
             }
             return n;
@@ -293,8 +293,8 @@ namespace dllsdk
 
         private unsafe void CopyStati2CJobDef(PoINT.DORRODOR.Net.Job job, CJobDef* pJ)
         {
-            // An UNINITIALIZED managed progress leaves the native progress as it was.
-            if (job.Progress != Progress.UNINITIALIZED)
+            // A New managed progress leaves the native progress as it was.
+            if (job.Progress != Progress.New)
             {
                 pJ->progress = (int)NativeMethods.MapToJobDefProgress(job.Progress);
             }
@@ -327,11 +327,11 @@ namespace dllsdk
             }
             catch(ArgumentException ae)
             {
-                WriteLogEntry( LogType.ERROR_MSG, ae.Message) ;
+                WriteLogEntry( LogType.Error, ae.Message) ;
             }
             catch(Exception e)
             {
-                WriteLogEntry(LogType.ERROR_MSG, e.Message);
+                WriteLogEntry(LogType.Error, e.Message);
             }
         }
 
@@ -342,13 +342,13 @@ namespace dllsdk
             {
                 DefectManagement e;
                 if (dmgt == eDefMgt.DEF_MGT_DISABLED) 
-                    e = DefectManagement.DISABLED; 
+                    e = DefectManagement.Off; 
                 else
-                    e = DefectManagement.NONE;
+                    e = DefectManagement.Undefined;
                 n = e;
             }
             else
-                n = DefectManagement.ENABLED;
+                n = DefectManagement.On;
             return n;        
         }
 
@@ -356,9 +356,9 @@ namespace dllsdk
         {
             SdkVersion n;
             if (ver == eSdkVersion.SDK_VERSION_1_1)
-                n = SdkVersion.SDK_1_1;
+                n = SdkVersion.SdkVersion2;
             else
-                n = SdkVersion.SDK_1_0;
+                n = SdkVersion.SdkVersion1;
             return n;
         }
 
@@ -393,23 +393,23 @@ namespace dllsdk
             pr.RecordNumber = p->recordNumber;
 
             PrintType type;
-            // Keep this table in step with PrintType2PrJobKind; unknown kinds become LARGE_FILE.
+            // Keep this table in step with PrintType2PrJobKind; unknown kinds become Off.
             switch (p->kind)
             {
                 case 1:
-                    type = PrintType.RAW;
+                    type = PrintType.Raw;
                     break;
                 case 2:
-                    type = PrintType.BT_LABEL;
+                    type = PrintType.Advanced;
                     break;
                 case 3:
-                    type = PrintType.P3;
+                    type = PrintType.UserDefined;
                     break;
                 case 4:
-                    type = PrintType.RE_PRINT_BEFORE;
+                    type = PrintType.CommandLine;
                     break;
                 default:
-                    type = PrintType.LARGE_FILE;
+                    type = PrintType.Off;
                     break;
             }
             pr.Type = type;
@@ -419,23 +419,23 @@ namespace dllsdk
         PrintType PrintType2PrJobKind(PrJobKind kind)
         {
             PrintType retVal;
-            // Enum values 1 to 4 map to cases 0 to 3; 0 or anything above 4 becomes LARGE_FILE.
+            // Enum values 1 to 4 map to cases 0 to 3; 0 or anything above 4 becomes Off.
             switch ((int)kind - 1)
             {
                 case 0:
-                    retVal = PrintType.RAW;
+                    retVal = PrintType.Raw;
                     break;
                 case 1:
-                    retVal = PrintType.BT_LABEL;
+                    retVal = PrintType.Advanced;
                     break;
                 case 2:
-                    retVal = PrintType.P3;
+                    retVal = PrintType.UserDefined;
                     break;
                 case 3:
-                    retVal = PrintType.RE_PRINT_BEFORE;
+                    retVal = PrintType.CommandLine;
                     break;
                 default:
-                    retVal = PrintType.LARGE_FILE;
+                    retVal = PrintType.Off;
                     break;
             }
             return retVal;

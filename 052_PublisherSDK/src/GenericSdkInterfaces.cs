@@ -65,7 +65,10 @@ namespace Publisher.SDK
         SourceDataNotFound,// Source data file is not found
         IOError,
         InternalError,   //  Program errors
-        LoadLogWriterFailed  // Loging file creation failure
+        LoadLogWriterFailed,  // Loging file creation failure
+        InvalidDevice,   //  Device not valid for the job
+        JobExists,       //  Job already in the list
+        InvalidArguments //  Bad job list entry or parameter
 
     }
 
