@@ -159,7 +159,7 @@ namespace PoINT.Tools
 
             switch (messageType)
             {
-                case MessageType.Notice:
+                case MessageType.Info:
                     if (language == Language.English)
                     {
                         messageText = "Notice";
@@ -201,7 +201,7 @@ namespace PoINT.Tools
                         messageText = "Avertissement";
                     }
                     break;
-                case MessageType.FatalError:
+                case MessageType.Panic:
                     if (language == Language.English)
                     {
                         messageText = "FATAL ERROR";
@@ -224,7 +224,7 @@ namespace PoINT.Tools
 
         private MessageType ParseMessageType(ref string line)
         {
-            MessageType messageType = MessageType.Notice;
+            MessageType messageType = MessageType.Info;
             // The first colon ends the type label. A line with no colon keeps its full text and
             // counts as Notice.
             int index = line.IndexOf(":");
@@ -490,14 +490,14 @@ namespace PoINT.Tools
             int index = 0;
             switch (messageType)
             {
-                case MessageType.Notice:
+                case MessageType.Info:
                     index = 0;
                     break;
                 case MessageType.Warning:
                     index = 1;
                     break;
                 case MessageType.Error:
-                case MessageType.FatalError:
+                case MessageType.Panic:
                     index = 2;
                     break;
             }
@@ -1136,18 +1136,18 @@ namespace PoINT.Tools
         private ulong lastEntryOffset;
         private MessageMapItem[] messageMapItems = 
         { 
-            new MessageMapItem("Notice", MessageType.Notice, Language.English),
+            new MessageMapItem("Notice", MessageType.Info, Language.English),
             new MessageMapItem("Warning", MessageType.Warning, Language.English),
             new MessageMapItem("ERROR", MessageType.Error, Language.English),
-            new MessageMapItem("FATAL ERROR", MessageType.FatalError, Language.English),
-            new MessageMapItem("Info", MessageType.Notice, Language.German),
+            new MessageMapItem("FATAL ERROR", MessageType.Panic, Language.English),
+            new MessageMapItem("Info", MessageType.Info, Language.German),
             new MessageMapItem("Warnung", MessageType.Warning, Language.German),
             new MessageMapItem("FEHLER", MessageType.Error, Language.German),
-            new MessageMapItem("FATALER FEHLER", MessageType.FatalError, Language.German),
-            new MessageMapItem("Notice", MessageType.Notice, Language.French),
+            new MessageMapItem("FATALER FEHLER", MessageType.Panic, Language.German),
+            new MessageMapItem("Notice", MessageType.Info, Language.French),
             new MessageMapItem("Avertissement", MessageType.Warning, Language.French),
             new MessageMapItem("ERREUR", MessageType.Error, Language.French),
-            new MessageMapItem("ERREUR FATALE", MessageType.FatalError, Language.French)
+            new MessageMapItem("ERREUR FATALE", MessageType.Panic, Language.French)
         };
 
         private float ScalingFactor = 1f;

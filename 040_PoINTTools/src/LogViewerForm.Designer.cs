@@ -1,6 +1,7 @@
 namespace PoINT.Tools {
     using System;
     using System.Windows.Forms;
+    using Publisher.Tools;
     
     public class LogViewerForm : System.Windows.Forms.Form {
         private PoINT.Tools.MyListView listViewMessages;
@@ -918,56 +919,56 @@ namespace PoINT.Tools {
         public void displayCannotOpenFileError(PoINT.LogViewer.LogFileException e, string filename) {
             string message = (PoINT.Tools.Properties.Resources.CannotOpenFile + "\n");
             switch (e.ErrorCode) {
-                case PoINT.LogViewer.LogFileError.UnsupportedLanguage: {
+                case PoINT.LogViewer.LogFileError.LanguageNotSupported: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorLangNotSupported);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.BadAddress: {
+                case PoINT.LogViewer.LogFileError.LogBadAddress: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorBadAddress);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.BadParam: {
+                case PoINT.LogViewer.LogFileError.LogBadParam: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorBadParam);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.BadRequest: {
+                case PoINT.LogViewer.LogFileError.LogBadRequest: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorBadRequest);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.Busy: {
+                case PoINT.LogViewer.LogFileError.LogBusy: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorBusy);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.Cancelled: {
+                case PoINT.LogViewer.LogFileError.LogCancelled: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorCancelled);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.EndOfFile: {
+                case PoINT.LogViewer.LogFileError.LogFileEndOfFile: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorEndOfFile);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.FileIO: {
+                case PoINT.LogViewer.LogFileError.LogFileIOErr: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorFileIO);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.FileNoAccess: {
+                case PoINT.LogViewer.LogFileError.LogFileNoAccess: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorFileNoAccess);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.FileNoHandles: {
+                case PoINT.LogViewer.LogFileError.LogFileNoHandles: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorFileNoHandles);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.FileNoSpace: {
+                case PoINT.LogViewer.LogFileError.LogFileNoSpace: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorFileNoSpace);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.FileNotFound: {
+                case PoINT.LogViewer.LogFileError.LogFileNotFound: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorFileNotFound, 
                                 this._fileName);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.OutOfMemory: {
+                case PoINT.LogViewer.LogFileError.LogOutOfMemory: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorOutOfMemory);
                         break;
                     }
@@ -975,11 +976,11 @@ namespace PoINT.Tools {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorModuleNotFound);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.TranslationErr: {
+                case PoINT.LogViewer.LogFileError.TranslationError: {
                         message += String.Format(PoINT.Tools.Properties.Resources.ErrorTranslationErr);
                         break;
                     }
-                case PoINT.LogViewer.LogFileError.NoError: {
+                case PoINT.LogViewer.LogFileError.LogNoError: {
                     break;
                 }
             }
@@ -1057,22 +1058,22 @@ namespace PoINT.Tools {
         
         private static void SetItemHighlight(System.Windows.Forms.ListViewItem item) {
             if ((item != null)) {
-                PoINT.LogViewer.MessageType messageType = PoINT.LogViewer.MessageType.MessageTypeInfo;
+                PoINT.LogViewer.MessageType messageType = PoINT.LogViewer.MessageType.Info;
                 if ((item.Tag != null)) {
                     messageType = ((PoINT.LogViewer.MessageType)(item.Tag));
                 }
                 switch (messageType) {
-                    case PoINT.LogViewer.MessageType.MessageTypeWarning: {
+                    case PoINT.LogViewer.MessageType.Warning: {
                             item.BackColor = System.Drawing.Color.Yellow;
                             item.ForeColor = System.Drawing.Color.Black;
                             break;
                         }
-                    case PoINT.LogViewer.MessageType.MessageTypeError: {
+                    case PoINT.LogViewer.MessageType.Error: {
                             item.BackColor = System.Drawing.Color.Red;
                             item.ForeColor = System.Drawing.Color.White;
                             break;
                         }
-                    case PoINT.LogViewer.MessageType.MessageTypePanic: {
+                    case PoINT.LogViewer.MessageType.Panic: {
                             item.BackColor = System.Drawing.Color.Red;
                             item.ForeColor = System.Drawing.Color.White;
                             break;
@@ -1203,20 +1204,20 @@ namespace PoINT.Tools {
                     }
                 case SearchRequest.Error: {
                         if ((this.listViewMessages.Items[index].Tag.Equals(
-                                    PoINT.LogViewer.MessageType.MessageTypeError) 
+                                    PoINT.LogViewer.MessageType.Error) 
                                     || this.listViewMessages.Items[index].Tag.Equals(
-                                    PoINT.LogViewer.MessageType.MessageTypePanic))) {
+                                    PoINT.LogViewer.MessageType.Panic))) {
                             bRetVal = true;
                         }
                         break;
                     }
                 case SearchRequest.Warning: {
                         if ((this.listViewMessages.Items[index].Tag.Equals(
-                                    PoINT.LogViewer.MessageType.MessageTypeWarning) 
+                                    PoINT.LogViewer.MessageType.Warning) 
                                     || (this.listViewMessages.Items[index].Tag.Equals(
-                                    PoINT.LogViewer.MessageType.MessageTypeError) 
+                                    PoINT.LogViewer.MessageType.Error) 
                                     || this.listViewMessages.Items[index].Tag.Equals(
-                                    PoINT.LogViewer.MessageType.MessageTypePanic)))) {
+                                    PoINT.LogViewer.MessageType.Panic)))) {
                             bRetVal = true;
                         }
                         break;

@@ -22,10 +22,11 @@ namespace PoINT.Tools
             Application.DoEvents();
 
             // A bare argument is the file path, "/norefresh" turns off refresh, and any other "/x"
-            // is a language code. The last one given wins.
+            // is a language code. The last one given wins. A switch holds no second "/", so an
+            // absolute path on Mono ("/var/log/x.log") stays a path.
             foreach (string param in args)
             {
-                if (param.StartsWith("/"))
+                if (param.StartsWith("/") && param.IndexOf('/', 1) == -1)
                 {
                     if (string.Compare(param, "/norefresh", true) == 0)
                     {
