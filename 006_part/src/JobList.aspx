@@ -1,4 +1,4 @@
-<%@ Page Language="C#" MasterPageFile="~/ContentPage.master" AutoEventWireup="true" CodeFile="JobList.aspx.cs" Inherits="JobList" Culture="auto:en-US" UICulture="auto:en-US" %>
+<%@ Page Language="C#" MasterPageFile="~/ContentPage.master" AutoEventWireup="true" Inherits="JobList" Culture="auto:en-US" UICulture="auto:en-US" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="ContentPlaceHolder1" Runat="Server">
 
 <div class="JobPageTitleSection">
