@@ -46,11 +46,11 @@ namespace Publisher.SDK
                 // the flag below.
                 _sdkLogic.WriteLogEntry(
                 LogType.Error,
-                LogLevel.ErrorLevel,
+                LogLevel.Error,
                 Publisher.SDK.Properties.Resources.ErrorFileTransferFailed,
                 fileArgs.SourcePath, fileArgs.TargetPath, fileArgs.JobId.JobNumber,
                 win32ex.Message);
-                this.SendFileTransferInfo(TransferStatus.Error, MapToTransferError(win32ex.NativeErrorCode));
+                this.SendFileTransferInfo(TransferStatus.Failed, MapToTransferError(win32ex.NativeErrorCode));
             }
             // Marks the transfer ended for IsTransferTerminated. This is reached after success or
             // a Win32 error.

@@ -38,15 +38,15 @@ namespace Publisher.SDK
             {
                 this._sdkReader.WriteImage(fileArgs.TargetPath,
                     this._jobId, progressHandler);
-                // A transfer cancelled during writing is reported as Error with NoError, not as
+                // A transfer cancelled during writing is reported as Failed with NoError, not as
                 // Complete.
-                this.SendFileTransferInfo(this.IsTransferCancelled() ? TransferStatus.Error : TransferStatus.Complete, TransferError.NoError);
+                this.SendFileTransferInfo(this.IsTransferCancelled() ? TransferStatus.Failed : TransferStatus.Complete, TransferError.NoError);
             }
             catch (SdkException sdkEx)
             {
                 // Only SdkException is caught. Anything else ends the worker without a final
                 // report or the terminated flag.
-                this.SendFileTransferInfo(TransferStatus.Error, this.MapToTransferError(sdkEx.ErrorCode));
+                this.SendFileTransferInfo(TransferStatus.Failed, this.MapToTransferError(sdkEx.ErrorCode));
             }
             _bTerminated = true;
         }

@@ -126,11 +126,11 @@ namespace Publisher.SDK
         /// </summary>
         protected bool ProgressHandler(long bytesTransferred, long totalBytes)
         {
-            TransferStatus status = TransferStatus.InProgess;
+            TransferStatus status = TransferStatus.Continue;
             if (true == this.IsTransferCancelled())
             {
                 _bytesTransferred = 0;
-                status = TransferStatus.Error;
+                status = TransferStatus.Failed;
             }
             else
             {
@@ -172,24 +172,24 @@ namespace Publisher.SDK
             switch (error)
             {
                 case File.NativeErrorCodes.ERROR_ACCESS_DENIED:
-                    transferError = TransferError.FileIOError;
+                    transferError = TransferError.IO;
                     break;
                 case File.NativeErrorCodes.ERROR_HANDLE_DISK_FULL:
-                    transferError = TransferError.DiskFullError;
+                    transferError = TransferError.NoSpace;
                     break;
                 case File.NativeErrorCodes.ERROR_FILE_NOT_FOUND:
                 case File.NativeErrorCodes.ERROR_PATH_NOT_FOUND:
-                    transferError = TransferError.FileNotFound;
+                    transferError = TransferError.SourceNotFound;
                     break;
                 case File.NativeErrorCodes.ERROR_INVALID_NAME:
-                    transferError = TransferError.InvalidArgumentError;
+                    transferError = TransferError.Internal;
                     break;
                 // An aborted request is taken as a cancellation, not a failure.
                 case File.NativeErrorCodes.ERROR_REQUEST_ABORTED:
                     transferError = TransferError.NoError;
                     break;
                 default:
-                    transferError = TransferError.GenericError;
+                    transferError = TransferError.Internal;
                     break;
             }
             return transferError;
@@ -200,26 +200,26 @@ namespace Publisher.SDK
             TransferError transferError = TransferError.NoError;
             switch (err)
             {
-                case SdkErrorCode.SDK_E_OK:
+                case SdkErrorCode.NoError:
                 // A cancel by the operator counts as no error.
-                case SdkErrorCode.SDK_E_JOB_CANCELED_BY_OPERATOR:
+                case SdkErrorCode.Cancelled:
                     transferError = TransferError.NoError;
                     break;
-                case SdkErrorCode.SDK_E_FILE_ERROR:
-                    transferError = TransferError.FileIOError;
+                case SdkErrorCode.AccessDenied:
+                    transferError = TransferError.IO;
                     break;
-                case SdkErrorCode.SDK_E_DISK_FULL:
-                    transferError = TransferError.DiskFullError;
+                case SdkErrorCode.DiskNoSpace:
+                    transferError = TransferError.NoSpace;
                     break;
-                case SdkErrorCode.SDK_E_RESOURCE_ERROR:
-                    transferError = TransferError.FileNotFound;
+                case SdkErrorCode.SourceDataNotFound:
+                    transferError = TransferError.SourceNotFound;
                     break;
-                case SdkErrorCode.SDK_E_PROCESSING_ERROR:
-                    transferError = TransferError.GenericError;
+                case SdkErrorCode.InternalError:
+                    transferError = TransferError.Internal;
                     break;
-                case SdkErrorCode.SDK_E_INVALID_PARAMETER:
+                case SdkErrorCode.InvalidArguments:
                 default:
-                    transferError = TransferError.InvalidArgumentError;
+                    transferError = TransferError.Internal;
                     break;
             }
             return transferError;

@@ -66,11 +66,11 @@ namespace Publisher.SDK
             switch (publisherError)
             {
                 // A permission failure maps to LogonError (6).
-                case PublisherError.No_Permission: 
+                case PublisherError.NoPermission: 
                     exitCode = ExitCode.LogonError;
                     break;
-                case PublisherError.No_Publishing_Servers:
-                case PublisherError.No_Suitable_Server:
+                case PublisherError.ConnectionFailed:
+                case PublisherError.NoSuitableServer:
                     exitCode = ExitCode.ServerNotFound;
                     break;
                 default:
@@ -85,10 +85,10 @@ namespace Publisher.SDK
             ExitCode exitCode = ExitCode.NoError;
             switch (sdkExceptionError)
             {
-                case SdkErrorCode.SDK_E_OK:
+                case SdkErrorCode.NoError:
                     exitCode = ExitCode.NoError;
                     break;
-                case SdkErrorCode.SDK_E_WRITE_LOGFILE:
+                case SdkErrorCode.LoadLogWriterFailed:
                     exitCode = ExitCode.LogfileError;
                     break;
             }

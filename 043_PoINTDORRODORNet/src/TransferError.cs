@@ -33,6 +33,11 @@ namespace PoINT.DORRODOR.Net
         /// <summary>
         /// The service provider failed because of an internal error.
         /// </summary>
-        Internal
+        Internal,
+
+        /// <summary>
+        /// The transfer has not failed.
+        /// </summary>
+        NoError
     }
 }
