@@ -32,6 +32,16 @@ namespace PoINT.CommSvc.Net
 		}
 
 		/// <summary>
+		/// Both records start zeroed and the extension list empty, until a query fills them.
+		/// </summary>
+		unsafe private void CommonInit()
+		{
+			m_pConfigInfo = (ConfigInfo_t*)Module1.@new(sizeof(ConfigInfo_t));
+            m_pConfigInfoEx = (ConfigInfoEx_t*)Module1.@new(sizeof(ConfigInfoEx_t));
+            m_pExtensionList = new List<string>();
+		}
+
+		/// <summary>
 		/// Each pointer is nulled right after delete, so a second call frees nothing twice.
 		/// </summary>
 		unsafe private void CommonExit()
@@ -320,6 +330,20 @@ namespace PoINT.CommSvc.Net
                 }
             }
         }
+        /// <summary>
+        /// Takes over the values of both records and the extension list; this instance keeps its
+        /// own memory, so pointers handed out earlier stay valid.
+        /// </summary>
+        public unsafe void Copy(Configuration configuration)
+        {
+            if (configuration == null)
+                throw new ArgumentNullException("configuration");
+
+            *m_pConfigInfo = *configuration.m_pConfigInfo;
+            *m_pConfigInfoEx = *configuration.m_pConfigInfoEx;
+            m_pExtensionList = new List<string>(configuration.m_pExtensionList);
+        }
+
         /// <summary>
         /// Returns the owned pointer, not a copy. Callers must not free it, and it becomes null
         /// once this instance is disposed.

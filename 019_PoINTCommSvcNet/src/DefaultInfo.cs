@@ -10,6 +10,11 @@ namespace PoINT.CommSvc.Net
 	{
 		unsafe private DefaultsInfo_t* m_pDefaultInfo;
 
+		internal unsafe DefaultInfo()
+		{
+			m_pDefaultInfo = (DefaultsInfo_t*)Module1.@new(sizeof(DefaultsInfo_t));
+		}
+
 		~DefaultInfo()
 		{
             Dispose(false);

@@ -4,6 +4,8 @@ namespace PoINT.CommSvc.Net
 {
     using System;
     using System.Runtime.InteropServices;
+    using PoINT.Tools;
+    using PoINT.CommSvc.Net.Tools;
 
 	/// <summary>
 	/// Execute control structure.
@@ -15,6 +17,45 @@ namespace PoINT.CommSvc.Net
 		/// accessors need it still allocated.
 		/// </summary>
 		unsafe private GoStopCtrl *m_pGoStopCtrl;
+
+        /// <summary>
+        /// Class constructor. An empty user or computer name leaves its field empty.
+        /// </summary>
+        public unsafe ExecuteControl(string userName, string computerName, int[] jobList, JobAction jobAction)
+        {
+            if (jobList == null)
+                throw new ArgumentNullException("jobList");
+
+            // The job numbers follow the fixed part at byte 284 (71 * 4), one 32-bit id each.
+            m_pGoStopCtrl = (GoStopCtrl*)Win32.LocalAlloc(71 * 4 + jobList.Length * 4);
+            m_pGoStopCtrl->lExecType = (int)MapJobActionToExecType(jobAction);
+            m_pGoStopCtrl->lJobCnt = jobList.Length;
+            Marshal.Copy(jobList, 0, new IntPtr((byte*)m_pGoStopCtrl + 71 * 4), jobList.Length);
+
+            if (String.IsNullOrEmpty(userName) == false)
+            {
+                if (userName.Length >= 256)
+                    throw new ArgumentOutOfRangeException("userName");
+
+                using (NStringA tmp = new NStringA(userName))
+                {
+                    Module1.strcpy_s((sbyte*)((byte*)m_pGoStopCtrl + 3 * 4), 256, tmp);
+                }
+            }
+
+            if (String.IsNullOrEmpty(computerName) == false)
+            {
+                // Measured after normalising, as in the job's Computer property.
+                String strValue = Helpers.NormalizeComputerName(computerName);
+                if (strValue.Length >= 16)
+                    throw new ArgumentOutOfRangeException("computerName");
+
+                using (NStringA tmp = new NStringA(strValue))
+                {
+                    Module1.strcpy_s((sbyte*)((byte*)m_pGoStopCtrl + 67 * 4), 16, tmp);
+                }
+            }
+        }
 
         /// <summary>
         /// Class destructor

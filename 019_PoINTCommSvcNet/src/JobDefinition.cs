@@ -18,6 +18,25 @@ namespace PoINT.CommSvc.Net
 
         #endregion
 
+        #region Constructors
+
+        public unsafe JobDefinition()
+        {
+            m_pJobInfo = (JobInfo_t*)Module1.@new(sizeof(JobInfo_t));
+            m_printJob = new PrintJob(&m_pJobInfo->prJob);
+        }
+
+        /// <summary>
+        /// A definition that already carries its job number, as the server's job list knows it.
+        /// </summary>
+        public unsafe JobDefinition(int jobNumber)
+            : this()
+        {
+            m_pJobInfo->jobNumber = jobNumber;
+        }
+
+        #endregion
+
         #region Destructors
 
         /// <summary>
@@ -56,12 +75,29 @@ namespace PoINT.CommSvc.Net
         }
 
         /// <summary>
-        /// Write-only. The native flags are rebuilt from zero on every set, so flags from an
-        /// earlier value never survive. This uses the same translation as MapFromVerificationType,
+        /// The native flags are rebuilt from zero on every set, so flags from an earlier value
+        /// never survive. This uses the same translation as MapFromVerificationType,
         /// and the two must stay in step.
         /// </summary>
         public unsafe VerificationType VerificationType
         {
+            get
+            {
+                // The reverse of the set below, flag by flag.
+                CVerificationType.eVfy eType = (CVerificationType.eVfy)m_pJobInfo->verification;
+                VerificationType eValue = VerificationType.None;
+                if ((eType & CVerificationType.eVfy.eComparison) != 0)
+                    eValue = VerificationType.Comparison;
+                if ((eType & CVerificationType.eVfy.eFastMediaCheck) != 0)
+                    eValue |= VerificationType.FastMediaCheck;
+                if ((eType & CVerificationType.eVfy.eFullMediaCheck) != 0)
+                    eValue |= VerificationType.FullMediaCheck;
+                if ((eType & CVerificationType.eVfy.eUndefined) != 0)
+                    eValue |= VerificationType.Undefined;
+
+                return eValue;
+            }
+
             set
             {
                 CVerificationType.eVfy eType = 0;
@@ -957,6 +993,21 @@ namespace PoINT.CommSvc.Net
             {
                 return m_printJob;
             }
+        }
+
+        #endregion
+
+        #region Public methods
+
+        /// <summary>
+        /// Copies the whole record of the other job, its print job and job number included.
+        /// </summary>
+        public unsafe void Copy(JobDefinition jobDefinition)
+        {
+            if (jobDefinition == null)
+                throw new ArgumentNullException("jobDefinition");
+
+            *m_pJobInfo = *jobDefinition.m_pJobInfo;
         }
 
         #endregion

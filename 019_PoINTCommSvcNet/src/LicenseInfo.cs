@@ -10,6 +10,14 @@ namespace PoINT.CommSvc.Net
 	{
 		unsafe private LicInfo_t* m_pLicInfo;
 
+		/// <summary>
+		/// The record starts zeroed, until QueryLicenses fills it.
+		/// </summary>
+		public unsafe LicenseInfo()
+		{
+			m_pLicInfo = (LicInfo_t*)Module1.@new(sizeof(LicInfo_t));
+		}
+
 		~LicenseInfo()
 		{
             Dispose(false);

@@ -29,6 +29,15 @@ namespace PoINT.CommSvc.Net
 		private BinData[] m_binList;
 
         /// <summary>
+        /// Class constructor
+        /// </summary>
+        public unsafe LoaderData()
+        {
+            m_pLdrData = (LdrDataEx_t*)Win32.LocalAlloc(LDR_DATA_SIZE);
+            InitBinList();
+        }
+
+        /// <summary>
         /// Class destructor
         /// </summary>
         ~LoaderData()
@@ -135,6 +144,20 @@ namespace PoINT.CommSvc.Net
             return m_binList[index];
         }
         
+        /// <summary>
+        /// Takes over the values of the other loader block. The bin list keeps pointing into this
+        /// instance's own block, so bins handed out earlier show the new values.
+        /// </summary>
+        public unsafe void Copy(LoaderData loaderData)
+        {
+            if (loaderData == null)
+            {
+                throw new ArgumentNullException("loaderData");
+            }
+
+            *m_pLdrData = *loaderData.m_pLdrData;
+        }
+
         #region Internal members
 
         /// <summary>

@@ -14,6 +14,16 @@ namespace PoINT.CommSvc.Net
 		unsafe private SCapac_t *m_pMediaCapacity;
 
         /// <summary>
+        /// Copies the capacity record the server reported for this media type.
+        /// </summary>
+        internal unsafe MediaType(MediaTypes mediaType, SCapac_t *pMediaCapacity)
+        {
+            m_mediaType = mediaType;
+            m_pMediaCapacity = (SCapac_t*)Win32.LocalAlloc(sizeof(SCapac_t));
+            *m_pMediaCapacity = *pMediaCapacity;
+        }
+
+        /// <summary>
         /// Class destructor
         /// </summary>
         ~MediaType()

@@ -16,6 +16,14 @@ namespace PoINT.CommSvc.Net
 		unsafe private SPermissions *m_pPermissions;
         
         /// <summary>
+        /// Class constructor
+        /// </summary>
+        public unsafe Permissions()
+        {
+            m_pPermissions = (SPermissions*)Win32.LocalAlloc(sizeof(SPermissions));
+        }
+
+        /// <summary>
         /// Class destructor
         /// </summary>
         ~Permissions()

@@ -32,6 +32,14 @@ namespace PoINT.CommSvc.Net
         }    
 
         /// <summary>
+        /// The status block starts zeroed, until a query fills it.
+        /// </summary>
+        private unsafe void CommonInit()
+        {
+            m_pStatusArea = (SStatusArea*)Win32.LocalAlloc(sizeof(SStatusArea));
+        }
+
+        /// <summary>
         /// Releases the native data.
         /// </summary>
         private void Release()
@@ -71,8 +79,8 @@ namespace PoINT.CommSvc.Net
                 // j is the byte offset of drive i; drive 7, for example, starts at 7 * 168 = 1176.
                 for (int i = 0, j = 0; i < 8; i++, j += 168)
                 {
-                    // Each entry gets the address of its record inside m_pStatusArea, so it relies
-                    // on this block staying allocated.
+                    // Each entry takes a copy of its record inside m_pStatusArea, which its own
+                    // Destroy frees.
                     retStatus[i] = new DeviceStatus((SArDev*)((byte*)pDriveStatus + j));
                 }
 
@@ -222,6 +230,15 @@ namespace PoINT.CommSvc.Net
             /// Native device record; Destroy frees it and sets the pointer to null.
             /// </summary>
             unsafe private SArDev *m_pArDev;
+
+            /// <summary>
+            /// Copies the record, so the entry stays readable after the status block is freed.
+            /// </summary>
+            internal unsafe DeviceStatus(SArDev *pArDev)
+            {
+                m_pArDev = (SArDev*)Win32.LocalAlloc(sizeof(SArDev));
+                *m_pArDev = *pArDev;
+            }
 
             /// <summary>
             /// Class destructor

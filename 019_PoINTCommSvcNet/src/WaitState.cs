@@ -1,5 +1,4 @@
 using System;
-using PoINT.SharedCode.JobControl;
 
 
 namespace PoINT.CommSvc.Net
@@ -14,6 +13,17 @@ namespace PoINT.CommSvc.Net
         /// Unsafe pointer to the information conveyed by the //STATE message.
         /// </summary>
         private JobWaitState_t* _pWaitState;
+
+        /// <summary>
+        /// Wraps the record without copying it; it must stay valid while the properties are read.
+        /// </summary>
+        internal unsafe WaitState(JobWaitState_t* pWaitState)
+        {
+            if (pWaitState == null)
+                throw new ArgumentNullException("pWaitState");
+
+            _pWaitState = pWaitState;
+        }
 
         /// <summary>
         /// Reads the request code from the unmanaged wait-state structure on every access and maps

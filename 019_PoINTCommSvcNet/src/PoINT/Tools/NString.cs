@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 namespace PoINT.Tools
 {
 	/// <summary>
@@ -19,14 +20,14 @@ namespace PoINT.Tools
 			else
 			{
 				// Length + 1 leaves room for the terminating zero, so "abc" takes 4 bytes.
-				sbyte* ptr = (sbyte*)NativeMemory.Allocate((uint)(@string.Length + 1));
+				sbyte* ptr = (sbyte*)Marshal.AllocHGlobal(@string.Length + 1);
 				this.m_str = ptr;
 				bool flag2 = ptr == null;
 				if (flag2)
 				{
 					throw new OutOfMemoryException();
 				}
-				Converter.ToAnsi(@string, this.m_str, @string.Length + 1);
+				Converter.CopyToAnsi(@string, this.m_str, @string.Length + 1);
 			}
 		}
 
@@ -37,7 +38,7 @@ namespace PoINT.Tools
 			if (flag)
 			{
 				// Clearing the pointer after freeing makes a second Dispose do nothing.
-				NativeMemory.Free((void*)ptr);
+				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
 			}
 		}
@@ -48,7 +49,7 @@ namespace PoINT.Tools
 			bool flag = ptr != null;
 			if (flag)
 			{
-				NativeMemory.Free((void*)ptr);
+				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
 			}
 		}
@@ -56,10 +57,9 @@ namespace PoINT.Tools
 		/// <summary>
 		/// The buffer is only valid until Dispose, and is null for a null input.
 		/// </summary>
-		[System.Runtime.CompilerServices.SpecialName]
-		public unsafe sbyte* op_Implicit()
+		public static unsafe implicit operator sbyte*(NStringA @string)
 		{
-			return this.m_str;
+			return @string.m_str;
 		}
 
 		protected virtual void Dispose(bool p)
@@ -110,14 +110,14 @@ namespace PoINT.Tools
 				{
 					s = uint.MaxValue;
 				}
-				char* ptr = (char*)NativeMemory.Allocate(s);
+				char* ptr = (char*)Marshal.AllocHGlobal((IntPtr)(long)s);
 				this.m_str = ptr;
 				bool flag2 = ptr == null;
 				if (flag2)
 				{
 					throw new OutOfMemoryException();
 				}
-				Converter.ToUnicode(@string, this.m_str, @string.Length + 1);
+				Converter.CopyToUnicode(@string, this.m_str, @string.Length + 1);
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace PoINT.Tools
 			bool flag = ptr != null;
 			if (flag)
 			{
-				NativeMemory.Free((void*)ptr);
+				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
 			}
 		}
@@ -138,15 +138,14 @@ namespace PoINT.Tools
 			bool flag = ptr != null;
 			if (flag)
 			{
-				NativeMemory.Free((void*)ptr);
+				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
 			}
 		}
 
-		[System.Runtime.CompilerServices.SpecialName]
-		public unsafe char* op_Implicit()
+		public static unsafe implicit operator char*(NStringW @string)
 		{
-			return this.m_str;
+			return @string.m_str;
 		}
 
 		protected virtual void Dispose(bool p)
