@@ -1,5 +1,7 @@
 using System;
+using System.Security.Principal;
 using ClusterUserInfo = PoINT.ClusterSvc.UserInfo;
+using UserRights = PoINT.ClusterSvc.UserRights;
 
 namespace PoINT.RegSvc.Core
 {
@@ -25,6 +27,32 @@ namespace PoINT.RegSvc.Core
                 throw new ArgumentNullException("userInfo");
             }
             this._userInfo = userInfo;
+        }
+
+        /// <summary>
+        /// Gets the security identifier of the user's account.
+        /// </summary>
+        public SecurityIdentifier SecurityIdentifier
+        {
+            get { return _userInfo.SecurityIdentifier; }
+        }
+
+        /// <summary>
+        /// Gets or sets the user's rights on their own jobs.
+        /// </summary>
+        public UserRights OwnRights
+        {
+            get { return _userInfo.OwnRights; }
+            set { _userInfo.OwnRights = value; }
+        }
+
+        /// <summary>
+        /// Gets or sets the user's rights on the jobs of other users.
+        /// </summary>
+        public UserRights AlienRights
+        {
+            get { return _userInfo.AlienRights; }
+            set { _userInfo.AlienRights = value; }
         }
 
         /// <summary>

@@ -58,25 +58,34 @@ namespace Publisher.Tools
             }
 
             _helpProcess = new Process();
-            // hh.exe is looked up in the parent folder of the system directory.
-            _helpProcess.StartInfo.FileName = Path.Combine(
-                Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.System)), "hh.exe");
-
-            // With no topic the whole help file opens; otherwise the topic page is addressed
-            // inside the compiled help file under /Documents/.
-            if (String.IsNullOrEmpty(topic))
+            try
             {
-                _helpProcess.StartInfo.Arguments = String.Format(
-                    "{0}/{1}", Application.StartupPath, GetLanguageDependendOnlineHelpName());
-            }
-            else
-            {
-                _helpProcess.StartInfo.Arguments = String.Format(
-                    "mk:@MSITStore:{0}/{1}::/Documents/{2}",
-                    Application.StartupPath, GetLanguageDependendOnlineHelpName(), topic);
-            }
+                // hh.exe is looked up in the parent folder of the system directory.
+                _helpProcess.StartInfo.FileName = Path.Combine(
+                    Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.System)), "hh.exe");
 
-            _helpProcess.Start();
+                // With no topic the whole help file opens; otherwise the topic page is addressed
+                // inside the compiled help file under /Documents/.
+                if (String.IsNullOrEmpty(topic))
+                {
+                    _helpProcess.StartInfo.Arguments = String.Format(
+                        "{0}/{1}", Application.StartupPath, GetLanguageDependendOnlineHelpName());
+                }
+                else
+                {
+                    _helpProcess.StartInfo.Arguments = String.Format(
+                        "mk:@MSITStore:{0}/{1}::/Documents/{2}",
+                        Application.StartupPath, GetLanguageDependendOnlineHelpName(), topic);
+                }
+
+                _helpProcess.Start();
+            }
+            catch (Exception)
+            {
+                // Without hh.exe (Mono has no system directory) there is no help; the window
+                // that asked for it stays.
+                _helpProcess = null;
+            }
         }
 
         /// <summary>
@@ -105,7 +114,12 @@ namespace Publisher.Tools
             // Cultures other than the four matched below, and a null culture, fall back to "en".
             string lang = "en";
 
+#if NO_PUBLISHER_SETTINGS
+            // Linked without the Publisher's Program (RegSvcAdmin): the UI thread's culture.
+            CultureInfo culture = Application.CurrentCulture;
+#else
             CultureInfo culture = Program.CurrentCulture;
+#endif
             if (culture != null)
             {
                 if (culture.Name.StartsWith("en"))
