@@ -7,8 +7,10 @@ using System.IO;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using PoINT.DORRODOR;
 using PoINT.RegSvc.Core;
 using PoINT.RegSvc.Admin.Properties;
+using HelpProvider = Publisher.Tools.HelpProvider;
 namespace PoINT.RegSvc.Admin
 {
     public class Form1 : Form
@@ -687,7 +689,7 @@ namespace PoINT.RegSvc.Admin
                 }
 
                 // close the configuration and admin program if these errors are returned
-                if(brr.Exception != null && brr.Exception.ErrorCode == ErrorCode.ServiceNotRunning)
+                if(brr.Exception != null && brr.Exception.ErrorCode == PoINT.RegSvc.Core.ErrorCode.ServiceNotRunning)
                 {
                     Close();
                 }

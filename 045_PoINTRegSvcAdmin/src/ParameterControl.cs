@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using PoINT.RegSvc.Core;
+using FailoverReasons = PoINT.ClusterSvc.FailoverReasons;
 
 namespace PoINT.RegSvc.Admin
 {
@@ -40,7 +41,7 @@ namespace PoINT.RegSvc.Admin
                 textBoxWorkingDirectory.Text = clusterParameters.TmpPath;
 
                 checkBoxActivateFailover.Checked = clusterParameters.IsFailoverActivated;
-                checkBoxBinFullOrEmpty.Checked = clusterParameters.FailoverReasons.HasFlag(FailoverReasons.BinFullOrEmpty);
+                checkBoxBinFullOrEmpty.Checked = clusterParameters.FailoverReasons.HasFlag(FailoverReasons.BinEmptyOrFull);
                 checkBoxOutOfInk.Checked = clusterParameters.FailoverReasons.HasFlag(FailoverReasons.OutOfInk);
                 checkBoxDeviceStopped.Checked = clusterParameters.FailoverReasons.HasFlag(FailoverReasons.DeviceStopped);
                 checkBoxConnectionLost.Checked = clusterParameters.FailoverReasons.HasFlag(FailoverReasons.ConnectionLost);
@@ -84,7 +85,7 @@ namespace PoINT.RegSvc.Admin
             FailoverReasons reasons = 0;
             if (checkBoxBinFullOrEmpty.Checked)
             {
-                reasons |= FailoverReasons.BinFullOrEmpty;
+                reasons |= FailoverReasons.BinEmptyOrFull;
             }
             if (checkBoxConnectionLost.Checked)
             {

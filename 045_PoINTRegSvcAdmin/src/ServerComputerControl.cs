@@ -5,7 +5,6 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using PoINT.Common;
 using PoINT.RegSvc.Admin.CustomControls;
 using PoINT.RegSvc.Core;
 
@@ -95,7 +94,7 @@ namespace PoINT.RegSvc.Admin
         {
             // New rows join as SubServer when a cluster server is present, otherwise as
             // Standalone.
-            this.AddComputerRow(computerName, _isClusterServerPresent ? ServerType.SubServer : ServerType.Standalone); 
+            this.AddComputerRow(computerName, _isClusterServerPresent ? ServerType.ClusterClient : ServerType.NotSet); 
         }
 
         private void AddComputerRow(String computerName, ServerType serverType)
@@ -108,7 +107,7 @@ namespace PoINT.RegSvc.Admin
                 computerRow.ComputerName = computerName;
                 // Without an installed cluster server every row is Standalone and cannot be
                 // changed, whatever type was requested.
-                computerRow.ServerType = _isClusterServerInstalled ? serverType : ServerType.Standalone;
+                computerRow.ServerType = _isClusterServerInstalled ? serverType : ServerType.NotSet;
                 computerRow.DisableClusterOptions = !_isClusterServerInstalled;
 
                 computerRow.RemoveRowClicked += new EventHandler(ComputerRowControl_RemoveRowClicked);
@@ -171,7 +170,7 @@ namespace PoINT.RegSvc.Admin
                     // Primary servers are added in a first pass so they sit at the top of the
                     // panel and come first in GetServerList; all other types follow in input
                     // order.
-                    if (serverInfo.ServerType == ServerType.PrimaryServer)
+                    if (serverInfo.ServerType == ServerType.ClusterServer)
                     {
                         this.AddComputerRow(serverInfo.ServerName, serverInfo.ServerType);
                     }
@@ -179,7 +178,7 @@ namespace PoINT.RegSvc.Admin
 
                 foreach (ServerInfo serverInfo in serverInfoList)
                 {
-                    if (serverInfo.ServerType != ServerType.PrimaryServer)
+                    if (serverInfo.ServerType != ServerType.ClusterServer)
                     {
                         this.AddComputerRow(serverInfo.ServerName, serverInfo.ServerType);
                     }
