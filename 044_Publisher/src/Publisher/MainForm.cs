@@ -25,6 +25,7 @@ using LogLevel = PoINT.Tools.Logging.LogLevel;
 using PrintJob = PoINT.DORRODOR.Net.PrintJob;
 using TreeNode = Publisher.Controls.TreeClasses.TreeNode;
 using HelpProvider = Publisher.Tools.HelpProvider;
+using Device = PoINT.DORRODOR.Net.Device;
 
 namespace Publisher
 {
@@ -666,15 +667,15 @@ namespace Publisher
 			{
 				case Base.avMsgType.Error:
 				case Base.avMsgType.Fatal:
-					Reporting.WriteLogMessage(LogType.Error, LogLevel.Level1, MessageID.MessageUnlocalizedString,
+					Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
 				case Base.avMsgType.Warning:
-					Reporting.WriteLogMessage(LogType.Warning, LogLevel.Level2, MessageID.MessageUnlocalizedString,
+					Reporting.WriteLogMessage(LogType.Warning, LogLevel.Full, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
 				case Base.avMsgType.Information:
-					Reporting.WriteLogMessage(LogType.Info, LogLevel.Level2, MessageID.MessageUnlocalizedString,
+					Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
 			}
@@ -1685,11 +1686,11 @@ namespace Publisher
             {
                 if (String.IsNullOrEmpty(defaultName))
                 {
-                    Reporting.WriteLogMessage(LogType.Warning, LogLevel.Level2, MessageID.MessageUnlocalizedString, "The server name found in the configuration file is not valid.");
+                    Reporting.WriteLogMessage(LogType.Warning, LogLevel.Full, MessageID.MessageUnlocalizedString, "The server name found in the configuration file is not valid.");
                 }
                 else
                 {
-                    Reporting.WriteLogMessage(LogType.Warning, LogLevel.Level2, MessageID.MessageUnlocalizedString, String.Format("The server name found in the configuration file is not valid. Using server: {0}", defaultName));
+                    Reporting.WriteLogMessage(LogType.Warning, LogLevel.Full, MessageID.MessageUnlocalizedString, String.Format("The server name found in the configuration file is not valid. Using server: {0}", defaultName));
                 }
 
                 serverName = defaultName;
@@ -1834,7 +1835,7 @@ namespace Publisher
 					
 					if (!result)
 					{
-						Reporting.WriteLogMessage(LogType.Error, LogLevel.Level1, MessageID.MessageUnlocalizedString,
+						Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.MessageUnlocalizedString,
 							String.Format("Failed to authorize AVSDK. {0}", Reporting.MapAvErrorCodeToMessage(errorCode)));
 					}
 				}
@@ -1852,7 +1853,7 @@ namespace Publisher
 			        message = ex.Message;
 			    }
                 
-                Reporting.WriteLogMessage(LogType.Error, LogLevel.Level1, MessageID.MessageUnlocalizedString,
+                Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.MessageUnlocalizedString,
                     String.Format("Failed to authorize AVSDK. {0}", message));
                 result = false;
 			}
@@ -2003,7 +2004,7 @@ namespace Publisher
 			}
 			catch (Exception ex)
 			{
-				Reporting.WriteLogMessage(LogType.Error, LogLevel.Level3, MessageID.MessageUnlocalizedString,
+				Reporting.WriteLogMessage(LogType.Error, LogLevel.Debug, MessageID.MessageUnlocalizedString,
 					String.Format("Failed to register AVSDK message events. {0}", ex.Message));
 
 				m_avMessageEventHandler = null;

@@ -7,17 +7,13 @@ using System.Globalization;
 using System.Threading;
 
 using Publisher.Tools;
-using Publisher.Tools.Communication;
 using Publisher.Common;
 
 using PoINT.Tools;
 using PoINT.Tools.Logging;
 using PoINT.DORRODOR;
-using PoINT.DORRODOR.DIEL;
 using PoINT.DORRODOR.Net;
 using PoINT.DORRODOR.Tools;
-using PoINT.DORRODOR.SDK.Print;
-using PoINT.DORRODOR.Common.Frontends;
 using System.Diagnostics;
 
 namespace Publisher
@@ -85,7 +81,7 @@ namespace Publisher
                         {
                             strMessage = ex.Message;
                         }
-                        Reporting.WriteDebugLogMessage(LogType.Debug,
+                        Reporting.WriteDebugLogMessage(LogType.Warning,
                             string.Format("Failed to load the global application settings. {0}", strMessage));
                     }
                 }
@@ -308,7 +304,7 @@ namespace Publisher
             {
                 // Only unexpected errors are logged. Removal of the working directory is still
                 // attempted afterwards.
-                Reporting.WriteLogMessage(LogType.Exception, LogLevel.Zero, MessageID.ErrorCleanupFailed, ex);
+                Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorCleanupFailed, ex);
             }
 
             // attempt to remove the main directory...

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using PoINT.AVSDK;
 using PoINT.DORRODOR.Net;
-using PoINT.DORRODOR.Net.Messages;
 using PoINT.AVSDK.Base;
 using PoINT.Tools.Logging;
 using Publisher.Tools;
+using Volume = Publisher.Tools.Volume;
 
 namespace PoINT.Core
 {
@@ -183,7 +183,7 @@ namespace PoINT.Core
 
     private Volume InitVolume(avMediaType mediaType, uint capacity)
     {
-      Reporting.WriteLogMessage(LogType.FileAndEventLog, LogLevel.Verbose, MessageID.MessageInitializeAudioVolume);
+      Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageInitializeAudioVolume);
       ImageVolumeOptions imageVolumeOptions = new ImageVolumeOptions();
       return new Volume(imageVolumeOptions, mediaType, capacity);
     }

@@ -3,10 +3,10 @@ using PoINT.AVSDK;
 using PoINT.AVSDK.Attributes;
 using PoINT.AVSDK.Base;
 using PoINT.DORRODOR.Net;
-using PoINT.DORRODOR.Net.Messages;
 using PoINT.Tools;
 using PoINT.Tools.Logging;
 using Publisher.Tools;
+using Volume = Publisher.Tools.Volume;
 
 namespace PoINT.Core
 {
@@ -181,7 +181,7 @@ namespace PoINT.Core
 
     private Volume InitVolume(avFileSystems fileSystems, avMediaType mediaType, uint capacity)
     {
-      Reporting.WriteLogMessage(LogType.FileAndEventLog, LogLevel.Verbose, MessageID.MessageInitializeDataVolume);
+      Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageInitializeDataVolume);
       DataVolumeOptions dataVolumeOptions = new DataVolumeOptions(avVolFormat.avVolFormatAV);
       dataVolumeOptions.FileSystems = fileSystems;
       bool haveIso9660 = false;

@@ -1,5 +1,6 @@
 using PoINT.AVSDK;
 using PoINT.DORRODOR.Net;
+using Device = PoINT.AVSDK.Device;
 
 namespace PoINT.Core
 {

@@ -282,8 +282,8 @@ namespace PoINT.Core
 		private Volume InitVolume(AVSDK.Base.avMediaType mediaType, uint capacity)
 		{
 			Reporting.WriteLogMessage(
-				LogType.Debug,
-				LogLevel.Verbose,
+				LogType.Info,
+				LogLevel.Full,
 				MessageID.MessageInitializeVideoVolume);
 			Volume volume = null;
 			switch(m_type)

@@ -10,6 +10,7 @@ using PoINT.Tools.Logging;
 using Publisher.Common;
 using Publisher.Properties;
 using Publisher.Tools;
+using Volume = Publisher.Tools.Volume;
 
 namespace Publisher.Controls
 {
@@ -197,7 +198,7 @@ namespace Publisher.Controls
                     }
                     catch (Exception ex)
                     {
-                        Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
                         failed = true;
                     }
                 }
@@ -213,7 +214,7 @@ namespace Publisher.Controls
                 }
                 catch (Exception ex)
                 {
-                    Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
                     failed = true;
                 }
             }
@@ -331,7 +332,7 @@ namespace Publisher.Controls
                         }
                         catch (AvException ex)
                         {
-                            Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
+                            Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, file);
                             failed = true;
                         }
                     }
@@ -397,7 +398,7 @@ namespace Publisher.Controls
                         }
                         catch (AvException ex)
                         {
-                            Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, track);
+                            Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, track);
                             m_trackList.Remove(track);
                             failed = true;
                         }
@@ -593,7 +594,7 @@ namespace Publisher.Controls
                     }
                     catch (Exception ex)
                     {
-                        Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, item);
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorAudioBuilderInsertTrackFailed, ex, item);
                         failed = true;
                     }
                 }

@@ -1118,7 +1118,7 @@ namespace Publisher.Controls
                     catch (AvException avException)
                     {
                         Reporting.ReportError(Resources.ErrorInsertFDFailed);
-                        Reporting.WriteLogMessage(LogType.FileAndConsole, LogLevel.Error, MessageID.ErrorDataBuilderAddFileFailed, avException, path);
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorDataBuilderAddFileFailed, avException, path);
                         // The first AvException stops the remaining paths. Paths added before it
                         // stay in the volume, and the views are still refreshed because the flag
                         // is already set.
@@ -1366,7 +1366,7 @@ namespace Publisher.Controls
                     catch (PoINT.AVSDK.AvException avException)
                     {
                         Reporting.ReportError(Publisher.Properties.Resources.IDS_ERROR_ADD_FOLDER_FAILED);
-                        Reporting.WriteLogMessage(LogType.FileAndConsole, LogLevel.Error, MessageID.ErrorDataBuilderAddDirectoryFailed, avException, dialogAddFolder.SelectedPath);
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorDataBuilderAddDirectoryFailed, avException, dialogAddFolder.SelectedPath);
                     }
 
                     // update tree view, list view and usage view

@@ -4,9 +4,7 @@ using System.Windows.Forms;
 using Publisher.Tools;
 using PoINT.AVSDK.Base;
 using Publisher.Controls;
-using Publisher.Forms;
 using Microsoft.Win32;
-using Publisher.CDImage;
 
 namespace Publisher.Dialogs
 {

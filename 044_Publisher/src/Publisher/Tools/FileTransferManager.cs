@@ -9,9 +9,7 @@ using PoINT.IO;
 using PoINT.DORRODOR.Net;
 using PoINT.Tools;
 using Publisher.Common;
-using PoINT.PPDS;
 using PoINT.Tools.Logging;
-using StaticTools = PoINT.Tools.StaticTools;
 
 #endregion
 
@@ -312,11 +310,11 @@ namespace Publisher.Tools
 
             try
             {
-                Reporting.WriteLogMessage(LogType.Message, LogLevel.Normal,
+                Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal,
                                           MessageID.MessageFileTransferInProgress, jobID, sourceFilePath, targetFilePath);
 
                 File.CopyFileEx(sourceFilePath, targetFilePath, progressHandler);
-                Reporting.WriteLogMessage(LogType.Message, LogLevel.Normal,
+                Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal,
                                           MessageID.MessageFileTransferSucceeded, jobID, sourceFilePath);
                 FileTransferInfo transferInfo = new FileTransferInfo();
                 transferInfo.JobID = jobID;
@@ -336,7 +334,7 @@ namespace Publisher.Tools
                 // A user cancel is logged only at debug level and not reported as a failure,
                 // because the abort already reached the production unit as a Failed progress
                 // report.
-                Reporting.WriteLogMessage(isUserAbortedException ? LogType.Debug : LogType.Exception, LogLevel.Normal,
+                Reporting.WriteLogMessage(isUserAbortedException ? LogType.Info : LogType.Error, LogLevel.Normal,
                                           MessageID.ErrorFileTransferFailed, ex, jobID, sourceFilePath);
                 if (!isUserAbortedException)
                 {
@@ -422,11 +420,11 @@ namespace Publisher.Tools
             AvSDK.GetInstance().StatusUpdated += statusEventHandler;
             try
             {
-                Reporting.WriteLogMessage(LogType.Message, LogLevel.Normal,
+                Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal,
                                           MessageID.MessageImageFormatInProgress, jobID, targetFilePath);
                 recorder.Record(targetFilePath);
                 result = true;
-                Reporting.WriteLogMessage(LogType.Message, LogLevel.Normal,
+                Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal,
                                           MessageID.MessageImageFormatSucceeded, jobID);
 
                 FileTransferInfo transferInfo = new FileTransferInfo();
@@ -451,10 +449,10 @@ namespace Publisher.Tools
             {
                 bool isUserAbortedException = avEx.ErrorCode == avErr.ERR_USER_CANCEL;
                 //check if exception is user q. we dont't want to report errors that are user aborted
-                Reporting.WriteLogMessage(isUserAbortedException ? LogType.Debug : LogType.Exception, LogLevel.Normal,
+                Reporting.WriteLogMessage(isUserAbortedException ? LogType.Info : LogType.Error, LogLevel.Normal,
                                           MessageID.ErrorImageFormatFailed, avEx, jobID);
                 // The stack trace is logged separately, at debug level only.
-                Reporting.WriteDebugLogMessage(LogType.Exception, "Stack Trace: {0}", avEx.StackTrace);
+                Reporting.WriteDebugLogMessage(LogType.Error, "Stack Trace: {0}", avEx.StackTrace);
                 if (!isUserAbortedException)
                 {
                     FileTransferInfo transferInfo = new FileTransferInfo();

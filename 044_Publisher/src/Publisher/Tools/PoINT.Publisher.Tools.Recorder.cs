@@ -91,11 +91,11 @@ namespace Publisher.Tools
                 }
                 catch (PoINT.DORRODOR.TOCHeaderException ec)
                 {
-                    Reporting.WriteLogMessage(LogType.File, LogLevel.Error, ec.MessageID, ec.InnerException);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, ec.MessageID, ec.InnerException);
                 }
                 catch (Exception ex)
                 {
-                    Reporting.WriteLogMessage(LogType.File, LogLevel.Error, MessageID.ErrorWriteJobInfoToImageFailed, ex);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorWriteJobInfoToImageFailed, ex);
                 }
             }
         }
@@ -689,7 +689,7 @@ namespace Publisher.Tools
                 }
                 catch (AvException e)
                 {
-                    Reporting.WriteLogMessage(LogType.File, LogLevel.Error
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error
                             , MessageID.ErrorGetSourceMediaTypeFailed, e);
                 }
             }
@@ -761,7 +761,7 @@ namespace Publisher.Tools
                     }
                     catch (AvException ex)
                     {
-                        Reporting.WriteLogMessage(LogType.File, LogLevel.Error
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error
                             , MessageID.ErrorOpenTrayFailed
                             , ex);
                     }
@@ -829,7 +829,7 @@ namespace Publisher.Tools
             }
             catch (AvException aex)
             {
-                Reporting.WriteLogMessage(LogType.EventOnly, LogLevel.Info,
+                Reporting.WriteLogMessage(LogType.Warning, LogLevel.Normal,
                     MessageID.ErrorCopyBuilderCloseDeviceFailed, aex);
 
                 // ignore all faults, since the device might have been closed by user

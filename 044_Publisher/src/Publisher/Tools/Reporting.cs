@@ -83,18 +83,18 @@ namespace Publisher.Tools
         /// </summary>
         private void CreateLogFileHeader()
         {
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, "########################################################################################");
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderProductName, Program.ProductName);
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, "#");
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderVersion, Program.ProductName, Application.ProductVersion);
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, "#");
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderUserName, Environment.UserName);
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderComputerName, Environment.MachineName);
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderOSVersion, Program.GetVersionString());
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, "#");
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.LogHeaderLogFilePath, GetLogPath());
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, "########################################################################################");
-            WriteLogMessage(LogType.LTNone, LogLevel.LLNone, MessageID.MessageUnlocalizedString, string.Empty);
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, "########################################################################################");
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderProductName, Program.ProductName);
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, "#");
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderVersion, Program.ProductName, Application.ProductVersion);
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, "#");
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderUserName, Environment.UserName);
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderComputerName, Environment.MachineName);
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderOSVersion, Program.GetVersionString());
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, "#");
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.LogHeaderLogFilePath, GetLogPath());
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, "########################################################################################");
+            WriteLogMessage(LogType.Info, LogLevel.Error, MessageID.MessageUnlocalizedString, string.Empty);
         }
         #endregion
 
@@ -202,12 +202,12 @@ namespace Publisher.Tools
         {
             // Debug text is not localized. It is prefixed with " Dbg: " and logged at light-debug
             // level, then formatted with args downstream.
-            WriteLogMessage(logType, PoINT.Tools.Logging.LogLevel.LLLightDebug, MessageID.MessageUnlocalizedString, string.Format(" Dbg: {0}", messageID), args);
+            WriteLogMessage(logType, PoINT.Tools.Logging.LogLevel.Debug, MessageID.MessageUnlocalizedString, string.Format(" Dbg: {0}", messageID), args);
         }
 
         public static void WriteDebugLogMessage(PoINT.Tools.Logging.LogType logType, string messageID, Exception e, params object[] args)
         {
-            GetInstance()._WriteLogMessage(logType, PoINT.Tools.Logging.LogLevel.LLLightDebug, e, string.Format(" Dbg: {0}", messageID), args);
+            GetInstance()._WriteLogMessage(logType, PoINT.Tools.Logging.LogLevel.Debug, e, string.Format(" Dbg: {0}", messageID), args);
         }
 
         #endregion
@@ -236,7 +236,7 @@ namespace Publisher.Tools
                 {
                     // LMUndefined marks events whose text is carried raw in args.Message rather
                     // than as a resource id.
-                    if (args.LogId == LogMessageId.LMUndefined)
+                    if (args.LogId == LogMessageId.Unknown)
                     {
                         string message = GetUnlocalizedMessage(args);
                         if (!string.IsNullOrEmpty(message))
@@ -246,13 +246,13 @@ namespace Publisher.Tools
                     {
                         String resourceIdMessage = ReportingMapper.MapLogIdToResourceID(args.LogId);
                         String resourceIdError = null;
-                        if (args.Reason != ErrorReasonCode.ERNone)
+                        if (args.Reason != ErrorReasonCode.Unknown)
                             resourceIdError = ReportingMapper.MapReasonCodeToResourceID(args.Reason);
 
                         // An id with no mapping still leaves a trace as a light-debug line instead
                         // of being dropped silently.
                         if (string.IsNullOrEmpty(resourceIdMessage))
-                            reportingInstance._WriteLogMessage(LogType.LTPublisherClient, LogLevel.LLLightDebug, null, "MSGID_STRING", string.Format("Internal: Unknown message id: {0}", args.LogId));
+                            reportingInstance._WriteLogMessage(LogType.Warning, LogLevel.Debug, null, "MSGID_STRING", string.Format("Internal: Unknown message id: {0}", args.LogId));
                         else
                             if (!string.IsNullOrEmpty(resourceIdError))
                             {
@@ -353,7 +353,7 @@ namespace Publisher.Tools
             if (args != null)
             {
                 // Only unlocalized messages have a message in args.Message
-                if (args.LogId == LogMessageId.LMUndefined)
+                if (args.LogId == LogMessageId.Unknown)
                 {
                     // Arguments are applied only when present. Without them, braces in Message are
                     // kept as literal text.
@@ -362,7 +362,7 @@ namespace Publisher.Tools
                     else
                         errorMessage.Append(args.Message);
 
-                    if (args.Reason != ErrorReasonCode.ERNone)
+                    if (args.Reason != ErrorReasonCode.Unknown)
                     {
                         string reason = MapReasonCodeToMessage(args.Reason);
                         if (!string.IsNullOrEmpty(reason))
@@ -372,7 +372,7 @@ namespace Publisher.Tools
                     LogLevel configuredLogLevel = (LogLevel)ApplicationSettings.GetProfileInt("Config", "LogLevel", 1);
                     // Inner exception details are appended only when the configured level reaches
                     // light debug.
-                    if (configuredLogLevel >= LogLevel.LLLightDebug && args.InnerException != null)
+                    if (configuredLogLevel >= LogLevel.Debug && args.InnerException != null)
                         errorMessage.AppendFormat(" --- (Dbg Info: {0} ({1}))", args.InnerException.Message, args.InnerException.GetType());
                 }
             }
@@ -402,62 +402,62 @@ namespace Publisher.Tools
         
         	switch (errorCode) 
         	{        
-                 case PublisherError.PEOPSENT :
+                 case PublisherError.Sent :
                  {
                      strMessage = Properties.Resources.IDS_PUB_SENT;
                      break;
                  }
-                 case PublisherError.PEOPREJECTED :
+                 case PublisherError.Rejected :
                  {
                      strMessage = Properties.Resources.IDS_PUB_REJECTED;
                      break;
                  }
-                 case PublisherError.PEOPTERMINATING :
+                 case PublisherError.Terminating :
                  {
                      strMessage = Properties.Resources.IDS_PUB_TERMINATING;
                      break;
                  }
-                 case PublisherError.PEOPNOTREADY :
+                 case PublisherError.NotReady :
                  {
                      strMessage = Properties.Resources.IDS_PUB_NOT_READY;
                      break;
                  }
-                 case PublisherError.PEOPPROCESSING :
+                 case PublisherError.Processing :
                  {
                      strMessage = Properties.Resources.IDS_PUB_PROCESSING;
                      break;
                  }
-                 case PublisherError.PEOPFINISHED :
+                 case PublisherError.Finished :
                  {
                      strMessage = Properties.Resources.IDS_PUB_FINISHED;
                      break;
                  }
-                 case PublisherError.PEOPFAILURE :
+                 case PublisherError.Failure :
                  {
                      strMessage = Properties.Resources.IDS_PUB_FAILURE;
                      break;
                  }
-                 case PublisherError.PEOPNOPERMISSION :
+                 case PublisherError.NoPermission :
                  {
                      strMessage = Properties.Resources.IDS_PUB_NO_PERMISSION;
                      break;
                  }
-                 case PublisherError.PEOPNOLICENSE :
+                 case PublisherError.NoLicense :
                  {
                      strMessage = Properties.Resources.IDS_PUB_NO_LICENSE;
                      break;
                  }
-                 case PublisherError.PEOPINCOMPATIBLEPROTOCOL :
+                 case PublisherError.IncompatibleProtocol :
                  {
                      strMessage = Properties.Resources.IDS_PUB_INCOMPATIBLE_PROTOCOL;
                      break;
                  }
-                 case PublisherError.PEOPMEDIAMODEERROR :
+                 case PublisherError.MediaModeError :
                  {
                      strMessage = Properties.Resources.IDS_PUB_MEDIAMODE_ERROR;
                      break;
                  }
-                 case PublisherError.PEOPJOBBUSY:
+                 case PublisherError.JobBusy:
                  {
                      strMessage = Properties.Resources.IDS_PUB_JOB_BUSY;
                      break;
@@ -482,7 +482,7 @@ namespace Publisher.Tools
                      strMessage = Properties.Resources.ErrorAccessDenied;
                      break;
                  }
-                 case PublisherError.PEOPNOTFOUND :
+                 case PublisherError.JobNotFound :
                  {
                      strMessage = Properties.Resources.IDS_PUB_JOB_NOT_FOUND;
                      break;
@@ -514,7 +514,7 @@ namespace Publisher.Tools
                  }
                  // Success, and any code not listed, give an empty string, which ReportMessage
                  // turns into no dialog.
-                 case PublisherError.Success :
+                 case PublisherError.NotSet :
                  {
                      break;
                  }                
@@ -570,20 +570,20 @@ namespace Publisher.Tools
         }
         private static PoINT.Tools.Logging.LogType MapMessageTypeToLogType(PoINT.Resources.MessageType messageType)
         {
-            PoINT.Tools.Logging.LogType logType = PoINT.Tools.Logging.LogType.LTNone;
+            PoINT.Tools.Logging.LogType logType = PoINT.Tools.Logging.LogType.Info;
             switch (messageType)
             {
                 case PoINT.Resources.MessageType.MTDebug:
-                    logType = PoINT.Tools.Logging.LogType.LTPublisherClient;
+                    logType = PoINT.Tools.Logging.LogType.Warning;
                     break;
                 case PoINT.Resources.MessageType.Info:
-                    logType = PoINT.Tools.Logging.LogType.LTNone;
+                    logType = PoINT.Tools.Logging.LogType.Info;
                     break;
                 case PoINT.Resources.MessageType.Warning:
-                    logType = PoINT.Tools.Logging.LogType.LTPublisherClient;
+                    logType = PoINT.Tools.Logging.LogType.Warning;
                     break;
                 case PoINT.Resources.MessageType.Error:
-                    logType = PoINT.Tools.Logging.LogType.LTErrorLog;
+                    logType = PoINT.Tools.Logging.LogType.Error;
                     break;
                 default :
                     break;
@@ -596,13 +596,13 @@ namespace Publisher.Tools
             PoINT.Resources.MessageType messageType = PoINT.Resources.MessageType.Info;
             switch (logType)
             {
-                case PoINT.Tools.Logging.LogType.LTNone:
+                case PoINT.Tools.Logging.LogType.Info:
                     messageType = PoINT.Resources.MessageType.Info;
                     break;
-                case PoINT.Tools.Logging.LogType.LTPublisherClient:
+                case PoINT.Tools.Logging.LogType.Warning:
                     messageType = PoINT.Resources.MessageType.MTDebug;
                     break;
-                case PoINT.Tools.Logging.LogType.LTErrorLog:
+                case PoINT.Tools.Logging.LogType.Error:
                     messageType = PoINT.Resources.MessageType.Error;
                     break;
                 default:

@@ -285,70 +285,70 @@ namespace Publisher.Tools
 
 			switch(errorReasonCode)
 			{
-				case DORRODOR.Net.ErrorReasonCode.ErrorOK:
+				case DORRODOR.Net.ErrorReasonCode.Unknown:
 				// ErrorOK shares the ErrorInternal text, so a caller that reaches this mapping
 				// with a success code still gets a non-empty key to show.
-				case DORRODOR.Net.ErrorReasonCode.ErrorInternal:
+				case DORRODOR.Net.ErrorReasonCode.Internal:
 					resourceKey = "ErrorInternal";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorNoConnection:
+				case DORRODOR.Net.ErrorReasonCode.NoConnection:
 					resourceKey = "ErrorNoConnection"; 
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorInternalSocket:
+				case DORRODOR.Net.ErrorReasonCode.InternalSocket:
 					resourceKey = "ErrorInternalSocket";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorConnectionRefused:
+				case DORRODOR.Net.ErrorReasonCode.ConnectionRefused:
 					resourceKey = "ErrorConnectionRefused";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorAccessDenied:
+				case DORRODOR.Net.ErrorReasonCode.AccessDenied:
 					resourceKey = "ErrorAccessDenied";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorTimedOut:
+				case DORRODOR.Net.ErrorReasonCode.TimedOut:
 					resourceKey = "ErrorTimedOut";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorRejected:
+				case DORRODOR.Net.ErrorReasonCode.OperationRejected:
 					resourceKey = "ErrorRejected";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorServerTerminating:
+				case DORRODOR.Net.ErrorReasonCode.ServerTerminating:
 					resourceKey = "ErrorServerTerminating";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorPublisherNotReady:
+				case DORRODOR.Net.ErrorReasonCode.ServerNotReady:
 					// Publisher-not-ready and no-permission use the same keys as the matching
 					// PublisherError values, so both paths show identical text.
 					resourceKey = "IDS_PUB_NOT_READY"; 
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorNoPermission:
+				case DORRODOR.Net.ErrorReasonCode.NoPermission:
 					resourceKey = "IDS_PUB_NO_PERMISSION";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorNoLicense:
+				case DORRODOR.Net.ErrorReasonCode.NoLicense:
 					resourceKey = "ErrorNoLicense";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorBadProtocol:
+				case DORRODOR.Net.ErrorReasonCode.BadProtocol:
 					resourceKey = "ErrorBadProtocol";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorMediatypeMismatch:
+				case DORRODOR.Net.ErrorReasonCode.BadMediaMode:
 					// A media type mismatch reuses the publisher media mode text.
 					resourceKey = "IDS_PUB_MEDIAMODE_ERROR";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorBusy:
+				case DORRODOR.Net.ErrorReasonCode.Busy:
 					resourceKey = "ErrorBusy";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorNoServer:
+				case DORRODOR.Net.ErrorReasonCode.NoServer:
 					resourceKey = "ErrorNoServer";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorFileTransferFailed:
+				case DORRODOR.Net.ErrorReasonCode.FileTransferFailed:
 					resourceKey = "ErrorFileTransferFailed";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorJobNotFound:
+				case DORRODOR.Net.ErrorReasonCode.JobNotFound:
 					resourceKey = "ErrorJobNotFound";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorIdentifyFailed:
+				case DORRODOR.Net.ErrorReasonCode.ClientIdentificationFailed:
 					resourceKey = "ErrorIdentifyFailed";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorBadServer:
+				case DORRODOR.Net.ErrorReasonCode.BadServer:
 					resourceKey = "ErrorBadServer";
 					break;
-				case DORRODOR.Net.ErrorReasonCode.ErrorBadParameter:
+				case DORRODOR.Net.ErrorReasonCode.BadParam:
 					// Bad parameter reuses the burning engine's bad-parameter text, shared with
 					// the AVSDK and PublisherError mappings.
 					resourceKey = "IDS_AVE_BAD_PARM";
@@ -368,84 +368,84 @@ namespace Publisher.Tools
             
 			switch(logId)
 			{
-				case DORRODOR.Net.LogMessageId.LogCreateConnectionEx: 			
+				case DORRODOR.Net.LogMessageId.ErrorRegSvrConnectionFailed: 			
 					resourceKey = "ErrorCreateConnectionEx";
 					break;
-				case DORRODOR.Net.LogMessageId.LogConnectionEstablished:
+				case DORRODOR.Net.LogMessageId.MessageConnectionEstablished:
 					resourceKey = "MessageConnectionEstablished";
 					break;
-				case DORRODOR.Net.LogMessageId.LogConnectionClosed:
+				case DORRODOR.Net.LogMessageId.MessageConnectionClosed:
 					resourceKey = "MessageConnectionClosed";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetStatus:
+				case DORRODOR.Net.LogMessageId.ErrorGetStatus:
 					resourceKey = "ErrorGetStatus";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetLicense:
+				case DORRODOR.Net.LogMessageId.ErrorGetLicense:
 					// Several log IDs map to the IDS_LOGMSG or IDS_ERROR keys instead of Error*
 					// names; these are shared with other mappings and must exist in the resource
 					// file under exactly these names.
 					resourceKey = "IDS_ERROR_GET_LICENSE_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetDefaults:
+				case DORRODOR.Net.LogMessageId.ErrorGetDefaults:
 					resourceKey = "ErrorGetDefaults";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetServerId:
+				case DORRODOR.Net.LogMessageId.ErrorGetServerId:
 					resourceKey = "ErrorGetServerID";
 					break;
-				case DORRODOR.Net.LogMessageId.LogAddJob:
+				case DORRODOR.Net.LogMessageId.ErrorAddJob:
 					resourceKey = "ErrorAddJob";
 					break;
-				case DORRODOR.Net.LogMessageId.LogModifyJob:
+				case DORRODOR.Net.LogMessageId.ErrorModifyJob:
 					resourceKey = "IDS_LOGMSG_MODIFY_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogRemoveJob:
+				case DORRODOR.Net.LogMessageId.ErrorRemoveJob:
 					resourceKey = "IDS_LOGMSG_REMOVE_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogLockJob:
+				case DORRODOR.Net.LogMessageId.ErrorLockJob:
 					resourceKey = "ErrorLockJob";
 					break;
-				case DORRODOR.Net.LogMessageId.LogUnlockJob:
+				case DORRODOR.Net.LogMessageId.ErrorUnlockJob:
 					// Same key as MessageID.ErrorUnlockJobFailed, so both report the unlock
 					// failure with one text.
 					resourceKey = "IDS_LOGMSG_UNLOCK_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogSendOIReply:
+				case DORRODOR.Net.LogMessageId.ErrorSendOIReply:
 					resourceKey = "ErrorSendOIReply";
 					break;
-				case DORRODOR.Net.LogMessageId.LogStartJob:
+				case DORRODOR.Net.LogMessageId.ErrorStartJob:
 					resourceKey = "IDS_LOGMSG_START_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogStopJob:
+				case DORRODOR.Net.LogMessageId.ErrorStopJob:
 					resourceKey = "IDS_LOGMSG_STOP_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogCreateConnection:
+				case DORRODOR.Net.LogMessageId.ErrorCreateConnection:
 					resourceKey = "ErrorCreateConnection";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetDevice:
+				case DORRODOR.Net.LogMessageId.ErrorGetDevice:
 					resourceKey = "ErrorGetDevice";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetJob:
+				case DORRODOR.Net.LogMessageId.ErrorGetJob:
 					resourceKey = "IDS_LOGMSG_GET_JOB_FAILED";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetConnection:
+				case DORRODOR.Net.LogMessageId.ErrorGetConnection:
 					resourceKey = "ErrorGetConnection";
 					break;
-				case DORRODOR.Net.LogMessageId.LogIsClusterUnit:
+				case DORRODOR.Net.LogMessageId.ErrorIsClusterUnit:
 					resourceKey = "ErrorIsClusterUnit";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetProductionUnits:
+				case DORRODOR.Net.LogMessageId.ErrorGetProductionUnitsFailed:
 					resourceKey = "ErrorGetProductionUnits";
 					break;
-				case DORRODOR.Net.LogMessageId.LogTransferData:
+				case DORRODOR.Net.LogMessageId.ErrorTransferDataFailed:
 					resourceKey = "ErrorTransferData";
 					break;
-				case DORRODOR.Net.LogMessageId.LogIsJobSplittingSelectable:
+				case DORRODOR.Net.LogMessageId.ErrorIsJobSplittingSelectable:
 					resourceKey = "ErrorIsJobSplittingSelectable";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetLogFile:
+				case DORRODOR.Net.LogMessageId.ErrorGetLogfileFailed:
 					resourceKey = "ErrorGetLogFile";
 					break;
-				case DORRODOR.Net.LogMessageId.LogGetConnectionRedirect:
+				case DORRODOR.Net.LogMessageId.ErrorCreateConnectionRedirect:
 					resourceKey = "ErrorGetConnectionRedirect";
 					break;
 			}
@@ -524,80 +524,80 @@ namespace Publisher.Tools
 
 			switch(errorCode)
 			{
-    			case DORRODOR.Net.PublisherError.PublisherFailure:
+    			case DORRODOR.Net.PublisherError.Failure:
 					resourceKey = "IDS_PUB_FAILURE";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherFinished:
+				case DORRODOR.Net.PublisherError.Finished:
 					resourceKey = "IDS_PUB_FINISHED";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherIncompatibleProtocol:
+				case DORRODOR.Net.PublisherError.IncompatibleProtocol:
 					resourceKey = "IDS_PUB_INCOMPATIBLE_PROTOCOL";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherJobBusy:
+				case DORRODOR.Net.PublisherError.JobBusy:
 					resourceKey = "IDS_PUB_JOB_BUSY";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherMediaModeError:
+				case DORRODOR.Net.PublisherError.MediaModeError:
 					resourceKey = "IDS_PUB_MEDIAMODE_ERROR";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherNoMoreLicenses:
+				case DORRODOR.Net.PublisherError.NoLicense:
 					// Shares the engine's no-more-licenses text with avNoMoreLicenses.
 					resourceKey = "IDS_AVE_NO_MORE_LICENSES";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherNoPermission:
+				case DORRODOR.Net.PublisherError.NoPermission:
 					resourceKey = "IDS_PUB_NO_PERMISSION";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherNotReady:
+				case DORRODOR.Net.PublisherError.NotReady:
 					resourceKey = "IDS_PUB_NOT_READY";
 					break;
 				// Success has no text; callers can test for an empty key to skip reporting.
-				case DORRODOR.Net.PublisherError.PublisherOk:
+				case DORRODOR.Net.PublisherError.NotSet:
 					resourceKey = string.Empty;
 					break;
-				case DORRODOR.Net.PublisherError.PublisherProcessing:
+				case DORRODOR.Net.PublisherError.Processing:
 					resourceKey = "IDS_PUB_PROCESSING";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherRejected:
+				case DORRODOR.Net.PublisherError.Rejected:
 					resourceKey = "IDS_PUB_REJECTED";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherSent:
+				case DORRODOR.Net.PublisherError.Sent:
 					resourceKey = "IDS_PUB_SENT";
 					break;
-				case DORRODOR.Net.PublisherError.PublisherTerminating:
+				case DORRODOR.Net.PublisherError.Terminating:
 					resourceKey = "IDS_PUB_TERMINATING";
 					break;
 
 				// Values from here on are raised on the client side rather than reported by the
 				// server, yet they use the same enum and the same resource table.
-				case DORRODOR.Net.PublisherError.ClientErrorNoSuitableServerFound:
+				case DORRODOR.Net.PublisherError.NoSuitableServer:
 					resourceKey = "IDS_PUB_NO_SUITABLE_SERVER";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorFileTransferFailed:
+				case DORRODOR.Net.PublisherError.FileTransferFailed:
 					resourceKey = "IDS_PUB_FILETRANSFER_FAILED";
 					break;
-   				case DORRODOR.Net.PublisherError.ClientErrorConnectToServerFailed:
+   				case DORRODOR.Net.PublisherError.ConnectionFailed:
 					resourceKey = "ErrorConnectToServerFailed";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorAccessDenied:
+				case DORRODOR.Net.PublisherError.AccessDenied:
 					resourceKey = "ErrorAccessDenied";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorBadCredentials: 
+				case DORRODOR.Net.PublisherError.BadCredentials: 
 					resourceKey = "ErrorBadCredentials"; 
 					break;
 				// Client internal errors use the same key as the server's ErrorInternal and
 				// ErrorOK codes.
-				case DORRODOR.Net.PublisherError.ClientErrorInternal: 
+				case DORRODOR.Net.PublisherError.Internal: 
 					resourceKey = "ErrorInternal"; 
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorJobNotFound:
+				case DORRODOR.Net.PublisherError.JobNotFound:
 					resourceKey = "ErrorJobNotFound";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorIdentifyFailed:
+				case DORRODOR.Net.PublisherError.IdentificationFailed:
 					resourceKey = "ErrorIdentifyFailed";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorBadParameter:
+				case DORRODOR.Net.PublisherError.BadParam:
 					resourceKey = "IDS_AVE_BAD_PARM";
 					break;
-				case DORRODOR.Net.PublisherError.ClientErrorBadServer:
+				case DORRODOR.Net.PublisherError.BadServer:
 					resourceKey = "ErrorBadServer";
 					break;								
 			}
@@ -614,151 +614,151 @@ namespace Publisher.Tools
             
 			switch(messageId)
 			{
-				case AVSDK.MessageId.AVSDK_ADD_FILESET_FAILED: 
+				case AVSDK.MessageId.AddFileSetFailed: 
 					resourceKey = "IDS_AV_ADD_FILESET_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_ADD_OBJECT_FAILED:  
+				case AVSDK.MessageId.AddObjectFailed:  
 					resourceKey = "IDS_AV_ADD_OBJECT_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_CREATE_DIR_FAILED: 
+				case AVSDK.MessageId.CreateDirFailed: 
 					resourceKey = "IDS_AV_CREATE_DIR_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_CREATE_IMAGE_FAILED: 
+				case AVSDK.MessageId.CreateImageFailed: 
 					resourceKey = "IDS_AV_CREATE_IMAGE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_CREATE_VOLUME_FAILED: 
+				case AVSDK.MessageId.CreateVolFailed: 
 					resourceKey = "IDS_AV_CREATE_VOLUME_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_DEV_CLOSE_FAILED: 
+				case AVSDK.MessageId.CloseDevFailed: 
 					resourceKey = "IDS_AV_CLOSE_DEVICE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_FIND_CLOSE_FAILED: 
+				case AVSDK.MessageId.CloseFindHandleFailed: 
 					resourceKey = "IDS_AV_CLOSE_FINDHANDLE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_TRAY_CLOSE_FAILED: 
+				case AVSDK.MessageId.CloseTrayFailed: 
 					resourceKey = "IDS_AV_CLOSE_TRAY_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_DELETE_DIR_FAILED: 
+				case AVSDK.MessageId.DeleteDirFailed: 
 					resourceKey = "IDS_AV_DELETE_DIR_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_DELETE_FILE_FAILED: 
+				case AVSDK.MessageId.DeleteFileFailed: 
 					resourceKey = "IDS_AV_DELETE_FILE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_DESTROY_VOLUME_FAILED: 
+				case AVSDK.MessageId.DestroyVolFailed: 
 					resourceKey = "IDS_AV_DESTROY_VOLUME_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_ERASE_FAILED: 
+				case AVSDK.MessageId.EraseFailed: 
 					resourceKey = "IDS_AV_ERASE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_FINALIZE_FAILED: 
+				case AVSDK.MessageId.FinalizeFailed: 
 					resourceKey = "IDS_AV_FINALIZE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_FIND_FIRST_FAILED: 
+				case AVSDK.MessageId.FindFirst: 
 					resourceKey = "IDS_AV_FIND_FIRST_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_FIND_NEXT_FAILED: 
+				case AVSDK.MessageId.FindNext: 
 					resourceKey = "IDS_AV_FIND_NEXT_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_DEVICEINFO_FAILED: 
+				case AVSDK.MessageId.GetDevInfoFailed: 
 					resourceKey = "IDS_AV_GET_DEVICEINFO_FAILED";
 					break;   
-				case AVSDK.MessageId.AVSDK_GET_DEVICELIST_FAILED:
+				case AVSDK.MessageId.GetDevListFailed:
 					resourceKey = "IDS_AV_GET_DEVICELIST_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_DISCINFO_FAILED: 
+				case AVSDK.MessageId.GetDiscInfoFailed: 
 					resourceKey = "IDS_AV_GET_DISCINFO_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_FREESPACE_FAILED: 
+				case AVSDK.MessageId.GetFreeSpaceFailed: 
 					resourceKey = "IDS_AV_GET_FREESPACE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_NUMDEVICES_FAILED: 
+				case AVSDK.MessageId.GetNumDevsFailed: 
 					resourceKey = "IDS_AV_GET_NUMDEVICES_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_TRACKINFO_FAILED: 
+				case AVSDK.MessageId.GetTrackInfoFailed: 
 					resourceKey = "IDS_AV_GET_TRACKINFO_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_TRACKPARAMETERS_FAILED: 
+				case AVSDK.MessageId.GetTrackParamFailed: 
 					resourceKey = "IDS_AV_GET_TRACKPARAMETERS_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_USEDIMAGESPACE_FAILED: 
+				case AVSDK.MessageId.GetUsedImagespaceFailed: 
 					resourceKey = "IDS_AV_GET_USEDIMAGESPACE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_USEDSPACE_FAILED: 
+				case AVSDK.MessageId.GetUsedSpaceFailed: 
 					resourceKey = "IDS_AV_GET_USEDSPACE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_GET_VOLUMEINFO_FAILED: 
+				case AVSDK.MessageId.GetVolInfoFailed: 
 					resourceKey = "IDS_AV_GET_VOLUMEINFO_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_MOUNT_DEVICE_FAILED: 
+				case AVSDK.MessageId.MountDevFailed: 
 					resourceKey = "IDS_AV_MOUNT_DEVICE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_DEV_OPEN_FAILED: 
+				case AVSDK.MessageId.OpenDevFailed: 
 					resourceKey = "IDS_AV_OPEN_DEVICE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_TRAY_OPEN_FAILED: 
+				case AVSDK.MessageId.OpenTrayFailed: 
 					resourceKey = "IDS_AV_OPEN_TRAY_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_REGISTER_MESSAGECB_FAILED: 
+				case AVSDK.MessageId.RegisterMessageCBFailed: 
 					resourceKey = "IDS_AV_REGISTER_MESSAGECB_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_REGISTER_STATUSCB_FAILED: 
+				case AVSDK.MessageId.RegisterStatusCBFailed: 
 					resourceKey = "IDS_AV_REGISTER_STATUSCB_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_RENAME_FAILED: 
+				case AVSDK.MessageId.RenameFailed: 
 					resourceKey = "IDS_AV_RENAME_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_RESET_LOCK_COUNTER_FAILED:
+				case AVSDK.MessageId.ResetLockCounterFailed:
 					resourceKey = "IDS_AV_RESET_LOCK_COUNTER_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_RESET_READSPEED_FAILED: 
+				case AVSDK.MessageId.ResetReadSpeedFailed: 
 					resourceKey = "IDS_AV_RESET_READSPEED_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SAFE_FAILED:
+				case AVSDK.MessageId.SafeFailed:
 					resourceKey = "IDS_AV_SAFE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_CACHE_OPTIONS_FAILED:
+				case AVSDK.MessageId.SetCacheOptionsFailed:
 					resourceKey = "IDS_AV_SET_CACHE_OPTIONS_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_ISOOPTIONS_FAILED: 
+				case AVSDK.MessageId.SetIsoOptionsFailed: 
 					resourceKey = "IDS_AV_SET_ISOOPTIONS_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_ISORULES_FAILED: 
+				case AVSDK.MessageId.SetIsoRulesFailed: 
 					resourceKey = "IDS_AV_SET_ISORULES_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_JOLIETOPTIONS_FAILED: 
+				case AVSDK.MessageId.SetJolietOptionsFailed: 
 					resourceKey = "IDS_AV_SET_JOLIETOPTIONS_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_JOLIETRULES_FAILED: 
+				case AVSDK.MessageId.SetJolietRulesFailed: 
 					resourceKey = "IDS_AV_SET_JOLIETRULES_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_READSPEED_FAILED: 
+				case AVSDK.MessageId.SetReadSpeedFailed: 
 					resourceKey = "IDS_AV_SET_READSPEED_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_REC_OPTIONS_FAILED: 
+				case AVSDK.MessageId.SetRecOptionsFailed: 
 					resourceKey = "IDS_AV_SET_REC_OPTIONS_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_SPEED_AND_MODE_FAILED: 
+				case AVSDK.MessageId.SetSpeedAndModeFailed: 
 					resourceKey = "IDS_AV_SET_SPEED_AND_MODE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_UDFRULES_FAILED: 
+				case AVSDK.MessageId.SetUdfRulesFailed: 
 					resourceKey = "IDS_AV_SET_UDFRULES_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_UIDPATH_FAILED: 
+				case AVSDK.MessageId.SetUIDPathFailed: 
 					resourceKey = "IDS_AV_SET_UIDPATH_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_VOLUMEATTRIBUTE_FAILED: 
+				case AVSDK.MessageId.SetVolAttributeFailed: 
 					resourceKey = "IDS_AV_SET_VOLUMEATTRIBUTE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_SET_VSET_ATTRIBUTE_FAILED: 
+				case AVSDK.MessageId.SetVSetAttributeFailed: 
 					resourceKey = "IDS_AV_SET_VSET_ATTRIBUTE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_UNMOUNT_DEVICE_FAILED: 
+				case AVSDK.MessageId.UnmountDevFailed: 
 					resourceKey = "IDS_AV_UNMOUNT_DEVICE_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_WRITE_DISC_FAILED: 
+				case AVSDK.MessageId.WriteDiscFailed: 
 					resourceKey = "IDS_AV_WRITE_DISC_FAILED";
 					break;
-				case AVSDK.MessageId.AVSDK_WRITE_IMAGE_FAILED: 
+				case AVSDK.MessageId.WriteImageFailed: 
 					resourceKey = "IDS_AV_WRITE_IMAGE_FAILED";
 					break;
 			}
@@ -778,201 +778,201 @@ namespace Publisher.Tools
 			{
 				// Success has no text; an empty key means nothing to report, and the same empty
 				// string comes back for codes without a case.
-				case AVSDK.Base.avErr.avSuccess:
+				case AVSDK.Base.avErr.AVE_NO_ERROR:
 					resourceKey = string.Empty;
 					break;
-				case AVSDK.Base.avErr.avBusy: 
+				case AVSDK.Base.avErr.AVE_BUSY: 
 					resourceKey = "IDS_AVE_BUSY";
 					break;
-				case AVSDK.Base.avErr.avBadHandle: 
+				case AVSDK.Base.avErr.AVE_BAD_HANDLE: 
 					resourceKey = "IDS_AVE_BAD_HANDLE";
 					break;
-				case AVSDK.Base.avErr.avBadAddress: 
+				case AVSDK.Base.avErr.AVE_BAD_ADDRESS: 
 					resourceKey = "IDS_AVE_BAD_ADDRESS";
 					break;
-				case AVSDK.Base.avErr.avBadParameter: 
+				case AVSDK.Base.avErr.AVE_BAD_PARM: 
 					resourceKey = "IDS_AVE_BAD_PARM";
 					break;
-				case AVSDK.Base.avErr.avBadRequest: 
+				case AVSDK.Base.avErr.AVE_BAD_REQUEST: 
 					resourceKey = "IDS_AVE_BAD_REQUEST";
 					break;
-				case AVSDK.Base.avErr.avOutOfMemory: 
+				case AVSDK.Base.avErr.AVE_OUT_OF_MEMORY: 
 					resourceKey = "IDS_AVE_OUT_OF_MEMORY";
 					break;
-				case AVSDK.Base.avErr.avCancelled: 
+				case AVSDK.Base.avErr.AVE_CANCELLED: 
 					resourceKey = "IDS_AVE_CANCELLED";
 					break;
-				case AVSDK.Base.avErr.avInternalError: 
+				case AVSDK.Base.avErr.AVE_INTERNAL: 
 					resourceKey = "IDS_AVE_INTERNAL";
 					break;
-				case AVSDK.Base.avErr.avIllegalLicenseKey:
+				case AVSDK.Base.avErr.AVE_ILL_LICENSE_KEY:
 					resourceKey = "IDS_AVE_ILL_LICENSE_KEY";
 					break;
-				case AVSDK.Base.avErr.avNoMoreLicenses:
+				case AVSDK.Base.avErr.AVE_NO_MORE_LICENSES:
 					resourceKey = "IDS_AVE_NO_MORE_LICENSES";
 					break;
-				case AVSDK.Base.avErr.avNoUserIdentification:
+				case AVSDK.Base.avErr.AVE_NO_UID:
 					resourceKey = "IDS_AVE_NO_UID";
 					break;
-				case AVSDK.Base.avErr.avNotSupported:
+				case AVSDK.Base.avErr.AVE_DRIVE_NOT_SUPPORTED:
 					resourceKey = "IDS_AVE_DRIVE_NOT_SUPPORTED";
 					break;
-				case AVSDK.Base.avErr.avNotReady:
+				case AVSDK.Base.avErr.AVE_DRIVE_NOT_READY:
 					resourceKey = "IDS_AVE_DRIVE_NOT_READY";
 					break;
-				case AVSDK.Base.avErr.avNoDisc:
+				case AVSDK.Base.avErr.AVE_DRIVE_NO_DISC:
 					resourceKey = "IDS_AVE_DRIVE_NO_DISC";
 					break;
-				case AVSDK.Base.avErr.avReadonly: 
+				case AVSDK.Base.avErr.AVE_DRIVE_RO: 
 					resourceKey = "IDS_AVE_DRIVE_RO";
 					break;
-				case AVSDK.Base.avErr.avDeviceFailure: 
+				case AVSDK.Base.avErr.AVE_DRIVE_FAILURE: 
 					resourceKey = "IDS_AVE_DRIVE_FAILURE";
 					break;
 				// avWriteError and avDiscWriteError share one text, so the user cannot tell them
 				// apart from the message alone.
-				case AVSDK.Base.avErr.avWriteError: 
+				case AVSDK.Base.avErr.AVE_DRIVE_WRITE_ERROR: 
 					resourceKey = "IDS_AVE_DISC_WRITE_ERROR";
 					break;
-				case AVSDK.Base.avErr.avNoAccess: 
+				case AVSDK.Base.avErr.AVE_DRIVE_NO_ACCESS: 
 					resourceKey = "IDS_AVE_DRIVE_NO_ACCESS";
 					break;
-				case AVSDK.Base.avErr.avDeviceNotPresent:
+				case AVSDK.Base.avErr.AVE_DRIVE_NOT_PRESENT:
 					resourceKey = "IDS_AVE_DRIVE_NOT_PRESENT";
 					break;
-				case AVSDK.Base.avErr.avNoRights:
+				case AVSDK.Base.avErr.AVE_DRIVE_NO_RIGHTS:
 					resourceKey = "IDS_AVE_DRIVE_NO_RIGHTS";
 					break;  
-				case AVSDK.Base.avErr.avDiscAlreadyMounted:
+				case AVSDK.Base.avErr.AVE_DISC_ALREADY_MOUNTED:
 					resourceKey = "IDS_AVE_DISC_ALREADY_MOUNTED";
 					break;
-				case AVSDK.Base.avErr.avNotMounted:
+				case AVSDK.Base.avErr.AVE_DISC_NOT_MOUNTED:
 					resourceKey = "IDS_AVE_DISC_NOT_MOUNTED";
 					break;
-				case AVSDK.Base.avErr.avDiscReadonly: 
+				case AVSDK.Base.avErr.AVE_DISC_RO: 
 					resourceKey = "IDS_AVE_DISC_RO";
 					break;
-				case AVSDK.Base.avErr.avNoSpace: 
+				case AVSDK.Base.avErr.AVE_DISC_NO_SPACE: 
 					resourceKey = "IDS_AVE_DISC_NO_SPACE";
 					break;
-				case AVSDK.Base.avErr.avBadFormat: 
+				case AVSDK.Base.avErr.AVE_DISC_ILL_FORMAT: 
 					resourceKey = "IDS_AVE_DISC_ILL_FORMAT";
 					break;
-				case AVSDK.Base.avErr.avDiscReadError: 
+				case AVSDK.Base.avErr.AVE_DISC_READ_ERROR: 
 					resourceKey = "IDS_AVE_DISC_READ_ERROR";
 					break;
-				case AVSDK.Base.avErr.avDiscWriteError: 
+				case AVSDK.Base.avErr.AVE_DISC_WRITE_ERROR: 
 					resourceKey = "IDS_AVE_DISC_WRITE_ERROR";
 					break;
-				case AVSDK.Base.avErr.avDiscLocked: 
+				case AVSDK.Base.avErr.AVE_DISC_LOCKED: 
 					resourceKey = "IDS_AVE_DISC_LOCKED";
 					break;
-				case AVSDK.Base.avErr.avNotEmpty: 
+				case AVSDK.Base.avErr.AVE_DISC_NOT_EMPTY: 
 					resourceKey = "IDS_AVE_DISC_NOT_EMPTY";
 					break;
-				case AVSDK.Base.avErr.avBadType: 
+				case AVSDK.Base.avErr.AVE_DISC_ILL_TYPE: 
 					resourceKey = "IDS_AVE_DISC_ILL_TYPE";
 					break;
-				case AVSDK.Base.avErr.avUnrecordedDiscFound: 
+				case AVSDK.Base.avErr.AVE_DISC_UNRECORDED: 
 					resourceKey = "IDS_AVE_DISC_UNRECORDED";
 					break;
-				case AVSDK.Base.avErr.avNoDiscFound:
+				case AVSDK.Base.avErr.AVE_DISC_EMPTY:
 					resourceKey = "IDS_AVE_DISC_EMPTY";
 					break;	
 				// avFileNotFound uses the same key as the Win32 not-found codes, so file-not-found
 				// messages read alike from both sources.
-				case AVSDK.Base.avErr.avFileNotFound: 
+				case AVSDK.Base.avErr.AVE_FD_NOT_FOUND: 
 					resourceKey = "IDS_AVE_FD_NOT_FOUND";
 					break;
-				case AVSDK.Base.avErr.avFileAccess: 
+				case AVSDK.Base.avErr.AVE_FD_NO_ACCESS: 
 					resourceKey = "IDS_AVE_FD_NO_ACCESS";
 					break;
-				case AVSDK.Base.avErr.avFileNoHandle: 
+				case AVSDK.Base.avErr.AVE_FD_NO_HANDLES: 
 					resourceKey = "IDS_AVE_FD_NO_HANDLES";
 					break;
-				case AVSDK.Base.avErr.avFileBadHandle: 
+				case AVSDK.Base.avErr.AVE_FD_BAD_HANDLE: 
 					resourceKey = "IDS_AVE_FD_BAD_HANDLE";
 					break;
-				case AVSDK.Base.avErr.avFileBadFormat: 
+				case AVSDK.Base.avErr.AVE_FD_BAD_FORMAT: 
 					resourceKey = "IDS_AVE_FD_BAD_FORMAT";
 					break;
-				case AVSDK.Base.avErr.avFileReadError: 
+				case AVSDK.Base.avErr.AVE_FD_READ_ERROR: 
 					resourceKey = "IDS_AVE_FD_READ_ERROR";
 					break;
-				case AVSDK.Base.avErr.avFileWriteError: 
+				case AVSDK.Base.avErr.AVE_FD_WRITE_ERROR: 
 					resourceKey = "IDS_AVE_FD_WRITE_ERROR";
 					break;
-				case AVSDK.Base.avErr.avFileIOError: 
+				case AVSDK.Base.avErr.AVE_FD_IO_ERROR: 
 					resourceKey = "IDS_AVE_FD_IO_ERROR";
 					break;
-				case AVSDK.Base.avErr.avFileNoSpace: 
+				case AVSDK.Base.avErr.AVE_FD_NO_SPACE: 
 					resourceKey = "IDS_AVE_FD_NO_SPACE";
 					break;
-				case AVSDK.Base.avErr.avFileBadName: 
+				case AVSDK.Base.avErr.AVE_FD_ILL_NAME: 
 					resourceKey = "IDS_AVE_FD_ILL_NAME";
 					break;
-				case AVSDK.Base.avErr.avFileNoCDIApplication: 
+				case AVSDK.Base.avErr.AVE_FD_NO_CDI_APP: 
 					resourceKey = "IDS_AVE_FD_NO_CDI_APP";
 					break;
 				// The key names for the avV codes below do not always follow the enum names; go by
 				// the key string when editing resources, not by the code name.
-				case AVSDK.Base.avErr.avVInternalError:
+				case AVSDK.Base.avErr.AVE_VOL_BAD_CATALOG:
 					resourceKey = "IDS_AVE_VOL_BAD_CATALOG";
 					break;
-				case AVSDK.Base.avErr.avVIllegalISRC:
+				case AVSDK.Base.avErr.AVE_VOL_BAD_ISRC:
 					resourceKey = "IDS_AVE_VOL_BAD_ISRC";
 					break;
-				case AVSDK.Base.avErr.avVIdNotUnique: 
+				case AVSDK.Base.avErr.AVE_VOL_ID_NOT_UNIQUE: 
 					resourceKey = "IDS_AVE_VOL_ID_NOT_UNIQUE";
 					break;
 				// The quota-exceeded codes use the "exists" keys, so the shown message follows the
 				// resource text, not the enum name.
-				case AVSDK.Base.avErr.avVQuotaAttributesExceeded:
+				case AVSDK.Base.avErr.AVE_VOL_FD_EXISTS:
 					resourceKey = "IDS_AVE_VOL_FD_EXISTS";
 					break;
-				case AVSDK.Base.avErr.avVFilesetRefMissing: 
+				case AVSDK.Base.avErr.AVE_VOL_FD_NOT_FOUND: 
 					resourceKey = "IDS_AVE_VOL_FD_NOT_FOUND";
 					break;
-				case AVSDK.Base.avErr.avVIllegalNameAccess: 
+				case AVSDK.Base.avErr.AVE_VOL_FD_ILL_NAME: 
 					resourceKey = "IDS_AVE_VOL_FD_ILL_NAME";
 					break;
-				case AVSDK.Base.avErr.avVIllegalPathName: 
+				case AVSDK.Base.avErr.AVE_VOL_FD_ILL_PATH: 
 					resourceKey = "IDS_AVE_VOL_FD_ILL_PATH";
 					break;
-				case AVSDK.Base.avErr.avVIllegalDirectoryLevel: 
+				case AVSDK.Base.avErr.AVE_VOL_D_ILL_LEVEL: 
 					resourceKey = "IDS_AVE_VOL_D_ILL_LEVEL";
 					break;
-				case AVSDK.Base.avErr.avVAccessDenied: 
+				case AVSDK.Base.avErr.AVE_VOL_FD_NO_ACCESS: 
 					resourceKey = "IDS_AVE_VOL_FD_NO_ACCESS";
 					break;
-				case AVSDK.Base.avErr.avVBadStructure: 
+				case AVSDK.Base.avErr.AVE_VOL_BAD_STRUCTURE: 
 					resourceKey = "IDS_AVE_VOL_BAD_STRUCTURE";
 					break;
-				case AVSDK.Base.avErr.avIQuotaAttributesExceeded: 
+				case AVSDK.Base.avErr.AVE_I_F_EXISTS: 
 					resourceKey = "IDS_AVE_I_F_EXISTS";
 					break;
-				case AVSDK.Base.avErr.avIFilesetRefMissing: 
+				case AVSDK.Base.avErr.AVE_I_FD_NOT_FOUND: 
 					resourceKey = "IDS_AVE_I_FD_NOT_FOUND";
 					break;
-				case AVSDK.Base.avErr.avIIllegalNameAccess: 
+				case AVSDK.Base.avErr.AVE_I_FD_ILL_NAME: 
 					resourceKey = "IDS_AVE_I_FD_ILL_NAME";
 					break;
-				case AVSDK.Base.avErr.avIAccessDenied: 
+				case AVSDK.Base.avErr.AVE_I_FD_NO_ACCESS: 
 					resourceKey = "IDS_AVE_I_FD_NO_ACCESS";
 					break;
-				case AVSDK.Base.avErr.avIBadFormat: 
+				case AVSDK.Base.avErr.AVE_I_F_ILL_FORMAT: 
 					resourceKey = "IDS_AVE_I_F_ILL_FORMAT";
 					break;
-				case AVSDK.Base.avErr.avIIllegalVersion: 
+				case AVSDK.Base.avErr.AVE_I_F_ILL_VERSION: 
 					resourceKey = "IDS_AVE_I_F_ILL_VERSION";
 					break;
-				case AVSDK.Base.avErr.avISystemNoHandle: 
+				case AVSDK.Base.avErr.AVE_I_F_NO_HANDLES: 
 					resourceKey = "IDS_AVE_I_F_NO_HANDLES";
 					break;
-				case AVSDK.Base.avErr.avINoSpace: 
+				case AVSDK.Base.avErr.AVE_I_F_NO_SPACE: 
 					resourceKey = "IDS_AVE_I_F_NO_SPACE";
 					break;
-				case AVSDK.Base.avErr.avIReadWriteError: 
+				case AVSDK.Base.avErr.AVE_I_F_IO_ERROR: 
 					resourceKey = "IDS_AVE_I_F_IO_ERROR";
 					break;
 			}

@@ -6,8 +6,6 @@ using System.Net;
 
 using PoINT.Tools.Logging;
 using PoINT.DORRODOR.Net;
-using PoINT.DORRODOR.System;
-using PoINT.DORRODOR.Resources;
 
 namespace Publisher.Tools 
 {
@@ -101,7 +99,7 @@ namespace Publisher.Tools
 
 			try
 			{
-				Reporting.WriteLogMessage(LogType.FileOnly, LogLevel.FunctionCall, MessageID.MessageQueryNetwork);
+				Reporting.WriteLogMessage(LogType.Info, LogLevel.Trace, MessageID.MessageQueryNetwork);
 
 				string[] computers = NativeTools.GetNetworkComputers();
 
@@ -147,7 +145,7 @@ namespace Publisher.Tools
 			{
 				// An abort skips the finished handler. Only the testing threads still in the pool
 				// are aborted.
-				Reporting.WriteDebugLogMessage(LogType.FileOnly, "Aborting server search ...");
+				Reporting.WriteDebugLogMessage(LogType.Info, "Aborting server search ...");
 
 				//Abort all testing threads
 				lock(m_threadPool)
@@ -252,7 +250,7 @@ namespace Publisher.Tools
 			{
 				lock(m_list)
 				{
-					Reporting.WriteDebugLogMessage(LogType.FileOnly, "Adding server '{0}' to server list.", server);
+					Reporting.WriteDebugLogMessage(LogType.Info, "Adding server '{0}' to server list.", server);
 					m_list.Add(server);
 				}
 			}
@@ -375,7 +373,7 @@ namespace Publisher.Tools
 				{
 					Thread.CurrentThread.CurrentCulture = Program.CurrentCulture;
 					Thread.CurrentThread.CurrentUICulture = Program.CurrentCulture;
-					Reporting.WriteDebugLogMessage(LogType.FileOnly, "Testing for RegistrationServer on '{0}' started at {1:G}.", m_server, DateTime.Now);
+					Reporting.WriteDebugLogMessage(LogType.Info, "Testing for RegistrationServer on '{0}' started at {1:G}.", m_server, DateTime.Now);
 
 					string result = null;
 
@@ -387,12 +385,12 @@ namespace Publisher.Tools
 						if(CommunicationClient.GetInstance().IsRegistrationServerAlive(m_server.TrimStart(new char[]{'\\'}), port))
 						{
 							result = m_server;
-							Reporting.WriteDebugLogMessage(LogType.Console, "Testing Server '{0}' succeeded.", m_server);
+							Reporting.WriteDebugLogMessage(LogType.Info, "Testing Server '{0}' succeeded.", m_server);
 						}
 					}
 					catch(Exception ex)
 					{
-						Reporting.WriteDebugLogMessage(LogType.Console, "Testing for RegistrationServer on '{0}' failed.", ex, m_server);
+						Reporting.WriteDebugLogMessage(LogType.Warning, "Testing for RegistrationServer on '{0}' failed.", ex, m_server);
 					}
 
 					if(ThreadFinished != null)
@@ -405,11 +403,11 @@ namespace Publisher.Tools
 				{
 					// An aborted test never invokes ThreadFinished, so its worker is never removed
 					// from the pool.
-					Reporting.WriteDebugLogMessage(LogType.Debug, "Query for reqistration server on '{0}' aborted.", ex, m_server);
+					Reporting.WriteDebugLogMessage(LogType.Info, "Query for reqistration server on '{0}' aborted.", ex, m_server);
 				}
 				finally
 				{
-					Reporting.WriteDebugLogMessage(LogType.FileOnly, "Testing for RegistrationServer on '{0}' finished at {1:G}.", m_server, DateTime.Now);
+					Reporting.WriteDebugLogMessage(LogType.Info, "Testing for RegistrationServer on '{0}' finished at {1:G}.", m_server, DateTime.Now);
 				}
 			}
 

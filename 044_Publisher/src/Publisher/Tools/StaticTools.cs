@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using PoINT.AVSDK.Base;
 using PoINT.Tools.Logging;
+using Image = System.Drawing.Image;
 
 namespace Publisher.Tools
 {
@@ -388,7 +389,7 @@ namespace Publisher.Tools
                 catch (Exception ex)
                 {
                     // create directory failed
-                    Reporting.WriteLogMessage(LogType.EventLog,
+                    Reporting.WriteLogMessage(LogType.Error,
                         LogLevel.Error,
                         MessageID.ErrorCreateDirectoryFailedEx,
                         ex,
@@ -411,8 +412,8 @@ namespace Publisher.Tools
                 catch (Exception ex)
                 {
                     // file deletion failed
-                    Reporting.WriteLogMessage(LogType.File,
-                        LogLevel.Warning,
+                    Reporting.WriteLogMessage(LogType.Warning,
+                        LogLevel.Normal,
                         MessageID.ErrorDeleteFileFailedEx,
                         ex,
                         filePath);
@@ -438,8 +439,8 @@ namespace Publisher.Tools
                 catch (Exception ex)
                 {
                     // delete directory failed
-                    Reporting.WriteLogMessage(LogType.File,
-                        LogLevel.Warning,
+                    Reporting.WriteLogMessage(LogType.Warning,
+                        LogLevel.Normal,
                         MessageID.ErrorDeleteDirectoryFailedEx,
                         ex,
                         directoryPath);

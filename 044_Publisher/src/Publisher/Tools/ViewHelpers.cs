@@ -58,7 +58,7 @@ namespace Publisher.Tools
       // Logged for every rejection, including a file that exists but is unsupported.
       if (!isValidAndSupported && null != job)
       {
-        Reporting.WriteDebugLogMessage(LogType.INFO, "The print job structure contains invalid settings. The print file is not set. (Job Type: {0})", job.PrintJob.Type.ToString());
+        Reporting.WriteDebugLogMessage(LogType.Info, "The print job structure contains invalid settings. The print file is not set. (Job Type: {0})", job.PrintJob.Type.ToString());
       }
       return isValidAndSupported;
     }

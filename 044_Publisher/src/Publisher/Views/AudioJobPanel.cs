@@ -509,7 +509,7 @@ namespace Publisher.Views
             DialogResult result = MessageBox.Show(Properties.Resources.IDS_QUESTION_RESET_IMAGE, Program.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result == DialogResult.Yes)
             {
-                Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Information, PoINT.Tools.Logging.LogLevel.Critical, Publisher.Tools.MessageID.MessageResetVolume);
+                Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Info, PoINT.Tools.Logging.LogLevel.Error, Publisher.Tools.MessageID.MessageResetVolume);
                 lock (comboBoxVolumes)
                 {
                     PoINT.Core.IAudioRecordingJob selectedRecordingJob = GetSelectedRecordingJob();
@@ -522,7 +522,7 @@ namespace Publisher.Views
                         catch (PoINT.AVSDK.AvException ex)
                         {
                             Publisher.Tools.Reporting.ReportWarning(Properties.Resources.ErrorInitializeJobFailed);
-                            Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Error,
+                            Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Error,
                                 Publisher.Tools.MessageID.ErrorInitializeJobFailed, ex);
                         }
                     }
@@ -674,13 +674,13 @@ namespace Publisher.Views
                     recordingJob.Record(productionUnit, oldImagePath, imagePath);
                     if (productionUnit != null)
                     {
-                        Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Information, PoINT.Tools.Logging.LogLevel.Detailed,
+                        Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Info, PoINT.Tools.Logging.LogLevel.Full,
                             Publisher.Tools.MessageID.MessageCreateAudioRecordingJob, productionUnit.IsLoadBalancingUnit ?
                             productionUnit.ServerName : productionUnit.Device.FullName);
                     }
                     else
                     {
-                        Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Information, PoINT.Tools.Logging.LogLevel.Detailed,
+                        Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Info, PoINT.Tools.Logging.LogLevel.Full,
                             Publisher.Tools.MessageID.MessageCreateAudioImage, imagePath);
                     }
                 }
@@ -781,7 +781,7 @@ namespace Publisher.Views
                 }
                 catch (PoINT.AVSDK.AvException errorException)
                 {
-                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Detailed,
+                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Full,
                         Publisher.Tools.MessageID.ErrorGetFreeSpaceFailed, errorException);
                 }
             }
@@ -949,7 +949,7 @@ namespace Publisher.Views
                 }
                 catch (PoINT.AVSDK.AvException err)
                 {
-                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Error,
+                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Error,
                         Publisher.Tools.MessageID.ErrorChangeMediaTypeFailed, err);
                     PoINT.DORRODOR.Tools.MediaItem currentMediaItem = PoINT.DORRODOR.Tools.MediaItem.GetItem(oldRecordingJob.MediaType, oldRecordingJob.Capacity);
                     if (currentMediaItem != null)
@@ -959,7 +959,7 @@ namespace Publisher.Views
                 }
                 catch (System.IO.IOException err)
                 {
-                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Error,
+                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Error,
                         Publisher.Tools.MessageID.ErrorChangeMediaTypeFailed, err);
                     PoINT.DORRODOR.Tools.MediaItem currentMediaItem = PoINT.DORRODOR.Tools.MediaItem.GetItem(oldRecordingJob.MediaType, oldRecordingJob.Capacity);
                     if (currentMediaItem != null)
@@ -969,7 +969,7 @@ namespace Publisher.Views
                 }
                 catch (System.InvalidOperationException err)
                 {
-                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Error,
+                    Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Error,
                         Publisher.Tools.MessageID.ErrorChangeMediaTypeFailed, err);
                     PoINT.DORRODOR.Tools.MediaItem currentMediaItem = PoINT.DORRODOR.Tools.MediaItem.GetItem(oldRecordingJob.MediaType, oldRecordingJob.Capacity);
                     if (currentMediaItem != null)
@@ -1113,7 +1113,7 @@ namespace Publisher.Views
             }
             catch (PoINT.AVSDK.AvException errorException)
             {
-                Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.FileLogging, PoINT.Tools.Logging.LogLevel.Error,
+                Publisher.Tools.Reporting.WriteLogMessage(PoINT.Tools.Logging.LogType.Error, PoINT.Tools.Logging.LogLevel.Error,
                     Publisher.Tools.MessageID.ErrorInitializeVolumeFailed, errorException);
             }
         }

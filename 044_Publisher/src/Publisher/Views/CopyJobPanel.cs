@@ -383,7 +383,7 @@ namespace Publisher.Views
                 catch (Exception ex)
                 {
                     // A failure is logged but not shown, and the list may be left partly filled.
-                    Reporting.WriteLogMessage(LogType.ERR, LogLevel.IMPORTANT, MessageID.ErrorCopyBuilderUpdateDeviceListFailed, ex);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorCopyBuilderUpdateDeviceListFailed, ex);
                 }
             }
         }
@@ -568,12 +568,12 @@ namespace Publisher.Views
                         {
                             // Load-balancing units are logged by server name and single units by
                             // device name.
-                            Reporting.WriteLogMessage(LogType.INFO, LogLevel.NORMAL, MessageID.MessageCreateCopyRecordingJob,
+                            Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal, MessageID.MessageCreateCopyRecordingJob,
                                 unit.IsLoadBalancingUnit ? unit.ServerName : unit.Device.FullName);
                         }
                         else
                         {
-                            Reporting.WriteLogMessage(LogType.INFO, LogLevel.NORMAL, MessageID.MessageCreateCopyImage, imagePath);
+                            Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal, MessageID.MessageCreateCopyImage, imagePath);
                         }
                     }
                     catch (PublisherException ex)
@@ -860,7 +860,7 @@ namespace Publisher.Views
 			catch (AvException ex)
 			{
 				deviceIsOpen = false;
-				Reporting.WriteLogMessage(LogType.WARN, LogLevel.NORMAL, MessageID.ErrorCopyBuilderOpenCloseDeviceFailed, ex);
+				Reporting.WriteLogMessage(LogType.Warning, LogLevel.Normal, MessageID.ErrorCopyBuilderOpenCloseDeviceFailed, ex);
 			}
 
 			return deviceIsOpen;
@@ -881,7 +881,7 @@ namespace Publisher.Views
             }
             catch (AvException)
             {
-                Reporting.WriteLogMessage(LogType.WARN, LogLevel.NORMAL, MessageID.MessageUnlocalizedString, "Failed to get disc info.");
+                Reporting.WriteLogMessage(LogType.Warning, LogLevel.Normal, MessageID.MessageUnlocalizedString, "Failed to get disc info.");
             }
 
             return discInfo;
@@ -904,7 +904,7 @@ namespace Publisher.Views
 			}
 			catch (AvException ex)
 			{
-				Reporting.WriteLogMessage(LogType.WARN, LogLevel.NORMAL, MessageID.ErrorCopyBuilderCloseDeviceFailed, ex);
+				Reporting.WriteLogMessage(LogType.Warning, LogLevel.Normal, MessageID.ErrorCopyBuilderCloseDeviceFailed, ex);
 			}
 		}
         #endregion

@@ -1,5 +1,4 @@
 using PoINT.AVSDK.Base;
-using PoINT.CommonObjects.Utils;
 using PoINT.Core;
 using PoINT.DORRODOR.Dialogs;
 using PoINT.DORRODOR.Net;
@@ -7,7 +6,6 @@ using PoINT.DORRODOR.Tools;
 using Publisher.Controls;
 using Publisher.Dialogs;
 using PoINT.Tools.Logging;
-using PoINT.Tools.Xml.Data;
 using Publisher.Tools;
 using PoINT.AVSDK;
 using System;
@@ -15,6 +13,8 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
+using Device = PoINT.DORRODOR.Net.Device;
+using Volume = Publisher.Tools.Volume;
 
 namespace Publisher.Views
 {
@@ -398,11 +398,11 @@ namespace Publisher.Views
                     recordingJob.Record(unit, tmpStubPath, imagePath);
                     if (unit != null)
                     {
-                        Reporting.WriteLogMessage(LogType.LogToStartMenu, LogLevel.LogLevelDev, MessageID.MessageCreateDataRecordingJob, unit.IsLoadBalancingUnit ? unit.ServerName : unit.Device.FullName);
+                        Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageCreateDataRecordingJob, unit.IsLoadBalancingUnit ? unit.ServerName : unit.Device.FullName);
                     }
                     else
                     {
-                        Reporting.WriteLogMessage(LogType.LogToStartMenu, LogLevel.LogLevelDev, MessageID.MessageCreateDataImage, imagePath);
+                        Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageCreateDataImage, imagePath);
                     }
                 }
                 catch (PublisherException ex)
@@ -681,7 +681,7 @@ namespace Publisher.Views
             }
             catch (AvException e)
             {
-                Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelUser, MessageID.ErrorInitializeVolumeFailed, e);
+                Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorInitializeVolumeFailed, e);
             }
         }
 
@@ -816,7 +816,7 @@ namespace Publisher.Views
             DialogResult result = MessageBox.Show(Publisher.Properties.Resources.IDS_QUESTION_RESET_IMAGE, Program.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (result != DialogResult.Yes) return;
 
-            Reporting.WriteLogMessage(LogType.LogToStartMenu, LogLevel.LogLevelDebug, MessageID.MessageResetVolume);
+            Reporting.WriteLogMessage(LogType.Info, LogLevel.Debug, MessageID.MessageResetVolume);
             lock (comboBoxVolumes)
             {
                 IDataRecordingJob recordingJob = GetSelectedRecordingJob();
@@ -829,7 +829,7 @@ namespace Publisher.Views
                 catch (AvException e)
                 {
                     Reporting.ReportWarning(Publisher.Properties.Resources.ErrorInitializeJobFailed);
-                    Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelUser, MessageID.ErrorInitializeJobFailed, e);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorInitializeJobFailed, e);
                 }
                 UpdateUIFromSelectedRecordingJob();
             }
@@ -850,7 +850,7 @@ namespace Publisher.Views
                 }
                 catch (AvException e)
                 {
-                    Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelDev, MessageID.ErrorGetFreeSpaceFailed, e);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Full, MessageID.ErrorGetFreeSpaceFailed, e);
                 }
             }
             return bResult;
@@ -883,7 +883,7 @@ namespace Publisher.Views
                 }
                 catch (AvException e)
                 {
-                    Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelDev, MessageID.ErrorGetFreeSpaceFailed, e);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Full, MessageID.ErrorGetFreeSpaceFailed, e);
                 }
             }
             return bResult;
@@ -1168,14 +1168,14 @@ namespace Publisher.Views
                         }
                         catch (AvException e)
                         {
-                            Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelUser, MessageID.ErrorChangeMediaTypeFailed, e);
+                            Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorChangeMediaTypeFailed, e);
                             // workaround: reset media type corresponding to recordingJob parameters
                             MediaItem oldMediaItem = MediaItem.GetItem(recordingJob.MediaType, recordingJob.Capacity);
                             if (oldMediaItem != null) panelBottom.SelectMediaType(oldMediaItem);
                         }
                         catch (IOException e)
                         {
-                            Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelUser, MessageID.ErrorChangeMediaTypeFailed, e);
+                            Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorChangeMediaTypeFailed, e);
                             // workaround: reset media type corresponding to recordingJob parameters
                             MediaItem oldMediaItem = MediaItem.GetItem(recordingJob.MediaType, recordingJob.Capacity);
                             if (oldMediaItem != null) panelBottom.SelectMediaType(oldMediaItem);
@@ -1296,7 +1296,7 @@ namespace Publisher.Views
                     }
                     catch (AvException e)
                     {
-                        Reporting.WriteLogMessage(LogType.LogToFile, LogLevel.LogLevelUser, MessageID.ErrorGetFreeSpaceFailed, e);
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorGetFreeSpaceFailed, e);
                         bResult = false;
                     }
                 }

@@ -345,7 +345,7 @@ namespace Publisher.Views
                         _imageRecordingJob.Record(productionUnit, job);
                         // Logged only after Record returns without throwing. A load-balancing unit
                         // is named by its server, any other unit by its device.
-                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Information, MessageID.MessageCreateImageRecordingJob,
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.MessageCreateImageRecordingJob,
                             new object[] { productionUnit.IsLoadBalancingUnit ? productionUnit.ServerName : productionUnit.Device.FullName });
 						// The form is reset before RecordingStarted fires, so handlers see an
 						// empty panel.

@@ -708,7 +708,7 @@ namespace Publisher.Views
                 }
                 catch (Exception)
                 {
-                    Reporting.WriteLogMessage(LogType.ApplicationUI,
+                    Reporting.WriteLogMessage(LogType.Error,
                                               LogLevel.Error,
                                               MessageID.ErrorUnlockJobFailed);
                 }

@@ -543,7 +543,7 @@ namespace Publisher.Views
                 }
                 catch (Exception)
                 {
-                    Reporting.WriteLogMessage(LogType.ApplicationLog, LogLevel.Error, MessageID.ErrorUnlockJobFailed);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorUnlockJobFailed);
                 }
 
                 _jobSetupList.Remove(jobSetupDialog);

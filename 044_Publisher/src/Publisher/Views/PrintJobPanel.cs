@@ -265,7 +265,7 @@ namespace Publisher.Views
 				{
 					Recorder.CreateJob ( job, productionUnit );
 
-                    Reporting.WriteLogMessage(LogType.Job, LogLevel.Info, MessageID.MessageCreatePrintRecordingJob,
+                    Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal, MessageID.MessageCreatePrintRecordingJob,
                         (productionUnit.IsLoadBalancingUnit ? productionUnit.ServerName : productionUnit.Device.FullName));
 
 					// The form is cleared only after the job was accepted, so a failed submission

@@ -17,6 +17,7 @@ using Publisher.Dialogs;
 using Publisher.Properties;
 using Publisher.Tools;
 using ProgressBar = PoINT.Common.ProgressBar;
+using Device = PoINT.DORRODOR.Net.Device;
 
 namespace Publisher.Views
 {
@@ -669,11 +670,11 @@ namespace Publisher.Views
                     recJob.Record(productionUnit, stubPath, imagePath);
                     if (productionUnit != null)
                     {
-                        Reporting.WriteLogMessage(LogType.View, LogLevel.Normal, MessageID.MessageCreateVideoRecordingJob, productionUnit.IsLoadBalancingUnit ? productionUnit.ServerName : productionUnit.Device.FullName);
+                        Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal, MessageID.MessageCreateVideoRecordingJob, productionUnit.IsLoadBalancingUnit ? productionUnit.ServerName : productionUnit.Device.FullName);
                     }
                     else
                     {
-                        Reporting.WriteLogMessage(LogType.View, LogLevel.Normal, MessageID.MessageCreateVideoImage, imagePath);
+                        Reporting.WriteLogMessage(LogType.Info, LogLevel.Normal, MessageID.MessageCreateVideoImage, imagePath);
                     }
                 }
                 catch (PublisherException ex)
@@ -1160,7 +1161,7 @@ namespace Publisher.Views
                 }
                 catch (AvException exception)
                 {
-                    Reporting.WriteLogMessage(LogType.Debug, LogLevel.Normal, MessageID.ErrorGetFreeSpaceFailed, exception);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorGetFreeSpaceFailed, exception);
                 }
             }
             return bLimit;
@@ -1191,7 +1192,7 @@ namespace Publisher.Views
                 }
                 catch (AvException exception)
                 {
-                    Reporting.WriteLogMessage(LogType.Debug, LogLevel.Normal, MessageID.ErrorGetFreeSpaceFailed, exception);
+                    Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.ErrorGetFreeSpaceFailed, exception);
                 }
             }
             return bIsOver;
@@ -1336,7 +1337,7 @@ namespace Publisher.Views
             }
             catch (AvException exception)
             {
-                Reporting.WriteLogMessage(LogType.Debug, LogLevel.Error, MessageID.ErrorInitializeVolumeFailed, exception);
+                Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorInitializeVolumeFailed, exception);
             }
         }
 

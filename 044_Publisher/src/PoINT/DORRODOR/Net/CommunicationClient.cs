@@ -2,7 +2,6 @@ namespace PoINT.DORRODOR.Net
 {
     using System.Windows.Forms;
     using Publisher.Tools;
-    using Utils;
     using Publisher.Common;
 
     internal class CommunicationClient

@@ -164,7 +164,7 @@ namespace PoINT.DORRODOR.Tools
             }
             catch (Exception e)
             {
-                Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.File, global::PoINT.Tools.Logging.LogLevel.Error, MessageID.ErrorLabelIndexerStartIndexingFailed, e);
+                Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.Error, global::PoINT.Tools.Logging.LogLevel.Error, MessageID.ErrorLabelIndexerStartIndexingFailed, e);
             }
         }
 
@@ -198,7 +198,7 @@ namespace PoINT.DORRODOR.Tools
                 }
                 catch (Exception e)
                 {
-                    Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.File, global::PoINT.Tools.Logging.LogLevel.Info, MessageID.ErrorLabelIndexerTestIndexFailed, e);
+                    Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.Error, global::PoINT.Tools.Logging.LogLevel.Normal, MessageID.ErrorLabelIndexerTestIndexFailed, e);
                     if (IndexChanged != null)
                     {
                         IndexChanged(this, new EventArgs());
@@ -239,7 +239,7 @@ namespace PoINT.DORRODOR.Tools
                 }
                 catch (Exception e)
                 {
-                    Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.File, global::PoINT.Tools.Logging.LogLevel.Info, MessageID.ErrorLabelIndexerTestIndexFailed, e);
+                    Reporting.WriteLogMessage(global::PoINT.Tools.Logging.LogType.Error, global::PoINT.Tools.Logging.LogLevel.Normal, MessageID.ErrorLabelIndexerTestIndexFailed, e);
                     if (IndexChanged != null)
                     {
                         IndexChanged(this, new EventArgs());

@@ -91,7 +91,7 @@ namespace PoINT.DORRODOR.Tools
             {
                 try
                 {
-                    Reporting.WriteLogMessage(LogType.FileAndEvent, LogLevel.Detailed, MessageID.MessageUnlocalizedString, string.Format("Reading OEM info from '{0}'", uidPath));
+                    Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageUnlocalizedString, string.Format("Reading OEM info from '{0}'", uidPath));
                     OEMVersion = MapOemType(global::PoINT.Tools.OemInfo.GetOemInfo(uidPath));
                 }
                 catch (Exception)
@@ -100,7 +100,7 @@ namespace PoINT.DORRODOR.Tools
             }
             else
             {
-                Reporting.WriteLogMessage(LogType.EventOnly, LogLevel.Info, MessageID.MessageUnlocalizedString, "Failed to determine OEM info. The UID file is missing.");
+                Reporting.WriteLogMessage(LogType.Warning, LogLevel.Normal, MessageID.MessageUnlocalizedString, "Failed to determine OEM info. The UID file is missing.");
             }
         }
 

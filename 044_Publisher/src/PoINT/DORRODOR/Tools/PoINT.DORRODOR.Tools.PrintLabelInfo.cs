@@ -146,7 +146,7 @@ namespace PoINT.DORRODOR.Tools
                     {
                         if (extensions == null)
                         {
-                            Reporting.WriteDebugLogMessage(global::PoINT.Tools.Logging.LogType.EventOnly, "The list of supported extensions for device '{0}' is invalid.", device.Name);
+                            Reporting.WriteDebugLogMessage(global::PoINT.Tools.Logging.LogType.Warning, "The list of supported extensions for device '{0}' is invalid.", device.Name);
                         }
                         else
                         {
