@@ -62,8 +62,8 @@ namespace PoINT.CommSvc
             Reporting.PrintFunctionName(this, this.m_derivedName, "Connect");
             // Throws NullReferenceException if m_client is still null.
             PoINT.Net.Enums.ErrorCodes result = AdapterBase.MapErrorCode(this.m_client.Connect());
-            // Any mapped code other than ERROR_CODE_SUCCESS, including NO_ERROR and
-            // SUCCESS_WARPACK_CONVERTED, raises a PublisherException here.
+            // Any mapped code other than Sent, including NotSet and
+            // Finished, raises a PublisherException here.
             this.TestPipeResult(result);
         }
 
@@ -72,62 +72,62 @@ namespace PoINT.CommSvc
         //
         // Notes          : Map returned comm svc code to logic code
         // Arguments      : ErrorCodes original - comm svc error code
-        // Return Value   : ErrorCodes matching code or ERROR_CODE_NO_ERROR
+        // Return Value   : ErrorCodes matching code or NotSet
         //----------------------------------------------------------------------
         internal static PoINT.Net.Enums.ErrorCodes MapErrorCode(PoINT.CommSvc.Net.Response response)
         {
-            // Responses not listed below fall back to ERROR_CODE_NO_ERROR, which TestPipeResult
-            // treats as a failure because it is not ERROR_CODE_SUCCESS.
-            PoINT.Net.Enums.ErrorCodes errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_ERROR;
+            // Responses not listed below fall back to NotSet, which TestPipeResult
+            // treats as a failure because it is not Sent.
+            PoINT.Net.Enums.ErrorCodes errorCode = PoINT.Net.Enums.ErrorCodes.NotSet;
             switch (response)
             {
-                case PoINT.CommSvc.Net.Response.INSTANCE_LIMIT_REACHED:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_INSTANCE_LIMIT_REACHED;
+                case PoINT.CommSvc.Net.Response.NoSuitableServer:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.NoSuitableServer;
                     break;
-                case PoINT.CommSvc.Net.Response.CREATE_THREAD_FAILED:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_CREATE_THREAD_FAILED;
+                case PoINT.CommSvc.Net.Response.Failure:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Failure;
                     break;
                 // Only this case yields the code that TestPipeResult accepts.
-                case PoINT.CommSvc.Net.Response.SUCCESS:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_SUCCESS;
+                case PoINT.CommSvc.Net.Response.Sent:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Sent;
                     break;
-                case PoINT.CommSvc.Net.Response.INVALID_PROTOCOL_VERSION:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_INVALID_PROTOCOL_VERSION;
+                case PoINT.CommSvc.Net.Response.IncompatibleProtocol:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.IncompatibleProtocol;
                     break;
-                case PoINT.CommSvc.Net.Response.INVALID_USER:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_INVALID_USER;
+                case PoINT.CommSvc.Net.Response.Rejected:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Rejected;
                     break;
-                case PoINT.CommSvc.Net.Response.USER_OR_PASSWORD_REJECTED:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_USER_OR_PASSWORD_REJECTED;
+                case PoINT.CommSvc.Net.Response.MediaModeError:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.MediaModeError;
                     break;
-                case PoINT.CommSvc.Net.Response.NO_PERMISSION:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_PERMISSION;
+                case PoINT.CommSvc.Net.Response.NoPermission:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.NoPermission;
                     break;
-                case PoINT.CommSvc.Net.Response.NO_LICENCE:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_LICENCE;
+                case PoINT.CommSvc.Net.Response.NoLicense:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.NoLicense;
                     break;
-                case PoINT.CommSvc.Net.Response.NO_MEMORY_ERROR:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_MEMORY_ERROR;
+                case PoINT.CommSvc.Net.Response.Processing:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Processing;
                     break;
-                case PoINT.CommSvc.Net.Response.DB_APP_ID_NOT_UNIQUE:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_DB_APP_ID_NOT_UNIQUE;
+                case PoINT.CommSvc.Net.Response.JobBusy:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.JobBusy;
                     break;
-                case PoINT.CommSvc.Net.Response.NO_ERROR:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_ERROR;
+                case PoINT.CommSvc.Net.Response.NotSet:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.NotSet;
                     break;
-                case PoINT.CommSvc.Net.Response.TIMEOUT_BAD_RESPONSE:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_TIMEOUT_BAD_RESPONSE;
+                case PoINT.CommSvc.Net.Response.Terminating:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Terminating;
                     break;
-                case PoINT.CommSvc.Net.Response.NO_DATA_EXCHANGE_ERROR:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_NO_DATA_EXCHANGE_ERROR;
+                case PoINT.CommSvc.Net.Response.FileTransferFailed:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.FileTransferFailed;
                     break;
-                case PoINT.CommSvc.Net.Response.TIMEOUT_NO_RESPONSE:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_TIMEOUT_NO_RESPONSE;
+                case PoINT.CommSvc.Net.Response.NotReady:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.NotReady;
                     break;
                 // A converted success still maps to a distinct code and therefore fails
                 // TestPipeResult.
-                case PoINT.CommSvc.Net.Response.SUCCESS_WARPACK_CONVERTED:
-                    errorCode = PoINT.Net.Enums.ErrorCodes.ERROR_CODE_SUCCESS_WARPACK_CONVERTED;
+                case PoINT.CommSvc.Net.Response.Finished:
+                    errorCode = PoINT.Net.Enums.ErrorCodes.Finished;
                     break;
             }
             return errorCode;
@@ -147,19 +147,19 @@ namespace PoINT.CommSvc
             LogicLogLevel result = LogicLogLevel.Full;
             switch (level)
             {
-                case PipeLogLevel.DETAILED_DEBUG_LEVEL:
+                case PipeLogLevel.Debug:
                     result = LogicLogLevel.Debug;
                     break;
-                case PipeLogLevel.ERROR_LEVEL:
+                case PipeLogLevel.Error:
                     result = LogicLogLevel.Error;
                     break;
-                case PipeLogLevel.FULL_LOG_LEVEL:
+                case PipeLogLevel.Full:
                     result = LogicLogLevel.Full;
                     break;
-                case PipeLogLevel.NORMAL_LOG_LEVEL:
+                case PipeLogLevel.Normal:
                     result = LogicLogLevel.Normal;
                     break;
-                case PipeLogLevel.TRACE_DEBUG_LEVEL:
+                case PipeLogLevel.Trace:
                     result = LogicLogLevel.Trace;
                     break;
             }
@@ -181,13 +181,13 @@ namespace PoINT.CommSvc
             LogicLogType result = LogicLogType.Error;
             switch (type)
             {
-                case PipeLogType.ADAPTER_ERROR:
+                case PipeLogType.Error:
                     result = LogicLogType.Error;
                     break;
-                case PipeLogType.ADAPTER_INFO:
+                case PipeLogType.Info:
                     result = LogicLogType.Info;
                     break;
-                case PipeLogType.ADAPTER_WARNING:
+                case PipeLogType.Warning:
                     result = LogicLogType.Warning;
                     break;
             }
@@ -208,46 +208,46 @@ namespace PoINT.CommSvc
             LogicLogId result = LogicLogId.Unknown;
             switch (messageId)
             {
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendConfigChangedFailed:
+                case PipeLogMessageId.SendingConfigChangedNotificationFailed:
                     result = LogicLogId.PipeErrorSendConfigChangedFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendJobAddedFailed:
+                case PipeLogMessageId.SendingJobAddedNotificationFailed:
                     result = LogicLogId.PipeErrorSendJobAddedFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendJobChangedFailed:
+                case PipeLogMessageId.SendingJobChangedNotificationFailed:
                     result = LogicLogId.PipeErrorSendJobChangedFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendLdrDataFailed:
+                case PipeLogMessageId.SendingLdrDataChangedNotificationFailed:
                     result = LogicLogId.PipeErrorSendLdrDataFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendPermissionChangedFailed:
+                case PipeLogMessageId.SendingPermissionsChangedNotificationFailed:
                     result = LogicLogId.PipeErrorSendPermissionChangedFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_SendStatusChangedFailed:
+                case PipeLogMessageId.SendingStatusChangedNotificationFailed:
                     result = LogicLogId.PipeErrorSendStatusChangedFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_FileRead:
+                case PipeLogMessageId.MessageFileRead:
                     result = LogicLogId.PipeMessageFileRead;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_FileWrite:
+                case PipeLogMessageId.MessageFileWrite:
                     result = LogicLogId.PipeMessageFileWrite;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_NoMemory:
+                case PipeLogMessageId.MessageNoMemory:
                     result = LogicLogId.PipeMessageNoMemory;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_String:
+                case PipeLogMessageId.MessageString:
                     result = LogicLogId.PipeMessageString;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_CreateThreadFailed:
+                case PipeLogMessageId.MessageCreateThreadFailed:
                     result = LogicLogId.PipeMessageCreateThreadFailed;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_LogonLicence:
+                case PipeLogMessageId.MessageLogonLicense:
                     result = LogicLogId.PipeMessageLogonLicence;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_LogonPermission:
+                case PipeLogMessageId.MessageLogonPermission:
                     result = LogicLogId.PipeMessageLogonPermission;
                     break;
-                case PipeLogMessageId.PL_PipeCommSvcMessage_LogonUser:
+                case PipeLogMessageId.MessageLogonUser:
                     result = LogicLogId.PipeMessageLogonUser;
                     break;
             }
@@ -264,9 +264,9 @@ namespace PoINT.CommSvc
         //----------------------------------------------------------------------
         protected void TestPipeResult(PoINT.Net.Enums.ErrorCodes response)
         {
-            // Success is strictly ERROR_CODE_SUCCESS; every other value becomes an exception
+            // Success is strictly Sent; every other value becomes an exception
             // carrying that code.
-            if (response != PoINT.Net.Enums.ErrorCodes.ERROR_CODE_SUCCESS)
+            if (response != PoINT.Net.Enums.ErrorCodes.Sent)
             {
                 throw new PoINT.Net.PublisherException(response);
             }

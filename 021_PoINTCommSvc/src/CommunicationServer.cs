@@ -87,7 +87,7 @@ namespace PoINT.CommSvc
             }
             catch (PublisherException exception)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Minimal, LogicLogId.EnumerationServiceUnavailable, exception.Message);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, LogicLogId.ErrorConntectToEnumServerFailed, exception.Message);
             }
         }
 
@@ -131,7 +131,7 @@ namespace PoINT.CommSvc
             {
                 foreach (IServerAdapter serverAdapter in m_adapterList)
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.ServerInstanceRemoved, serverAdapter.ServerInfo.ServerInstanceNumber);
+                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.InfoDisconnectedPPInstance, serverAdapter.ServerInfo.ServerInstanceNumber);
                     serverAdapter.Dispose();
                 }
                 m_adapterList.Clear();
@@ -310,7 +310,7 @@ namespace PoINT.CommSvc
         [SecurityPermission(SecurityAction.LinkDemand, Flags=SecurityPermissionFlag.Infrastructure)]
         public void DisconnectedObject(Object obj)
         {
-            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Verbose, "Disconnecting '{0}'", obj.ToString());
+            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "Disconnecting '{0}'", obj.ToString());
             if((obj != null) && (obj.GetType() == typeof(Connection)))
             {
                 RemoveConnection(obj as Connection, true);
@@ -370,16 +370,22 @@ namespace PoINT.CommSvc
             // We need to have the client user name available in order to be able to create a connection.
             if (String.IsNullOrEmpty(clientComputerName))
             {
-                throw new PublisherException(ErrorCodes.InvalidUserName);
+                throw new PublisherException(ErrorCodes.IdentificationFailed);
             }
 
             // Get the client thread context information.
             // Currently there is no way to get the client user name if the call is leaving the server host.
             WindowsIdentity clientIdentity = this.GetClientWindowsIdentity();
+            // A remoting call under Mono carries no Windows identity: the account of the service
+            // stands in for the caller.
             if (clientIdentity == null)
             {
-                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to create connection for user on computer '{0}' (Process: {1})! The user could not be identified.", clientComputerName, clientProcessId);
-                throw new PublisherException(ErrorCodes.InvalidUserName);
+                clientIdentity = WindowsIdentity.GetCurrent();
+            }
+            if (clientIdentity == null)
+            {
+                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to create connection for user on computer '{0}' (Process: {1})! The user could not be identified.", clientComputerName, clientProcessId);
+                throw new PublisherException(ErrorCodes.IdentificationFailed);
             }
 
             Connection createdConnection = null;
@@ -387,7 +393,7 @@ namespace PoINT.CommSvc
             // Do not allow client connections while the CommSvr is assigned to a cluster, unless is the Cluster Server itself that is trying to connect.
             if (this.IsAssignedToCluster && !this.IsClusterServerConnecting(clientComputerName, isClusterServer))
             {
-                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! The user cannot directly connect to a server assigned to a control unit.", clientIdentity.Name, clientIdentity.User, clientComputerName, clientProcessId);
+                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! The user cannot directly connect to a server assigned to a control unit.", clientIdentity.Name, clientIdentity.AuthenticationType, clientComputerName, clientProcessId);
                 throw new PublisherException(ErrorCodes.ClusterServerAvailable, _clusterComputerInfo.GetName());
             }
 
@@ -413,17 +419,17 @@ namespace PoINT.CommSvc
                         m_connectionList.Add(createdConnection);
                     }
 
-                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, "Successfully created connection for user '{0}' ({1}) on computer '{2}' (Process: {3}).", clientIdentity.Name, clientIdentity.User, clientComputerName, clientProcessId);
+                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, "Successfully created connection for user '{0}' ({1}) on computer '{2}' (Process: {3}).", clientIdentity.Name, clientIdentity.AuthenticationType, clientComputerName, clientProcessId);
                 }
                 catch (PublisherException exception)
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! {4}", clientIdentity.Name, clientIdentity.User, clientComputerName, clientProcessId, exception.Message);
+                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! {4}", clientIdentity.Name, clientIdentity.AuthenticationType, clientComputerName, clientProcessId, exception.Message);
                     throw;
                 }
                 catch (Exception exception)
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! {4}", clientIdentity.Name, clientIdentity.User, clientComputerName, clientProcessId, exception.Message);
-                    throw new PublisherException(ErrorCodes.OutOfMemory);
+                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to create connection for user '{0}' ({1}) on computer '{2}' (Process: {3})! {4}", clientIdentity.Name, clientIdentity.AuthenticationType, clientComputerName, clientProcessId, exception.Message);
+                    throw new PublisherException(ErrorCodes.Internal);
                 }
             }
     
@@ -782,7 +788,7 @@ namespace PoINT.CommSvc
                                 if (!bIsAlive)
                                 {
                                     Int32 serverInstanceNumber = serverAdapter.ServerInfo.ServerInstanceNumber;
-                                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.ServerInstanceRemoved, serverInstanceNumber);
+                                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.InfoDisconnectedPPInstance, serverInstanceNumber);
 
 
                                     // Remove unavailable adapters from the current list of active connections.
@@ -833,7 +839,7 @@ namespace PoINT.CommSvc
                                     }
                                     catch (Exception ex)
                                     {
-                                        if ((ex is PublisherException) && (((PublisherException)ex).ErrorCode == ErrorCodes.LinkNotAuthorized))
+                                        if ((ex is PublisherException) && (((PublisherException)ex).ErrorCode == ErrorCodes.NoLicense))
                                         {
                                             _clusterComputerInfo.Set(null);
                                             this.WriteClusterComputerNameToRegistry();
@@ -855,19 +861,19 @@ namespace PoINT.CommSvc
                                     m_adapterList.Add(serverAdapter);
 
                                     this.InitializeShareManager();
-                                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.ServerInstanceAdded, instanceNumber);
+                                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Normal, LogicLogId.InfoConnectedToPPInstance, instanceNumber);
                                 }
                                 catch (SocketException exception)
                                 {
-                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, LogicLogId.ServerAdapterFailed, exception.Message);
+                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, LogicLogId.ErrorCreateServerConnectionFailed, exception.Message);
                                 }
                                 catch (InvalidOperationException exception)
                                 {
-                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, LogicLogId.ServerAdapterFailed, exception.Message);
+                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, LogicLogId.ErrorCreateServerConnectionFailed, exception.Message);
                                 }
                                 catch (PublisherException exception)
                                 {
-                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, LogicLogId.ServerAdapterFailed, exception.Message);
+                                    Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, LogicLogId.ErrorCreateServerConnectionFailed, exception.Message);
                                 }
                             }
                         }
@@ -876,7 +882,7 @@ namespace PoINT.CommSvc
             }
             catch (Exception exception)
             {
-                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Unhandled exception in 'UpdateAdapterList'. {0} (StackTrace: {1})", exception.Message, exception.StackTrace);
+                Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Unhandled exception in 'UpdateAdapterList'. {0} (StackTrace: {1})", exception.Message, exception.StackTrace);
             }
             finally
             {
@@ -918,16 +924,16 @@ namespace PoINT.CommSvc
                 }
                 catch (Exception ex)
                 {
-                    if ((ex is PublisherException) && (((PublisherException)ex).ErrorCode == ErrorCodes.LinkNotAuthorized))
+                    if ((ex is PublisherException) && (((PublisherException)ex).ErrorCode == ErrorCodes.NoLicense))
                     {
                         _clusterComputerInfo.Set(null);
                         this.WriteClusterComputerNameToRegistry();
 
-                        Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to assign load balancing service to server. {0}", "The server has no Control Server license.");
+                        Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to assign load balancing service to server. {0}", "The server has no Control Server license.");
                     }
                     else
                     {
-                        Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Minimal, "Failed to assign load balancing service to server. {0}", ex.Message);
+                        Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Error, "Failed to assign load balancing service to server. {0}", ex.Message);
                     }
                     throw ex;
                 }

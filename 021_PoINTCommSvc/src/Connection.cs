@@ -11,10 +11,8 @@ namespace PoINT.CommSvc {
     using PoINT.Net;
     using PoINT.Net.Enums;
     using PoINT.Net.Flags;
-    using PoINT.Net.MediaType;
-    using PoINT.Net.Job;
+    using static PoINT.Net.Job;
     using PoINT.Threading;
-    using PoINT.Diagnostics;
 
     /// <summary>
     /// Represents the connection between one client and the application server.
@@ -84,7 +82,7 @@ namespace PoINT.CommSvc {
             _isAlive = false;
 
             // Create an server notification.
-            SendNotificationToClient(MessageType.ServerDisconnected);
+            SendNotificationToClient(MessageType.ConnectionClosed);
 
             DisposeAllProductionUnits();
 
@@ -103,8 +101,8 @@ namespace PoINT.CommSvc {
                         productionUnit.Dispose();
                         Reporting.PrintMessage(
                             this,
-                            LogicLogType.IN_OUT,
-                            LogicLogLevel.DEBUG,
+                            LogicLogType.Info,
+                            LogicLogLevel.Debug,
                             "Successfully disconnected user '{0}' from production unit #{1}.",
                             _connectionID.ClientUserName,
                             productionUnit.ServerAdapter.ServerInfo.ServerInstanceNumber
@@ -112,8 +110,8 @@ namespace PoINT.CommSvc {
                     }
                     catch(PublisherException pubEx) {
                         Reporting.PrintMessage(this,
-                            LogicLogType.ERROR,
-                            LogicLogLevel.ERROR,
+                            LogicLogType.Error,
+                            LogicLogLevel.Error,
                             "Failed to disconnected user '{0}' from production unit #{1}! (Error: {2})",
                             _connectionID.ClientUserName,
                             productionUnit.ServerAdapter.ServerInfo.ServerInstanceNumber,
@@ -141,7 +139,7 @@ namespace PoINT.CommSvc {
                         IProductionUnit newProductionUnit = productionUnit as IProductionUnit;
                         //Only add the production unit to the list,
                         //if the device is available for public use
-                        if((newProductionUnit != null) && (newProductionUnit.Device.AutoloaderType != AutoloaderType.None)) {
+                        if((newProductionUnit != null) && (newProductionUnit.Device.AutoloaderType != AutoloaderType.Unknown)) {
                             productionUnits.Add(newProductionUnit);
                         }
                     }
@@ -191,8 +189,8 @@ namespace PoINT.CommSvc {
             IProductionUnit productionUnit = FindBestFittingServerAdapter(job);
             if(productionUnit != null) {
                 Reporting.PrintMessage(this,
-                    LogicLogType.IN_OUT,
-                    LogicLogLevel.NORMAL,
+                    LogicLogType.Info,
+                    LogicLogLevel.Normal,
                     "Distributing job to production unit #{0}.",
                     productionUnit.ServerInfo.ServerInstanceNumber
                 );
@@ -209,7 +207,7 @@ namespace PoINT.CommSvc {
             }
             else {
                 // A job that no unit can process is rejected rather than queued.
-                throw new PublisherException(ErrorCodes.NoProductionUnitFound);
+                throw new PublisherException(ErrorCodes.NoSuitableServer);
             }
             return jobId;
         }
@@ -332,8 +330,8 @@ namespace PoINT.CommSvc {
                             //serverAdapter is not operable and can not process the job.
                             Reporting.PrintMessage(
                                 this,
-                                LogicLogType.STATUS,
-                                LogicLogLevel.NORMAL,
+                                LogicLogType.Info,
+                                LogicLogLevel.Normal,
                                 "Testing production unit #{0} failed. The device is not operable.",
                                 (productionUnit as IProductionUnit).ServerInfo.ServerInstanceNumber);
                             continue;
@@ -342,8 +340,8 @@ namespace PoINT.CommSvc {
                             //The device does not support the extended jobs.
                             Reporting.PrintMessage(
                                 this,
-                                LogicLogType.ERROR,
-                                LogicLogLevel.NORMAL,
+                                LogicLogType.Error,
+                                LogicLogLevel.Normal,
                                 "Testing production unit #{0} failed. The device cannot execute the job.",
                                 (productionUnit as IProductionUnit).ServerInfo.ServerInstanceNumber);
                             continue;
@@ -352,8 +350,8 @@ namespace PoINT.CommSvc {
                             //The job cannot be excuted, because the used option is not licensed.
                             Reporting.PrintMessage(
                                 this,
-                                LogicLogType.ERROR,
-                                LogicLogLevel.NORMAL,
+                                LogicLogType.Error,
+                                LogicLogLevel.Normal,
                                 "Testing production unit #{0} failed. The options are not licensed.",
                                 (productionUnit as IProductionUnit).ServerInfo.ServerInstanceNumber);
                             continue;
@@ -418,15 +416,15 @@ namespace PoINT.CommSvc {
         }
 
         /// <summary>
-        /// A bin counts as an import bin when it has the Input or MidImport flag; a null bin never
+        /// A bin counts as an import bin when it has the Import or ImportExport flag; a null bin never
         /// does.
         /// </summary>
         private static bool IsImportBin(Bin bin) {
             bool isImportBin = false;
             if(bin != null) {
                 isImportBin =
-                    ((bin.Type & BinType.Input) == BinType.Input) ||
-                    ((bin.Type & BinType.MidImport) == BinType.MidImport);
+                    ((bin.Type & BinTypes.Import) == BinTypes.Import) ||
+                    ((bin.Type & BinTypes.ImportExport) == BinTypes.ImportExport);
             }
             return isImportBin;
         }
@@ -453,8 +451,8 @@ namespace PoINT.CommSvc {
                 jobIsLicensed = false;
             }
             else {
-                // Any print type other than Empty counts as printing and needs a printing licence.
-                if(job.PrintJob.Type != PrintType.Empty && licenseInfo.IsPrintingLicensed == false) {
+                // Any print type other than Off counts as printing and needs a printing licence.
+                if(job.PrintJob.Type != PrintType.Off && licenseInfo.IsPrintingLicensed == false) {
                     jobIsLicensed = false;
                 }
                 if(jobIsLicensed) {
@@ -463,7 +461,7 @@ namespace PoINT.CommSvc {
                     }
                 }
                 if(jobIsLicensed) {
-                    if(job.Type == JobType.SDKJob) {
+                    if(job.Type == JobType.Sdk) {
                         // SDK jobs need a free SDK licence; when used licences reach the licensed
                         // count, the unit is rejected.
                         if(licenseInfo.UsedSDKLicences >= licenseInfo.SDKLicences) {
@@ -482,7 +480,7 @@ namespace PoINT.CommSvc {
                 deviceCanExecuteJob = false;
             }
             else {
-                if(job.PrintJob.Type != PrintType.Empty && device.IsPrintingSupported == false) {
+                if(job.PrintJob.Type != PrintType.Off && device.IsPrintingSupported == false) {
                     deviceCanExecuteJob = false;
                 }
                 if(deviceCanExecuteJob) {
@@ -554,7 +552,7 @@ namespace PoINT.CommSvc {
             if(serverAdapter != null) {
                 AddAdapterToList(serverAdapter);
                 // Only single additions notify the client; AddAdapters adds silently.
-                SendNotificationToClient(MessageType.ProductionUnitConnected);
+                SendNotificationToClient(MessageType.DeviceAdded);
             }
         }
 
@@ -591,8 +589,8 @@ namespace PoINT.CommSvc {
                                 _productionUnitList.Add(productionUnit);
                                 Reporting.PrintMessage(
                                     this,
-                                    LogicLogType.IN_OUT,
-                                    LogicLogLevel.DEBUG,
+                                    LogicLogType.Info,
+                                    LogicLogLevel.Debug,
                                     "Successfully connected user '{0}' to production unit #{1}.",
                                     _connectionID.ClientUserName,
                                     serverAdapter.ServerInfo.ServerInstanceNumber
@@ -601,8 +599,8 @@ namespace PoINT.CommSvc {
                             catch(PublisherException pubEx) {
                                 Reporting.PrintMessage(
                                     this,
-                                    LogicLogType.ERROR,
-                                    LogicLogLevel.ERROR,
+                                    LogicLogType.Error,
+                                    LogicLogLevel.Error,
                                     "Failed to connect user '{0}' to production unit #{1}! (Error: {2})",
                                     _connectionID.ClientUserName,
                                     serverAdapter.ServerInfo.ServerInstanceNumber,
@@ -610,7 +608,7 @@ namespace PoINT.CommSvc {
                                 );
                                 // Only the already-connected error is passed to the caller; other
                                 // connection errors are logged and the adapter is skipped.
-                                if(pubEx.ErrorCode == ErrorCodes.ProductionUnitAlreadyConnected) {
+                                if(pubEx.ErrorCode == ErrorCodes.IdentificationFailed) {
                                     throw;
                                 }
                             }
@@ -660,7 +658,7 @@ namespace PoINT.CommSvc {
                     }
                 }
                 // The client is notified even when no matching unit was found.
-                SendNotificationToClient(MessageType.ProductionUnitDisconnected);
+                SendNotificationToClient(MessageType.DeviceRemoved);
 
                 // Removing the last unit disposes the whole connection, which also queues a
                 // ServerDisconnected notification.
@@ -846,13 +844,13 @@ namespace PoINT.CommSvc {
             public bool IsEqual(ConnectionID other) {
                 bool areEqual = false;
                 if(other != null) {
-                    // Computer and user names are compared case-insensitively, the process ID and
-                    // user SID exactly.
+                    // Computer, user and identity names are compared case-insensitively, the process
+                    // ID exactly (WindowsIdentity.User is not implemented under Mono).
                     areEqual =
                         (string.Compare(_clientComputerName, other._clientComputerName, true) == 0) &&
                         (_clientProcessID == other._clientProcessID) &&
                         (string.Compare(_clientUserName, other._clientUserName, true) == 0) && 
-                        (_windowsIdentity.User.Equals(other._windowsIdentity.User));
+                        (string.Compare(_windowsIdentity.Name, other._windowsIdentity.Name, true) == 0);
                 }
                 return areEqual;
             }

@@ -4,6 +4,7 @@ using PoINT.Net;
 using PoINT.Net.Enums;
 using PoINT.Net.Flags;
 using AutoloaderType = PoINT.Net.Enums.AutoloaderType;
+using MediaType = PoINT.Net.MediaType;
 using MediaTypes = PoINT.Net.Flags.MediaTypes;
 
 namespace PoINT.CommSvc
@@ -88,7 +89,7 @@ namespace PoINT.CommSvc
         /// list. Later updates to this CoreDevice do not change a Device already returned. Throws
         /// NullReferenceException when coreDevice is null.
         /// </summary>
-        public static explicit operator Device(CoreDevice coreDevice)
+        public static implicit operator Device(CoreDevice coreDevice)
         {
             Device device = null;
 
@@ -133,20 +134,20 @@ namespace PoINT.CommSvc
             // set loader data
             switch (coreDevice.m_loaderData.OperationMode)
             {
-                case CommSvc.Net.OperationMode.TRAY:
-                    device.AutoloaderMode = AutoloaderMode.Stoppoint;
+                case CommSvc.Net.OperationMode.Individual:
+                    device.AutoloaderMode = AutoloaderMode.IndividualReject;
                     break;
-                case CommSvc.Net.OperationMode.CYCLER:
-                    device.AutoloaderMode = AutoloaderMode.Cyclic;
+                case CommSvc.Net.OperationMode.SequentialReject:
+                    device.AutoloaderMode = AutoloaderMode.SequentiellReject;
                     break;
-                case CommSvc.Net.OperationMode.ANTICLOCKWISE:
-                    device.AutoloaderMode = AutoloaderMode.AntiClockwise;
+                case CommSvc.Net.OperationMode.Sequential:
+                    device.AutoloaderMode = AutoloaderMode.SequentiellNoReject;
                     break;
-                case CommSvc.Net.OperationMode.LINEAR:
-                    device.AutoloaderMode = AutoloaderMode.Linear;
+                case CommSvc.Net.OperationMode.Individual3To1:
+                    device.AutoloaderMode = AutoloaderMode.Individual3To1;
                     break;
                 default:
-                    device.AutoloaderMode = AutoloaderMode.Undefined;
+                    device.AutoloaderMode = AutoloaderMode.NotSet;
                     break;
             }
 
@@ -196,39 +197,39 @@ namespace PoINT.CommSvc
 
             if ((mediaTypes & CommSvc.Net.MediaTypes.CD_R) > 0)
             {
-                retVal |= MediaTypes.CdR;
+                retVal |= MediaTypes.CD_R;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.CD_RW) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.BD_RSR) > 0)
             {
-                retVal |= MediaTypes.CdRw;
+                retVal |= MediaTypes.BD_RSR;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_RW) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.BD_RAM) > 0)
             {
-                retVal |= MediaTypes.DvdRw;
+                retVal |= MediaTypes.BD_RAM;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_PLUS_RW) != 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_PLUS_R) != 0)
             {
-                retVal |= MediaTypes.DvdPlusRw;
+                retVal |= MediaTypes.DVD_PLUS_R;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.DVDM_R_R_DL) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_R_DL) > 0)
             {
-                retVal |= MediaTypes.DvdMinus_R_Rdl;
+                retVal |= MediaTypes.DVD_R_DL;
             }
             if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_R) > 0)
             {
-                retVal |= MediaTypes.DvdR;
+                retVal |= MediaTypes.DVD_R;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.DVDM_R_R) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.HDDVD_R) > 0)
             {
-                retVal |= MediaTypes.DvdMinus_R_R;
+                retVal |= MediaTypes.HDDVD_R;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_P_R_DL) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.DVD_PLUS_R_DL) > 0)
             {
-                retVal |= MediaTypes.DvdPlus_R_Rdl;
+                retVal |= MediaTypes.DVD_PLUS_R_DL;
             }
-            if ((mediaTypes & CommSvc.Net.MediaTypes.CD_ROM) > 0)
+            if ((mediaTypes & CommSvc.Net.MediaTypes.RecordedDisc) > 0)
             {
-                retVal |= MediaTypes.CdRom;
+                retVal |= MediaTypes.RecordedDisc;
             }
 
             return retVal;
@@ -236,8 +237,8 @@ namespace PoINT.CommSvc
 
         /// <summary>
         /// Translates the server's autoloader type into the client enum one case at a time. A
-        /// server value with no case, or one whose case assigns nothing, leaves the result at 0
-        /// rather than Undefined. Check for that before treating the result as a known type.
+        /// server value with no case leaves the result at 0 (Unknown). Check for that before
+        /// treating the result as a known type.
         /// </summary>
         internal static AutoloaderType MapAutoloaderType(
             CommSvc.Net.AutoloaderType autoloaderType)
@@ -246,201 +247,197 @@ namespace PoINT.CommSvc
 
             switch (autoloaderType)
             {
-                case CommSvc.Net.AutoloaderType.BASIC:
+                case CommSvc.Net.AutoloaderType.LSK_Alpha:
                     {
-                        retVal = AutoloaderType.Basic;
+                        retVal = AutoloaderType.LSK_Alpha;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.CW10P:
+                case CommSvc.Net.AutoloaderType.LSK_Delta3:
                     {
-                        retVal = AutoloaderType.Cw10p_4CD;
+                        retVal = AutoloaderType.LSK_Delta3;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.CW54P:
+                case CommSvc.Net.AutoloaderType.LSK_Delta5:
                     {
-                        retVal = AutoloaderType.Cw54pECO_2DVD_RW;
+                        retVal = AutoloaderType.LSK_Delta5;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.CWLTR:
+                case CommSvc.Net.AutoloaderType.LSK_Delta7:
                     {
-                        retVal = AutoloaderType.CwLimited;
+                        retVal = AutoloaderType.LSK_Delta7;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DLT_ALC:
+                case CommSvc.Net.AutoloaderType.LSK_Delta7PC:
                     {
-                        retVal = AutoloaderType.DltAutoloader;
+                        retVal = AutoloaderType.LSK_Delta7PC;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DUAL100:
+                case CommSvc.Net.AutoloaderType.LSK_Gamma2:
                     {
-                        retVal = AutoloaderType.Basic200;
+                        retVal = AutoloaderType.LSK_Gamma2;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD100:
+                case CommSvc.Net.AutoloaderType.LSK_Gamma4:
                     {
-                        retVal = AutoloaderType.Dvd8plus8;
+                        retVal = AutoloaderType.LSK_Gamma4;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD800:
+                case CommSvc.Net.AutoloaderType.LSK_Gamma8:
                     {
-                        retVal = AutoloaderType.Dvd8;
+                        retVal = AutoloaderType.LSK_Gamma8;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD801:
+                case CommSvc.Net.AutoloaderType.LSK_OmegaPro:
                     {
-                        retVal = AutoloaderType.Dvdi80;
+                        retVal = AutoloaderType.LSK_OmegaPro;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD80XP4:
+                case CommSvc.Net.AutoloaderType.LSK_DiscJet3:
                     {
-                        retVal = AutoloaderType.DvdXp44;
+                        retVal = AutoloaderType.LSK_DiscJet3;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD80XP5:
+                case CommSvc.Net.AutoloaderType.LSK_DiscJet4:
                     {
-                        retVal = AutoloaderType.DvdXp55;
+                        retVal = AutoloaderType.LSK_DiscJet4;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD80XP6:
+                case CommSvc.Net.AutoloaderType.LSK_DiscJet7:
                     {
-                        retVal = AutoloaderType.DvdXp66;
+                        retVal = AutoloaderType.LSK_DiscJet7;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD80XP7:
+                case CommSvc.Net.AutoloaderType.LSK_EagleBus:
                     {
-                        retVal = AutoloaderType.DvdXp77;
+                        retVal = AutoloaderType.LSK_EagleBus;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.DVD80XP8:
+                case CommSvc.Net.AutoloaderType.LSK_Shuttle:
                     {
-                        retVal = AutoloaderType.DvdXp88;
+                        retVal = AutoloaderType.LSK_Shuttle;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.IMATION100:
+                case CommSvc.Net.AutoloaderType.Pelbevan_RobotChamp7:
                     {
-                        retVal = AutoloaderType.Basic100;
+                        retVal = AutoloaderType.Pelbevan_RobotChamp7;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.LTR10:
+                case CommSvc.Net.AutoloaderType.Pelbevan_Samurai2:
                     {
-                        retVal = AutoloaderType.Ltr10200;
+                        retVal = AutoloaderType.Pelbevan_Samurai2;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.LTR100I4:
+                case CommSvc.Net.AutoloaderType.Pelbevan_Samurai4:
                     {
-                        retVal = AutoloaderType.Lto4i100;
+                        retVal = AutoloaderType.Pelbevan_Samurai4;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.SUPERCYCLER:
+                case CommSvc.Net.AutoloaderType.Pelbevan_Samurai8:
                     {
-                        retVal = AutoloaderType.Supercycler;
+                        retVal = AutoloaderType.Pelbevan_Samurai8;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.SUPERCYCLER_X:
+                    case CommSvc.Net.AutoloaderType.Pelbevan_WP55T:
                     {
-                        retVal = AutoloaderType.SupercyclerX;
+                        retVal = AutoloaderType.Pelbevan_WP55T;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.AT404:
+                    case CommSvc.Net.AutoloaderType.Pelbevan_WP55B:
                     {
+                        retVal = AutoloaderType.Pelbevan_WP55B;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.AT403:
-                    {
-                        retVal = AutoloaderType.Delftec5;
-                        break;
-                    }
-                    case CommSvc.Net.AutoloaderType.ENTERPRISE1:
+                    case CommSvc.Net.AutoloaderType.Pelbevan_WP3100:
                 {
-                    retVal = AutoloaderType.EntTwo;
+                    retVal = AutoloaderType.Pelbevan_WP3100;
                     break;
                 }
-                case CommSvc.Net.AutoloaderType.ENTERPRISE2:
+                case CommSvc.Net.AutoloaderType.Trace_APS:
                     {
-                        retVal = AutoloaderType.Ent8;
+                        retVal = AutoloaderType.Trace_APS;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.ENTERPRISE3:
+                case CommSvc.Net.AutoloaderType.Trace_PW4:
                     {
-                        retVal = AutoloaderType.Ent14;
+                        retVal = AutoloaderType.Trace_PW4;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.MM100I4:
+                case CommSvc.Net.AutoloaderType.Trace_PS4:
                     {
-                        retVal = AutoloaderType.TwinStack;
+                        retVal = AutoloaderType.Trace_PS4;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.NEWBASIC:
+                case CommSvc.Net.AutoloaderType.Trace_PW2:
                     {
-                        retVal = AutoloaderType.NewProtaBasic;
+                        retVal = AutoloaderType.Trace_PW2;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.NEWEXPAND:
+                case CommSvc.Net.AutoloaderType.Trace_PS2:
                     {
-                        retVal = AutoloaderType.NewProtaBasic312;
+                        retVal = AutoloaderType.Trace_PS2;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.NEWTWIN:
+                case CommSvc.Net.AutoloaderType.Rimage_Manual:
                     {
-                        retVal = AutoloaderType.NewProtaTwin;
+                        retVal = AutoloaderType.Rimage_Manual;
                         break;
                     }
-                // NONE is the only server value that maps explicitly to Undefined.
+                // Unknown maps explicitly to Unknown.
                 // UpdateConfiguration logs it as an unsupported autoloader.
-                case CommSvc.Net.AutoloaderType.NONE:
+                case CommSvc.Net.AutoloaderType.Unknown:
                     {
-                        retVal = AutoloaderType.Undefined;
+                        retVal = AutoloaderType.Unknown;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.PRINTFIRST:
+                    case CommSvc.Net.AutoloaderType.Rimage_2000i:
                     {
-                        retVal = AutoloaderType.PrintFirst;
+                        retVal = AutoloaderType.Rimage_2000i;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.PRINTFIRST_X:
+                    case CommSvc.Net.AutoloaderType.AllProSol_Apollo:
                     {
-                        retVal = AutoloaderType.PrintFirstX;
+                        retVal = AutoloaderType.AllProSol_Apollo;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.CWMAX:
+                case CommSvc.Net.AutoloaderType.CopyPro_MiniMax:
                     {
-                        retVal = AutoloaderType.CarouselLarge;
+                        retVal = AutoloaderType.CopyPro_MiniMax;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.MCYC:
+                case CommSvc.Net.AutoloaderType.ADR_Cyclone:
                     {
-                        retVal = AutoloaderType.SupercyclerPlus;
+                        retVal = AutoloaderType.ADR_Cyclone;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.ORCA:
+                    case CommSvc.Net.AutoloaderType.Primera_DP_II:
                     {
-                        retVal = AutoloaderType.Orca;
+                        retVal = AutoloaderType.Primera_DP_II;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.PERFECTA_500:
+                    case CommSvc.Net.AutoloaderType.Primera_DP_PRO:
                 {
-                    retVal = AutoloaderType.Perfecta500;
+                    retVal = AutoloaderType.Primera_DP_PRO;
                     break;
                 }
-                case CommSvc.Net.AutoloaderType.PERFECTA_1000:
+                case CommSvc.Net.AutoloaderType.Primera_DP_XR:
                     {
-                        retVal = AutoloaderType.Perfecta1000;
+                        retVal = AutoloaderType.Primera_DP_XR;
                         break;
                     }
-                case CommSvc.Net.AutoloaderType.PERFECTA_2000:
+                case CommSvc.Net.AutoloaderType.Primera_DP_XRP:
                     {
-                        retVal = AutoloaderType.Perfecta2000;
+                        retVal = AutoloaderType.Primera_DP_XRP;
                         break;
                     }
-                    case CommSvc.Net.AutoloaderType.UPGRADE:
+                    case CommSvc.Net.AutoloaderType.Primera_DP_PRO_XI:
                     {
-                        retVal = AutoloaderType.Upgrade;
+                        retVal = AutoloaderType.Primera_DP_PRO_XI;
                         break;
                     }
 
-                    case CommSvc.Net.AutoloaderType.SUPERCYCLER_X7:
+                    case CommSvc.Net.AutoloaderType.Primera_DP_4100:
                         {
-                            retVal = AutoloaderType.SuperCyclerLtr;
+                            retVal = AutoloaderType.Primera_DP_4100;
                             break;
                         }
             }
@@ -457,29 +454,29 @@ namespace PoINT.CommSvc
 
             switch (binType)
             {
-                case CommSvc.Net.BinType.DRIVE:
+                case CommSvc.Net.BinType.BT_Input:
                     {
-                        retVal = BinTypes.DriveBin;
+                        retVal = BinTypes.Import;
                         break;
                     }
-                case CommSvc.Net.BinType.FIFO:
+                case CommSvc.Net.BinType.BT_Output:
                     {
-                        retVal = BinTypes.Fifo;
+                        retVal = BinTypes.Export;
                         break;
                     }
-                case CommSvc.Net.BinType.ROBOTARM:
+                case CommSvc.Net.BinType.BT_Reject:
                     {
-                        retVal = BinTypes.RobotArm;
+                        retVal = BinTypes.Reject;
                         break;
                     }
-                case CommSvc.Net.BinType.SPINDLE:
+                case CommSvc.Net.BinType.BT_RejPref:
                     {
-                        retVal = BinTypes.Spindle;
+                        retVal = BinTypes.PreferedReject;
                         break;
                     }
-                case CommSvc.Net.BinType.STORAGE:
+                case CommSvc.Net.BinType.BT_Sorter:
                     {
-                        retVal = BinTypes.Storage;
+                        retVal = BinTypes.Sorter;
                         break;
                     }
             }
@@ -503,12 +500,12 @@ namespace PoINT.CommSvc
                 m_configuration.Copy(configuration);
                 // The check runs after the copy so the logged name is the new configuration's
                 // name.
-                if (m_configuration.AutoloaderType == CommSvc.Net.AutoloaderType.NONE)
+                if (m_configuration.AutoloaderType == CommSvc.Net.AutoloaderType.Unknown)
                 {
                     Reporting.PrintMessage(
                         this,
-                        LogicLogType.APPLICATION,
-                        LogicLogLevel.ERROR,
+                        LogicLogType.Error,
+                        LogicLogLevel.Error,
                         "Unsupported autoloader found on server! Device Name: '{0}'",
                         m_configuration.Name);
                 }
@@ -561,7 +558,7 @@ namespace PoINT.CommSvc
 
         /// <summary>
         /// Returns true only when the recorder count read for the given media kind is above zero.
-        /// Any media kind without a case, such as DvdPlusRw, always returns false. The result
+        /// Any media kind without a case, such as RecordedDisc, always returns false. The result
         /// follows the current configuration and changes after UpdateConfiguration.
         /// </summary>
         public bool IsMediaTypeSupported(MediaTypes mediaType)
@@ -569,42 +566,42 @@ namespace PoINT.CommSvc
             bool retVal = false;
             switch (mediaType)
             {
-                case MediaTypes.CdR:
+                case MediaTypes.CD_R:
                     {
                         retVal = m_configuration.NumberOfCD_Recorders > 0;
                         break;
                     }
-                case MediaTypes.CdRw:
+                case MediaTypes.DVD_R:
                     {
                         retVal = m_configuration.NumberOfDVD_Minus_R_Recorders > 0;
                         break;
                     }
-                case MediaTypes.DvdR:
+                case MediaTypes.DVD_R_DL:
                     {
                         retVal = m_configuration.NumberOfDVD_Minus_R_DL_Recorders > 0;
                         break;
                     }
-                case MediaTypes.DvdRw:
+                case MediaTypes.DVD_PLUS_R:
                     {
-                        retVal = m_configuration.NumberOfDVD_Minus_R_Recorders > 0;
+                        retVal = m_configuration.NumberOfDVD_Plus_R_Recorders > 0;
                         break;
                     }
-                case MediaTypes.CdRom:
+                case MediaTypes.DVD_PLUS_R_DL:
                     {
                         retVal = m_configuration.NumberOfDVD_Minus_Plus_R_DL_Recorders > 0;
                         break;
                     }
-                case MediaTypes.DvdMinus_R_R:
+                case MediaTypes.BD_RAM:
                     {
                         retVal = m_configuration.NumberOfBDRam_Recorders > 0;
                         break;
                     }
-                case MediaTypes.DvdPlus_R_Rdl:
+                case MediaTypes.BD_RSR:
                     {
                         retVal = m_configuration.NumberOfBD_Recorders > 0;
                         break;
                     }
-                case MediaTypes.DvdMinus_R_Rdl:
+                case MediaTypes.HDDVD_R:
                     {
                         retVal = m_configuration.NumberOfHDDVD_Recorders > 0;
                         break;

@@ -105,7 +105,7 @@ namespace PoINT.CommSvc
         /// </summary>
         /// <param name="coreJob">CoreJob instance from which job instance is to be returned</param>
         /// <returns>Returns job instance</returns>
-        public static explicit operator PoINT.Net.Job(CoreJob coreJob)
+        public static implicit operator PoINT.Net.Job(CoreJob coreJob)
         {
             // A new client job is built on every cast, so changes made to it do not reach this
             // instance until they are passed back through SetJobData. The JobId pairs the stored
@@ -167,7 +167,7 @@ namespace PoINT.CommSvc
             // A DAT file counts as embedded only for advanced-data printing from a file, not from
             // ODBC, when both the TOC path and the data file path are set. A null definition gives
             // false.
-            if (jobDefinition != null && jobDefinition.PrintInfo.Type == Net.PrintJobType.AdvancedData && 
+            if (jobDefinition != null && jobDefinition.PrintInfo.Type == Net.PrintJobType.Advanced && 
                 !string.IsNullOrEmpty(jobDefinition.TocFilePath) &&
                 !jobDefinition.PrintInfo.AdvancedData.IsODBC
                 && !string.IsNullOrEmpty(jobDefinition.PrintInfo.AdvancedData.FileData.File))
@@ -195,7 +195,7 @@ namespace PoINT.CommSvc
             // This mirrors the JobDefinition overload on the client model, where ImageFile plays
             // the role of TocFilePath and LabelData.Data plays the role of FileData. Both
             // overloads must keep the same rule so a job and its definition agree.
-            if (job != null && job.PrintJob.Type == PoINT.Net.Enums.PrintType.AdvancedData &&
+            if (job != null && job.PrintJob.Type == PoINT.Net.Enums.PrintType.BarTender &&
                 !string.IsNullOrEmpty(job.ImageFile) && 
                 !job.PrintJob.LabelData.IsOdbc
                 && !string.IsNullOrEmpty(job.PrintJob.LabelData.Data.File))
@@ -221,9 +221,9 @@ namespace PoINT.CommSvc
             // result stays false.
             if (jobDefinition != null && !string.IsNullOrEmpty(jobDefinition.TocFilePath))
             {
-                // Only advanced-data, raw and command-line print types can embed a file. None and
-                // CommandLineString always give false.
-                if (jobDefinition.PrintInfo.Type == Net.PrintJobType.AdvancedData)
+                // Only advanced, raw and user-defined print types can embed a file. Off and
+                // CommandLineExecute always give false.
+                if (jobDefinition.PrintInfo.Type == Net.PrintJobType.Advanced)
                 {
                     // The print file is embedded when it is set, has a positive length and names
                     // the TOC file, compared ignoring case.
@@ -231,16 +231,16 @@ namespace PoINT.CommSvc
                         && jobDefinition.PrintInfo.AdvancedData.Length > 0) && (string.Compare(
                         jobDefinition.TocFilePath, jobDefinition.PrintInfo.AdvancedData.File, true) == 0);
                 }
-                else if (jobDefinition.PrintInfo.Type == Net.PrintJobType.Raw)
+                else if (jobDefinition.PrintInfo.Type == Net.PrintJobType.RAW)
                 {
                     printFilePresent = (!string.IsNullOrEmpty(jobDefinition.PrintInfo.RawData.File)
                         && jobDefinition.PrintInfo.RawData.Length > 0) && (string.Compare(
                         jobDefinition.TocFilePath, jobDefinition.PrintInfo.RawData.File, true) == 0);
                 }
-                else if (jobDefinition.PrintInfo.Type == Net.PrintJobType.CommandLine)
+                else if (jobDefinition.PrintInfo.Type == Net.PrintJobType.UserDefined)
                 {
-                    // For the command-line type the file lives in CommandLineData. That is the
-                    // same structure that holds the command string for the CommandLineString type.
+                    // For the user-defined type the file lives in CommandLineData. That is the
+                    // same structure that holds the command string for the CommandLineExecute type.
                     printFilePresent = (!string.IsNullOrEmpty(jobDefinition.PrintInfo.CommandLineData.File)
                         && jobDefinition.PrintInfo.CommandLineData.Length > 0) && (string.Compare(
                         jobDefinition.TocFilePath, jobDefinition.PrintInfo.CommandLineData.File, true) == 0);
@@ -263,7 +263,7 @@ namespace PoINT.CommSvc
             // RawData and UserDefinedData in place of AdvancedData, RawData and CommandLineData.
             if (job != null && !string.IsNullOrEmpty(job.ImageFile))
             {
-                if (job.PrintJob.Type == PoINT.Net.Enums.PrintType.AdvancedData)
+                if (job.PrintJob.Type == PoINT.Net.Enums.PrintType.BarTender)
                 {
                     printFilePresent = (!string.IsNullOrEmpty(job.PrintJob.LabelData.File) && job.PrintJob.LabelData.Length > 0) 
                         && (string.Compare(job.ImageFile, job.PrintJob.LabelData.File, true) == 0);
@@ -273,7 +273,7 @@ namespace PoINT.CommSvc
                     printFilePresent = (!string.IsNullOrEmpty(job.PrintJob.RawData.File) && job.PrintJob.RawData.Length > 0) 
                         && (string.Compare(job.ImageFile, job.PrintJob.RawData.File, true) == 0);
                 }
-                else if (job.PrintJob.Type == PoINT.Net.Enums.PrintType.CommandLine)
+                else if (job.PrintJob.Type == PoINT.Net.Enums.PrintType.UserDefined)
                 {
                     printFilePresent = (!string.IsNullOrEmpty(job.PrintJob.UserDefinedData.File) && job.PrintJob.UserDefinedData.Length > 0) 
                         && (string.Compare(job.ImageFile, job.PrintJob.UserDefinedData.File, true) == 0);
@@ -396,30 +396,30 @@ namespace PoINT.CommSvc
                 // Each enabled option ORs its flag into job.Flags. The copy only adds flags and
                 // never clears ones already set on the target.
                 job.Flags |= jobDefinition.IsBurnProofEnabled ?
-                    PoINT.Net.Flags.JobFlags.BurnProof : PoINT.Net.Flags.JobFlags.None;
+                    PoINT.Net.Flags.JobFlags.BurnProof : PoINT.Net.Flags.JobFlags.NotSet;
 
                 job.Flags |= jobDefinition.IsSimulationEnabled ?
-                    PoINT.Net.Flags.JobFlags.Simulation : PoINT.Net.Flags.JobFlags.None;
+                    PoINT.Net.Flags.JobFlags.Simulation : PoINT.Net.Flags.JobFlags.NotSet;
 
                 job.Flags |= jobDefinition.IsSorterEnabled ?
-                    PoINT.Net.Flags.JobFlags.Sorter : PoINT.Net.Flags.JobFlags.None;
+                    PoINT.Net.Flags.JobFlags.UseSorter : PoINT.Net.Flags.JobFlags.NotSet;
 
                 // VerificationType is a bit set, so several verification flags can be set
-                // together. Quick maps to AutomaticVerification, DataIntegrity to FullVerification
-                // and DataCompare to CompareImage. The reverse mapping is in MapVerificationType.
-                if ((jobDefinition.VerificationType & Net.VerificationType.Quick) != 0)
+                // together. Comparison maps to Verification, FastMediaCheck to FastMediaCheck
+                // and FullMediaCheck to FullMediaCheck. The reverse mapping is in MapVerificationType.
+                if ((jobDefinition.VerificationType & Net.VerificationType.Comparison) != 0)
                 {
-                    job.Flags |= PoINT.Net.Flags.JobFlags.AutomaticVerification;
+                    job.Flags |= PoINT.Net.Flags.JobFlags.Verification;
                 }
 
-                if ((jobDefinition.VerificationType & Net.VerificationType.DataIntegrity) != 0)
+                if ((jobDefinition.VerificationType & Net.VerificationType.FastMediaCheck) != 0)
                 {
-                    job.Flags |= PoINT.Net.Flags.JobFlags.FullVerification;
+                    job.Flags |= PoINT.Net.Flags.JobFlags.FastMediaCheck;
                 }
 
-                if ((jobDefinition.VerificationType & Net.VerificationType.DataCompare) != 0)
+                if ((jobDefinition.VerificationType & Net.VerificationType.FullMediaCheck) != 0)
                 {
-                    job.Flags |= PoINT.Net.Flags.JobFlags.CompareImage;
+                    job.Flags |= PoINT.Net.Flags.JobFlags.FullMediaCheck;
                 }
                                 
                 // The client state depends on both the state and the pending action. See MapState.
@@ -455,10 +455,10 @@ namespace PoINT.CommSvc
 
                 // Only the sub-structure for the active print type is copied, so the other data
                 // blocks on the job keep their previous values. The switch is on the mapped client
-                // type, and None copies nothing.
+                // type, and Off copies nothing.
                 switch (job.PrintJob.Type)
                 {
-                    case PoINT.Net.Enums.PrintType.AdvancedData:
+                    case PoINT.Net.Enums.PrintType.BarTender:
                         job.PrintJob.LabelData.Computer = jobDefinition.PrintInfo.AdvancedData.Computer;
                         job.PrintJob.LabelData.File = jobDefinition.PrintInfo.AdvancedData.File;
                         job.PrintJob.LabelData.Length = jobDefinition.PrintInfo.AdvancedData.Length;
@@ -484,7 +484,7 @@ namespace PoINT.CommSvc
 
                         break;
 
-                    case PoINT.Net.Enums.PrintType.CommandLine:
+                    case PoINT.Net.Enums.PrintType.UserDefined:
                         job.PrintJob.UserDefinedData.Computer = jobDefinition.PrintInfo.CommandLineData.Computer;
                         job.PrintJob.UserDefinedData.File = jobDefinition.PrintInfo.CommandLineData.File;
                         job.PrintJob.UserDefinedData.Length = jobDefinition.PrintInfo.CommandLineData.Length;
@@ -500,8 +500,8 @@ namespace PoINT.CommSvc
                         job.PrintJob.RawData.User = jobDefinition.PrintInfo.RawData.User;
                         break;
 
-                    case PoINT.Net.Enums.PrintType.CommandLineString:
-                        // A CommandLineString job keeps its command text in CommandLineData.File.
+                    case PoINT.Net.Enums.PrintType.CommandLine:
+                        // A CommandLine job keeps its command text in CommandLineData.File.
                         // The reverse copy writes it back to the same field.
                         job.PrintJob.CommandLine = jobDefinition.PrintInfo.CommandLineData.File;
                         break;
@@ -531,75 +531,80 @@ namespace PoINT.CommSvc
             /// </summary>
             public static PoINT.Net.Flags.MediaTypes MapMediaType(Net.MediaTypes mediaTypes)
             {
-                PoINT.Net.Flags.MediaTypes result = PoINT.Net.Flags.MediaTypes.None;
+                PoINT.Net.Flags.MediaTypes result = PoINT.Net.Flags.MediaTypes.Unknown;
 
-                if ((mediaTypes & Net.MediaTypes.Recordable) != 0)
+                if ((mediaTypes & Net.MediaTypes.CD_R) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.Recordable;
+                    result |= PoINT.Net.Flags.MediaTypes.CD_R;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.Rewritable) != 0)
+                if ((mediaTypes & Net.MediaTypes.DVD_R) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.Rewritable;
+                    result |= PoINT.Net.Flags.MediaTypes.DVD_R;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.OverBurn) != 0)
+                if ((mediaTypes & Net.MediaTypes.DVD_PLUS_R) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.OverBurn;
+                    result |= PoINT.Net.Flags.MediaTypes.DVD_PLUS_R;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.Straight) != 0)
+                if ((mediaTypes & Net.MediaTypes.DVD_R_DL) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.Straight;
+                    result |= PoINT.Net.Flags.MediaTypes.DVD_R_DL;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.Invertible) != 0)
+                if ((mediaTypes & Net.MediaTypes.DVD_PLUS_R_DL) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.Invertible;
+                    result |= PoINT.Net.Flags.MediaTypes.DVD_PLUS_R_DL;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.Dual) != 0)
+                if ((mediaTypes & Net.MediaTypes.BD_RSR) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.Dual;
+                    result |= PoINT.Net.Flags.MediaTypes.BD_RSR;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.DoubleSided) != 0)
+                if ((mediaTypes & Net.MediaTypes.BD_RAM) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.DoubleSided;
+                    result |= PoINT.Net.Flags.MediaTypes.BD_RAM;
                 }
 
-                if ((mediaTypes & Net.MediaTypes.HalfHeight) != 0)
+                if ((mediaTypes & Net.MediaTypes.HDDVD_R) != 0)
                 {
-                    result |= PoINT.Net.Flags.MediaTypes.HalfHeight;
+                    result |= PoINT.Net.Flags.MediaTypes.HDDVD_R;
+                }
+
+                if ((mediaTypes & Net.MediaTypes.RecordedDisc) != 0)
+                {
+                    result |= PoINT.Net.Flags.MediaTypes.RecordedDisc;
                 }
 
                 return result;
             }
 
             /// <summary>
-            /// Unlisted types fall back to None.
+            /// Unlisted types fall back to Off.
             /// </summary>
             public static PoINT.Net.Enums.PrintType MapPrintType(Net.PrintJobType printJobType)
             {
-                PoINT.Net.Enums.PrintType printType = PoINT.Net.Enums.PrintType.None;
+                PoINT.Net.Enums.PrintType printType = PoINT.Net.Enums.PrintType.Off;
 
                 switch (printJobType)
                 {
-                    case Net.PrintJobType.AdvancedData:
-                        printType = PoINT.Net.Enums.PrintType.AdvancedData;
+                    case Net.PrintJobType.Advanced:
+                        printType = PoINT.Net.Enums.PrintType.BarTender;
                         break;
-                    case Net.PrintJobType.CommandLine:
-                        printType = PoINT.Net.Enums.PrintType.CommandLine;
+                    case Net.PrintJobType.UserDefined:
+                        printType = PoINT.Net.Enums.PrintType.UserDefined;
                         break;
-                    case Net.PrintJobType.None:
-                        printType = PoINT.Net.Enums.PrintType.None;
+                    case Net.PrintJobType.Off:
+                        printType = PoINT.Net.Enums.PrintType.Off;
                         break;
-                    case Net.PrintJobType.Raw:
+                    case Net.PrintJobType.RAW:
                         printType = PoINT.Net.Enums.PrintType.Raw;
                         break;
                     
-                    case Net.PrintJobType.CommandLineString:
-                        printType = PoINT.Net.Enums.PrintType.CommandLineString;
+                    case Net.PrintJobType.CommandLineExecute:
+                        printType = PoINT.Net.Enums.PrintType.CommandLine;
                         break;
                 }
 
@@ -607,25 +612,25 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Unlisted delimiters fall back to Unknown.
+            /// Unlisted delimiters fall back to MxQuoteAndComma.
             /// </summary>
             public static PoINT.Net.Enums.Delimiter MapDelimiter(Net.PrintDataDelimiter printDataDelimiter)
             {
-                PoINT.Net.Enums.Delimiter delimiter = PoINT.Net.Enums.Delimiter.Unknown;
+                PoINT.Net.Enums.Delimiter delimiter = PoINT.Net.Enums.Delimiter.MxQuoteAndComma;
 
                 switch (printDataDelimiter)
                 {
-                    case Net.PrintDataDelimiter.CTIBasic:
-                        delimiter = PoINT.Net.Enums.Delimiter.CTIBasic;
+                    case Net.PrintDataDelimiter.MxQuoteComma:
+                        delimiter = PoINT.Net.Enums.Delimiter.MxQuoteAndComma;
                         break;
-                    case Net.PrintDataDelimiter.SerialNumber:
-                        delimiter = PoINT.Net.Enums.Delimiter.SerialNumber;
+                    case Net.PrintDataDelimiter.QuoteComma:
+                        delimiter = PoINT.Net.Enums.Delimiter.QuoteAndComma;
                         break;
-                    case Net.PrintDataDelimiter.TabDelimiter:
-                        delimiter = PoINT.Net.Enums.Delimiter.TabDelimiter;
+                    case Net.PrintDataDelimiter.Tab:
+                        delimiter = PoINT.Net.Enums.Delimiter.Tab;
                         break;
-                    case Net.PrintDataDelimiter.Unknown:
-                        delimiter = PoINT.Net.Enums.Delimiter.Unknown;
+                    case Net.PrintDataDelimiter.Comma:
+                        delimiter = PoINT.Net.Enums.Delimiter.Comma;
                         break;
                 }
 
@@ -633,44 +638,44 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Unlisted job types, including None, become Undefined. The reverse mapping turns
-            /// Undefined back into None.
+            /// Unlisted job types, including Invalid, become Invalid. The reverse mapping turns
+            /// Invalid back into Invalid.
             /// </summary>
             public static PoINT.Net.Enums.JobType MapJobType(Net.JobType jobType)
             {
-                PoINT.Net.Enums.JobType result = PoINT.Net.Enums.JobType.Undefined;
+                PoINT.Net.Enums.JobType result = PoINT.Net.Enums.JobType.Invalid;
 
                 switch (jobType)
                 {
-                    case Net.JobType.CommandFileCopy:
-                        result = PoINT.Net.Enums.JobType.CommandFileCopy;
+                    case Net.JobType.CopyDisc:
+                        result = PoINT.Net.Enums.JobType.CopyDisc;
                         break;
-                    case Net.JobType.CommandFileRemove:
-                        result = PoINT.Net.Enums.JobType.CommandFileRemove;
+                    case Net.JobType.DDP:
+                        result = PoINT.Net.Enums.JobType.DDP;
                         break;
-                    case Net.JobType.CommandFileRename:
-                        result = PoINT.Net.Enums.JobType.CommandFileRename;
+                    case Net.JobType.Toc:
+                        result = PoINT.Net.Enums.JobType.Toc;
                         break;
-                    case Net.JobType.CommandPrinterConfiguration:
-                        result = PoINT.Net.Enums.JobType.CommandPrinterConfiguration;
+                    case Net.JobType.Print:
+                        result = PoINT.Net.Enums.JobType.Print;
                         break;
-                    case Net.JobType.CommandProcessing:
-                        result = PoINT.Net.Enums.JobType.CommandProcessing;
+                    case Net.JobType.Project:
+                        result = PoINT.Net.Enums.JobType.Project;
                         break;
-                    case Net.JobType.CommandSorter:
-                        result = PoINT.Net.Enums.JobType.CommandSorter;
+                    case Net.JobType.QualityCheck:
+                        result = PoINT.Net.Enums.JobType.QualityCheck;
                         break;
                     case Net.JobType.Copy:
                         result = PoINT.Net.Enums.JobType.Copy;
                         break;
-                    case Net.JobType.Normal:
-                        result = PoINT.Net.Enums.JobType.Normal;
+                    case Net.JobType.Publisher:
+                        result = PoINT.Net.Enums.JobType.Publisher;
                         break;
                     case Net.JobType.Sdk:
                         result = PoINT.Net.Enums.JobType.Sdk;
                         break;
-                    case Net.JobType.SelfTest:
-                        result = PoINT.Net.Enums.JobType.SelfTest;
+                    case Net.JobType.Audio:
+                        result = PoINT.Net.Enums.JobType.Audio;
                         break;
                 }
 
@@ -678,22 +683,22 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Unlisted values default to Trash here, but the reverse mapping defaults to None.
+            /// Unlisted values default to Limited here, but the reverse mapping defaults to Unlimited.
             /// </summary>
             public static PoINT.Net.Enums.SpareType MapSpareType(Net.SpareType spareType)
             {
-                PoINT.Net.Enums.SpareType result = PoINT.Net.Enums.SpareType.Trash;
+                PoINT.Net.Enums.SpareType result = PoINT.Net.Enums.SpareType.Limited;
 
                 switch (spareType)
                 {
-                    case Net.SpareType.CopyTrash:
-                        result = PoINT.Net.Enums.SpareType.CopyTrash;
+                    case Net.SpareType.Fixed:
+                        result = PoINT.Net.Enums.SpareType.Fixed;
                         break;
-                    case Net.SpareType.None:
-                        result = PoINT.Net.Enums.SpareType.None;
+                    case Net.SpareType.Unlimited:
+                        result = PoINT.Net.Enums.SpareType.Unlimited;
                         break;
-                    case Net.SpareType.Trash:
-                        result = PoINT.Net.Enums.SpareType.Trash;
+                    case Net.SpareType.Limited:
+                        result = PoINT.Net.Enums.SpareType.Limited;
                         break;
                 }
 
@@ -702,105 +707,91 @@ namespace PoINT.CommSvc
 
             /// <summary>
             /// Maps the service state together with the pending action onto the client's state.
-            /// Unlisted states become Undefined.
+            /// Unlisted states become Virginal.
             /// </summary>
             public static PoINT.Net.Enums.JobState MapState(Net.JobState jobState, Net.Action action)
             {
-                PoINT.Net.Enums.JobState result = PoINT.Net.Enums.JobState.Undefined;
+                PoINT.Net.Enums.JobState result = PoINT.Net.Enums.JobState.Virginal;
 
                 switch (jobState)
                 {
-                    case Net.JobState.Ready:
-                        result = PoINT.Net.Enums.JobState.Ready;
+                    case Net.JobState.Virginal:
+                        result = PoINT.Net.Enums.JobState.Virginal;
                         break;
-                    // The service's Error state is reported to the client as a stopped process,
-                    // not as a distinct error state.
+                    // The service's Error state is reported to the client as failed.
                     case Net.JobState.Error:
-                        result = PoINT.Net.Enums.JobState.ProcessStopped;
+                        result = PoINT.Net.Enums.JobState.Failed;
                         break;
-                    case Net.JobState.WaitForEject:
-                        result = PoINT.Net.Enums.JobState.HotFolderReady;
+                    case Net.JobState.GoingToFmt:
+                        result = PoINT.Net.Enums.JobState.FormatInPreparation;
                         break;
-                    // Removed, Finished and StopNext are all reported as finished, so the client
-                    // cannot tell them apart.
-                    case Net.JobState.Removed:
-                    case Net.JobState.Finished:
-                    case Net.JobState.StopNext:
-                        result = PoINT.Net.Enums.JobState.ProcessFinished;
+                    // FmtStopped, RecStopped and TidyUpStopped are all reported as stopped, so the
+                    // client cannot tell them apart.
+                    case Net.JobState.FmtStopped:
+                    case Net.JobState.RecStopped:
+                    case Net.JobState.TidyUpStopped:
+                        result = PoINT.Net.Enums.JobState.Stopped;
                         break;
-                    case Net.JobState.HotFolder:
-                        result = PoINT.Net.Enums.JobState.ProcessRunning;
+                    case Net.JobState.Formatted:
+                        result = PoINT.Net.Enums.JobState.FormatComplete;
                         break;
-                    // For a paused job, an Eject or EjectTest action means the job is waiting on a
-                    // disc. That wait is reported as a temporary pause, with a separate value for
-                    // a test disc.
-                    case Net.JobState.Paused:
-                        if (action == Net.Action.Eject)
+                    // For a formatting job, a Stop or Abort action means the job is on its way
+                    // out. That is reported as stopping, with a separate value for an abort.
+                    case Net.JobState.Formatting:
+                        if (action == Net.Action.Stop)
                         {
-                            result = PoINT.Net.Enums.JobState.ProcessPausedTemporarily;
+                            result = PoINT.Net.Enums.JobState.FormatStopping;
                         }
-                        else if (action == Net.Action.EjectTest)
+                        else if (action == Net.Action.Abort)
                         {
-                            result = PoINT.Net.Enums.JobState.ProcessPausedTemporarilyOnTestDisc;
+                            result = PoINT.Net.Enums.JobState.FormatAborting;
                         }
                         else
                         {
-                            result = PoINT.Net.Enums.JobState.ProcessPaused;
+                            result = PoINT.Net.Enums.JobState.FormatInProgress;
                         }
 
                         break;
-                    // An active job with a pending Eject or EjectTest is also reported as
-                    // temporarily paused, not as started.
-                    case Net.JobState.Active:
-                        if (action == Net.Action.Eject)
+                    // A recording job with a pending Stop or Abort is also reported as stopping or
+                    // aborting, not as in progress.
+                    case Net.JobState.Recording:
+                        if (action == Net.Action.Stop)
                         {
-                            result = PoINT.Net.Enums.JobState.ProcessPausedTemporarily;
+                            result = PoINT.Net.Enums.JobState.RecordingStopping;
                         }
-                        else if (action == Net.Action.EjectTest)
+                        else if (action == Net.Action.Abort)
                         {
-                            result = PoINT.Net.Enums.JobState.ProcessPausedTemporarilyOnTestDisc;
-                        }
-                        else
-                        {
-                            result = PoINT.Net.Enums.JobState.ProcessStarted;
-                        }
-                        break;
-                    case Net.JobState.HotfolderPause:
-                        if (action == Net.Action.Eject)
-                        {
-                            result = PoINT.Net.Enums.JobState.HotFolderPausedTemporarily;
-                        }
-                        else if (action == Net.Action.EjectTest)
-                        {
-                            result = PoINT.Net.Enums.JobState.HotFolderPausedTemporarilyOnTestDisc;
+                            result = PoINT.Net.Enums.JobState.RecordingAborting;
                         }
                         else
                         {
-                            result = PoINT.Net.Enums.JobState.HotFolderPaused;
+                            result = PoINT.Net.Enums.JobState.RecordingInProgress;
                         }
                         break;
-                    case Net.JobState.PrintHandoff:
-                        if (action == Net.Action.Eject)
+                    case Net.JobState.TidyUp:
+                        if (action == Net.Action.Stop)
                         {
-                            result = PoINT.Net.Enums.JobState.PrintHandoffPausedTemporarily;
+                            result = PoINT.Net.Enums.JobState.CleanUpStopping;
                         }
-                        else if (action == Net.Action.EjectTest)
+                        else if (action == Net.Action.Abort)
                         {
-                            result = PoINT.Net.Enums.JobState.PrintHandoffPausedTemporarilyOnTestDisc;
+                            result = PoINT.Net.Enums.JobState.CleanUpAborting;
                         }
                         else
                         {
-                            result = PoINT.Net.Enums.JobState.PrintHandoffPaused;
+                            result = PoINT.Net.Enums.JobState.CleanUp;
                         }
                         break;
-                    // Both a stop and an operator cancel show up as canceled.
-                    case Net.JobState.Stopped:
-                    case Net.JobState.CanceledByOperator:
-                        result = PoINT.Net.Enums.JobState.ProcessCanceled;
+                    case Net.JobState.ErrorTidyUp:
+                        result = PoINT.Net.Enums.JobState.CleanUpFailed;
                         break;
-                    // Deleted jobs have no client state and are reported as Undefined.
-                    case Net.JobState.Deleted:
-                        result = PoINT.Net.Enums.JobState.Undefined;
+                    // Both standby states show up as standby.
+                    case Net.JobState.Standby:
+                    case Net.JobState.RecStandby:
+                        result = PoINT.Net.Enums.JobState.Standby;
+                        break;
+                    case Net.JobState.Done:
+                        result = PoINT.Net.Enums.JobState.Finished;
                         break;
                 }
 
@@ -808,97 +799,97 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Unlisted errors become None. The reverse mapping sends DiscLid to None as well.
+            /// Unlisted errors become NoError. The reverse mapping sends NoSuitableServer to NoError as well.
             /// </summary>
             public static PoINT.Net.Enums.ExecutionError MapExecutionError(Net.ExecutionError executionError)
             {
-                PoINT.Net.Enums.ExecutionError result = PoINT.Net.Enums.ExecutionError.None;
+                PoINT.Net.Enums.ExecutionError result = PoINT.Net.Enums.ExecutionError.NoError;
 
                 switch (executionError)
                 {
-                    case Net.ExecutionError.BadInputDat:
-                        result = PoINT.Net.Enums.ExecutionError.BadInputDat;
+                    case Net.ExecutionError.NoMemory:
+                        result = PoINT.Net.Enums.ExecutionError.NoMemory;
                         break;
-                    case Net.ExecutionError.BadInputFiles:
-                        result = PoINT.Net.Enums.ExecutionError.BadInputFiles;
+                    case Net.ExecutionError.Syntax:
+                        result = PoINT.Net.Enums.ExecutionError.Syntax;
                         break;
-                    case Net.ExecutionError.BadInputOdbc:
-                        result = PoINT.Net.Enums.ExecutionError.BadInputOdbc;
+                    case Net.ExecutionError.CannotCreatePrjFile:
+                        result = PoINT.Net.Enums.ExecutionError.CannotCreateProjectFile;
                         break;
-                    case Net.ExecutionError.BackupMedia:
-                        result = PoINT.Net.Enums.ExecutionError.BackupMedia;
+                    case Net.ExecutionError.PrjNotfound:
+                        result = PoINT.Net.Enums.ExecutionError.ProjectNotFound;
                         break;
-                    case Net.ExecutionError.BadMedia:
-                        result = PoINT.Net.Enums.ExecutionError.BadMedia;
+                    case Net.ExecutionError.IncompatibleProj:
+                        result = PoINT.Net.Enums.ExecutionError.IncompatibleProject;
                         break;
-                    case Net.ExecutionError.CanceledByOperator:
-                        result = PoINT.Net.Enums.ExecutionError.CanceledByOperator;
+                    case Net.ExecutionError.InputError:
+                        result = PoINT.Net.Enums.ExecutionError.InputError;
                         break;
-                    case Net.ExecutionError.CommSrvInitFailure:
-                        result = PoINT.Net.Enums.ExecutionError.CommSrvInitFailure;
+                    case Net.ExecutionError.InvalidNamesDLevel:
+                        result = PoINT.Net.Enums.ExecutionError.InvalidNamesDLevel;
                         break;
-                    case Net.ExecutionError.CreateImage:
-                        result = PoINT.Net.Enums.ExecutionError.CreateImage;
+                    case Net.ExecutionError.ExceedingDiscSpace:
+                        result = PoINT.Net.Enums.ExecutionError.ExceedingCDSpace;
                         break;
-                    case Net.ExecutionError.DelayingMedia:
-                        result = PoINT.Net.Enums.ExecutionError.DelayingMedia;
+                    case Net.ExecutionError.WriteError:
+                        result = PoINT.Net.Enums.ExecutionError.WriteError;
                         break;
-                    case Net.ExecutionError.DVDMediaError:
-                        result = PoINT.Net.Enums.ExecutionError.DVDMediaError;
+                    case Net.ExecutionError.CompareDiff:
+                        result = PoINT.Net.Enums.ExecutionError.CompareDiff;
                         break;
-                    case Net.ExecutionError.InkRibbonError:
-                        result = PoINT.Net.Enums.ExecutionError.InkRibbonError;
+                    case Net.ExecutionError.PjlFileCorrupt:
+                        result = PoINT.Net.Enums.ExecutionError.PjlFileCorrupt;
                         break;
-                    case Net.ExecutionError.LightScribe:
-                        result = PoINT.Net.Enums.ExecutionError.LightScribe;
+                    case Net.ExecutionError.NoHDSpace:
+                        result = PoINT.Net.Enums.ExecutionError.NoHDSpace;
                         break;
-                    case Net.ExecutionError.LoadImage:
-                        result = PoINT.Net.Enums.ExecutionError.LoadImage;
+                    case Net.ExecutionError.UnrecoverableWriteError:
+                        result = PoINT.Net.Enums.ExecutionError.IrrecoverableWriteError;
                         break;
-                    case Net.ExecutionError.MaxBuffer:
-                        result = PoINT.Net.Enums.ExecutionError.MaxBuffer;
+                    case Net.ExecutionError.IOError:
+                        result = PoINT.Net.Enums.ExecutionError.IOError;
                         break;
-                    case Net.ExecutionError.NoHotFolderFound:
-                        result = PoINT.Net.Enums.ExecutionError.NoHotFolderFound;
+                    case Net.ExecutionError.JbxFailure:
+                        result = PoINT.Net.Enums.ExecutionError.JBXFailure;
                         break;
-                    case Net.ExecutionError.PrintEmbFailure:
-                        result = PoINT.Net.Enums.ExecutionError.PrintEmbFailure;
+                    case Net.ExecutionError.Cancelled:
+                        result = PoINT.Net.Enums.ExecutionError.Cancelled;
                         break;
-                    case Net.ExecutionError.PrintProcess:
-                        result = PoINT.Net.Enums.ExecutionError.PrintProcess;
+                    case Net.ExecutionError.Internal:
+                        result = PoINT.Net.Enums.ExecutionError.Internal;
                         break;
-                    case Net.ExecutionError.PrintSrvInitFailure:
-                        result = PoINT.Net.Enums.ExecutionError.PrintSrvInitFailure;
+                    case Net.ExecutionError.SlotEmpty:
+                        result = PoINT.Net.Enums.ExecutionError.SlotEmpty;
                         break;
-                    case Net.ExecutionError.ProcessingCommand:
-                        result = PoINT.Net.Enums.ExecutionError.ProcessingCommand;
+                    case Net.ExecutionError.SlotFull:
+                        result = PoINT.Net.Enums.ExecutionError.SlotFull;
                         break;
-                    case Net.ExecutionError.RasterizeFile:
-                        result = PoINT.Net.Enums.ExecutionError.RasterizeFile;
+                    case Net.ExecutionError.Done:
+                        result = PoINT.Net.Enums.ExecutionError.Done;
                         break;
-                    case Net.ExecutionError.RecorderProcess:
-                        result = PoINT.Net.Enums.ExecutionError.RecorderProcess;
+                    case Net.ExecutionError.NotFound:
+                        result = PoINT.Net.Enums.ExecutionError.NotFound;
                         break;
-                    case Net.ExecutionError.ResetDrive:
-                        result = PoINT.Net.Enums.ExecutionError.ResetDrive;
+                    case Net.ExecutionError.AccessDenied:
+                        result = PoINT.Net.Enums.ExecutionError.AccessDenied;
                         break;
-                    case Net.ExecutionError.ResourceNotFound:
-                        result = PoINT.Net.Enums.ExecutionError.ResourceNotFound;
+                    case Net.ExecutionError.BadJob:
+                        result = PoINT.Net.Enums.ExecutionError.BadJob;
                         break;
-                    case Net.ExecutionError.ResourceRunOut:
-                        result = PoINT.Net.Enums.ExecutionError.ResourceRunOut;
+                    case Net.ExecutionError.Returned:
+                        result = PoINT.Net.Enums.ExecutionError.Returned;
                         break;
-                    case Net.ExecutionError.SpareMedia:
-                        result = PoINT.Net.Enums.ExecutionError.SpareMedia;
+                    case Net.ExecutionError.NotLicensed:
+                        result = PoINT.Net.Enums.ExecutionError.NotLiecensed;
                         break;
-                    case Net.ExecutionError.TocLimit:
-                        result = PoINT.Net.Enums.ExecutionError.TocLimit;
+                    case Net.ExecutionError.FormatError:
+                        result = PoINT.Net.Enums.ExecutionError.FormatError;
                         break;
-                    case Net.ExecutionError.TooFastMedia:
-                        result = PoINT.Net.Enums.ExecutionError.TooFastMedia;
+                    case Net.ExecutionError.UnsupportedMediaType:
+                        result = PoINT.Net.Enums.ExecutionError.UnsupportedMediaType;
                         break;
-                    case Net.ExecutionError.Transportation:
-                        result = PoINT.Net.Enums.ExecutionError.Transportation;
+                    case Net.ExecutionError.ConnectionError:
+                        result = PoINT.Net.Enums.ExecutionError.ConnectionError;
                         break;
                 }
 
@@ -907,18 +898,18 @@ namespace PoINT.CommSvc
 
             public static PoINT.Net.Enums.DefectManagement MapDefectManagement(Net.DefectManagement defectManagement)
             {
-                PoINT.Net.Enums.DefectManagement result = PoINT.Net.Enums.DefectManagement.None;
+                PoINT.Net.Enums.DefectManagement result = PoINT.Net.Enums.DefectManagement.Undefined;
 
                 switch (defectManagement)
                 {
-                    case Net.DefectManagement.Running:
-                        result = PoINT.Net.Enums.DefectManagement.Running;
+                    case Net.DefectManagement.On:
+                        result = PoINT.Net.Enums.DefectManagement.On;
                         break;
-                    case Net.DefectManagement.Arm:
-                        result = PoINT.Net.Enums.DefectManagement.Arm;
+                    case Net.DefectManagement.Off:
+                        result = PoINT.Net.Enums.DefectManagement.Off;
                         break;
-                    case Net.DefectManagement.None:
-                        result = PoINT.Net.Enums.DefectManagement.None;
+                    case Net.DefectManagement.Undefined:
+                        result = PoINT.Net.Enums.DefectManagement.Undefined;
                         break;
                 }
 
@@ -954,41 +945,41 @@ namespace PoINT.CommSvc
 
 
             /// <summary>
-            /// Unknown values fall through to None.
+            /// Unknown values fall through to New.
             /// </summary>
             internal static PoINT.Net.Enums.Progress MapJobProgress(Net.JobProgress jobProgress)
             {
-                PoINT.Net.Enums.Progress progress = PoINT.Net.Enums.Progress.None; //0
+                PoINT.Net.Enums.Progress progress = PoINT.Net.Enums.Progress.New; //0
 
                 switch (jobProgress)
                 {
-                    case Net.JobProgress.TocReadProgress: //3
-                        progress = PoINT.Net.Enums.Progress.TocReadProgress; //3
+                    case Net.JobProgress.CdImgCreated: //3
+                        progress = PoINT.Net.Enums.Progress.CdImgCreated; //3
                         break;
-                    case Net.JobProgress.TocParsingStart: //1
-                        progress = PoINT.Net.Enums.Progress.TocParsingStart; //1
+                    case Net.JobProgress.Created: //1
+                        progress = PoINT.Net.Enums.Progress.JobCreated; //1
                         break;
-                    case Net.JobProgress.TocParsingDone: //2
-                        progress = PoINT.Net.Enums.Progress.TocParsingDone; //2
+                    case Net.JobProgress.CreatingImage: //2
+                        progress = PoINT.Net.Enums.Progress.CreatingImage; //2
                         break;
-                    case Net.JobProgress.Converting: //8
-                        progress = PoINT.Net.Enums.Progress.Converting; //8
+                    case Net.JobProgress.Done: //8
+                        progress = PoINT.Net.Enums.Progress.Done; //8
                         break;
-                    case Net.JobProgress.ResourceLoadingStart://4
-                        progress = PoINT.Net.Enums.Progress.ResourceLoadingStart; //4
+                    case Net.JobProgress.InProgress://4
+                        progress = PoINT.Net.Enums.Progress.JobInProgress; //4
                         break;
-                    case Net.JobProgress.ResourceLoadingDone://7
-                        progress = PoINT.Net.Enums.Progress.ResourceLoadingDone; //7
+                    case Net.JobProgress.JobPrinting://7
+                        progress = PoINT.Net.Enums.Progress.JobPrinting; //7
                         break;
-                    case Net.JobProgress.ResourceLoadingProgress://5
-                        progress = PoINT.Net.Enums.Progress.ResourceLoadingProgress; //5
+                    case Net.JobProgress.JobRecording://5
+                        progress = PoINT.Net.Enums.Progress.JobRecording; //5
                         break;
-                    case Net.JobProgress.WaitingForMediaToBeEjected://6
-                        progress = PoINT.Net.Enums.Progress.WaitingForMediaToBeEjected; //6
+                    case Net.JobProgress.JobVerifying://6
+                        progress = PoINT.Net.Enums.Progress.JobVerifying; //6
                         break;
-                    case Net.JobProgress.None:
+                    case Net.JobProgress.New:
                     default:
-                        progress = PoINT.Net.Enums.Progress.None; //0
+                        progress = PoINT.Net.Enums.Progress.New; //0
                         break;
                 }
 
@@ -996,20 +987,20 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Only SDK_2010 is carried across. Every other value becomes None.
+            /// Only SdkVersion2 is carried across. Every other value becomes SdkVersion1.
             /// </summary>
             internal static PoINT.Net.Enums.SdkVersion MapSdkVersion(Net.SdkVersion sdkVersion)
             {
-                PoINT.Net.Enums.SdkVersion sdkSw = PoINT.Net.Enums.SdkVersion.None;
+                PoINT.Net.Enums.SdkVersion sdkSw = PoINT.Net.Enums.SdkVersion.SdkVersion1;
 
                 switch (sdkVersion)
                 {
-                    case Net.SdkVersion.SDK_2010:
-                        sdkSw = PoINT.Net.Enums.SdkVersion.SDK_2010;
+                    case Net.SdkVersion.SdkVersion2:
+                        sdkSw = PoINT.Net.Enums.SdkVersion.SdkVersion2;
                         break;
-                    case Net.SdkVersion.None:
+                    case Net.SdkVersion.SdkVersion1:
                     default:
-                        sdkSw = PoINT.Net.Enums.SdkVersion.None;
+                        sdkSw = PoINT.Net.Enums.SdkVersion.SdkVersion1;
                         break;
                 }
 
@@ -1048,7 +1039,7 @@ namespace PoINT.CommSvc
                     // missing on the job clears the option in the definition.
                     jobDefinition.IsBurnProofEnabled = ((job.Flags & PoINT.Net.Flags.JobFlags.BurnProof) != 0);
                     jobDefinition.IsSimulationEnabled = ((job.Flags & PoINT.Net.Flags.JobFlags.Simulation) != 0);
-                    jobDefinition.IsSorterEnabled = ((job.Flags & PoINT.Net.Flags.JobFlags.Sorter) != 0);
+                    jobDefinition.IsSorterEnabled = ((job.Flags & PoINT.Net.Flags.JobFlags.UseSorter) != 0);
                     jobDefinition.VerificationType = MapVerificationType(job.Flags);
                     jobDefinition.TocFilePath = job.ImageFile;
                     // The client has one temporary flag per file, and it sets both the local and
@@ -1082,10 +1073,10 @@ namespace PoINT.CommSvc
                     jobDefinition.PID = job.ProcessID;
 
                     // As in the forward copy, only the block for the active print type is written,
-                    // and None writes nothing.
+                    // and Off writes nothing.
                     switch (job.PrintJob.Type)
                     {
-                        case PoINT.Net.Enums.PrintType.AdvancedData:
+                        case PoINT.Net.Enums.PrintType.BarTender:
                             jobDefinition.PrintInfo.AdvancedData.Computer = job.PrintJob.LabelData.Computer;
                             jobDefinition.PrintInfo.AdvancedData.File = job.PrintJob.LabelData.File;
                             jobDefinition.PrintInfo.AdvancedData.Length = job.PrintJob.LabelData.Length;
@@ -1111,7 +1102,7 @@ namespace PoINT.CommSvc
 
                             break;
 
-                        case PoINT.Net.Enums.PrintType.CommandLine:
+                        case PoINT.Net.Enums.PrintType.UserDefined:
                             jobDefinition.PrintInfo.CommandLineData.Computer = job.PrintJob.UserDefinedData.Computer;
                             jobDefinition.PrintInfo.CommandLineData.File = job.PrintJob.UserDefinedData.File;
                             jobDefinition.PrintInfo.CommandLineData.Length = job.PrintJob.UserDefinedData.Length;
@@ -1127,7 +1118,7 @@ namespace PoINT.CommSvc
                             jobDefinition.PrintInfo.RawData.User = job.PrintJob.RawData.User;
                             break;
 
-                        case PoINT.Net.Enums.PrintType.CommandLineString:
+                        case PoINT.Net.Enums.PrintType.CommandLine:
                             // A command string shares CommandLineData.File with the command-line
                             // print file.
                             jobDefinition.PrintInfo.CommandLineData.File = job.PrintJob.CommandLine;
@@ -1150,39 +1141,39 @@ namespace PoINT.CommSvc
                     jobDefinition.TotalProgress = job.TotalProgressInPercent;
 
                     // Temporary workaround: map empty projects as sdk projects for now
-                    if (job.Type == PoINT.Net.Enums.JobType.CommandProcessing && string.IsNullOrEmpty(job.ImageFile) 
+                    if (job.Type == PoINT.Net.Enums.JobType.Project && string.IsNullOrEmpty(job.ImageFile) 
                         && string.IsNullOrEmpty(job.ProjectFile))
                     {
-                        // A processing-command job with neither an image file nor a project file
-                        // is marked as a Dummy SDK project. Jobs that have either file keep the
+                        // A project job with neither an image file nor a project file
+                        // is marked as a Print SDK project. Jobs that have either file keep the
                         // definition's existing SdkProjectKind.
-                        jobDefinition.SdkProjectKind = Net.ProjectKind.Dummy;
+                        jobDefinition.SdkProjectKind = Net.ProjectKind.Print;
                     }
                 }
             }
 
             /// <summary>
-            /// Builds the verification bit set from the job flags. AutomaticVerification sets
-            /// Quick, FullVerification adds DataIntegrity and CompareImage adds DataCompare, so all
+            /// Builds the verification bit set from the job flags. Verification sets
+            /// Comparison, FastMediaCheck adds FastMediaCheck and FullMediaCheck adds FullMediaCheck, so all
             /// three can combine.
             /// </summary>
             internal static Net.VerificationType MapVerificationType(PoINT.Net.Flags.JobFlags jobFlags)
             {
                 Net.VerificationType verificationType = Net.VerificationType.None;
 
-                if ((jobFlags & PoINT.Net.Flags.JobFlags.AutomaticVerification) != 0)
+                if ((jobFlags & PoINT.Net.Flags.JobFlags.Verification) != 0)
                 {
-                    verificationType = Net.VerificationType.Quick;
+                    verificationType = Net.VerificationType.Comparison;
                 }
 
-                if ((jobFlags & PoINT.Net.Flags.JobFlags.FullVerification) != 0)
+                if ((jobFlags & PoINT.Net.Flags.JobFlags.FastMediaCheck) != 0)
                 {
-                    verificationType |= Net.VerificationType.DataIntegrity;
+                    verificationType |= Net.VerificationType.FastMediaCheck;
                 }
 
-                if ((jobFlags & PoINT.Net.Flags.JobFlags.CompareImage) != 0)
+                if ((jobFlags & PoINT.Net.Flags.JobFlags.FullMediaCheck) != 0)
                 {
-                    verificationType |= Net.VerificationType.DataCompare;
+                    verificationType |= Net.VerificationType.FullMediaCheck;
                 }
 
                 return verificationType;
@@ -1215,18 +1206,18 @@ namespace PoINT.CommSvc
 
             internal static Net.DefectManagement MapDefectManagement(PoINT.Net.Enums.DefectManagement defectManagement)
             {
-                Net.DefectManagement result = Net.DefectManagement.None;
+                Net.DefectManagement result = Net.DefectManagement.Undefined;
 
                 switch (defectManagement)
                 {
-                    case PoINT.Net.Enums.DefectManagement.None:
-                        result = Net.DefectManagement.None;
+                    case PoINT.Net.Enums.DefectManagement.Undefined:
+                        result = Net.DefectManagement.Undefined;
                         break;
-                    case PoINT.Net.Enums.DefectManagement.Running:
-                        result = Net.DefectManagement.Running;
+                    case PoINT.Net.Enums.DefectManagement.On:
+                        result = Net.DefectManagement.On;
                         break;
-                    case PoINT.Net.Enums.DefectManagement.Arm:
-                        result = Net.DefectManagement.Arm;
+                    case PoINT.Net.Enums.DefectManagement.Off:
+                        result = Net.DefectManagement.Off;
                         break;
                 }
 
@@ -1235,99 +1226,99 @@ namespace PoINT.CommSvc
 
             internal static Net.ExecutionError MapExecutionError(PoINT.Net.Enums.ExecutionError executionError)
             {
-                Net.ExecutionError result = Net.ExecutionError.None;
+                Net.ExecutionError result = Net.ExecutionError.NoError;
 
                 switch (executionError)
                 {
-                    case PoINT.Net.Enums.ExecutionError.None:
-                        result = Net.ExecutionError.None;
+                    case PoINT.Net.Enums.ExecutionError.NoError:
+                        result = Net.ExecutionError.NoError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.BadInputDat:
-                        result = Net.ExecutionError.BadInputDat;
+                    case PoINT.Net.Enums.ExecutionError.NoMemory:
+                        result = Net.ExecutionError.NoMemory;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.BadInputFiles:
-                        result = Net.ExecutionError.BadInputFiles;
+                    case PoINT.Net.Enums.ExecutionError.Syntax:
+                        result = Net.ExecutionError.Syntax;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.BadInputOdbc:
-                        result = Net.ExecutionError.BadInputOdbc;
+                    case PoINT.Net.Enums.ExecutionError.CannotCreateProjectFile:
+                        result = Net.ExecutionError.CannotCreatePrjFile;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.BackupMedia:
-                        result = Net.ExecutionError.BackupMedia;
+                    case PoINT.Net.Enums.ExecutionError.ProjectNotFound:
+                        result = Net.ExecutionError.PrjNotfound;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.BadMedia:
-                        result = Net.ExecutionError.BadMedia;
+                    case PoINT.Net.Enums.ExecutionError.IncompatibleProject:
+                        result = Net.ExecutionError.IncompatibleProj;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.CanceledByOperator:
-                        result = Net.ExecutionError.CanceledByOperator;
+                    case PoINT.Net.Enums.ExecutionError.InputError:
+                        result = Net.ExecutionError.InputError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.CommSrvInitFailure:
-                        result = Net.ExecutionError.CommSrvInitFailure;
+                    case PoINT.Net.Enums.ExecutionError.InvalidNamesDLevel:
+                        result = Net.ExecutionError.InvalidNamesDLevel;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.CreateImage:
-                        result = Net.ExecutionError.CreateImage;
+                    case PoINT.Net.Enums.ExecutionError.ExceedingCDSpace:
+                        result = Net.ExecutionError.ExceedingDiscSpace;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.DelayingMedia:
-                        result = Net.ExecutionError.DelayingMedia;
+                    case PoINT.Net.Enums.ExecutionError.WriteError:
+                        result = Net.ExecutionError.WriteError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.DVDMediaError:
-                        result = Net.ExecutionError.DVDMediaError;
+                    case PoINT.Net.Enums.ExecutionError.CompareDiff:
+                        result = Net.ExecutionError.CompareDiff;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.InkRibbonError:
-                        result = Net.ExecutionError.InkRibbonError;
+                    case PoINT.Net.Enums.ExecutionError.PjlFileCorrupt:
+                        result = Net.ExecutionError.PjlFileCorrupt;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.LightScribe:
-                        result = Net.ExecutionError.LightScribe;
+                    case PoINT.Net.Enums.ExecutionError.NoHDSpace:
+                        result = Net.ExecutionError.NoHDSpace;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.LoadImage:
-                        result = Net.ExecutionError.LoadImage;
+                    case PoINT.Net.Enums.ExecutionError.IrrecoverableWriteError:
+                        result = Net.ExecutionError.UnrecoverableWriteError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.MaxBuffer:
-                        result = Net.ExecutionError.MaxBuffer;
+                    case PoINT.Net.Enums.ExecutionError.IOError:
+                        result = Net.ExecutionError.IOError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.NoHotFolderFound:
-                        result = Net.ExecutionError.NoHotFolderFound;
+                    case PoINT.Net.Enums.ExecutionError.JBXFailure:
+                        result = Net.ExecutionError.JbxFailure;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.PrintEmbFailure:
-                        result = Net.ExecutionError.PrintEmbFailure;
+                    case PoINT.Net.Enums.ExecutionError.Cancelled:
+                        result = Net.ExecutionError.Cancelled;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.PrintProcess:
-                        result = Net.ExecutionError.PrintProcess;
+                    case PoINT.Net.Enums.ExecutionError.Internal:
+                        result = Net.ExecutionError.Internal;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.PrintSrvInitFailure:
-                        result = Net.ExecutionError.PrintSrvInitFailure;
+                    case PoINT.Net.Enums.ExecutionError.SlotEmpty:
+                        result = Net.ExecutionError.SlotEmpty;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.ProcessingCommand:
-                        result = Net.ExecutionError.ProcessingCommand;
+                    case PoINT.Net.Enums.ExecutionError.SlotFull:
+                        result = Net.ExecutionError.SlotFull;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.RasterizeFile:
-                        result = Net.ExecutionError.RasterizeFile;
+                    case PoINT.Net.Enums.ExecutionError.Done:
+                        result = Net.ExecutionError.Done;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.RecorderProcess:
-                        result = Net.ExecutionError.RecorderProcess;
+                    case PoINT.Net.Enums.ExecutionError.NotFound:
+                        result = Net.ExecutionError.NotFound;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.ResetDrive:
-                        result = Net.ExecutionError.ResetDrive;
+                    case PoINT.Net.Enums.ExecutionError.AccessDenied:
+                        result = Net.ExecutionError.AccessDenied;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.ResourceNotFound:
-                        result = Net.ExecutionError.ResourceNotFound;
+                    case PoINT.Net.Enums.ExecutionError.BadJob:
+                        result = Net.ExecutionError.BadJob;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.ResourceRunOut:
-                        result = Net.ExecutionError.ResourceRunOut;
+                    case PoINT.Net.Enums.ExecutionError.Returned:
+                        result = Net.ExecutionError.Returned;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.SpareMedia:
-                        result = Net.ExecutionError.SpareMedia;
+                    case PoINT.Net.Enums.ExecutionError.NotLiecensed:
+                        result = Net.ExecutionError.NotLicensed;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.TocLimit:
-                        result = Net.ExecutionError.TocLimit;
+                    case PoINT.Net.Enums.ExecutionError.FormatError:
+                        result = Net.ExecutionError.FormatError;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.TooFastMedia:
-                        result = Net.ExecutionError.TooFastMedia;
+                    case PoINT.Net.Enums.ExecutionError.UnsupportedMediaType:
+                        result = Net.ExecutionError.UnsupportedMediaType;
                         break;
-                    case PoINT.Net.Enums.ExecutionError.Transportation:
-                        result = Net.ExecutionError.Transportation;
+                    case PoINT.Net.Enums.ExecutionError.ConnectionError:
+                        result = Net.ExecutionError.ConnectionError;
                         break;
-                    // DiscLid has no service counterpart and stays None.
-                    case PoINT.Net.Enums.ExecutionError.DiscLid:
+                    // NoSuitableServer has no service counterpart and stays NoError.
+                    case PoINT.Net.Enums.ExecutionError.NoSuitableServer:
                         break;
                 }
 
@@ -1336,39 +1327,42 @@ namespace PoINT.CommSvc
 
             internal static Net.MediaTypes MapMediaType(PoINT.Net.Flags.MediaTypes mediaTypes)
             {
-                Net.MediaTypes petraMediaTypes = Net.MediaTypes.None;
+                Net.MediaTypes petraMediaTypes = Net.MediaTypes.Unknown;
 
                 // This is a switch on exact values, not a bit-by-bit mapping. A combination such
-                // as Recordable with Dual matches no case and becomes None, unlike the forward
+                // as CD_R with DVD_R matches no case and becomes Unknown, unlike the forward
                 // MapMediaType, which keeps every bit.
                 switch (mediaTypes)
                 {
-                    case PoINT.Net.Flags.MediaTypes.None:
-                        petraMediaTypes = Net.MediaTypes.None;
+                    case PoINT.Net.Flags.MediaTypes.Unknown:
+                        petraMediaTypes = Net.MediaTypes.Unknown;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.Recordable:
-                        petraMediaTypes = Net.MediaTypes.Recordable;
+                    case PoINT.Net.Flags.MediaTypes.CD_R:
+                        petraMediaTypes = Net.MediaTypes.CD_R;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.Rewritable:
-                        petraMediaTypes = Net.MediaTypes.Rewritable;
+                    case PoINT.Net.Flags.MediaTypes.DVD_R:
+                        petraMediaTypes = Net.MediaTypes.DVD_R;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.OverBurn:
-                        petraMediaTypes = Net.MediaTypes.OverBurn;
+                    case PoINT.Net.Flags.MediaTypes.DVD_PLUS_R:
+                        petraMediaTypes = Net.MediaTypes.DVD_PLUS_R;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.Straight:
-                        petraMediaTypes = Net.MediaTypes.Straight;
+                    case PoINT.Net.Flags.MediaTypes.DVD_R_DL:
+                        petraMediaTypes = Net.MediaTypes.DVD_R_DL;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.Invertible:
-                        petraMediaTypes = Net.MediaTypes.Invertible;
+                    case PoINT.Net.Flags.MediaTypes.DVD_PLUS_R_DL:
+                        petraMediaTypes = Net.MediaTypes.DVD_PLUS_R_DL;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.Dual:
-                        petraMediaTypes = Net.MediaTypes.Dual;
+                    case PoINT.Net.Flags.MediaTypes.BD_RSR:
+                        petraMediaTypes = Net.MediaTypes.BD_RSR;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.DoubleSided:
-                        petraMediaTypes = Net.MediaTypes.DoubleSided;
+                    case PoINT.Net.Flags.MediaTypes.BD_RAM:
+                        petraMediaTypes = Net.MediaTypes.BD_RAM;
                         break;
-                    case PoINT.Net.Flags.MediaTypes.HalfHeight:
-                        petraMediaTypes = Net.MediaTypes.HalfHeight;
+                    case PoINT.Net.Flags.MediaTypes.HDDVD_R:
+                        petraMediaTypes = Net.MediaTypes.HDDVD_R;
+                        break;
+                    case PoINT.Net.Flags.MediaTypes.RecordedDisc:
+                        petraMediaTypes = Net.MediaTypes.RecordedDisc;
                         break;
                 }
 
@@ -1377,21 +1371,21 @@ namespace PoINT.CommSvc
 
             internal static Net.PrintDataDelimiter MapDelimiter(PoINT.Net.Enums.Delimiter delimiter)
             {
-                Net.PrintDataDelimiter printDataDelimiter = Net.PrintDataDelimiter.Unknown;
+                Net.PrintDataDelimiter printDataDelimiter = Net.PrintDataDelimiter.MxQuoteComma;
 
                 switch (delimiter)
                 {
-                    case PoINT.Net.Enums.Delimiter.CTIBasic:
-                        printDataDelimiter = Net.PrintDataDelimiter.CTIBasic;
+                    case PoINT.Net.Enums.Delimiter.MxQuoteAndComma:
+                        printDataDelimiter = Net.PrintDataDelimiter.MxQuoteComma;
                         break;
-                    case PoINT.Net.Enums.Delimiter.SerialNumber:
-                        printDataDelimiter = Net.PrintDataDelimiter.SerialNumber;
+                    case PoINT.Net.Enums.Delimiter.QuoteAndComma:
+                        printDataDelimiter = Net.PrintDataDelimiter.QuoteComma;
                         break;
-                    case PoINT.Net.Enums.Delimiter.TabDelimiter:
-                        printDataDelimiter = Net.PrintDataDelimiter.TabDelimiter;
+                    case PoINT.Net.Enums.Delimiter.Tab:
+                        printDataDelimiter = Net.PrintDataDelimiter.Tab;
                         break;
-                    case PoINT.Net.Enums.Delimiter.Unknown:
-                        printDataDelimiter = Net.PrintDataDelimiter.Unknown;
+                    case PoINT.Net.Enums.Delimiter.Comma:
+                        printDataDelimiter = Net.PrintDataDelimiter.Comma;
                         break;
                 }
 
@@ -1400,25 +1394,25 @@ namespace PoINT.CommSvc
 
             internal static Net.PrintJobType MapPrintType(PoINT.Net.Enums.PrintType printType)
             {
-                Net.PrintJobType result = Net.PrintJobType.None;
+                Net.PrintJobType result = Net.PrintJobType.Off;
 
                 switch (printType)
                 {
 
-                    case PoINT.Net.Enums.PrintType.None:
-                        result = Net.PrintJobType.None;
+                    case PoINT.Net.Enums.PrintType.Off:
+                        result = Net.PrintJobType.Off;
                         break;
                     case PoINT.Net.Enums.PrintType.Raw:
-                        result = Net.PrintJobType.Raw;
+                        result = Net.PrintJobType.RAW;
                         break;
-                    case PoINT.Net.Enums.PrintType.AdvancedData:
-                        result = Net.PrintJobType.AdvancedData;
+                    case PoINT.Net.Enums.PrintType.BarTender:
+                        result = Net.PrintJobType.Advanced;
+                        break;
+                    case PoINT.Net.Enums.PrintType.UserDefined:
+                        result = Net.PrintJobType.UserDefined;
                         break;
                     case PoINT.Net.Enums.PrintType.CommandLine:
-                        result = Net.PrintJobType.CommandLine;
-                        break;
-                    case PoINT.Net.Enums.PrintType.CommandLineString:
-                        result = Net.PrintJobType.CommandLineString;
+                        result = Net.PrintJobType.CommandLineExecute;
                         break;
                 }
 
@@ -1427,19 +1421,19 @@ namespace PoINT.CommSvc
 
             internal static Net.SpareType MapSpareType(PoINT.Net.Enums.SpareType spareType)
             {
-                // Unlisted values become None here, while the forward mapping defaults to Trash.
-                Net.SpareType result = Net.SpareType.None;
+                // Unlisted values become Unlimited here, while the forward mapping defaults to Limited.
+                Net.SpareType result = Net.SpareType.Unlimited;
 
                 switch (spareType)
                 {
-                    case PoINT.Net.Enums.SpareType.None:
-                        result = Net.SpareType.None;
+                    case PoINT.Net.Enums.SpareType.Unlimited:
+                        result = Net.SpareType.Unlimited;
                         break;
-                    case PoINT.Net.Enums.SpareType.CopyTrash:
-                        result = Net.SpareType.CopyTrash;
+                    case PoINT.Net.Enums.SpareType.Fixed:
+                        result = Net.SpareType.Fixed;
                         break;
-                    case PoINT.Net.Enums.SpareType.Trash:
-                        result = Net.SpareType.Trash;
+                    case PoINT.Net.Enums.SpareType.Limited:
+                        result = Net.SpareType.Limited;
                         break;
                 }
 
@@ -1448,31 +1442,31 @@ namespace PoINT.CommSvc
 
             internal static Net.JobType MapJobType(PoINT.Net.Enums.JobType jobType)
             {
-                Net.JobType result = Net.JobType.None;
+                Net.JobType result = Net.JobType.Invalid;
 
                 switch (jobType)
                 {
 
-                    case PoINT.Net.Enums.JobType.Undefined:
-                        result = Net.JobType.None;
+                    case PoINT.Net.Enums.JobType.Invalid:
+                        result = Net.JobType.Invalid;
                         break;
-                    case PoINT.Net.Enums.JobType.Normal:
-                        result = Net.JobType.Normal;
+                    case PoINT.Net.Enums.JobType.Publisher:
+                        result = Net.JobType.Publisher;
                         break;
-                    case PoINT.Net.Enums.JobType.SelfTest:
-                        result = Net.JobType.SelfTest;
+                    case PoINT.Net.Enums.JobType.Audio:
+                        result = Net.JobType.Audio;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandFileRename:
-                        result = Net.JobType.CommandFileRename;
+                    case PoINT.Net.Enums.JobType.Toc:
+                        result = Net.JobType.Toc;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandFileRemove:
-                        result = Net.JobType.CommandFileRemove;
+                    case PoINT.Net.Enums.JobType.DDP:
+                        result = Net.JobType.DDP;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandFileCopy:
-                        result = Net.JobType.CommandFileCopy;
+                    case PoINT.Net.Enums.JobType.CopyDisc:
+                        result = Net.JobType.CopyDisc;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandPrinterConfiguration:
-                        result = Net.JobType.CommandPrinterConfiguration;
+                    case PoINT.Net.Enums.JobType.Print:
+                        result = Net.JobType.Print;
                         break;
                     case PoINT.Net.Enums.JobType.Copy:
                         result = Net.JobType.Copy;
@@ -1480,11 +1474,11 @@ namespace PoINT.CommSvc
                     case PoINT.Net.Enums.JobType.Sdk:
                         result = Net.JobType.Sdk;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandSorter:
-                        result = Net.JobType.CommandSorter;
+                    case PoINT.Net.Enums.JobType.QualityCheck:
+                        result = Net.JobType.QualityCheck;
                         break;
-                    case PoINT.Net.Enums.JobType.CommandProcessing:
-                        result = Net.JobType.CommandProcessing;
+                    case PoINT.Net.Enums.JobType.Project:
+                        result = Net.JobType.Project;
                         break;
                 }
 
@@ -1492,43 +1486,43 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Each value maps to its namesake, and unknown values become None.
+            /// Each value maps to its namesake, and unknown values become New.
             /// </summary>
             internal static Net.JobProgress MapToJobProgress(PoINT.Net.Enums.Progress progress)
             {
-                Net.JobProgress jobProgress = Net.JobProgress.None;
+                Net.JobProgress jobProgress = Net.JobProgress.New;
 
                 switch (progress)
                 {
-                    case PoINT.Net.Enums.Progress.None: // 0
-                        jobProgress = Net.JobProgress.None;
+                    case PoINT.Net.Enums.Progress.New: // 0
+                        jobProgress = Net.JobProgress.New;
                         break;
-                    case PoINT.Net.Enums.Progress.TocReadProgress: //3 
-                        jobProgress = Net.JobProgress.TocReadProgress;
+                    case PoINT.Net.Enums.Progress.CdImgCreated: //3 
+                        jobProgress = Net.JobProgress.CdImgCreated;
                         break;
-                    case PoINT.Net.Enums.Progress.TocParsingStart:  // 1
-                        jobProgress = Net.JobProgress.TocParsingStart;
+                    case PoINT.Net.Enums.Progress.JobCreated:  // 1
+                        jobProgress = Net.JobProgress.Created;
                         break;
-                    case PoINT.Net.Enums.Progress.TocParsingDone: // 2
-                        jobProgress = Net.JobProgress.TocParsingDone;
+                    case PoINT.Net.Enums.Progress.CreatingImage: // 2
+                        jobProgress = Net.JobProgress.CreatingImage;
                         break;
-                    case PoINT.Net.Enums.Progress.Converting: // 8
-                        jobProgress = Net.JobProgress.Converting;
+                    case PoINT.Net.Enums.Progress.Done: // 8
+                        jobProgress = Net.JobProgress.Done;
                         break;
-                    case PoINT.Net.Enums.Progress.ResourceLoadingStart:// 4
-                        jobProgress = Net.JobProgress.ResourceLoadingStart;
+                    case PoINT.Net.Enums.Progress.JobInProgress:// 4
+                        jobProgress = Net.JobProgress.InProgress;
                         break;
-                    case PoINT.Net.Enums.Progress.ResourceLoadingDone:// 7
-                        jobProgress = Net.JobProgress.ResourceLoadingDone;
+                    case PoINT.Net.Enums.Progress.JobPrinting:// 7
+                        jobProgress = Net.JobProgress.JobPrinting;
                         break;
-                    case PoINT.Net.Enums.Progress.ResourceLoadingProgress://5
-                        jobProgress = Net.JobProgress.ResourceLoadingProgress;
+                    case PoINT.Net.Enums.Progress.JobRecording://5
+                        jobProgress = Net.JobProgress.JobRecording;
                         break;
-                    case PoINT.Net.Enums.Progress.WaitingForMediaToBeEjected://6
-                        jobProgress = Net.JobProgress.WaitingForMediaToBeEjected;
+                    case PoINT.Net.Enums.Progress.JobVerifying://6
+                        jobProgress = Net.JobProgress.JobVerifying;
                         break;
                     default:
-                        jobProgress = Net.JobProgress.None;
+                        jobProgress = Net.JobProgress.New;
                         break;
                 }
 
@@ -1536,20 +1530,20 @@ namespace PoINT.CommSvc
             }
 
             /// <summary>
-            /// Only SDK_2010 is carried across. Every other value becomes None.
+            /// Only SdkVersion2 is carried across. Every other value becomes SdkVersion1.
             /// </summary>
             internal static Net.SdkVersion MapSdkVersion(PoINT.Net.Enums.SdkVersion sdkVersion)
             {
-                Net.SdkVersion sdkSw = Net.SdkVersion.None;
+                Net.SdkVersion sdkSw = Net.SdkVersion.SdkVersion1;
 
                 switch (sdkVersion)
                 {
-                    case PoINT.Net.Enums.SdkVersion.SDK_2010:
-                        sdkSw = Net.SdkVersion.SDK_2010;
+                    case PoINT.Net.Enums.SdkVersion.SdkVersion2:
+                        sdkSw = Net.SdkVersion.SdkVersion2;
                         break;
-                    case PoINT.Net.Enums.SdkVersion.None:
+                    case PoINT.Net.Enums.SdkVersion.SdkVersion1:
                     default:
-                        sdkSw = Net.SdkVersion.None;
+                        sdkSw = Net.SdkVersion.SdkVersion1;
                         break;
                 }
 

@@ -12,7 +12,7 @@ namespace PoINT.CommSvc
 
         bool CreateShare(WindowsIdentity windowsIdentity);
 
-        SharePathInfo GetShareInfo(SecurityIdentifier securityIdentifier);
+        SharePathInfo GetShareInfo(WindowsIdentity windowsIdentity);
 
         void Initialize(string basePath);
 

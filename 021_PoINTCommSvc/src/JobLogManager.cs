@@ -4,6 +4,7 @@ using PoINT.LogViewer;
 using PoINT.Net;
 using PoINT.Tools.Logging;
 using System.IO;
+using LogMessage = PoINT.Net.LogMessage;
 
 namespace PoINT.CommSvc
 {
@@ -182,17 +183,17 @@ namespace PoINT.CommSvc
         }
 
         /// <summary>
-        /// 0, 1 and 2 map to Message, Warning and Error; any other value falls back to Message.
+        /// 0, 1 and 2 map to Info, Warning and Error; any other value falls back to Info.
         /// </summary>
         static private LogType MapLogType(uint logType)
         {
             LogType type;
 
-            type = LogType.Message;
+            type = LogType.Info;
 
             if (logType == 0)
             {
-                type = LogType.Message;
+                type = LogType.Info;
             }
             else if (logType == 1)
             {

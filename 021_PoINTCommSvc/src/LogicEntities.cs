@@ -1,5 +1,6 @@
 using PoINT.Net;
 using System.Security.Principal;
+using Enums = PoINT.Net.Enums;
 
 namespace PoINT.CommSvc
 {

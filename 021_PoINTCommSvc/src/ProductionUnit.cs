@@ -81,10 +81,10 @@ namespace PoINT.CommSvc
                 // aborted on the server before the progress update is sent.
                 foreach (FileTransferInfo fileTransfer in _pendingFileTransfers)
                 {
-                    fileTransfer.Status = TransferStatus.Error;
-                    fileTransfer.Error = TransferError.ProcessTerminated;
+                    fileTransfer.Status = TransferStatus.Failed;
+                    fileTransfer.Error = TransferError.Aborted;
                     SafeRemoveFile(fileTransfer.TargetFile);
-                    _serverAdapter.SetJobStatus(new int[] { fileTransfer.JobID.JobNumber }, JobAction.Abort, _authenticationToken);
+                    _serverAdapter.SetJobStatus(new int[] { fileTransfer.JobID.JobNumber }, JobAction.Stop, _authenticationToken);
                     _serverAdapter.UpdateTransferProgress(fileTransfer, _authenticationToken);
                 }
 
@@ -92,8 +92,8 @@ namespace PoINT.CommSvc
                 // transfer has been handled.
                 if (pendingTransfers)
                 {
-                    Reporting.PrintDebugMessage(this, LogicLogType.Trace, "TerminatePendingTransfers: Removing share for process '{0}'.", _connectionID.ClientProcessId);
-                    WindowsShareManager.UserShareManager.GetInstance().RemoveShare(_connectionID.ClientIdentity);
+                    Reporting.PrintDebugMessage(this, LogicLogType.Info, "TerminatePendingTransfers: Removing share for process '{0}'.", _connectionID.ClientProcessId);
+                    UserShareManager.GetInstance().RemoveShare(_connectionID.ClientIdentity);
                 }
             }            
         }
@@ -191,7 +191,7 @@ namespace PoINT.CommSvc
         {
             if (jobList == null)
             {
-                throw new PublisherException(ErrorCodes.InvalidParameter);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
             _serverAdapter.SetJobStatus(jobList, action, _authenticationToken);
         }
@@ -221,7 +221,7 @@ namespace PoINT.CommSvc
         {
             if (string.IsNullOrEmpty(projectListPath))
             {
-                throw new PublisherException(ErrorCodes.InvalidParameter);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             _serverAdapter.SendOIReply(projectListPath, jobNo, replyCode, _authenticationToken);
@@ -279,17 +279,17 @@ namespace PoINT.CommSvc
                 throw new ArgumentNullException(nameof(outputStream));
             }
 
-            Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Information, "IProductionUnit.GetJobLogFile() beginning: JobNumber={0}", jobId.JobNumber);
+            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "IProductionUnit.GetJobLogFile() beginning: JobNumber={0}", jobId.JobNumber);
             // Rejects IDs that belong to another server, so one unit never reads another server's
             // logs.
             if (((IProductionUnit)this).ServerInfo == null || !((IProductionUnit)this).ServerInfo.IsEqual(jobId))
             {
-                throw new PublisherException(ErrorCodes.InvalidJobId);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
 
             //Get the log messages
             string  fileContent = _serverAdapter.GetLogMessages(jobId.JobNumber);
-            Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Information, "IProductionUnit.GetJobLogFile() after : JobNumber={0}", jobId.JobNumber);
+            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "IProductionUnit.GetJobLogFile() after : JobNumber={0}", jobId.JobNumber);
             
             //Write log messages to stream
             if (!string.IsNullOrEmpty(fileContent))
@@ -303,7 +303,7 @@ namespace PoINT.CommSvc
                     // Grows the stream before writing. Because the writes begin at the current
                     // position, this assumes the position is at the end.
                     outputStream.SetLength(outputStream.Length + buffer.Length);
-                    Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Information, "IProductionUnit.GetJobLogFile() after outputStream.SetLength: JobNumber={0}", jobId.JobNumber);
+                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "IProductionUnit.GetJobLogFile() after outputStream.SetLength: JobNumber={0}", jobId.JobNumber);
 
                     //Send file in 64 KB junks as max record buffer size is 64 KB
                     //See http://msdn.microsoft.com/en-us/library/system.io.filestream.read.aspx
@@ -322,28 +322,28 @@ namespace PoINT.CommSvc
                 }
                 catch
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Information, "IProductionUnit.GetJobLogFile() exception: JobNumber={0}", jobId.JobNumber);
-                    throw new PublisherException(ErrorCodes.FileOperationFailed);
+                    Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "IProductionUnit.GetJobLogFile() exception: JobNumber={0}", jobId.JobNumber);
+                    throw new PublisherException(ErrorCodes.FileTransferFailed);
                 }
             }
-            Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Information, "IProductionUnit.GetJobLogFile() end: JobNumber={0}", jobId.JobNumber);
+            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "IProductionUnit.GetJobLogFile() end: JobNumber={0}", jobId.JobNumber);
         }
 
         bool IProductionUnit.UpdateTransferProgress(FileTransferInfo fileTransferInfo)
         {
             if (fileTransferInfo == null)
             {
-                throw new PublisherException(ErrorCodes.InvalidParameter);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             if (fileTransferInfo.JobID == null)
             {
-                throw new PublisherException(ErrorCodes.InvalidParameter);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             if (!_serverAdapter.ServerInfo.IsEqual(fileTransferInfo.JobID))
             {
-                throw new PublisherException(ErrorCodes.InvalidJobId);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
 
             bool transferSuccessfull = false;
@@ -351,13 +351,13 @@ namespace PoINT.CommSvc
             // registered.
             FileTransferInfo fileTransferRequest = new FileTransferInfo(fileTransferInfo);
             
-            if (fileTransferInfo.Status == TransferStatus.Success)
+            if (fileTransferInfo.Status == TransferStatus.Complete)
             {
                 lock (_pendingFileTransfers.SyncObject)
                 {
                     // A client writes to the share path; the server needs the matching local path
                     // of the same file.
-                    ConvertShareToLocalPath(fileTransferInfo, _connectionID.ClientIdentity.User);
+                    ConvertShareToLocalPath(fileTransferInfo, _connectionID.ClientIdentity);
                 }
             }
 
@@ -367,15 +367,15 @@ namespace PoINT.CommSvc
             // with it.
             if (!transferSuccessfull)
             {
-                Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Debug, "Completing file transfer for client process '{0}'. (Status: {1}, Error: {2})", _connectionID.ClientProcessId, fileTransferRequest.Status, fileTransferRequest.Error);
+                Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Debug, "Completing file transfer for client process '{0}'. (Status: {1}, Error: {2})", _connectionID.ClientProcessId, fileTransferRequest.Status, fileTransferRequest.Error);
                 lock (_pendingFileTransfers.SyncObject)
                 {
                     UnregisterFileTransfer(fileTransferRequest);
 
                     if (_pendingFileTransfers.Count == 0)
                     {
-                        Reporting.PrintDebugMessage(this, LogicLogType.Trace, "UpdateTransferProgress: Removing share for process '{0}'.", _connectionID.ClientProcessId);
-                        WindowsShareManager.UserShareManager.GetInstance().RemoveShare(_connectionID.ClientIdentity);
+                        Reporting.PrintDebugMessage(this, LogicLogType.Info, "UpdateTransferProgress: Removing share for process '{0}'.", _connectionID.ClientProcessId);
+                        UserShareManager.GetInstance().RemoveShare(_connectionID.ClientIdentity);
                     }
                 }
             }
@@ -405,7 +405,7 @@ namespace PoINT.CommSvc
             {
                 _authenticationToken = _serverAdapter.Authenticate(
                     _connectionID.NormalizedClientComputerName,
-                    _connectionID.ClientSID.ToString(),
+                    _connectionID.ClientIdentity.Name,
                     ref userPermissions);           
             }
             catch
@@ -430,13 +430,13 @@ namespace PoINT.CommSvc
         /// Points the transfer target at a unique file in this user's share. Returns false when the
         /// user has no share.
         /// </summary>
-        internal static bool ConvertLocalPathToShare(FileTransferInfo fileTransferInfo, System.Security.Principal.SecurityIdentifier securityIdentifier)
+        internal static bool ConvertLocalPathToShare(FileTransferInfo fileTransferInfo, System.Security.Principal.WindowsIdentity windowsIdentity)
         {
             bool successfull = false;
 
             if (fileTransferInfo != null)
             {
-                WindowsShareManager.SharePathInfo sharePathInfo = WindowsShareManager.UserShareManager.GetInstance().GetShareInfo(securityIdentifier);
+                SharePathInfo sharePathInfo = UserShareManager.GetInstance().GetShareInfo(windowsIdentity);
                 
                 if (sharePathInfo != null)
                 {
@@ -451,13 +451,13 @@ namespace PoINT.CommSvc
             return successfull;
         }
 
-        internal static void ConvertShareToLocalPath(FileTransferInfo fileTransferInfo, System.Security.Principal.SecurityIdentifier securityIdentifier)
+        internal static void ConvertShareToLocalPath(FileTransferInfo fileTransferInfo, System.Security.Principal.WindowsIdentity windowsIdentity)
         {
             if (fileTransferInfo != null)
             {
                 if (!string.IsNullOrEmpty(fileTransferInfo.TargetFile))
                 {
-                    WindowsShareManager.SharePathInfo sharePathInfo = WindowsShareManager.UserShareManager.GetInstance().GetShareInfo(securityIdentifier);
+                    SharePathInfo sharePathInfo = UserShareManager.GetInstance().GetShareInfo(windowsIdentity);
 
                     if (sharePathInfo != null)
                     {
@@ -527,11 +527,11 @@ namespace PoINT.CommSvc
                 {
                     switch (job.PrintJob.Type)
                     {
-                        case PrintType.RawData:
+                        case PrintType.Raw:
                             job.PrintJob.RawData.User = job.User;
                             job.PrintJob.RawData.Computer = job.Computer;
                             break;
-                        case PrintType.PrepressCheck:
+                        case PrintType.BarTender:
                             job.PrintJob.LabelData.User = job.User;
                             job.PrintJob.LabelData.Computer = job.Computer;
 
@@ -612,19 +612,19 @@ namespace PoINT.CommSvc
                             // reuse it.
                             if (_pendingFileTransfers.Count == 0)
                             {
-                                Reporting.PrintDebugMessage(this, LogicLogType.Trace, "ServerAdapter_NotificationReceived: Creating share for process '{0}'.", _connectionID.ClientProcessId);
-                                success = WindowsShareManager.UserShareManager.GetInstance().CreateShare(_connectionID.ClientIdentity);
+                                Reporting.PrintDebugMessage(this, LogicLogType.Info, "ServerAdapter_NotificationReceived: Creating share for process '{0}'.", _connectionID.ClientProcessId);
+                                success = UserShareManager.GetInstance().CreateShare(_connectionID.ClientIdentity);
                             }
                             if (success)
                             {
-                                success = ConvertLocalPathToShare(args.ServerEventArgs.Element as FileTransferInfo, _connectionID.ClientIdentity.User);
+                                success = ConvertLocalPathToShare(args.ServerEventArgs.Element as FileTransferInfo, _connectionID.ClientIdentity);
                             }
                         }
 
                         if (success) 
                         {
                             RegisterFileTransfer(args.ServerEventArgs.Element as FileTransferInfo);
-                            Reporting.PrintMessage(this, LogicLogType.Trace, LogicLogLevel.Debug, "Initializing file transfer for client process '{0}'.", _connectionID.ClientProcessId);
+                            Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Debug, "Initializing file transfer for client process '{0}'.", _connectionID.ClientProcessId);
                         }
                     }
                 }
@@ -643,8 +643,8 @@ namespace PoINT.CommSvc
                     FileTransferInfo transferInfo = args.ServerEventArgs.Element as FileTransferInfo;
                     if (transferInfo != null)
                     {
-                        transferInfo.Status = TransferStatus.Error;
-                        transferInfo.Error = TransferError.GenericError;
+                        transferInfo.Status = TransferStatus.Failed;
+                        transferInfo.Error = TransferError.Internal;
                         _serverAdapter.UpdateTransferProgress(transferInfo, _authenticationToken);
                     }
                 }
@@ -706,7 +706,7 @@ namespace PoINT.CommSvc
                 catch (Exception exp)
                 {
                     // Errors while deleting are logged and swallowed so cleanup can go on.
-                    Reporting.PrintMessage("ProductionUnit", LogicLogType.System, LogicLogLevel.Warning, "Failed to remove temporary file '{0}'. {1}", filePath, exp.Message);
+                    Reporting.PrintMessage("ProductionUnit", LogicLogType.Warning, LogicLogLevel.Normal, "Failed to remove temporary file '{0}'. {1}", filePath, exp.Message);
                 }
             }
         }

@@ -183,7 +183,7 @@ namespace PoINT.CommSvc
             }
             catch (PublisherException f)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to update media capcities. {0}", f.Message);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to update media capcities. {0}", f.Message);
             }
         }
 
@@ -201,7 +201,7 @@ namespace PoINT.CommSvc
             }
             catch (PublisherException f)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to update loader data. {0}", f.Message);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to update loader data. {0}", f.Message);
             }
         }
 
@@ -218,7 +218,7 @@ namespace PoINT.CommSvc
             }
             catch (PublisherException f)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to update device configuration. {0}", f.Message);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to update device configuration. {0}", f.Message);
             }
         }
 
@@ -300,7 +300,7 @@ namespace PoINT.CommSvc
                         {
                             // A job that cannot be read is logged and skipped. It is left out of
                             // the list and its version is not compared.
-                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, LogicLogId.ErrorCommonDetailed, i, ex.Message);
+                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, LogicLogId.ErrorGetJobInfoFailed, i, ex.Message);
                             continue;
                         }
                         // Check if jobs changed while reading the configuration
@@ -472,9 +472,9 @@ namespace PoINT.CommSvc
             if (m_client.IsLoggedIn)
             {
                 ErrorCodes error = MapErrorCode(m_client.Logoff());
-                if (error != ErrorCodes.SuccessCommunicationService)
+                if (error != ErrorCodes.Sent)
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, LogicLogId.ErrorCommTransmission, error);
+                    Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, LogicLogId.ErrorLogoffFailed, error);
                 }
             }
         }
@@ -495,7 +495,7 @@ namespace PoINT.CommSvc
             {
                 Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "Sending job to server.");
 
-                // The local job list is not changed here. Jobs enter it through the JOB_CREATE
+                // The local job list is not changed here. Jobs enter it through the JobAdded
                 // notification or UpdateJobList.
                 ErrorCodes error = MapErrorCode(m_client.AddJob(job, -1, authenticationToken));
                 TestPipeResult(error);
@@ -522,7 +522,7 @@ namespace PoINT.CommSvc
                 }
                 catch (PublisherException ex)
                 {
-                    Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to start job '{0}'! {1}", jobNumber, ex.Message);
+                    Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to start job '{0}'! {1}", jobNumber, ex.Message);
                 }
             }
         }
@@ -600,7 +600,7 @@ namespace PoINT.CommSvc
 
             PoINT.Net.Job.JobId jobId = new PoINT.Net.Job.JobId(this.m_serverInfo,dataAbortRequest.JobNumber);
 
-            PoINT.Net.ServerNotificationEventArgs serverEventArgs = new PoINT.Net.ServerNotificationEventArgs(this.m_serverInfo, PoINT.Net.Enums.MessageType.AbortDataRequest, jobId);
+            PoINT.Net.ServerNotificationEventArgs serverEventArgs = new PoINT.Net.ServerNotificationEventArgs(this.m_serverInfo, PoINT.Net.Enums.MessageType.AbortFile, jobId);
             // Do not forward events to clients not having access - as the info is about the CommServer it should not affect security
             ForwardNotificationToClient(serverEventArgs, dataAbortRequest.AuthenticationHandle);
         }
@@ -623,7 +623,7 @@ namespace PoINT.CommSvc
 
             switch (args.MessageType)
             {
-                case CommSvc.Net.MessageType.MESSAGE_JOB_CREATE:
+                case CommSvc.Net.MessageType.JobAdded:
                     // Handle new job
                     {
                         if (args.Object == null)
@@ -638,17 +638,17 @@ namespace PoINT.CommSvc
                             // args.Value is both the insert position in the local list and the
                             // value passed on with the event. Any failure, including a position
                             // outside the list, is logged and leaves serverEventArgs null, so no
-                            // JobCreated event reaches clients.
+                            // JobAdded event reaches clients.
                             m_jobList.Insert(args.Value, new CoreJob(jobDefinition, ((IServerAdapter)this).ServerInfo));
                             serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, MapMessageType(args.MessageType), (Job)(m_jobList[args.Value]), args.Value);
                         }
                         catch (Exception)
                         {
-                            Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Normal, LogicLogId.ErrorCommCreateJob, args.Value);
+                            Reporting.PrintMessage(this, LogicLogType.Error, LogicLogLevel.Normal, LogicLogId.ErrorCreateJobFailed, args.Value);
                         }
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_JOB_MODIFY:
+                case CommSvc.Net.MessageType.JobChanged:
                     // Handle job modify
                     {
                         if (args.Object == null)
@@ -662,7 +662,7 @@ namespace PoINT.CommSvc
                         try
                         {
                             // GetJobByNumber returns null for an unknown number. The resulting
-                            // exception lands in the catch below, so no JobModified event is
+                            // exception lands in the catch below, so no JobChanged event is
                             // forwarded.
                             CoreJob modifiedJob = GetJobByNumber(jobDefinition.JobNumber);
                             modifiedJob.UpdateJob(jobDefinition);
@@ -670,14 +670,14 @@ namespace PoINT.CommSvc
                         }
                         catch (Exception ex)
                         {
-                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Normal, LogicLogId.ErrorCommUpdateJob, jobDefinition.JobNumber, ex.Message);
+                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Normal, LogicLogId.ErrorUpdateJobInListFailed, jobDefinition.JobNumber, ex.Message);
                         }
 
                         // The recount runs even when the update failed.
                         UpdateNumberOfRecordedJobs();
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_JOB_DELETE:
+                case CommSvc.Net.MessageType.JobRemoved:
                     {
                         // The local entry is removed only here; IJobController.RemoveJob just asks
                         // the server. The delete is forwarded even if the job was not in the local
@@ -689,7 +689,7 @@ namespace PoINT.CommSvc
                         serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, MapMessageType(args.MessageType), args.Value);
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_CONFIGURATION_CHANGED:
+                case CommSvc.Net.MessageType.ConfigChanged:
                     {
                         // Only the configuration is re-read, not loader data or capacities. The
                         // device is forwarded even if the refresh failed, since that failure is
@@ -699,14 +699,14 @@ namespace PoINT.CommSvc
                         serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, MapMessageType(args.MessageType), (Device)m_device);
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_LOADERDATA_CHANGED:
+                case CommSvc.Net.MessageType.LoaderDataChanged:
                     {
                         UpdateLoaderDataFromServer();
 
                         serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, MapMessageType(args.MessageType), (Device)m_device);
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_HEART_BEAT:
+                case CommSvc.Net.MessageType.StatusChanged:
                     {
                         try
                         {
@@ -719,11 +719,11 @@ namespace PoINT.CommSvc
                         }
                         catch (Exception ex)
                         {
-                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Normal, LogicLogId.ErrorHeartbeatNotification, ex.Message);
+                            Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Normal, LogicLogId.ErrorGetServerStatusFailed, ex.Message);
                         }
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_LOG_WRITE:
+                case CommSvc.Net.MessageType.WriteLog:
                     {
                         PipeLogEventArgs info = (args.Object as PipeLogEventArgs);
                         if(info != null)
@@ -760,7 +760,7 @@ namespace PoINT.CommSvc
                     }
                     break;
 
-                case CommSvc.Net.MessageType.MESSAGE_OPERATOR_INTERVENTION:
+                case CommSvc.Net.MessageType.OperatorRequest:
                     {
                         // The device status code is set before the request is forwarded, so
                         // IsOperable already reflects it when clients handle the event.
@@ -770,13 +770,13 @@ namespace PoINT.CommSvc
                         m_deviceStatusCode = MapRequestCode(oiRequest.RequestCode);
 
                         PoINT.Net.OperatorInterventionRequest request = new PoINT.Net.OperatorInterventionRequest(oiRequest.Message, new PoINT.Net.Job.JobId(m_serverInfo, oiRequest.JobNo), MapRequestCode(oiRequest.RequestCode), oiRequest.Attribute, ((IServerAdapter)this).ServerInfo.ServerName);
-                        serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, PoINT.Net.Enums.MessageType.JobOperatorInterventionRequest, request);
+                        serverEventArgs = new ServerNotificationEventArgs(m_serverInfo, PoINT.Net.Enums.MessageType.OperatorRequest, request);
 
                         // Send this event to all authenticated clients
                         authenticationToken = oiRequest.AuthenticationHandle;
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_DATA_FILE_REQUEST:
+                case CommSvc.Net.MessageType.GetData:
                     {
                         // Forwarded inside the call with the request's own authentication handle.
                         // serverEventArgs stays null, so the final forward of this method sends
@@ -784,14 +784,14 @@ namespace PoINT.CommSvc
                         ProcessFileRequest(args.Object as CommSvc.Net.DataFileRequest);
                     }
                     break;
-                case CommSvc.Net.MessageType.MESSAGE_DATA_ABORT_REQUEST:
+                case CommSvc.Net.MessageType.AbortFile:
                     {
                         // As with file requests, forwarding happens inside the call and the final
                         // forward is skipped.
                         AbortFileRequest(args.Object as CommSvc.Net.DataAbortRequest);
                     }
                     break;
-                // MESSAGE_CONNECT and MESSAGE_DISCONNECT have mappings in MapMessageType but end
+                // PermissionsChanged and ServerShutdown have mappings in MapMessageType but end
                 // here and are not forwarded.
                 default:
                     // ignore all other messages
@@ -813,7 +813,7 @@ namespace PoINT.CommSvc
             }
 
             PoINT.Net.IFileRequest request = new PoINT.Net.FileTransferInfo(new PoINT.Net.Job.JobId(m_serverInfo, dataFileRequest.JobId), dataFileRequest.FileName);
-            PoINT.Net.ServerNotificationEventArgs serverEventArgs = new PoINT.Net.ServerNotificationEventArgs(this.m_serverInfo, PoINT.Net.Enums.MessageType.FileDataRequest, request);
+            PoINT.Net.ServerNotificationEventArgs serverEventArgs = new PoINT.Net.ServerNotificationEventArgs(this.m_serverInfo, PoINT.Net.Enums.MessageType.GetFile, request);
             // Do not forward events to clients not having access - as the info is about the CommServer it should not affect security
             ForwardNotificationToClient(serverEventArgs, dataFileRequest.AuthenticationHandle);
         }
@@ -824,42 +824,42 @@ namespace PoINT.CommSvc
 
         /// <summary>
         /// Translates flag by flag, so combined bits stay combined and bits outside the eight
-        /// listed are dropped. Example: CD | DVD maps to CD | DVD; 0 maps to 0.
+        /// listed are dropped. Example: CD_R | DVD_R maps to CD_R | DVD_R; 0 maps to 0.
         /// </summary>
         private static MediaTypes MapToCommSvcMediaType(Flags.MediaTypes mediaType)
         {
             MediaTypes retVal = 0;
-            if ((mediaType & Flags.MediaTypes.MaskMedia_BLURAY) != 0)
+            if ((mediaType & Flags.MediaTypes.BD_RSR) != 0)
             {
-                retVal |= MediaTypes.BluRay;
+                retVal |= MediaTypes.BD_RSR;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_BDXL) != 0)
+            if ((mediaType & Flags.MediaTypes.BD_RAM) != 0)
             {
-                retVal |= MediaTypes.BDXL;
+                retVal |= MediaTypes.BD_RAM;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_CD) != 0)
+            if ((mediaType & Flags.MediaTypes.CD_R) != 0)
             {
-                retVal |= MediaTypes.CD;
+                retVal |= MediaTypes.CD_R;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_DLT) != 0)
+            if ((mediaType & Flags.MediaTypes.DVD_R_DL) != 0)
             {
-                retVal |= MediaTypes.DLT;
+                retVal |= MediaTypes.DVD_R_DL;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_DVD) != 0)
+            if ((mediaType & Flags.MediaTypes.DVD_R) != 0)
             {
-                retVal |= MediaTypes.DVD;
+                retVal |= MediaTypes.DVD_R;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_HDDVD) != 0)
+            if ((mediaType & Flags.MediaTypes.HDDVD_R) != 0)
             {
-                retVal |= MediaTypes.HDDVD;
+                retVal |= MediaTypes.HDDVD_R;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_LTO) != 0)
+            if ((mediaType & Flags.MediaTypes.DVD_PLUS_R) != 0)
             {
-                retVal |= MediaTypes.LTO;
+                retVal |= MediaTypes.DVD_PLUS_R;
             }
-            if ((mediaType & Flags.MediaTypes.MaskMedia_TAPE) != 0)
+            if ((mediaType & Flags.MediaTypes.DVD_PLUS_R_DL) != 0)
             {
-                retVal |= MediaTypes.TAPE;
+                retVal |= MediaTypes.DVD_PLUS_R_DL;
             }
             return retVal;
         }
@@ -870,37 +870,37 @@ namespace PoINT.CommSvc
         private static Flags.MediaTypes MapToNetMediaType(MediaTypes mediaType)
         {
             Flags.MediaTypes retVal = 0;
-            if ((mediaType & MediaTypes.BluRay) != 0)
+            if ((mediaType & MediaTypes.BD_RSR) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_BLURAY;
+                retVal |= Flags.MediaTypes.BD_RSR;
             }
-            if ((mediaType & MediaTypes.BDXL) != 0)
+            if ((mediaType & MediaTypes.BD_RAM) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_BDXL;
+                retVal |= Flags.MediaTypes.BD_RAM;
             }
-            if ((mediaType & MediaTypes.CD) != 0)
+            if ((mediaType & MediaTypes.CD_R) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_CD;
+                retVal |= Flags.MediaTypes.CD_R;
             }
-            if ((mediaType & MediaTypes.DLT) != 0)
+            if ((mediaType & MediaTypes.DVD_R_DL) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_DLT;
+                retVal |= Flags.MediaTypes.DVD_R_DL;
             }
-            if ((mediaType & MediaTypes.DVD) != 0)
+            if ((mediaType & MediaTypes.DVD_R) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_DVD;
+                retVal |= Flags.MediaTypes.DVD_R;
             }
-            if ((mediaType & MediaTypes.HDDVD) != 0)
+            if ((mediaType & MediaTypes.HDDVD_R) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_HDDVD;
+                retVal |= Flags.MediaTypes.HDDVD_R;
             }
-            if ((mediaType & MediaTypes.LTO) != 0)
+            if ((mediaType & MediaTypes.DVD_PLUS_R) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_LTO;
+                retVal |= Flags.MediaTypes.DVD_PLUS_R;
             }
-            if ((mediaType & MediaTypes.TAPE) != 0)
+            if ((mediaType & MediaTypes.DVD_PLUS_R_DL) != 0)
             {
-                retVal |= Flags.MediaTypes.MaskMedia_TAPE;
+                retVal |= Flags.MediaTypes.DVD_PLUS_R_DL;
             }
             return retVal;
         }
@@ -948,13 +948,13 @@ namespace PoINT.CommSvc
 
             switch (progressType)
             {
-                case CommSvc.Net.ProgressType.CHECKING: retVal = PoINT.Net.Enums.ProgressType.Checking; break;
-                case CommSvc.Net.ProgressType.COPYING: retVal = PoINT.Net.Enums.ProgressType.Copying; break;
-                case CommSvc.Net.ProgressType.DONE: retVal = PoINT.Net.Enums.ProgressType.Done; break;
-                case CommSvc.Net.ProgressType.EJECTING: retVal = PoINT.Net.Enums.ProgressType.Ejecting; break;
-                case CommSvc.Net.ProgressType.IMPRINT: retVal = PoINT.Net.Enums.ProgressType.Imprinting; break;
-                case CommSvc.Net.ProgressType.SIMULATING: retVal = PoINT.Net.Enums.ProgressType.Simulating; break;
-                case CommSvc.Net.ProgressType.WAITING: retVal = PoINT.Net.Enums.ProgressType.Waiting; break;
+                case CommSvc.Net.ProgressType.Verify: retVal = PoINT.Net.Enums.ProgressType.Verify; break;
+                case CommSvc.Net.ProgressType.Record: retVal = PoINT.Net.Enums.ProgressType.Record; break;
+                case CommSvc.Net.ProgressType.None: retVal = PoINT.Net.Enums.ProgressType.None; break;
+                case CommSvc.Net.ProgressType.QuickCheck: retVal = PoINT.Net.Enums.ProgressType.QuickCheck; break;
+                case CommSvc.Net.ProgressType.Print: retVal = PoINT.Net.Enums.ProgressType.Print; break;
+                case CommSvc.Net.ProgressType.Simulate: retVal = PoINT.Net.Enums.ProgressType.Simulate; break;
+                case CommSvc.Net.ProgressType.QualityCheck: retVal = PoINT.Net.Enums.ProgressType.QualityCheck; break;
             }
 
             return retVal;
@@ -969,13 +969,13 @@ namespace PoINT.CommSvc
 
             switch (serverState)
             {
-                case CommSvc.Net.ServerState.BURNING: retVal = PoINT.Net.Enums.ServerState.Burning; break;
-                case CommSvc.Net.ServerState.CHECKING: retVal = PoINT.Net.Enums.ServerState.Checking; break;
-                case CommSvc.Net.ServerState.IMPRINT: retVal = PoINT.Net.Enums.ServerState.Imprint; break;
-                case CommSvc.Net.ServerState.WAITING: retVal = PoINT.Net.Enums.ServerState.Waiting; break;
-                case CommSvc.Net.ServerState.SIMULATING: retVal = PoINT.Net.Enums.ServerState.Simulating; break;
-                case CommSvc.Net.ServerState.PRINTING: retVal = PoINT.Net.Enums.ServerState.Printing; break;
-                case CommSvc.Net.ServerState.IDLE: retVal = PoINT.Net.Enums.ServerState.Idle; break;
+                case CommSvc.Net.ServerState.Normal: retVal = PoINT.Net.Enums.ServerState.Normal; break;
+                case CommSvc.Net.ServerState.Error: retVal = PoINT.Net.Enums.ServerState.Error; break;
+                case CommSvc.Net.ServerState.MediaNotAvailable: retVal = PoINT.Net.Enums.ServerState.MediaNotAvailable; break;
+                case CommSvc.Net.ServerState.BinMedia: retVal = PoINT.Net.Enums.ServerState.BinFullOrEmpty; break;
+                case CommSvc.Net.ServerState.AutoloaderNotAvailable: retVal = PoINT.Net.Enums.ServerState.AutoloaderNotAvailable; break;
+                case CommSvc.Net.ServerState.Stopped: retVal = PoINT.Net.Enums.ServerState.Stopped; break;
+                case CommSvc.Net.ServerState.Unknown: retVal = PoINT.Net.Enums.ServerState.Unknown; break;
             }
 
             return retVal;
@@ -983,28 +983,29 @@ namespace PoINT.CommSvc
 
         internal static CommSvc.Net.TransferStatus MapTransferStatus(PoINT.Net.Enums.TransferStatus transferStatus)
         {
-            // Unlisted values fall back to InProgress.
-            CommSvc.Net.TransferStatus commSvcTransferStatus = CommSvc.Net.TransferStatus.TransferStatusInProgress;
+            // Unlisted values fall back to Continue.
+            CommSvc.Net.TransferStatus commSvcTransferStatus = CommSvc.Net.TransferStatus.Continue;
             switch (transferStatus)
             {
-                case PoINT.Net.Enums.TransferStatus.InProgress: commSvcTransferStatus = CommSvc.Net.TransferStatus.TransferStatusInProgress; break;
-                case PoINT.Net.Enums.TransferStatus.Cancel: commSvcTransferStatus = CommSvc.Net.TransferStatus.TransferStatusCancel; break;
-                case PoINT.Net.Enums.TransferStatus.Ignore: commSvcTransferStatus = CommSvc.Net.TransferStatus.TransferStatusIgnore; break;
+                case PoINT.Net.Enums.TransferStatus.Continue: commSvcTransferStatus = CommSvc.Net.TransferStatus.Continue; break;
+                case PoINT.Net.Enums.TransferStatus.Failed: commSvcTransferStatus = CommSvc.Net.TransferStatus.Failed; break;
+                case PoINT.Net.Enums.TransferStatus.Complete: commSvcTransferStatus = CommSvc.Net.TransferStatus.Complete; break;
             }
             return commSvcTransferStatus;
         }
 
         internal static CommSvc.Net.TransferError MapTransferError(PoINT.Net.Enums.TransferError transferError)
         {
-            // Unlisted values fall back to NotSupported.
-            CommSvc.Net.TransferError commSvcTransferError = CommSvc.Net.TransferError.TransferErrorNotSupported;
+            // Unlisted values fall back to Internal.
+            CommSvc.Net.TransferError commSvcTransferError = CommSvc.Net.TransferError.Internal;
             switch (transferError)
             {
-                case PoINT.Net.Enums.TransferError.None: commSvcTransferError = CommSvc.Net.TransferError.TransferErrorNone; break;
-                case PoINT.Net.Enums.TransferError.Warning: commSvcTransferError = CommSvc.Net.TransferError.TransferErrorWarning; break;
-                case PoINT.Net.Enums.TransferError.Error: commSvcTransferError = CommSvc.Net.TransferError.TransferErrorError; break;
-                case PoINT.Net.Enums.TransferError.Critical: commSvcTransferError = CommSvc.Net.TransferError.TransferErrorCritical; break;
-                case PoINT.Net.Enums.TransferError.NotSupported: commSvcTransferError = CommSvc.Net.TransferError.TransferErrorNotSupported; break;
+                case PoINT.Net.Enums.TransferError.Aborted: commSvcTransferError = CommSvc.Net.TransferError.Aborted; break;
+                case PoINT.Net.Enums.TransferError.NoSpace: commSvcTransferError = CommSvc.Net.TransferError.NoSpace; break;
+                case PoINT.Net.Enums.TransferError.AccessDenied: commSvcTransferError = CommSvc.Net.TransferError.AccessDenied; break;
+                case PoINT.Net.Enums.TransferError.IO: commSvcTransferError = CommSvc.Net.TransferError.IO; break;
+                case PoINT.Net.Enums.TransferError.SourceNotFound: commSvcTransferError = CommSvc.Net.TransferError.SourceNotFound; break;
+                case PoINT.Net.Enums.TransferError.Internal: commSvcTransferError = CommSvc.Net.TransferError.Internal; break;
             }
             return commSvcTransferError;
         }
@@ -1016,30 +1017,30 @@ namespace PoINT.CommSvc
 
             switch (replyCode)
             {
-                case PoINT.Net.Enums.OIReplyCode.Pause: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_PAUSE; break;	// Device pausing (retry shortly)
-                case PoINT.Net.Enums.OIReplyCode.RetryImmediately: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_RETRY_IMMEDIATELY; break;
-                case PoINT.Net.Enums.OIReplyCode.Abort: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_ABORT; break;	// User wants to abort the operation
-                case PoINT.Net.Enums.OIReplyCode.Retry: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_RETRY; break;	// User wants immediate retry of the operation
-                case PoINT.Net.Enums.OIReplyCode.Reload: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_RELOAD; break;	// User wants to reload all local media and retry
-                case PoINT.Net.Enums.OIReplyCode.ReloadDDP: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_RELOAD_DDP; break;	// User wants to reload all local and DDP media and retry
-                case PoINT.Net.Enums.OIReplyCode.Exchange: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_EXCHANGE; break;	// User wants to exchange (swap source and target)
-                case PoINT.Net.Enums.OIReplyCode.ExchangeForced: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_EXCHANGE_FORCED; break;	// User wants to force exchanging (DDP)
-                case PoINT.Net.Enums.OIReplyCode.IgnoreDuplicateLayer: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_IGNORE_DUPLICATE_LAYER; break;	// User wants to ignore duplicate layer
-                case PoINT.Net.Enums.OIReplyCode.IgnoreAndModifyLayer: retVal = CommSvc.Net.OIReplyCode.COMM_OI_REPLY_CODE_IGNORE_AND_MODIFY_LAYER; break;	// User wants to ignore and modify layer break changed t3
+                case PoINT.Net.Enums.OIReplyCode.Stop: retVal = CommSvc.Net.OIReplyCode.Stop; break;	// Stop the job
+                case PoINT.Net.Enums.OIReplyCode.Go: retVal = CommSvc.Net.OIReplyCode.Go; break;
+                case PoINT.Net.Enums.OIReplyCode.Abort: retVal = CommSvc.Net.OIReplyCode.Abort; break;	// User wants to abort the operation
+                case PoINT.Net.Enums.OIReplyCode.Retry: retVal = CommSvc.Net.OIReplyCode.Retry; break;	// User wants immediate retry of the operation
+                case PoINT.Net.Enums.OIReplyCode.Ok: retVal = CommSvc.Net.OIReplyCode.Ok; break;	// User confirms and the operation goes on
+                case PoINT.Net.Enums.OIReplyCode.PrintRetry: retVal = CommSvc.Net.OIReplyCode.PrintRetry; break;	// User wants the print retried
+                case PoINT.Net.Enums.OIReplyCode.PrintYes: retVal = CommSvc.Net.OIReplyCode.PrintYes; break;	// User answers yes to the print question
+                case PoINT.Net.Enums.OIReplyCode.PrintAbort: retVal = CommSvc.Net.OIReplyCode.PrintAbort; break;	// User wants the print aborted
+                case PoINT.Net.Enums.OIReplyCode.PrintNo: retVal = CommSvc.Net.OIReplyCode.PrintNo; break;	// User answers no to the print question
+                case PoINT.Net.Enums.OIReplyCode.Done: retVal = CommSvc.Net.OIReplyCode.Done; break;	// User has done what was asked
             }
             return retVal;
         }
 
         private static CommSvc.Net.JobAction MapJobAction(PoINT.Net.Enums.JobAction jobAction)
         {
-            // Only Cancel, Pause and Start are mapped; any other action maps to 0.
+            // Stop, Break and Start are mapped; any other action maps to 0.
             CommSvc.Net.JobAction retVal = 0;
 
             switch (jobAction)
             {
-                case PoINT.Net.Enums.JobAction.Cancel: retVal = CommSvc.Net.JobAction.JOB_ACTION_CANCEL; break;
-                case PoINT.Net.Enums.JobAction.Pause: retVal = CommSvc.Net.JobAction.JOB_ACTION_PAUSE; break;
-                case PoINT.Net.Enums.JobAction.Start: retVal = CommSvc.Net.JobAction.JOB_ACTION_START; break;
+                case PoINT.Net.Enums.JobAction.Stop: retVal = CommSvc.Net.JobAction.Stop; break;
+                case PoINT.Net.Enums.JobAction.Break: retVal = CommSvc.Net.JobAction.Break; break;
+                case PoINT.Net.Enums.JobAction.Start: retVal = CommSvc.Net.JobAction.Start; break;
             }
 
             return retVal;
@@ -1052,20 +1053,19 @@ namespace PoINT.CommSvc
 
             switch (forecast)
             {
-                case CommSvc.Net.JobForecast.FORECAST_DDP: retVal = PoINT.Net.Enums.JobForecast.FORECAST_DDP; break;
-                case CommSvc.Net.JobForecast.FORECAST_DDP_DUPLICATE_DETECTED: retVal = PoINT.Net.Enums.JobForecast.FORECAST_DDP_DUPLICATE_DETECTED; break;
-                case CommSvc.Net.JobForecast.FORECAST_DDP_EXCHANGE: retVal = PoINT.Net.Enums.JobForecast.FORECAST_DDP_EXCHANGE; break;
-                case CommSvc.Net.JobForecast.FORECAST_DDP_SPLIT: retVal = PoINT.Net.Enums.JobForecast.FORECAST_DDP_SPLIT; break;
-                case CommSvc.Net.JobForecast.FORECAST_NONE: retVal = PoINT.Net.Enums.JobForecast.FORECAST_NONE; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_ABORT: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_ABORT; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_PAUSE: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_PAUSE; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_RELOAD: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_RELOAD; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_RELOADDDP: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_RELOADDDP; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_RETRY: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_RETRY; break;
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_RETRY_IMMEDIATELY: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_RETRY_IMMEDIATELY; break;
-                // The only entry whose names differ: EXCHANGE_TARGET_SOURCE maps to
-                // FORECAST_REPLY_EXCHANGE.
-                case CommSvc.Net.JobForecast.FORECAST_REPLY_EXCHANGE_TARGET_SOURCE: retVal = PoINT.Net.Enums.JobForecast.FORECAST_REPLY_EXCHANGE; break;
+                case CommSvc.Net.JobForecast.NoError: retVal = PoINT.Net.Enums.JobForecast.NoError; break;
+                case CommSvc.Net.JobForecast.ServerNotOperable: retVal = PoINT.Net.Enums.JobForecast.ServerNotOperable; break;
+                case CommSvc.Net.JobForecast.NoOperableRecorder: retVal = PoINT.Net.Enums.JobForecast.NoOperableRecorder; break;
+                case CommSvc.Net.JobForecast.NoOperablePrinter: retVal = PoINT.Net.Enums.JobForecast.NoOperablePrinter; break;
+                case CommSvc.Net.JobForecast.NoAppropriateRecorder: retVal = PoINT.Net.Enums.JobForecast.NoAppropriateRecorder; break;
+                case CommSvc.Net.JobForecast.NoAppropriatePrinter: retVal = PoINT.Net.Enums.JobForecast.NoAppropriatePrinter; break;
+                case CommSvc.Net.JobForecast.NoAppropriateBin: retVal = PoINT.Net.Enums.JobForecast.NoAppropriateBin; break;
+                case CommSvc.Net.JobForecast.NoAppropriateMedia: retVal = PoINT.Net.Enums.JobForecast.NoAppropriateMedia; break;
+                case CommSvc.Net.JobForecast.OutOfMedia: retVal = PoINT.Net.Enums.JobForecast.OutOfMedia; break;
+                case CommSvc.Net.JobForecast.OutOfPrinterInk: retVal = PoINT.Net.Enums.JobForecast.OutOfPrinterInk; break;
+                case CommSvc.Net.JobForecast.OutputBinFull: retVal = PoINT.Net.Enums.JobForecast.OutputBinFull; break;
+                // Every forecast maps to its namesake.
+                case CommSvc.Net.JobForecast.RejectBinFull: retVal = PoINT.Net.Enums.JobForecast.RejectBinFull; break;
             }
             return retVal;
         }
@@ -1078,17 +1078,17 @@ namespace PoINT.CommSvc
 
             switch (requestCode)
             {
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_ASSERT: retVal = PoINT.Net.Enums.OIRequestCode.Assert; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_DDP: retVal = PoINT.Net.Enums.OIRequestCode.DDP; break;	// The device is a DDP
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_DDPD: retVal = PoINT.Net.Enums.OIRequestCode.DDPD; break; // The device is a DDP but job is not for the DDP but the Disc Image Buffer directory
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOCASSETTE: retVal = PoINT.Net.Enums.OIRequestCode.NoCassette; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOMEDIA: retVal = PoINT.Net.Enums.OIRequestCode.NoMedia; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NORISER: retVal = PoINT.Net.Enums.OIRequestCode.NoRiser; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOTHING: retVal = PoINT.Net.Enums.OIRequestCode.Nothing; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOTRAY: retVal = PoINT.Net.Enums.OIRequestCode.NoTray; break;
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOWORKFLOW: retVal = PoINT.Net.Enums.OIRequestCode.NoWorkflow; break;	// The device has no workflow software
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_NOWORKFLOWD: retVal = PoINT.Net.Enums.OIRequestCode.NoWorkflowD; break; // The device is running job a in Disc Image Buffer directory
-                case CommSvc.Net.OIRequestCode.COMM_OI_REQUEST_USERINPUT: retVal = PoINT.Net.Enums.OIRequestCode.UserInput; break;
+                case CommSvc.Net.OIRequestCode.NoInterventionRequired: retVal = PoINT.Net.Enums.OIRequestCode.NoInterventionRequired; break;
+                case CommSvc.Net.OIRequestCode.InputBinEmpty: retVal = PoINT.Net.Enums.OIRequestCode.InputBinEmpty; break;	// The input bin is empty
+                case CommSvc.Net.OIRequestCode.IrrecoverableError: retVal = PoINT.Net.Enums.OIRequestCode.IrrecoverableError; break;	// The device cannot go on
+                case CommSvc.Net.OIRequestCode.RecoverableError: retVal = PoINT.Net.Enums.OIRequestCode.RecoverableError; break;
+                case CommSvc.Net.OIRequestCode.PrinterError: retVal = PoINT.Net.Enums.OIRequestCode.PrinterError; break;
+                case CommSvc.Net.OIRequestCode.ProcessingStopped: retVal = PoINT.Net.Enums.OIRequestCode.ProcessingStopped; break;
+                case CommSvc.Net.OIRequestCode.OutputBinFull: retVal = PoINT.Net.Enums.OIRequestCode.OutputBinFull; break;
+                case CommSvc.Net.OIRequestCode.SorterBinFull: retVal = PoINT.Net.Enums.OIRequestCode.SorterBinFull; break;
+                case CommSvc.Net.OIRequestCode.RejectBinFull: retVal = PoINT.Net.Enums.OIRequestCode.RejectBinFull; break;	// The reject bin is full
+                case CommSvc.Net.OIRequestCode.PrinterOutOfInk: retVal = PoINT.Net.Enums.OIRequestCode.PrinterOutOfInk; break;	// The printer is out of ink
+                case CommSvc.Net.OIRequestCode.DoorIsOpen: retVal = PoINT.Net.Enums.OIRequestCode.DoorIsOpen; break;
             }
             return retVal;
         }
@@ -1100,17 +1100,17 @@ namespace PoINT.CommSvc
 
             switch (messageType)
             {
-                case CommSvc.Net.MessageType.MESSAGE_ABORT_DATA_REQ: retVal = PoINT.Net.Enums.MessageType.AbortDataRequest; break;
-                case CommSvc.Net.MessageType.MESSAGE_CONFIGURATION_CHANGED: retVal = PoINT.Net.Enums.MessageType.ConfigurationChanged; break;
-                case CommSvc.Net.MessageType.MESSAGE_CONNECT: retVal = PoINT.Net.Enums.MessageType.Connect; break;
-                case CommSvc.Net.MessageType.MESSAGE_DISCONNECT: retVal = PoINT.Net.Enums.MessageType.Disconnect; break;
-                case CommSvc.Net.MessageType.MESSAGE_HEART_BEAT: retVal = PoINT.Net.Enums.MessageType.HeartBeat; break;
-                case CommSvc.Net.MessageType.MESSAGE_JOB_CREATE: retVal = PoINT.Net.Enums.MessageType.JobCreated; break;
-                case CommSvc.Net.MessageType.MESSAGE_JOB_DELETE: retVal = PoINT.Net.Enums.MessageType.JobDeleted; break;
-                case CommSvc.Net.MessageType.MESSAGE_JOB_MODIFY: retVal = PoINT.Net.Enums.MessageType.JobModified; break;
-                case CommSvc.Net.MessageType.MESSAGE_LOADERDATA_CHANGED: retVal = PoINT.Net.Enums.MessageType.LoaderDataChanged; break;
-                case CommSvc.Net.MessageType.MESSAGE_LOG_WRITE: retVal = PoINT.Net.Enums.MessageType.LogWriteMessage; break;
-                case CommSvc.Net.MessageType.MESSAGE_OPERATOR_INTERVENTION: retVal = PoINT.Net.Enums.MessageType.JobOperatorInterventionRequest; break;
+                case CommSvc.Net.MessageType.AbortFile: retVal = PoINT.Net.Enums.MessageType.AbortFile; break;
+                case CommSvc.Net.MessageType.ConfigChanged: retVal = PoINT.Net.Enums.MessageType.ConfigChanged; break;
+                case CommSvc.Net.MessageType.PermissionsChanged: retVal = PoINT.Net.Enums.MessageType.PermissionsChanged; break;
+                case CommSvc.Net.MessageType.ServerShutdown: retVal = PoINT.Net.Enums.MessageType.ServerShutdown; break;
+                case CommSvc.Net.MessageType.StatusChanged: retVal = PoINT.Net.Enums.MessageType.StatusChanged; break;
+                case CommSvc.Net.MessageType.JobAdded: retVal = PoINT.Net.Enums.MessageType.JobAdded; break;
+                case CommSvc.Net.MessageType.JobRemoved: retVal = PoINT.Net.Enums.MessageType.JobRemoved; break;
+                case CommSvc.Net.MessageType.JobChanged: retVal = PoINT.Net.Enums.MessageType.JobChanged; break;
+                case CommSvc.Net.MessageType.LoaderDataChanged: retVal = PoINT.Net.Enums.MessageType.LoaderDataChanged; break;
+                case CommSvc.Net.MessageType.WriteLog: retVal = PoINT.Net.Enums.MessageType.WriteLog; break;
+                case CommSvc.Net.MessageType.OperatorRequest: retVal = PoINT.Net.Enums.MessageType.OperatorRequest; break;
             }
 
             return retVal;
@@ -1202,7 +1202,7 @@ namespace PoINT.CommSvc
                 PoINT.CommSvc.Net.StatusInfo networkStatusInfo = new CommSvc.Net.StatusInfo();
                 var resp = m_client.QueryServerStatus(networkStatusInfo);
                 // map received data to status to send to caller
-                if (resp == CommSvc.Net.Response.SuccessCommunicationService)
+                if (resp == CommSvc.Net.Response.Sent)
                 {
                     returnStatus = new PoINT.Net.StatusInfo();
                     MapStatusInfo(returnStatus, networkStatusInfo);
@@ -1258,9 +1258,9 @@ namespace PoINT.CommSvc
         }
 
         /// <summary>
-        /// Each JobFlags bit is set independently from a bool or a VerificationType bit. Example:
-        /// BURNProof true plus a VerificationType holding CheckTracks and Verify gives BurnProof |
-        /// VerifyTracks | Verify. CDSpeed is taken from Speed.
+        /// Each JobFlags bit is set independently from a bool; the engine's defaults carry no
+        /// verification type. Example: BURNProof and Simulate true give BurnProof | Simulation.
+        /// CDSpeed is taken from Speed.
         /// </summary>
         private static PoINT.Net.DefaultInfo CopyDefaultInfo(PoINT.CommSvc.Net.DefaultInfo defaultInfo)
         {
@@ -1277,19 +1277,7 @@ namespace PoINT.CommSvc
                 }
                 if (defaultInfo.Simulate)
                 {
-                    defInfo.Flags |= Flags.JobFlags.Simulate;
-                }
-                if ((defaultInfo.VerificationType & CommSvc.Net.VerificationType.VerificationCheckTimeDuration) != 0)
-                {
-                    defInfo.Flags |= Flags.JobFlags.VerifyTimeDuration;
-                }
-                if ((defaultInfo.VerificationType & CommSvc.Net.VerificationType.VerificationCheckTracks) != 0)
-                {
-                    defInfo.Flags |= Flags.JobFlags.VerifyTracks;
-                }
-                if ((defaultInfo.VerificationType & CommSvc.Net.VerificationType.VerificationVerify) != 0)
-                {
-                    defInfo.Flags |= Flags.JobFlags.Verify;
+                    defInfo.Flags |= Flags.JobFlags.Simulation;
                 }
                 defInfo.HDDVDSpeed = defaultInfo.HDDVDSpeed;
                 defInfo.PrintBefore = defaultInfo.PrintBefore;
@@ -1304,11 +1292,11 @@ namespace PoINT.CommSvc
             Reporting.PrintMessage(this, LogicLogType.Info, LogicLogLevel.Full, "QueryJobLogMessages() beginning: JobNumber={0}", jobNumber);
             ErrorCodes error = MapErrorCode(m_client.QueryJobLogMessages(ref returnStr, jobNumber));
 
-            // ErrorCommInvalidJobId is reported as ErrorCommInvalidJobNumber, since callers pass
+            // Rejected (the engine knows no such job) is reported as JobNotFound, since callers pass
             // job numbers. SendOIReply and RemoveJob translate it the same way.
-            if (error == ErrorCodes.ErrorCommInvalidJobId)
+            if (error == ErrorCodes.Rejected)
             {
-                error = ErrorCodes.ErrorCommInvalidJobNumber;
+                error = ErrorCodes.JobNotFound;
             }
 
             TestPipeResult(error);
@@ -1324,13 +1312,13 @@ namespace PoINT.CommSvc
             // Rejected before the server is contacted.
             if (String.IsNullOrEmpty(projectListPath))
             {
-                throw new PublisherException(ErrorCodes.ErrorInvalidParam);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             ErrorCodes error = MapErrorCode(m_client.SendOperatorReply(MapOIReplyCode(replyCode), projectListPath, authenticationToken, jobNumber));
-            if (error == ErrorCodes.ErrorCommInvalidJobId)
+            if (error == ErrorCodes.Rejected)
             {
-                error = ErrorCodes.ErrorCommInvalidJobNumber;
+                error = ErrorCodes.JobNotFound;
             }
 
             TestPipeResult(error);
@@ -1342,7 +1330,7 @@ namespace PoINT.CommSvc
             // through TestPipeResult.
             ErrorCodes error = MapErrorCode(SetClusterServer(clusterServerName, null));
 
-            if(error != ErrorCodes.SuccessCommunicationService)
+            if(error != ErrorCodes.Sent)
             {
                 throw new PublisherException(error);
             }
@@ -1355,12 +1343,12 @@ namespace PoINT.CommSvc
         {
             if (fileTransferInfo == null)
             {
-                throw new PublisherException(ErrorCodes.ErrorInvalidParam);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             if (fileTransferInfo.JobID == null)
             {
-                throw new PublisherException(ErrorCodes.ErrorInvalidParam);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             // transferStatus goes by reference, and the server may replace it.
@@ -1369,9 +1357,9 @@ namespace PoINT.CommSvc
             ErrorCodes response = MapErrorCode(m_client.SetTransferProgress(fileTransferInfo.JobID.JobNumber, fileTransferInfo.BytesTransferred, fileTransferInfo.TotalBytes, fileTransferInfo.SourceFile, fileTransferInfo.TargetFile, ref transferStatus, transferError, authenticationToken));
             TestPipeResult(response);
 
-            // True only while the status is still InProgress after the call. Example: the client
-            // sends InProgress, the server answers Cancel, and false is returned.
-            return (transferStatus == CommSvc.Net.TransferStatus.TransferStatusInProgress);
+            // True only while the status is still Continue after the call. Example: the client
+            // sends Continue, the server answers Failed, and false is returned.
+            return (transferStatus == CommSvc.Net.TransferStatus.Continue);
         }
 
         #endregion
@@ -1411,7 +1399,7 @@ namespace PoINT.CommSvc
             }
             catch (PublisherException f)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to authenticate user '{0}'. (ErrorCode: {1})", clientUserName, f.ErrorCode);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to authenticate user '{0}'. (ErrorCode: {1})", clientUserName, f.ErrorCode);
                 throw;
             }
 
@@ -1434,9 +1422,9 @@ namespace PoINT.CommSvc
             ErrorCodes error = MapErrorCode(m_client.Unauthenticate(authenticationToken));
 
             // Ignore errors if the user wasn't authenticated or destroyed by the service
-            if (error != ErrorCodes.SuccessCommunicationService && error != ErrorCodes.SuccessNonAuthenticated)
+            if (error != ErrorCodes.Sent && error != ErrorCodes.Rejected)
             {
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to unauthenticate user '{0}'. (ErrorCode: {1})", authenticationToken, error);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to unauthenticate user '{0}'. (ErrorCode: {1})", authenticationToken, error);
             }
         }
 
@@ -1477,10 +1465,10 @@ namespace PoINT.CommSvc
 
             // Uses the licence counts cached at construction; no server query happens here. An SDK
             // job is allowed only while used < available. Example: 2 licences with 2 used rejects
-            // the job with ErrorLicense.
+            // the job with NoLicense.
             if (!IsSdkLicensed(job))
             {
-                throw new PublisherException(ErrorCodes.ErrorLicense);
+                throw new PublisherException(ErrorCodes.NoLicense);
             }
 
             int jobId = 0;
@@ -1508,7 +1496,7 @@ namespace PoINT.CommSvc
             {
                 // On failure the local list is re-read from the server before rethrowing, and the
                 // caller's job is left without the new Id.
-                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Critical, "Failed to send job to server. {0}", ex.Message);
+                Reporting.PrintMessage(this, LogicLogType.Warning, LogicLogLevel.Error, "Failed to send job to server. {0}", ex.Message);
                 UpdateJobList();
                 throw;
             }
@@ -1523,7 +1511,7 @@ namespace PoINT.CommSvc
             // A null job counts as unlicensed.
             if (job != null)
             {
-                if (job.Type != PoINT.Net.Enums.JobType.SDK)
+                if (job.Type != PoINT.Net.Enums.JobType.Sdk)
                 {
                     retVal = true;
                 }
@@ -1576,7 +1564,7 @@ namespace PoINT.CommSvc
             // Only jobs in the local list can be locked.
             if (job == null)
             {
-                throw new PublisherException(ErrorCodes.ErrorCommInvalidJobNumber);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
             // Returns false if the job was already locked, and true only if Lock took effect. No
             // call goes through m_client here.
@@ -1605,7 +1593,7 @@ namespace PoINT.CommSvc
             CoreJob modifedJob = GetJobById(job.Id);
             if (modifedJob == null)
             {
-                throw new PublisherException(ErrorCodes.ErrorCommInvalidJobNumber);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
 
             // The local copy changes before the server call. On failure, UpdateJobList below
@@ -1614,7 +1602,7 @@ namespace PoINT.CommSvc
 
             ErrorCodes error = MapErrorCode(m_client.ModifyJob(job.Id.JobNumber, modifedJob, clientAuthHandle));
 
-            if (error != ErrorCodes.SuccessCommunicationService)
+            if (error != ErrorCodes.Sent)
             {
                 // Update list of jobs as the job could not be modified
                 UpdateJobList();
@@ -1629,13 +1617,13 @@ namespace PoINT.CommSvc
         void IJobController.RemoveJob(int jobNumber, ulong clientAuthenticationHandle)
         {
             Reporting.PrintFunctionName(this, m_derivedName, "RemoveJob");
-            // Only the server is asked. The local entry is removed when the JOB_DELETE
+            // Only the server is asked. The local entry is removed when the JobRemoved
             // notification arrives.
             ErrorCodes error = MapErrorCode(m_client.RemoveJob(jobNumber, clientAuthenticationHandle));
 
-            if (error == ErrorCodes.ErrorCommInvalidJobId)
+            if (error == ErrorCodes.Rejected)
             {
-                error = ErrorCodes.ErrorCommInvalidJobNumber;
+                error = ErrorCodes.JobNotFound;
             }
 
             TestPipeResult(error);
@@ -1649,7 +1637,7 @@ namespace PoINT.CommSvc
             Reporting.PrintFunctionName(this, m_derivedName, "SetJobStatus");
 
             if (jobList == null)
-                throw new PublisherException(ErrorCodes.ErrorInvalidParam);
+                throw new PublisherException(ErrorCodes.BadParam);
 
             // The control carries this workstation's user and machine name; the client is
             // identified only by clientAuthHandle. A null list is rejected, while an empty one is
@@ -1670,7 +1658,7 @@ namespace PoINT.CommSvc
             CoreJob job = GetJobByNumber(jobNumber);
             if (job == null)
             {
-                throw new PublisherException(ErrorCodes.ErrorCommInvalidJobNumber);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
 
             // Only jobs in the local list can be unlocked; an unknown number throws above.

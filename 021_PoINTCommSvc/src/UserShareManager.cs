@@ -8,7 +8,7 @@ using PoINT.Tools;
 namespace PoINT.CommSvc
 {
     /// <summary>
-    /// Keeps at most one Windows share per user SID; later sessions of that user reuse it and only
+    /// Keeps at most one Windows share per user; later sessions of that user reuse it and only
     /// the last RemoveShare deletes it.
     /// </summary>
     internal class UserShareManager : IUserShareManager
@@ -72,8 +72,8 @@ namespace PoINT.CommSvc
         private IWindowsShareManagerFactory _shareManagerFactory = null;
         private string _basePath = null;
         /// <summary>
-        /// Keyed by SID string, not user name, so renamed or same-named accounts from other domains
-        /// map by identity.
+        /// Keyed by the identity's name: a remoting call under Mono carries no Windows identity and
+        /// WindowsIdentity.User is not implemented there.
         /// </summary>
         private Dictionary<string, ShareObject> _sidToShareNameMap = new Dictionary<string, ShareObject>();
         private object _padLock = new object();
@@ -179,11 +179,11 @@ namespace PoINT.CommSvc
                 // user cannot both create a share.
                 lock (this._padLock)
                 {
-                    if (this._sidToShareNameMap.ContainsKey(windowsIdentity.User.Value) == true)
+                    if (this._sidToShareNameMap.ContainsKey(windowsIdentity.Name) == true)
                     {
                         ShareObject shareObject;
 
-                        if (this._sidToShareNameMap.TryGetValue(windowsIdentity.User.Value, out shareObject) == true)
+                        if (this._sidToShareNameMap.TryGetValue(windowsIdentity.Name, out shareObject) == true)
                         {
                             success = true;
                             shareObject.IncrementReferenceCount();
@@ -193,7 +193,7 @@ namespace PoINT.CommSvc
                     }
                     else
                     {
-                        ShareAccessRule shareAccessRule = new ShareAccessRule(windowsIdentity.User, ShareAccessType.Change);
+                        ShareAccessRule shareAccessRule = new ShareAccessRule(new NTAccount(windowsIdentity.Name), ShareAccessType.Change);
 
                         string directoryName = GenerateDirectoryName(this._basePath, GetNormalizedName(windowsIdentity.Name));
                         // The share is named the same as its directory leaf, which GetShareInfo
@@ -207,7 +207,7 @@ namespace PoINT.CommSvc
                         // with a new directory name.
                         if (success == true)
                         {
-                            this._sidToShareNameMap.Add(windowsIdentity.User.Value, new ShareObject(shareName));
+                            this._sidToShareNameMap.Add(windowsIdentity.Name, new ShareObject(shareName));
                             Reporting.PrintMessage("UserShareManager", LogicLogType.Info, LogicLogLevel.Normal, "Creating share '{0}' for user '{1}' succeeded.", shareName, windowsIdentity.Name);
                         }
                         else
@@ -235,7 +235,7 @@ namespace PoINT.CommSvc
                 {
                     ShareObject shareObject;
 
-                    if (this._sidToShareNameMap.TryGetValue(windowsIdentity.User.Value, out shareObject) == true)
+                    if (this._sidToShareNameMap.TryGetValue(windowsIdentity.Name, out shareObject) == true)
                     {
                         if (shareObject.IsReferenceShared == true)
                         {
@@ -252,7 +252,7 @@ namespace PoINT.CommSvc
                             {
                                 // Entry is kept when deletion fails, so a later RemoveShare can
                                 // retry.
-                                this._sidToShareNameMap.Remove(windowsIdentity.User.Value);
+                                this._sidToShareNameMap.Remove(windowsIdentity.Name);
 
                                 shareObject.DecrementReferenceCount();
 
@@ -275,16 +275,16 @@ namespace PoINT.CommSvc
         }
 
         /// <summary>
-        /// Reads the map without the lock; returns null when uninitialized, SID null, or no share
+        /// Reads the map without the lock; returns null when uninitialized, identity null, or no share
         /// exists. Example: share DORRODOR_anna on host SRV gives local basePath\DORRODOR_anna and
         /// \\SRV\DORRODOR_anna.
         /// </summary>
-        SharePathInfo IUserShareManager.GetShareInfo(SecurityIdentifier securityIdentifier)
+        SharePathInfo IUserShareManager.GetShareInfo(WindowsIdentity windowsIdentity)
         {
             SharePathInfo pathInfo = null;
             ShareObject shareObject;
 
-            if ((((IUserShareManager)this).IsInitialized == true) && (securityIdentifier != null) && (this._sidToShareNameMap.TryGetValue(securityIdentifier.Value, out shareObject) == true))
+            if ((((IUserShareManager)this).IsInitialized == true) && (windowsIdentity != null) && (this._sidToShareNameMap.TryGetValue(windowsIdentity.Name, out shareObject) == true))
             {
                 pathInfo = new SharePathInfo(Path.Combine(this._basePath, shareObject.ShareName), string.Format(@"\\{0}\{1}", Environment.MachineName, shareObject.ShareName));
             }

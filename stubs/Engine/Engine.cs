@@ -65,6 +65,8 @@ namespace PoINT.CommSvc.Net
             m_pConfig = (ConfigInfo_t*)Module1.@new(sizeof(ConfigInfo_t));
             m_pConfig->number_of_drives = 1;
             m_pConfig->advanced_verify = 1;
+            // A disc printer is fitted; printing stays behind the licence, which this engine lacks.
+            m_pConfig->printer_present = 1;
             m_pConfig->alType = (int)eAlType.AlDelta3;
             // The one recorder writes CD-R and every DVD-R/+R kind.
             m_pConfig->no_of_cd_r_drives = 1;
