@@ -150,7 +150,8 @@ namespace PoINT.DORRODOR.Net
         CleanUp = 13,
         CleanUpStopping = 14,
         CleanUpAborting = 15,
-        CleanUpFailed = 16
+        CleanUpFailed = 16,
+        MasterJobRunning = 17
     }
         
     public enum JobType
@@ -185,6 +186,10 @@ namespace PoINT.DORRODOR.Net
         BD_RSR = 0x20,
         BD_RAM = 0x40,
         HDDVD_R = 0x80,
+        Cartridge = 0x100,
+        Tape = 0x200,
+        CustomPrinter = 0x400,
+        Other = 0x800,
         RecordedDisc = 0x80000000
     }
 

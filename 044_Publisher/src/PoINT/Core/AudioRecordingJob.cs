@@ -81,7 +81,7 @@ namespace PoINT.Core
       }
       else
       {
-        job.Type = JobType.eJobTypeData;
+        job.Type = JobType.Audio;
          
         lock (RecorderManager.SyncRoot)
         {

@@ -75,7 +75,7 @@ namespace PoINT.Core
       }
       else
       {
-        job.Type = JobType.eJobTypeData;
+        job.Type = JobType.Data;
                   
         lock (RecorderManager.SyncRoot)
         {

@@ -19,7 +19,7 @@ namespace PoINT.Core
 				throw new System.ArgumentNullException("productionUnit");
 			
 			Job quologue = new Job();
-			quologue.Type = JobType.Quality;
+			quologue.Type = JobType.QualityCheck;
 
 			quologue.EnableVerification   = (verificationTypes & VerificationTypes.Comparison) != 0;
 			quologue.EnableFastMediaCheck = (verificationTypes & VerificationTypes.FastMediaCheck) != 0;

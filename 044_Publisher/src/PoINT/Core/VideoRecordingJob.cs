@@ -243,7 +243,7 @@ namespace PoINT.Core
 			}
 			else
 			{
-				job.Type = JobType.Production;
+				job.Type = JobType.Video;
 				lock( RecorderManager.SyncRoot )
 				{
 					// The job is created on the unit before its id is used as the recorder key.

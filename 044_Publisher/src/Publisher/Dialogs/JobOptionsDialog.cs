@@ -811,22 +811,22 @@ namespace Publisher.Dialogs
                 // untouched, and GetJobSettings skips the speed if nothing is selected.
                 switch (job.MediaType.Type)
                 {
-                    case MediaTypes.CDR:
+                    case MediaTypes.CD_R:
                         comboBoxRecordingSpeed.Set(DataMode.CD, job.Speed);
                         break;
 
-                    case MediaTypes.DVDR:
-                    case MediaTypes.DVDRPlus:
-                    case MediaTypes.DVDRDL:
-                    case MediaTypes.DVDRPlusDL:
+                    case MediaTypes.DVD_R:
+                    case MediaTypes.DVD_PLUS_R:
+                    case MediaTypes.DVD_R_DL:
+                    case MediaTypes.DVD_PLUS_R_DL:
                         comboBoxRecordingSpeed.Set(DataMode.DVD, job.Speed);
                         break;
 
-                    case MediaTypes.BDR:
-                    case MediaTypes.BDRE:
+                    case MediaTypes.BD_RSR:
+                    case MediaTypes.BD_RAM:
                         comboBoxRecordingSpeed.Set(DataMode.BD, job.Speed);
                         break;
-                    case MediaTypes.HDDVDR:
+                    case MediaTypes.HDDVD_R:
                         comboBoxRecordingSpeed.Set(DataMode.HDDVD, job.Speed);
                         break;
                        

@@ -288,8 +288,8 @@ namespace Publisher.Tools
                                                                                                        ? TransferStatus.
                                                                                                              Failed
                                                                                                        : TransferStatus.
-                                                                                                             InProgress;
-                                                                             transferInfo.Error = TransferError.None;
+                                                                                                             Continue;
+                                                                             transferInfo.Error = TransferError.NoError;
                                                                              // The last reported byte counts are kept, because
                                                                              // the completion and failure reports below reuse
                                                                              // them.
@@ -324,7 +324,7 @@ namespace Publisher.Tools
                 transferInfo.TotalBytes = _totalBytes;
                 transferInfo.SourceFile = sourceFilePath;
                 transferInfo.TargetFile = targetFilePath;
-                transferInfo.Status = TransferStatus.Completed;
+                transferInfo.Status = TransferStatus.Complete;
                 productionUnit.UpdateTransferProgress(transferInfo);
             }
             catch (Win32Exception ex)
@@ -395,8 +395,8 @@ namespace Publisher.Tools
                             transferInfo.TargetFile = targetFilePath;
                             transferInfo.Status = worker.CancellationPending
                                                       ? TransferStatus.Failed
-                                                      : TransferStatus.InProgress;
-                            transferInfo.Error = TransferError.None;
+                                                      : TransferStatus.Continue;
+                            transferInfo.Error = TransferError.NoError;
                             if (isLocalID)
                             {
                                 //no need to notify page unit
@@ -435,7 +435,7 @@ namespace Publisher.Tools
                 transferInfo.TotalBytes = _totalBytes;
                 transferInfo.SourceFile = sourceFilePath;
                 transferInfo.TargetFile = targetFilePath;
-                transferInfo.Status = TransferStatus.Completed;
+                transferInfo.Status = TransferStatus.Complete;
                 if (isLocalID)
                 {
                     TriggerNotification(transferInfo, startTime);
@@ -493,7 +493,7 @@ namespace Publisher.Tools
                 ProgressMessageArgs args = new ProgressMessageArgs(fileTransferInfo.JobID.JobNumber);
                 args.Status = fileTransferInfo.Status;
                 args.FileName = fileTransferInfo.TargetFile;
-                args.Type = JobType.ExportImageData;
+                args.Type = JobType.Image;
                 // The percentage is derived from bytes. With the example above, 512,000 of
                 // 2,048,000 bytes is 25 percent.
                 args.PercentDone = StaticTools.CalculatePercentage(fileTransferInfo.BytesTransferred,
@@ -511,11 +511,11 @@ namespace Publisher.Tools
         {
             string result = string.Empty;
 
-            if (transferStatus == TransferStatus.InProgress)
+            if (transferStatus == TransferStatus.Continue)
             {
                 result = Properties.Resources.StatusFormatInProgress;
             }
-            else if (transferStatus == TransferStatus.Completed)
+            else if (transferStatus == TransferStatus.Complete)
             {
                 result = Properties.Resources.StatusFormatSucceeded;
             }
@@ -535,7 +535,7 @@ namespace Publisher.Tools
             {
                 // A failure with no error code comes from a cancellation, so it is shown as
                 // aborted.
-                case TransferError.None:
+                case TransferError.Aborted:
                     result = Properties.Resources.ErrorAborted;
                     break;
                 case TransferError.NoSpace:
@@ -608,7 +608,7 @@ namespace Publisher.Tools
                     break;
 
                 case File.NativeErrorCodes.ERROR_CANCELLED:
-                    result = TransferError.None;
+                    result = TransferError.Aborted;
                     break;
 
                 default:
@@ -674,7 +674,7 @@ namespace Publisher.Tools
                     result = TransferError.Internal;
                     break;
                 case avErr.ERR_USER_CANCEL:
-                    result = TransferError.None;
+                    result = TransferError.Aborted;
                     break;
                 case avErr.ERR_NO_MATCH:
                 case avErr.ERR_CANNOT_OPEN:

@@ -3,18 +3,13 @@ using System.Windows.Forms;
 
 namespace Publisher.Tools
 {
-  class ListViewExtensions
+  static class ListViewExtensions
   {
-    private ListViewExtensions()
-    {
-
-    }
-
     /// <summary>
     /// Stores each column width under the list name and column index, so a list name must be unique
     /// per list view.
     /// </summary>
-    public static void WriteStatus(ListView listView, string listName)
+    public static void WriteStatus(this ListView listView, string listName)
     {
       if (null != listView && null != listView.Columns && false == string.IsNullOrEmpty(listName))
       {
@@ -30,7 +25,7 @@ namespace Publisher.Tools
       }
     }
 
-    public static void ReadStatus(ListView listView, string listName)
+    public static void ReadStatus(this ListView listView, string listName)
     {
       if (null != listView && null != listView.Columns && false == string.IsNullOrEmpty(listName))
       {

@@ -604,10 +604,10 @@ namespace Publisher.Tools
                 uint capacity = device.DiscInfo.Capacity;
                 switch (device.DiscInfo.Media)
                 {
-                    case avMediaType.avDVDR:
-                    case avMediaType.avDVDRW:
-                    case avMediaType.avDVDROM:
-                    case avMediaType.avDVDRAM:
+                    case avMediaType.avMT_DvdR:
+                    case avMediaType.avMT_DvdRW:
+                    case avMediaType.avMT_DvdRom:
+                    case avMediaType.avMT_DvdRam:
 
                         if ((device.DeviceInfo.Features & avDevFeature.avDUALLAYER) > 0)
                         {
@@ -640,9 +640,9 @@ namespace Publisher.Tools
                             }
                         }
                         break;
-                    case avMediaType.avCDR:
-                    case avMediaType.avCDRW:
-                    case avMediaType.avCDROM:
+                    case avMediaType.avMT_CdR:
+                    case avMediaType.avMT_CdRW:
+                    case avMediaType.avMT_CdRom:
                         if (capacity <= 333000u)
                         {
                             result = 333000u;
@@ -680,7 +680,7 @@ namespace Publisher.Tools
                         device.Open();
                     }
                     DiscInfo inf = device.DiscInfo;
-                    result = inf.Media == avMediaType.avCDROM || inf.Media == avMediaType.avCDR || inf.Media == avMediaType.avCDRW;
+                    result = inf.Media == avMediaType.avMT_CdRom || inf.Media == avMediaType.avMT_CdR || inf.Media == avMediaType.avMT_CdRW;
 
                     if (!wasOpen)
                     {

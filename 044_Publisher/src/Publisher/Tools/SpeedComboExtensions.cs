@@ -5,17 +5,12 @@ using Publisher.Common;
 
 namespace Publisher.Tools
 {
-  class SpeedComboExtensions
+  static class SpeedComboExtensions
   {
-    private SpeedComboExtensions()
-    {
-
-    }
-
     /// <summary>
     /// Clears the list first so repeated calls for another media type do not mix speed lists.
     /// </summary>
-    public static void Set(ComboBox comboBox, DataMode dataMode)
+    public static void Set(this ComboBox comboBox, DataMode dataMode)
     {
       comboBox.Items.Clear();
 
@@ -40,7 +35,7 @@ namespace Publisher.Tools
     /// <summary>
     /// A speed of -1 or less falls back to the speed stored in the settings for that media type.
     /// </summary>
-    public static void Set(ComboBox comboBox, DataMode dataMode, int speed)
+    public static void Set(this ComboBox comboBox, DataMode dataMode, int speed)
     {
       comboBox.Items.Clear();
 

@@ -266,50 +266,34 @@ namespace Publisher.Tools
 
             switch (mediaType)
             {
-                case avMediaType.avMediaCDRecordable:
-                case avMediaType.avMediaCDRewritable:
-                case avMediaType.avMediaCDROM:
+                case avMediaType.avMT_CdR:
+                case avMediaType.avMT_CdRW:
+                case avMediaType.avMT_CdRom:
                     supportedFileSystems = avFileSystems.avFileSystemISO9660 | avFileSystems.avFileSystemJoliet;
                     break;
 
-                case avMediaType.avMediaDVDRecordable:
-                case avMediaType.avMediaDVDRewritable:
-                case avMediaType.avMediaDVDPlusRecordable:
-                case avMediaType.avMediaDVDPlusRewritable:
-                case avMediaType.avMediaDLDVDPlusRecordable:
-                case avMediaType.avMediaDVDROM:
+                case avMediaType.avMT_DvdR:
+                case avMediaType.avMT_DvdRW:
+                case avMediaType.avMT_DvdPlusR:
+                case avMediaType.avMT_DvdPlusRW:
+                case avMediaType.avMT_DvdPlusRDL:
+                case avMediaType.avMT_DvdRom:
                     supportedFileSystems = avFileSystems.avFileSystemUDF;
                     break;
 
-                case avMediaType.avMediaBDRecordable:
-                case avMediaType.avMediaBDRewritable:
-                case avMediaType.avMediaBDROM:
+                case avMediaType.avMT_BdRSR:
+                case avMediaType.avMT_BdRam:
+                case avMediaType.avMT_BdRom:
                     supportedFileSystems = avFileSystems.avFileSystemUDF;
                     break;
 
-                case avMediaType.avMediaHDDVDRecordable:
-                case avMediaType.avMediaHDDVDRewritable:
-                case avMediaType.avMediaHDDVDROM:
+                case avMediaType.avMT_HdDvdR:
+                case avMediaType.avMT_HdDvdRam:
+                case avMediaType.avMT_HdDvdRom:
                     supportedFileSystems = avFileSystems.avFileSystemUDF;
                     break;
 
-                case avMediaType.avMediaNone:
-                case avMediaType.avMediaUnknown:
-                case avMediaType.avMediaUnsupported:
-                case avMediaType.avMediaCDRomXA:
-                case avMediaType.avMediaCDi:
-                case avMediaType.avMediaCDPlus:
-                case avMediaType.avMediaDVDDecrypted:
-                case avMediaType.avMediaISOHybrid:
-                case avMediaType.avMediaBDRE:
-                case avMediaType.avMediaBDR:
-                case avMediaType.avMediaBDDecrypted:
-                case avMediaType.avMediaBDDL:
-                case avMediaType.avMediaUHDBD:
-                case avMediaType.avMediaHDDVDR:
-                case avMediaType.avMediaHDDVDRam:
-                case avMediaType.avMediaVendor:
-                case avMediaType.avMediaBDVendor:
+                case avMediaType.avMT_Unknown:
                 default:
                     break;
             }

@@ -553,7 +553,7 @@ namespace Publisher.Tools
         /// <summary>
         /// Both constructors overwrite these defaults.
         /// </summary>
-        private PoINT.AVSDK.Base.avMediaType m_mediaType = PoINT.AVSDK.Base.avMediaType.Floppy;
+        private PoINT.AVSDK.Base.avMediaType m_mediaType = PoINT.AVSDK.Base.avMediaType.avMT_Unknown;
         private uint m_capacity = 333000u;
         private string m_devicePath = string.Empty;
         private bool m_bHasFiles = false;

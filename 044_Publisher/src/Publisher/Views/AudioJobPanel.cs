@@ -77,7 +77,7 @@ namespace Publisher.Views
             m_panelOffset = panelMainGroup.Location.Y - panelVolumeGroup.Location.Y;
             // Fallback media for the working job when the options panel has no selection yet. See
             // InitRecordingJob.
-            m_defaultMediaItem = PoINT.DORRODOR.Tools.MediaItem.GetItem(PoINT.AVSDK.Base.avMediaType.avmtCDAudio, 359999);
+            m_defaultMediaItem = PoINT.DORRODOR.Tools.MediaItem.GetItem(PoINT.AVSDK.Base.avMediaType.avMT_CdR, 359999);
             panelBottom.SelectMediaType(m_defaultMediaItem);
             InitVolumeCombo();
         }
@@ -753,10 +753,7 @@ namespace Publisher.Views
             if (bRet)
             {
                 bRet = !(recordingJob.Job.EnableSimulation &&
-                    !(recordingJob.MediaType == PoINT.AVSDK.Base.avMediaType.avmtCDAudio ||
-                    recordingJob.MediaType == PoINT.AVSDK.Base.avMediaType.avmtCDStd ||
-                    recordingJob.MediaType == PoINT.AVSDK.Base.avMediaType.avmtHDCDStd ||
-                    recordingJob.MediaType == PoINT.AVSDK.Base.avMediaType.avmtCDStdSpeedOpt));
+                    !(recordingJob.MediaType == PoINT.AVSDK.Base.avMediaType.avMT_CdR));
                 if (!bRet)
                 {
                     Publisher.Tools.Reporting.ReportError(Properties.Resources.TitleStartRecordingFailed, Properties.Resources.ErrorSimulationNotSupported);

@@ -954,8 +954,8 @@ namespace Publisher.Views
             {
                 // Simulation is accepted only for CD audio, CD and Other media types. Without
                 // simulation, any media type passes.
-                success = !job.EnableSimulation || (job.MediaType.Type == MediaTypes.CDAudio ||
-                          job.MediaType.Type == MediaTypes.CD || job.MediaType.Type == MediaTypes.Other);
+                success = !job.EnableSimulation || (job.MediaType.Type == MediaTypes.CD_R ||
+                          job.MediaType.Type == MediaTypes.Other);
                 if (!success)
                 {
                     Reporting.ReportError(Resources.TitleStartRecordingFailed, Resources.ErrorSimulationNotSupported);

@@ -32,7 +32,7 @@ namespace Publisher.Views
         }
 
         private readonly int m_panelOffset = 0;
-        private readonly MediaItem m_defaultMediaType = MediaItem.GetItem(PoINT.AVSDK.Base.avMediaType.avMediaTypeDVDMinusR, 2298496);
+        private readonly MediaItem m_defaultMediaType = MediaItem.GetItem(PoINT.AVSDK.Base.avMediaType.avMT_DvdR, 2298496);
         /// <summary>
         /// Starts true to match the designer layout, where the volume group is visible;
         /// ShowVolumeSelection returns early when the requested state already matches this flag.
@@ -463,10 +463,10 @@ namespace Publisher.Views
             {
                 // #29569 - return "not allowed" for all but the valid media types
                 bResult =   !recordingJob.Job.EnableSimulation ||
-                            (recordingJob.MediaType == avMediaType.avMediaTypeCDR ||
-                                recordingJob.MediaType == avMediaType.avMediaTypeDVDMinusR ||
-                                    recordingJob.MediaType == avMediaType.avMediaTypeDVDMinusRDL9 ||
-                                        recordingJob.MediaType == avMediaType.avMediaTypeDVDMinusRDL);
+                            (recordingJob.MediaType == avMediaType.avMT_CdR ||
+                                recordingJob.MediaType == avMediaType.avMT_DvdR ||
+                                    recordingJob.MediaType == avMediaType.avMT_DvdRDLJR ||
+                                        recordingJob.MediaType == avMediaType.avMT_DvdRDLSR);
 
                 if (!bResult)
                 {
@@ -1199,27 +1199,24 @@ namespace Publisher.Views
             // Media types not listed give an empty filter string.
             switch (mediaType)
             {
-                case avMediaType.avMediaTypeCDR:
-                case avMediaType.avMediaTypeCDRW:
-                case avMediaType.avMediaTypeCDROM: sb.Append(Publisher.Properties.Resources.IDS_CD_IMAGE_FILTERS); break;
-                case avMediaType.avMediaTypeDVDRam:
-                case avMediaType.avMediaTypeDVDPlusR:
-                case avMediaType.avMediaTypeDVDPlusRW:
-                case avMediaType.avMediaTypeDVDPlusRDL:
-                case avMediaType.avMediaTypeDVDROM:
-                case avMediaType.avMediaTypeDVDMinusR:
-                case avMediaType.avMediaTypeDVDMinusRW:
-                case avMediaType.avMediaTypeDVDMinusRDL:
-                case avMediaType.avMediaTypeDVDPlusRDL9:
-                case avMediaType.avMediaTypeDVDMinusR9:
-                case avMediaType.avMediaTypeDVDMinusRDL9: sb.Append(Publisher.Properties.Resources.IDS_DVD_IMAGE_FILTERS); break;
-                case avMediaType.avMediaTypeBDROM:
-                case avMediaType.avMediaTypeBDR:
-                case avMediaType.avMediaTypeBDRE:
-                case avMediaType.avMediaTypeBDRam: sb.Append(Publisher.Properties.Resources.IDS_BD_IMAGE_FILTERS); break;
-                case avMediaType.avMediaTypeHDDVDROM:
-                case avMediaType.avMediaTypeHDDVDR:
-                case avMediaType.avMediaTypeHDDVDRAM: sb.Append(Publisher.Properties.Resources.IDS_HDDVD_IMAGE_FILTERS); break;
+                case avMediaType.avMT_CdR:
+                case avMediaType.avMT_CdRW:
+                case avMediaType.avMT_CdRom: sb.Append(Publisher.Properties.Resources.IDS_CD_IMAGE_FILTERS); break;
+                case avMediaType.avMT_DvdRam:
+                case avMediaType.avMT_DvdPlusR:
+                case avMediaType.avMT_DvdPlusRW:
+                case avMediaType.avMT_DvdPlusRDL:
+                case avMediaType.avMT_DvdRom:
+                case avMediaType.avMT_DvdR:
+                case avMediaType.avMT_DvdRW:
+                case avMediaType.avMT_DvdRDLSR:
+                case avMediaType.avMT_DvdRDLJR: sb.Append(Publisher.Properties.Resources.IDS_DVD_IMAGE_FILTERS); break;
+                case avMediaType.avMT_BdRom:
+                case avMediaType.avMT_BdRSR:
+                case avMediaType.avMT_BdRam: sb.Append(Publisher.Properties.Resources.IDS_BD_IMAGE_FILTERS); break;
+                case avMediaType.avMT_HdDvdRom:
+                case avMediaType.avMT_HdDvdR:
+                case avMediaType.avMT_HdDvdRam: sb.Append(Publisher.Properties.Resources.IDS_HDDVD_IMAGE_FILTERS); break;
             }
             return sb.ToString();
         }
@@ -1243,33 +1240,32 @@ namespace Publisher.Views
                     // for a single device.
                     switch (mediaType)
                     {
-                        case avMediaType.avMediaTypeCDR:
+                        case avMediaType.avMT_CdR:
                             bResult = device.NumCDRecorders > 0;
                             break;
 
-                        case avMediaType.avMediaTypeDVDMinusR:
+                        case avMediaType.avMT_DvdR:
                             bResult = device.NumDVDMinusRRecorders > 0;
                             break;
-                        case avMediaType.avMediaTypeDVDPlusR:
+                        case avMediaType.avMT_DvdPlusR:
                             bResult = device.NumDVDPlusRRecorders > 0;
                             break;
-                        case avMediaType.avMediaTypeDVDPlusRDL:
+                        case avMediaType.avMT_DvdPlusRDL:
                             bResult = device.NumDVDPlusRDLRecorders > 0;
                             break;
-                        case avMediaType.avMediaTypeDVDMinusRDL:
-                        case avMediaType.avMediaTypeDVDMinusRDL9:
+                        case avMediaType.avMT_DvdRDLSR:
+                        case avMediaType.avMT_DvdRDLJR:
                             bResult = device.NumDVDMinusRDLRecorders > 0;
                             break;
 
-                        case avMediaType.avMediaTypeBDR:
-                        case avMediaType.avMediaTypeBDRE:
+                        case avMediaType.avMT_BdRSR:
                             bResult = device.NumBDRRecorders > 0;
                             break;
-                        case avMediaType.avMediaTypeBDRam:
+                        case avMediaType.avMT_BdRam:
                             bResult = device.NumBDRamRecorders > 0;
                             break;
 
-                        case avMediaType.avMediaTypeHDDVDR:
+                        case avMediaType.avMT_HdDvdR:
                             bResult = device.NumHDDVDRRecorders > 0;
                             break;
                     }

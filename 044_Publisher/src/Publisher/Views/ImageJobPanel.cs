@@ -51,7 +51,7 @@ namespace Publisher.Views
 			InitializeComponent();
 
 			// The panel starts with a tape media item selected.
-			panelBottom.SelectMediaType(MediaItem.GetItem(avMediaType.avMediaTypeTape, 359999u));
+			panelBottom.SelectMediaType(MediaItem.GetItem(avMediaType.avMT_CdR, 359999u));
 			_imageRecordingJob = new ImageRecordingJob();
 			ResetRecordingOptions();
 		}
@@ -407,7 +407,7 @@ namespace Publisher.Views
 		{
 			PoINT.DORRODOR.Net.Job job = new PoINT.DORRODOR.Net.Job();
 
-			job.Type = PoINT.DORRODOR.Net.JobType.Recording;
+			job.Type = PoINT.DORRODOR.Net.JobType.Image;
 			// The image path is turned into a UNC name before it is stored in the job.
 			job.ImageFile = NativeTools.GetUNCName(this.textBoxSelectImage.Text);
 			

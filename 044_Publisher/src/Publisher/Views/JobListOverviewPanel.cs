@@ -425,7 +425,7 @@ namespace Publisher.Views
             // Only the first selected job is used. Completed jobs open a modal report and take no
             // lock. Running jobs open the settings write-protected, and all other jobs open them
             // editable.
-            if (jobs[0].Status == JobStatus.Completed)
+            if (jobs[0].Status == JobStatus.Finished)
             {
                 JobReportDialog jobReportDialog = new JobReportDialog(jobs[0]);
                 jobReportDialog.ShowDialog();
@@ -852,14 +852,14 @@ namespace Publisher.Views
 
             switch (transferStatus)
             {
-                case TransferStatus.Running:
-                    status = JobStatus.Running;
+                case TransferStatus.Continue:
+                    status = JobStatus.RecordingInProgress;
                     break;
-                case TransferStatus.Completed:
-                    status = JobStatus.Idle;
+                case TransferStatus.Complete:
+                    status = JobStatus.Standby;
                     break;
-                case TransferStatus.Error:
-                    status = JobStatus.Error;
+                case TransferStatus.Failed:
+                    status = JobStatus.Failed;
                     break;
             }
 
@@ -874,18 +874,18 @@ namespace Publisher.Views
         private ExecutionError MapStatusToError(TransferStatus transferStatus)
         {
             // Statuses not listed below fall through to BadParameters, the same as Error.
-            ExecutionError error = ExecutionError.BadParameters;
+            ExecutionError error = ExecutionError.Syntax;
 
             switch (transferStatus)
             {
-                case TransferStatus.Running:
-                    error = ExecutionError.None;
+                case TransferStatus.Continue:
+                    error = ExecutionError.NoError;
                     break;
-                case TransferStatus.Completed:
-                    error = ExecutionError.UserAborted;
+                case TransferStatus.Complete:
+                    error = ExecutionError.Cancelled;
                     break;
-                case TransferStatus.Error:
-                    error = ExecutionError.BadParameters;
+                case TransferStatus.Failed:
+                    error = ExecutionError.Syntax;
                     break;
             }
 

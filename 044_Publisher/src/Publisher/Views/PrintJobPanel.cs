@@ -51,7 +51,7 @@ namespace Publisher.Views
 			InitializeComponent();
 
 			// Preselects a default CD media type before the registry defaults are loaded.
-			MediaItem mediaItem = MediaItem.GetItem (PoINT.AVSDK.Base.avMediaType.avMediaTypeVISUAL, (uint) MediaItem.CDMediaID.CD80ProfessionalGreen);
+			MediaItem mediaItem = MediaItem.GetItem (PoINT.AVSDK.Base.avMediaType.avMT_CdR, (uint) MediaItem.CDMediaID.CD80ProfessionalGreen);
 		
 			panelBottom.SelectMediaType (mediaItem);
 

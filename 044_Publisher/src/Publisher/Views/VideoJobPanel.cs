@@ -120,15 +120,15 @@ namespace Publisher.Views
             {
                 case VideoJobType.VCD:
                 case VideoJobType.SVCD:
-                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avmtCDRWMM, 359999U);
+                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avMT_CdR, 359999U);
                     m_lastVCDMedium = lastSelectedMedium;
                     break;
                 case VideoJobType.DVDVideo:
-                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avmtDVDPlusRWDL, 2298496U);
+                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avMT_DvdR, 2298496U);
                     m_lastDVDVMedium = lastSelectedMedium;
                     break;
                 case VideoJobType.BDVideo:
-                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avmtBDRE, 12219392U);
+                    lastSelectedMedium = MediaItem.GetItem(avMediaType.avMT_BdRam, 12219392U);
                     m_lastBDMedium = lastSelectedMedium;
                     break;
             }
@@ -757,10 +757,9 @@ namespace Publisher.Views
                 // Simulation is accepted only for the listed media types; any other type with
                 // simulation enabled is rejected with an error.
                 bValid = (!recordingJob.Job.EnableSimulation || 
-                    recordingJob.MediaType == avMediaType.avmtCDRWMM || 
-                    recordingJob.MediaType == avMediaType.avmtDVDPlusRWDL ||
-                    recordingJob.MediaType == avMediaType.avmtDVDMinusR ||
-                    recordingJob.MediaType == avMediaType.avmtDVDMinusRW);
+                    recordingJob.MediaType == avMediaType.avMT_CdR || 
+                    recordingJob.MediaType == avMediaType.avMT_DvdR ||
+                    recordingJob.MediaType == avMediaType.avMT_DvdRW);
                 if (!bValid)
                 {
                     Reporting.ReportError(Resources.TitleStartRecordingFailed, Resources.ErrorSimulationNotSupported);

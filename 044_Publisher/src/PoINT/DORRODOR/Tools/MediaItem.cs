@@ -568,94 +568,94 @@ namespace PoINT.DORRODOR.Tools
                 // CD types
                 //
                 case DMT_CD_ROM:
-                    AVSDKMediaType = avMediaType.DMT_CD_ROM;
+                    AVSDKMediaType = avMediaType.avMT_CdRom;
                     break;
                 case DMT_CD_R:
-                    AVSDKMediaType = avMediaType.DMT_CD_R;
+                    AVSDKMediaType = avMediaType.avMT_CdR;
                     break;
                 case DMT_CD_RW:
-                    AVSDKMediaType = avMediaType.DMT_CD_RW;
+                    AVSDKMediaType = avMediaType.avMT_CdRW;
                     break;
 
                 //
                 // DVD types
                 //
                 case DMT_DVD_ROM:
-                    AVSDKMediaType = avMediaType.DMT_DVD_ROM;
+                    AVSDKMediaType = avMediaType.avMT_DvdRom;
                     break;
                 case DMT_DVD_R:
-                    AVSDKMediaType = avMediaType.DMT_DVD_R;
+                    AVSDKMediaType = avMediaType.avMT_DvdR;
                     break;
                 case DMT_DVD_RW:
-                    AVSDKMediaType = avMediaType.DMT_DVD_RW;
+                    AVSDKMediaType = avMediaType.avMT_DvdRW;
                     break;
                 case DMT_DVD_PLUSRW:
-                    AVSDKMediaType = avMediaType.DMT_DVD_PLUSRW;
+                    AVSDKMediaType = avMediaType.avMT_DvdPlusRW;
                     break;
                 case DMT_DVD_PLUSR:
-                    AVSDKMediaType = avMediaType.DMT_DVD_PLUSR;
+                    AVSDKMediaType = avMediaType.avMT_DvdPlusR;
                     break;
                 case DMT_DVD_ROW:
-                    AVSDKMediaType = avMediaType.DMT_DVD_ROW;
+                    AVSDKMediaType = avMediaType.avMT_DvdROW;
                     break;
                 case DMT_DVD_PLUSRDL:
-                    AVSDKMediaType = avMediaType.DMT_DVD_PLUSRDL;
+                    AVSDKMediaType = avMediaType.avMT_DvdPlusRDL;
                     break;
                 case DMT_DVD_RDLSR:
-                    AVSDKMediaType = avMediaType.DMT_DVD_RDLSR;
+                    AVSDKMediaType = avMediaType.avMT_DvdRDLSR;
                     break;
                 case DMT_DVD_RDLJR:
-                    AVSDKMediaType = avMediaType.DMT_DVD_RDLJR;
+                    AVSDKMediaType = avMediaType.avMT_DvdRDLJR;
                     break;
                 case DMT_DVD_RAM:
-                    AVSDKMediaType = avMediaType.DMT_DVD_RAM;
+                    AVSDKMediaType = avMediaType.avMT_DvdRam;
                     break;
                 case DMT_DVD_RAMWO:
-                    AVSDKMediaType = avMediaType.DMT_DVD_RAMWO;
+                    AVSDKMediaType = avMediaType.avMT_DvdRamWo;
                     break;
 
                 //
                 // Recordable Optical
                 //
                 case DMT_WORM:
-                    AVSDKMediaType = avMediaType.DMT_WORM;
+                    AVSDKMediaType = avMediaType.avMT_Worm;
                     break;
                 case DMT_MO:
-                    AVSDKMediaType = avMediaType.DMT_MO;
+                    AVSDKMediaType = avMediaType.avMT_Mo;
                     break;
                 case DMT_UDOWO:
-                    AVSDKMediaType = avMediaType.DMT_UDOWO;
+                    AVSDKMediaType = avMediaType.avMT_UdoWo;
                     break;
                 case DMT_UDORAM:
-                    AVSDKMediaType = avMediaType.DMT_UDORAM;
+                    AVSDKMediaType = avMediaType.avMT_UdoRam;
                     break;
                 //
                 // Blue-ray
                 //
                 case DMT_BD_ROM:
-                    AVSDKMediaType = avMediaType.DMT_BD_ROM;
+                    AVSDKMediaType = avMediaType.avMT_BdRom;
                     break;
                 case DMT_BD_RSR:
-                    AVSDKMediaType = avMediaType.DMT_BD_RSR;
+                    AVSDKMediaType = avMediaType.avMT_BdRSR;
                     break;
                 case DMT_BD_RRR:
-                    AVSDKMediaType = avMediaType.DMT_BD_RRR;
+                    AVSDKMediaType = avMediaType.avMT_BdRRR;
                     break;
                 case DMT_BD_RAM:
-                    AVSDKMediaType = avMediaType.DMT_BD_RAM;
+                    AVSDKMediaType = avMediaType.avMT_BdRam;
                     break;
 
                 //
                 // hddvd
                 //
                 case DMT_HDDVD_ROM:
-                    AVSDKMediaType = avMediaType.DMT_HDDVD_ROM;
+                    AVSDKMediaType = avMediaType.avMT_HdDvdRom;
                     break;
                 case DMT_HDDVD_R:
-                    AVSDKMediaType = avMediaType.DMT_HDDVD_R;
+                    AVSDKMediaType = avMediaType.avMT_HdDvdR;
                     break;
                 case DMT_HDDVD_RAM:
-                    AVSDKMediaType = avMediaType.DMT_HDDVD_RAM;
+                    AVSDKMediaType = avMediaType.avMT_HdDvdRam;
                     break;
             }//switch
 
@@ -675,38 +675,38 @@ namespace PoINT.DORRODOR.Tools
             avMediaType AVSDKMediaType = 0;
             switch (mediaType)
             {
-                case PoINT.DORRODOR.Net.MediaTypes.CDR:
-                    AVSDKMediaType = avMediaType.DMT_CD_R;
+                case PoINT.DORRODOR.Net.MediaTypes.CD_R:
+                    AVSDKMediaType = avMediaType.avMT_CdR;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.DVDRDL:
+                case PoINT.DORRODOR.Net.MediaTypes.DVD_R_DL:
                     // Double-layer DVD-R maps to the sequential variant, so a round trip from the
                     // jump-recording type comes back as the sequential type.
-                    AVSDKMediaType = avMediaType.DMT_DVD_RDLSR;
+                    AVSDKMediaType = avMediaType.avMT_DvdRDLSR;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.DVDR:
-                    AVSDKMediaType = avMediaType.DMT_DVD_R;
+                case PoINT.DORRODOR.Net.MediaTypes.DVD_R:
+                    AVSDKMediaType = avMediaType.avMT_DvdR;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.DVDPLUSR:
-                    AVSDKMediaType = avMediaType.DMT_DVD_PLUSR;
+                case PoINT.DORRODOR.Net.MediaTypes.DVD_PLUS_R:
+                    AVSDKMediaType = avMediaType.avMT_DvdPlusR;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.DVDPLUSRDL:
-                    AVSDKMediaType = avMediaType.DMT_DVD_PLUSRDL;
+                case PoINT.DORRODOR.Net.MediaTypes.DVD_PLUS_R_DL:
+                    AVSDKMediaType = avMediaType.avMT_DvdPlusRDL;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.BDR:
-                    AVSDKMediaType = avMediaType.DMT_BD_RSR;
+                case PoINT.DORRODOR.Net.MediaTypes.BD_RSR:
+                    AVSDKMediaType = avMediaType.avMT_BdRSR;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.BDRE:
-                    AVSDKMediaType = avMediaType.DMT_BD_RAM;
+                case PoINT.DORRODOR.Net.MediaTypes.BD_RAM:
+                    AVSDKMediaType = avMediaType.avMT_BdRam;
                     break;
 
-                case PoINT.DORRODOR.Net.MediaTypes.HDDVDR:
-                    AVSDKMediaType = avMediaType.DMT_HDDVD_R;
+                case PoINT.DORRODOR.Net.MediaTypes.HDDVD_R:
+                    AVSDKMediaType = avMediaType.avMT_HdDvdR;
                     break;
             }//switch
 
@@ -727,40 +727,40 @@ namespace PoINT.DORRODOR.Tools
             PoINT.DORRODOR.Net.MediaTypes publisherMediaType = 0;
             switch (mediaType)
             {
-                case avMediaType.DMT_CD_R:
-                case avMediaType.DMT_CD_RW:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.CDR;
+                case avMediaType.avMT_CdR:
+                case avMediaType.avMT_CdRW:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.CD_R;
                     break;
 
-                case avMediaType.DMT_DVD_R:
-                case avMediaType.DMT_DVD_RW:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVDR;
+                case avMediaType.avMT_DvdR:
+                case avMediaType.avMT_DvdRW:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVD_R;
                     break;
 
-                case avMediaType.DMT_DVD_PLUSR:
-                case avMediaType.DMT_DVD_PLUSRW:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVDPLUSR;
+                case avMediaType.avMT_DvdPlusR:
+                case avMediaType.avMT_DvdPlusRW:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVD_PLUS_R;
                     break;
 
-                case avMediaType.DMT_DVD_RDLSR:
-                case avMediaType.DMT_DVD_RDLJR:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVDRDL;
+                case avMediaType.avMT_DvdRDLSR:
+                case avMediaType.avMT_DvdRDLJR:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVD_R_DL;
                     break;
 
-                case avMediaType.DMT_DVD_PLUSRDL:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVDPLUSRDL;
+                case avMediaType.avMT_DvdPlusRDL:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.DVD_PLUS_R_DL;
                     break;
 
-                case avMediaType.DMT_BD_RSR:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.BDR;
+                case avMediaType.avMT_BdRSR:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.BD_RSR;
                     break;
 
-                case avMediaType.DMT_BD_RAM:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.BDRE;
+                case avMediaType.avMT_BdRam:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.BD_RAM;
                     break;
 
-                case avMediaType.DMT_HDDVD_R:
-                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.HDDVDR;
+                case avMediaType.avMT_HdDvdR:
+                    publisherMediaType = PoINT.DORRODOR.Net.MediaTypes.HDDVD_R;
                     break;
             }//switch
 
@@ -779,36 +779,36 @@ namespace PoINT.DORRODOR.Tools
             Publisher.Common.DataMode dataMode = Publisher.Common.DataMode.CD;
             switch (mediaType)
             {
-                case avMediaType.DMT_CD_ROM:
-                case avMediaType.DMT_CD_R:
-                case avMediaType.DMT_CD_RW:
+                case avMediaType.avMT_CdRom:
+                case avMediaType.avMT_CdR:
+                case avMediaType.avMT_CdRW:
                     dataMode = Publisher.Common.DataMode.CD;
                     break;
 
-                case avMediaType.DMT_DVD_ROM:
-                case avMediaType.DMT_DVD_R:
-                case avMediaType.DMT_DVD_RW:
-                case avMediaType.DMT_DVD_RAM:
-                case avMediaType.DMT_DVD_RAMWO:
-                case avMediaType.DMT_DVD_PLUSR:
-                case avMediaType.DMT_DVD_PLUSRW:
-                case avMediaType.DMT_DVD_ROW:
-                case avMediaType.DMT_DVD_PLUSRDL:
-                case avMediaType.DMT_DVD_RDLSR:
-                case avMediaType.DMT_DVD_RDLJR:
+                case avMediaType.avMT_DvdRom:
+                case avMediaType.avMT_DvdR:
+                case avMediaType.avMT_DvdRW:
+                case avMediaType.avMT_DvdRam:
+                case avMediaType.avMT_DvdRamWo:
+                case avMediaType.avMT_DvdPlusR:
+                case avMediaType.avMT_DvdPlusRW:
+                case avMediaType.avMT_DvdROW:
+                case avMediaType.avMT_DvdPlusRDL:
+                case avMediaType.avMT_DvdRDLSR:
+                case avMediaType.avMT_DvdRDLJR:
                     dataMode = Publisher.Common.DataMode.DVD;
                     break;
 
-                case avMediaType.DMT_BD_ROM:
-                case avMediaType.DMT_BD_RSR:
-                case avMediaType.DMT_BD_RRR:
-                case avMediaType.DMT_BD_RAM:
+                case avMediaType.avMT_BdRom:
+                case avMediaType.avMT_BdRSR:
+                case avMediaType.avMT_BdRRR:
+                case avMediaType.avMT_BdRam:
                     dataMode = Publisher.Common.DataMode.BD;
                     break;
 
-                case avMediaType.DMT_HDDVD_ROM:
-                case avMediaType.DMT_HDDVD_R:
-                case avMediaType.DMT_HDDVD_RAM:
+                case avMediaType.avMT_HdDvdRom:
+                case avMediaType.avMT_HdDvdR:
+                case avMediaType.avMT_HdDvdRam:
                     dataMode = Publisher.Common.DataMode.HDDVD;
                     break;
             }//switch
@@ -831,22 +831,22 @@ namespace PoINT.DORRODOR.Tools
             switch (mediaType)
             {
                 // Blu-ray types
-                case avMediaType.DMT_BD_ROM:
-                    recordableMediaType = avMediaType.DMT_BD_RSR;
+                case avMediaType.avMT_BdRom:
+                    recordableMediaType = avMediaType.avMT_BdRSR;
                     break;
 
 
                 // CD types
-                case avMediaType.DMT_CD_ROM:
-                    recordableMediaType = avMediaType.DMT_CD_R;
+                case avMediaType.avMT_CdRom:
+                    recordableMediaType = avMediaType.avMT_CdR;
                     break;
                 // DVD types
-                case avMediaType.DMT_DVD_ROM:
-                    recordableMediaType = (isDoubleLayer) ? avMediaType.DMT_DVD_RDLSR : avMediaType.DMT_DVD_R;
+                case avMediaType.avMT_DvdRom:
+                    recordableMediaType = (isDoubleLayer) ? avMediaType.avMT_DvdRDLSR : avMediaType.avMT_DvdR;
                     break;
                 // HD-DVD types
-                case avMediaType.DMT_HDDVD_ROM:
-                    recordableMediaType = avMediaType.DMT_HDDVD_R;
+                case avMediaType.avMT_HdDvdRom:
+                    recordableMediaType = avMediaType.avMT_HdDvdR;
                     break;
             }//switch
 
@@ -867,62 +867,62 @@ namespace PoINT.DORRODOR.Tools
             switch (mediaType)
             {
                 // Blu-ray types
-                case avMediaType.DMT_BD_RAM:
+                case avMediaType.avMT_BdRam:
                     typeString = Publisher.Properties.Resources.IDS_BD_RAM;
                     break;
-                case avMediaType.DMT_BD_ROM:
+                case avMediaType.avMT_BdRom:
                     typeString = Publisher.Properties.Resources.IDS_BD_ROM;
                     break;
-                case avMediaType.DMT_BD_RRR:
+                case avMediaType.avMT_BdRRR:
                     typeString = Publisher.Properties.Resources.IDS_BD_RRR;
                     break;
-                case avMediaType.DMT_BD_RSR:
+                case avMediaType.avMT_BdRSR:
                     typeString = Publisher.Properties.Resources.IDS_BD_RSR;
                     break;
-                case avMediaType.DMT_CD_R:
+                case avMediaType.avMT_CdR:
                     typeString = Publisher.Properties.Resources.IDS_CD_R;
                     break;
-                case avMediaType.DMT_CD_ROM:
+                case avMediaType.avMT_CdRom:
                     typeString = Publisher.Properties.Resources.IDS_CD_ROM;
                     break;
-                case avMediaType.DMT_CD_RW:
+                case avMediaType.avMT_CdRW:
                     typeString = Publisher.Properties.Resources.IDS_CD_RW;
                     break;
-                case avMediaType.DMT_DVD_PLUSR:
+                case avMediaType.avMT_DvdPlusR:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_R;
                     break;
-                case avMediaType.DMT_DVD_PLUSRDL:
+                case avMediaType.avMT_DvdPlusRDL:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_R_8_5GB;
                     break;
-                case avMediaType.DMT_DVD_PLUSRW:
+                case avMediaType.avMT_DvdPlusRW:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_RW;
                     break;
-                case avMediaType.DMT_DVD_R:
+                case avMediaType.avMT_DvdR:
                     typeString = Publisher.Properties.Resources.IDS_DVD_R;
                     break;
-                case avMediaType.DMT_DVD_RAM:
+                case avMediaType.avMT_DvdRam:
                     typeString = Publisher.Properties.Resources.IDS_DVD_RAM;
                     break;
-                case avMediaType.DMT_DVD_RDLSR:
-                case avMediaType.DMT_DVD_RDLJR:
+                case avMediaType.avMT_DvdRDLSR:
+                case avMediaType.avMT_DvdRDLJR:
                     typeString = Publisher.Properties.Resources.IDS_DVD_R_8_5GB;
                     break;
-                case avMediaType.DMT_DVD_ROM:
+                case avMediaType.avMT_DvdRom:
                     typeString = Publisher.Properties.Resources.IDS_DVD_ROM;
                     break;
-                case avMediaType.DMT_DVD_ROW:
+                case avMediaType.avMT_DvdROW:
                     typeString = Publisher.Properties.Resources.IDS_DVD_ROW;
                     break;
-                case avMediaType.DMT_DVD_RW:
+                case avMediaType.avMT_DvdRW:
                     typeString = Publisher.Properties.Resources.IDS_DVD_RW;
                     break;
-                case avMediaType.DMT_HDDVD_R:
+                case avMediaType.avMT_HdDvdR:
                     typeString = Publisher.Properties.Resources.IDS_HDDVD_R;
                     break;
-                case avMediaType.DMT_HDDVD_RAM:
+                case avMediaType.avMT_HdDvdRam:
                     typeString = Publisher.Properties.Resources.IDS_HDDVD_RAM;
                     break;
-                case avMediaType.DMT_HDDVD_ROM:
+                case avMediaType.avMT_HdDvdRom:
                     typeString = Publisher.Properties.Resources.IDS_HDDVD_ROM;
                     break;
 
@@ -944,45 +944,45 @@ namespace PoINT.DORRODOR.Tools
             switch (mediaType)
             {
 
-                case MediaTypes.CDR:
+                case MediaTypes.CD_R:
                     typeString = Publisher.Properties.Resources.IDS_CD_R;
                     break;
 
-                case MediaTypes.DVDR:
+                case MediaTypes.DVD_R:
                     typeString = Publisher.Properties.Resources.IDS_DVD_R;
                     break;
 
-                case MediaTypes.DVDRDL:
+                case MediaTypes.DVD_R_DL:
                     typeString = Publisher.Properties.Resources.IDS_DVD_R_8_5GB;
                     break;
 
-                case MediaTypes.DVDPLUSR:
+                case MediaTypes.DVD_PLUS_R:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_R;
                     break;
 
-                case MediaTypes.DVDPLUSRDL:
+                case MediaTypes.DVD_PLUS_R_DL:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_R_8_5GB;
                     break;
 
-                case MediaTypes.BDRE:
+                case MediaTypes.BD_RAM:
                     typeString = Publisher.Properties.Resources.IDS_BD_RAM;
                     break;
 
-                case MediaTypes.BDR:
+                case MediaTypes.BD_RSR:
                     typeString = Publisher.Properties.Resources.IDS_BD_RSR;
                     break;
 
-                case MediaTypes.HDDVDR:
+                case MediaTypes.HDDVD_R:
                     typeString = Publisher.Properties.Resources.IDS_HDDVD_R;
                     break;
 
                 // The combined cases match only exactly these flag pairs. Any other combination
                 // reaches the default and shows the unknown label.
-                case MediaTypes.DVDR | MediaTypes.DVDPLUSR:
+                case MediaTypes.DVD_R | MediaTypes.DVD_PLUS_R:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_MINUS_R;
                     break;
 
-                case MediaTypes.DVDRDL | MediaTypes.DVDPLUSRDL:
+                case MediaTypes.DVD_R_DL | MediaTypes.DVD_PLUS_R_DL:
                     typeString = Publisher.Properties.Resources.IDS_DVD_PLUS_MINUS_R_8_5GB;
                     break;
 
@@ -991,7 +991,7 @@ namespace PoINT.DORRODOR.Tools
                     typeString = Publisher.Properties.Resources.IDS_UNKNOWN;
                     break;
 
-                case MediaTypes.RecordedMedia:
+                case MediaTypes.RecordedDisc:
                     typeString = Publisher.Properties.Resources.IDS_RECORDED_DISC;
                     break;
 
@@ -1008,21 +1008,21 @@ namespace PoINT.DORRODOR.Tools
         /// ;/summary\u003e
         private static MediaItem[] mediaItemList =
             {
-                new MediaItem("CD 25 min", avMediaType.DMT_CD_R, 112500),
-                new MediaItem("CD 63 min", avMediaType.DMT_CD_R, 283500),
-                new MediaItem(Publisher.Properties.Resources.IDS_CD74, avMediaType.DMT_CD_R, 333000),
-                new MediaItem(Publisher.Properties.Resources.IDS_CD80, avMediaType.DMT_CD_R, 359999),
-                new MediaItem("DVD-R 1.46 GB", avMediaType.DMT_DVD_R, 716800),
-                new MediaItem(Publisher.Properties.Resources.IDS_DVD_R_4_7GB, avMediaType.DMT_DVD_R, 2298496),
-                new MediaItem(Publisher.Properties.Resources.IDS_DVD_R_8_5GB, avMediaType.DMT_DVD_RDLSR, 4171712),
-                new MediaItem(Publisher.Properties.Resources.IDS_DVD_PLUS_R_4_7GB, avMediaType.DMT_DVD_PLUSR , 2295104),
-                new MediaItem(Publisher.Properties.Resources.IDS_DVD_PLUS_R_8_5GB, avMediaType.DMT_DVD_PLUSRDL, 4173824),
-                new MediaItem("BD-R 7.8 GB", avMediaType.DMT_BD_RSR, 3804288, 3673216),
-                new MediaItem("BD-R 15.6 GB", avMediaType.DMT_BD_RSR, 7608576, 7346432),
-                new MediaItem(Publisher.Properties.Resources.IDS_BD_R_25GB, avMediaType.DMT_BD_RSR, 12219392, 11826176),
-                new MediaItem(Publisher.Properties.Resources.IDS_BD_R_50GB, avMediaType.DMT_BD_RSR, 24438784, 23652352),
-                new MediaItem(Publisher.Properties.Resources.IDS_BD_RE_25GB, avMediaType.DMT_BD_RAM, 12219392, 11826176),
-                new MediaItem(Publisher.Properties.Resources.IDS_BD_RE_50GB, avMediaType.DMT_BD_RAM, 24438784, 23652352)
+                new MediaItem("CD 25 min", avMediaType.avMT_CdR, 112500),
+                new MediaItem("CD 63 min", avMediaType.avMT_CdR, 283500),
+                new MediaItem(Publisher.Properties.Resources.IDS_CD74, avMediaType.avMT_CdR, 333000),
+                new MediaItem(Publisher.Properties.Resources.IDS_CD80, avMediaType.avMT_CdR, 359999),
+                new MediaItem("DVD-R 1.46 GB", avMediaType.avMT_DvdR, 716800),
+                new MediaItem(Publisher.Properties.Resources.IDS_DVD_R_4_7GB, avMediaType.avMT_DvdR, 2298496),
+                new MediaItem(Publisher.Properties.Resources.IDS_DVD_R_8_5GB, avMediaType.avMT_DvdRDLSR, 4171712),
+                new MediaItem(Publisher.Properties.Resources.IDS_DVD_PLUS_R_4_7GB, avMediaType.avMT_DvdPlusR , 2295104),
+                new MediaItem(Publisher.Properties.Resources.IDS_DVD_PLUS_R_8_5GB, avMediaType.avMT_DvdPlusRDL, 4173824),
+                new MediaItem("BD-R 7.8 GB", avMediaType.avMT_BdRSR, 3804288, 3673216),
+                new MediaItem("BD-R 15.6 GB", avMediaType.avMT_BdRSR, 7608576, 7346432),
+                new MediaItem(Publisher.Properties.Resources.IDS_BD_R_25GB, avMediaType.avMT_BdRSR, 12219392, 11826176),
+                new MediaItem(Publisher.Properties.Resources.IDS_BD_R_50GB, avMediaType.avMT_BdRSR, 24438784, 23652352),
+                new MediaItem(Publisher.Properties.Resources.IDS_BD_RE_25GB, avMediaType.avMT_BdRam, 12219392, 11826176),
+                new MediaItem(Publisher.Properties.Resources.IDS_BD_RE_50GB, avMediaType.avMT_BdRam, 24438784, 23652352)
              };
     }//class MediaItem
 }//namespace

@@ -693,82 +693,82 @@ namespace PoINT.DORRODOR.UI
             switch (mediaType)
             {
                 case MediaType.Unknown:
-                    avMediaType = avMediaType.UnknownMediaType;
+                    avMediaType = avMediaType.avMT_Unknown;
                     break;
                 case MediaType.CdRom:
-                    avMediaType = avMediaType.CdRom;
+                    avMediaType = avMediaType.avMT_CdRom;
                     break;
                 case MediaType.CdR:
-                    avMediaType = avMediaType.CdR;
+                    avMediaType = avMediaType.avMT_CdR;
                     break;
                 case MediaType.CdRW:
-                    avMediaType = avMediaType.CdRw;
+                    avMediaType = avMediaType.avMT_CdRW;
                     break;
                 case MediaType.DvdRom:
-                    avMediaType = avMediaType.DvdRom;
+                    avMediaType = avMediaType.avMT_DvdRom;
                     break;
                 case MediaType.DvdR:
-                    avMediaType = avMediaType.DvdR;
+                    avMediaType = avMediaType.avMT_DvdR;
                     break;
                 case MediaType.DvdRDLSR:
-                    avMediaType = avMediaType.DvdRdlSr;
+                    avMediaType = avMediaType.avMT_DvdRDLSR;
                     break;
                 case MediaType.DvdRDLJR:
-                    avMediaType = avMediaType.DvdRdlJr;
+                    avMediaType = avMediaType.avMT_DvdRDLJR;
                     break;
                 case MediaType.DvdRW:
-                    avMediaType = avMediaType.DvdRw;
+                    avMediaType = avMediaType.avMT_DvdRW;
                     break;
                 case MediaType.DvdROW:
-                    avMediaType = avMediaType.DvdRow;
+                    avMediaType = avMediaType.avMT_DvdROW;
                     break;
                 case MediaType.DvdRam:
-                    avMediaType = avMediaType.DvdRam;
+                    avMediaType = avMediaType.avMT_DvdRam;
                     break;
                 case MediaType.DvdRamWo:
-                    avMediaType = avMediaType.DvdRamWo;
+                    avMediaType = avMediaType.avMT_DvdRamWo;
                     break;
                 case MediaType.DvdPlusR:
-                    avMediaType = avMediaType.DvdPlusR;
+                    avMediaType = avMediaType.avMT_DvdPlusR;
                     break;
                 case MediaType.DvdPlusRDL:
-                    avMediaType = avMediaType.DvdPlusRDL;
+                    avMediaType = avMediaType.avMT_DvdPlusRDL;
                     break;
                 case MediaType.DvdPlusRW:
-                    avMediaType = avMediaType.DvdPlusRW;
+                    avMediaType = avMediaType.avMT_DvdPlusRW;
                     break;
                 case MediaType.BdRom:
-                    avMediaType = avMediaType.BdRom;
+                    avMediaType = avMediaType.avMT_BdRom;
                     break;
                 case MediaType.BdRSR:
-                    avMediaType = avMediaType.BdRSR;
+                    avMediaType = avMediaType.avMT_BdRSR;
                     break;
                 case MediaType.BdRRR:
-                    avMediaType = avMediaType.BdRRR;
+                    avMediaType = avMediaType.avMT_BdRRR;
                     break;
                 case MediaType.BdRam:
-                    avMediaType = avMediaType.BdRam;
+                    avMediaType = avMediaType.avMT_BdRam;
                     break;
                 case MediaType.HdDvdRom:
-                    avMediaType = avMediaType.HdDvdRom;
+                    avMediaType = avMediaType.avMT_HdDvdRom;
                     break;
                 case MediaType.HdDvdR:
-                    avMediaType = avMediaType.HdDvdR;
+                    avMediaType = avMediaType.avMT_HdDvdR;
                     break;
                 case MediaType.HdDvdRam:
-                    avMediaType = avMediaType.HdDvdRam;
+                    avMediaType = avMediaType.avMT_HdDvdRam;
                     break;
                 case MediaType.Mo:
-                    avMediaType = avMediaType.Mo;
+                    avMediaType = avMediaType.avMT_Mo;
                     break;
                 case MediaType.Worm:
-                    avMediaType = avMediaType.Worm;
+                    avMediaType = avMediaType.avMT_Worm;
                     break;
                 case MediaType.UdoRam:
-                    avMediaType = avMediaType.UdoRam;
+                    avMediaType = avMediaType.avMT_UdoRam;
                     break;
                 case MediaType.UdoWo:
-                    avMediaType = avMediaType.UdoWo;
+                    avMediaType = avMediaType.avMT_UdoWo;
                     break;
             }
 

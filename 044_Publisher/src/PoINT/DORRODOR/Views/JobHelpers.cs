@@ -8,12 +8,12 @@ namespace PoINT.DORRODOR.Views
     /// <summary>
     /// Status helpers; they are separate switches, so a new status has to be added to each of them.
     /// </summary>
-    class JobHelpers
+    static class JobHelpers
     {
         /// <summary>
         /// Returns true if the job is from current user
         /// </summary>
-        public static bool IsJobOwnedByCurrentUser(Job job)
+        public static bool IsJobOwnedByCurrentUser(this Job job)
         {
             // A null job is never owned by the current user.
             Boolean res = false;
@@ -54,16 +54,16 @@ namespace PoINT.DORRODOR.Views
         /// <summary>
         /// Checks if the status is stopped
         /// </summary>
-        public static bool IsJobStopped(JobStatus jobStatus)
+        public static bool IsJobStopped(this JobStatus jobStatus)
         {
             // Stopped includes finished states plus preparation, split parts and a failed reject.
             Boolean res = false;
             switch (jobStatus) {
-                case JobStatus.IN_PREPARATION:
-                case JobStatus.FINISHED:
-                case JobStatus.WAITING_FOR_RECYCLING:
-                case JobStatus.SPLITTED_PART:
-                case JobStatus.CALIBRATING_REJECT_FAILED:
+                case JobStatus.Virginal:
+                case JobStatus.Finished:
+                case JobStatus.Failed:
+                case JobStatus.Stopped:
+                case JobStatus.CleanUpFailed:
                     res = true;
                     break;
                 default:
@@ -76,14 +76,14 @@ namespace PoINT.DORRODOR.Views
         /// <summary>
         /// Checks if the status is finished
         /// </summary>
-        public static bool IsJobFinished(JobStatus jobStatus)
+        public static bool IsJobFinished(this JobStatus jobStatus)
         {
             // Finished covers the normal end and both failure end states.
             Boolean res = false;
             switch (jobStatus) {
-                case JobStatus.FINISHED:
-                case JobStatus.WAITING_FOR_RECYCLING:
-                case JobStatus.CALIBRATING_REJECT_FAILED:
+                case JobStatus.Finished:
+                case JobStatus.Failed:
+                case JobStatus.CleanUpFailed:
                     res = true;
                     break;
                 default:
@@ -96,31 +96,31 @@ namespace PoINT.DORRODOR.Views
         /// <summary>
         /// Returns true if the job is running
         /// </summary>
-        public static bool IsJobRunning(JobStatus jobStatus)
+        public static bool IsJobRunning(this JobStatus jobStatus)
         {
             // Listed statuses that are not running return false, and so does any status left out
             // of the switch.
             Boolean res = false;
             switch (jobStatus) {
-                case JobStatus.IN_PREPARATION:
-                case JobStatus.FINISHED:
-                case JobStatus.WAITING_FOR_RECYCLING:
-                case JobStatus.SPLITTED_PART:
-                case JobStatus.CALIBRATING_REJECT_FAILED:
+                case JobStatus.Virginal:
+                case JobStatus.Finished:
+                case JobStatus.Failed:
+                case JobStatus.Stopped:
+                case JobStatus.CleanUpFailed:
                     res = false;
                     break;
-                case JobStatus.WAITING_FOR_FORMATTING:
-                case JobStatus.WAITING_FOR_LABELLING_APPROVAL:
-                case JobStatus.PRINTING:
-                case JobStatus.WAITING_FOR_INSERT_MEDIA_THAT_HAS_BEEN_PREPARED_FOR_WRITING:
-                case JobStatus.PRINTING_PAUSED:
-                case JobStatus.PRINTED:
-                case JobStatus.WAITING_FOR_CALIBRATION:
-                case JobStatus.CALIBRATION_PAUSED:
-                case JobStatus.WAITING_FOR_LAYERED_DATA:
-                case JobStatus.CALIBRATED:
-                case JobStatus.REJECT_QUEUED:
-                case JobStatus.REJECTING:
+                case JobStatus.Standby:
+                case JobStatus.FormatInPreparation:
+                case JobStatus.FormatInProgress:
+                case JobStatus.FormatStopping:
+                case JobStatus.FormatAborting:
+                case JobStatus.FormatComplete:
+                case JobStatus.RecordingInProgress:
+                case JobStatus.RecordingStopping:
+                case JobStatus.RecordingAborting:
+                case JobStatus.CleanUp:
+                case JobStatus.CleanUpStopping:
+                case JobStatus.CleanUpAborting:
                     res = true;
                     break;
             }

@@ -116,7 +116,7 @@ namespace PoINT.DORRODOR.Views
             else {
                 listItem.SubItems[4].Text = string.Empty;
                 // Local jobs and jobs being printed show their reported progress directly.
-                if (JobIDGenerator.IsLocalID(job.Id) || job.Status == JobStatus.PRINTING) {
+                if (JobIDGenerator.IsLocalID(job.Id) || job.Status == JobStatus.FormatInProgress) {
                     //print
                     StaticTools.SetProgressBarValue(listItem.ProgressBar, (int)job.TotalProgress);
                     listItem.SetTooltip(string.Format(Publisher.Properties.Resources.JobListPercentCompleted, job.TotalProgress));
@@ -124,7 +124,7 @@ namespace PoINT.DORRODOR.Views
                 else {
                     // Quality checks have no percentage: finished shows full, stopped shows half,
                     // anything else shows a marquee.
-                    if (job.Type == JobType.QUALITY_CHECK) {
+                    if (job.Type == JobType.QualityCheck) {
                         if (JobHelpers.IsJobFinished(job.Status)) {
                             // Finished is tested first because every finished status is also a
                             // stopped status.
@@ -147,7 +147,7 @@ namespace PoINT.DORRODOR.Views
                         Int32 total = 0;
                         // A printed job is shown as 0 so the bar starts over for the next stage
                         // instead of staying full.
-                        if (job.Status != JobStatus.PRINTED) {
+                        if (job.Status != JobStatus.FormatComplete) {
                             total = (Int32)job.TotalProgress;
                         }
                         StaticTools.SetProgressBarValue(listItem.ProgressBar, total);
@@ -158,7 +158,7 @@ namespace PoINT.DORRODOR.Views
                 }
                 // Waiting for recycling overrides the branches above with a full red bar, but only
                 // on the custom progress bar type.
-                if (job.Status == JobStatus.WAITING_FOR_RECYCLING && listItem.ProgressBar is Common.ProgressBar) {
+                if (job.Status == JobStatus.Failed && listItem.ProgressBar is Common.ProgressBar) {
                     Common.ProgressBar dlg = listItem.ProgressBar as Common.ProgressBar;
                     StaticTools.SetProgressBarValue(dlg, 100);
                     dlg.ProgressBarColor = Common.ProgressBarColor.Red;
@@ -186,17 +186,15 @@ namespace PoINT.DORRODOR.Views
             // Types missing from the switch, along with UNKNOWN, DDP_2 and VIDEO, give an empty
             // label.
             switch (jobType) {
-                case JobType.UNKNOWN: res = string.Empty; break;
-                case JobType.PRINT: res = Publisher.Properties.Resources.IDS_PRINT; break;
-                case JobType.SDK:
-                case JobType.SDK_LAYERED: res = Publisher.Properties.Resources.IDS_SDK; break;
+                case JobType.Unknown: res = string.Empty; break;
+                case JobType.Print: res = Publisher.Properties.Resources.IDS_PRINT; break;
+                case JobType.Sdk: res = Publisher.Properties.Resources.IDS_SDK; break;
                 case JobType.DDP: res = Publisher.Properties.Resources.IDS_DDP; break;
-                case JobType.DDP_2:
-                case JobType.VIDEO:
+                case JobType.Video:
                     res = string.Empty; break;
-                case JobType.COPY: res = Publisher.Properties.Resources.IDS_COPY; break;
-                case JobType.AUDIO: res = Publisher.Properties.Resources.IDS_AUDIO; break;
-                case JobType.QUALITY_CHECK: res = Publisher.Properties.Resources.IDS_QUALITY_CHECK; break;
+                case JobType.Copy: res = Publisher.Properties.Resources.IDS_COPY; break;
+                case JobType.Audio: res = Publisher.Properties.Resources.IDS_AUDIO; break;
+                case JobType.QualityCheck: res = Publisher.Properties.Resources.IDS_QUALITY_CHECK; break;
             }
             return res;
         }
@@ -241,13 +239,13 @@ namespace PoINT.DORRODOR.Views
 
             // Quality checks count checked discs; otherwise a custom message takes priority over
             // the built-in texts.
-            if (job.Type == JobType.QUALITY_CHECK) {
+            if (job.Type == JobType.QualityCheck) {
                 res = string.Format(Publisher.Program.NumberFormat, Publisher.Properties.Resources.DiscsChecked, job.NumberOfCompletedMedia);
             }
             else if (!string.IsNullOrEmpty(job.CustomMessage)) {
                 res = job.CustomMessage;
             }
-            else if (job.Status == JobStatus.PRINTING || job.Status == JobStatus.WAITING_FOR_LABELLING_APPROVAL) {
+            else if (job.Status == JobStatus.FormatInProgress || job.Status == JobStatus.FormatInPreparation) {
                 res = string.Format(Publisher.Program.NumberFormat, Publisher.Properties.Resources.JobListPreparingData, job.TotalProgress);
             }
             else {
@@ -267,51 +265,51 @@ namespace PoINT.DORRODOR.Views
         {
             Int32 res = 0;
             switch (jobStatus) {
-                case JobStatus.IN_PREPARATION:
-                case JobStatus.SPLITTED_PART:
+                case JobStatus.Virginal:
+                case JobStatus.Stopped:
                     res = ICON_STOP;
                     break;
-                case JobStatus.FINISHED:
+                case JobStatus.Finished:
                     res = ICON_OK;
                     break;
-                case JobStatus.WAITING_FOR_RECYCLING:
+                case JobStatus.Failed:
                     res = ICON_FAILED;
                     break;
-                case JobStatus.WAITING_FOR_FORMATTING:
+                case JobStatus.Standby:
                     res = ICON_PENDING;
                     break;
-                case JobStatus.PRINTING:
-                case JobStatus.WAITING_FOR_LABELLING_APPROVAL:
+                case JobStatus.FormatInProgress:
+                case JobStatus.FormatInPreparation:
                     res = ICON_DISC_WRITE;
                     break;
-                case JobStatus.WAITING_FOR_INSERT_MEDIA_THAT_HAS_BEEN_PREPARED_FOR_WRITING:
+                case JobStatus.FormatStopping:
                     res = ICON_DISC_STOP;
                     break;
-                case JobStatus.PRINTING_PAUSED:
+                case JobStatus.FormatAborting:
                     res = ICON_DISC_CROSS;
                     break;
-                case JobStatus.PRINTED:
+                case JobStatus.FormatComplete:
                     res = ICON_DISC_OK;
                     break;
-                case JobStatus.WAITING_FOR_CALIBRATION:
+                case JobStatus.RecordingInProgress:
                     res = ICON_RUN;
                     break;
-                case JobStatus.CALIBRATION_PAUSED:
+                case JobStatus.RecordingStopping:
                     res = ICON_RUN_STOP;
                     break;
-                case JobStatus.WAITING_FOR_LAYERED_DATA:
+                case JobStatus.RecordingAborting:
                     res = ICON_RUN_CROSS;
                     break;
-                case JobStatus.CALIBRATED:
+                case JobStatus.CleanUp:
                     res = ICON_RECYCLE;
                     break;
-                case JobStatus.REJECT_QUEUED:
+                case JobStatus.CleanUpStopping:
                     res = ICON_RECYCLE_STOP;
                     break;
-                case JobStatus.REJECTING:
+                case JobStatus.CleanUpAborting:
                     res = ICON_RECYCLE_CROSS;
                     break;
-                case JobStatus.CALIBRATING_REJECT_FAILED:
+                case JobStatus.CleanUpFailed:
                     res = ICON_RECYCLE_FAILED;
                     break;
             }
