@@ -278,13 +278,13 @@ namespace dllsdk
             PrintType n = PrintType.Off;
             switch (pfType)
             {
-                case PrintFileType.PF_TYPE1:
+                case PrintFileType.Raw:
                     n = PrintType.Raw;
                     break;
-                case PrintFileType.PF_TYPE2:
+                case PrintFileType.BarTender:
                     n = PrintType.Advanced;
                     break;
-                case PrintFileType.PF_TYPE3:
+                case PrintFileType.CommandLine:
                     n = PrintType.UserDefined;
                     break;
             }
