@@ -11,5 +11,7 @@ namespace PoINT.AVSDK.Base {
 		AV_ISO_AUTO_CONV_CRC	= 0x00000004,
 		AV_ISO_OMIT_DOT			= 0x00000010,
 		AV_ISO_OMIT_VERSION		= 0x00000020,
+		avISOSpecialOptionIPMOffsetFirstTransfer	= 0x00001000,
+		avISOSpecialOptionIPMStopAfterSpecialFiles	= 0x00002000,
 	};
 }

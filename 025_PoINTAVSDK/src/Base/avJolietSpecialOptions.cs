@@ -9,5 +9,7 @@ namespace PoINT.AVSDK.Base {
 		/// </summary>
 		AV_JOLIET_ENAB_AUTO_CONV	= 0x00000001,
 		AV_JOLIET_AUTO_CONV_CRC		= 0x00000004,
+		avJolietSpecialOptionIPMOffsetFirstTransfer	= 0x00001000,
+		avJolietSpecialOptionIPMStopAfterSpecialFiles	= 0x00002000,
 	};
 }

@@ -10,6 +10,8 @@ namespace PoINT.AVSDK.Base {
 		/// <summary>
 		/// 0x100 stands apart from the low option bits.
 		/// </summary>
-		AV_UDF_FORCE_BDAV_ORDER	= 0x00000100
+		AV_UDF_FORCE_BDAV_ORDER	= 0x00000100,
+		avUdfSpecialOptionIPMOffsetFirstTransfer	= 0x00001000,
+		avUdfSpecialOptionIPMStopAfterSpecialFiles	= 0x00002000
 	};
 }

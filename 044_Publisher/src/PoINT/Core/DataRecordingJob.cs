@@ -187,7 +187,7 @@ namespace PoINT.Core
       bool haveIso9660 = false;
       Volume volume = new Volume(dataVolumeOptions, mediaType, capacity);
       // Each selected file system gets its own rules object with the same two IPM special options.
-      if ((fileSystems & avFileSystems.avFileSystemISO9660) > 0)
+      if ((fileSystems & avFileSystems.AV_VOFS_ISO) > 0)
       {
         ISO9660Rules iso9660Rules = new ISO9660Rules();
         iso9660Rules.Special |= avISOSpecialOptions.avISOSpecialOptionIPMOffsetFirstTransfer;
@@ -195,7 +195,7 @@ namespace PoINT.Core
         volume.Attributes.Iso9660Rules = iso9660Rules;
         haveIso9660 = true;
       }
-      if ((fileSystems & avFileSystems.avFileSystemJoliet) > 0)
+      if ((fileSystems & avFileSystems.AV_VOFS_JOLIET) > 0)
       {
         JolietRules jolietRules = new JolietRules();
         jolietRules.Special |= avJolietSpecialOptions.avJolietSpecialOptionIPMOffsetFirstTransfer;
@@ -205,7 +205,7 @@ namespace PoINT.Core
         // name.
         haveIso9660 = true;
       }
-      if ((fileSystems & avFileSystems.avFileSystemUDF) > 0)
+      if ((fileSystems & avFileSystems.AV_VOFS_UDF) > 0)
       {
         UdfRules udfRules = new UdfRules();
         udfRules.Special |= avUdfSpecialOptions.avUdfSpecialOptionIPMOffsetFirstTransfer;

@@ -318,7 +318,7 @@ namespace PoINT.Core
 				{
 					AVSDK.DataVolumeOptions opt = new AVSDK.DataVolumeOptions(
 						AVSDK.Base.avVolFormat.BDVideo);
-					opt.FileSystems = AVSDK.Base.avFileSystems.Udf;
+					opt.FileSystems = AVSDK.Base.avFileSystems.AV_VOFS_UDF;
 					volume = new Volume(opt, mediaType, capacity);
 
 					if(volume.Attributes.UdfRules == null)

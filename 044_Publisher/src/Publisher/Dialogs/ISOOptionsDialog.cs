@@ -323,7 +323,7 @@ namespace Publisher.Dialogs
 
 		private void GetDefaultValues()
 		{
-			avIso9660CharSet eCharSet = avIso9660CharSet.avIso9660CS_ISO;
+			avIso9660CharSet eCharSet = avIso9660CharSet.avISO_CS_STRICT;
 			eCharSet = (avIso9660CharSet) ApplicationSettings.GetProfileInt(
 				"Config.Settings",
 				"ISO9660Options.CharSet",
@@ -354,15 +354,15 @@ namespace Publisher.Dialogs
 			radioButtonLevel2.Checked = !bLevel1;
 
 			// A stored value that is none of the three leaves the current selection as it is.
-			if (eCharSet == avIso9660CharSet.avIso9660CS_ASCII) 
+			if (eCharSet == avIso9660CharSet.avISO_CS_ASCII) 
 			{
 				radioButtonASCII.Checked = true;
 			} 
-			else if (eCharSet == avIso9660CharSet.avIso9660CS_ISO) 
+			else if (eCharSet == avIso9660CharSet.avISO_CS_STRICT) 
 			{
 				radioButtonISO.Checked = true;
 			} 
-			else if (eCharSet == avIso9660CharSet.avIso9660CS_MSDOS) 
+			else if (eCharSet == avIso9660CharSet.avISO_CS_MSDOS) 
 			{
 				radioButtonMSDOS.Checked = true;
 			}
@@ -390,46 +390,46 @@ namespace Publisher.Dialogs
 				ISO9660Rules rules = new ISO9660Rules();
 				if (radioButtonLevel2.Checked)
 				{
-					rules.Level = avIso9660Level.avIso9660Level_2;
+					rules.Level = avIso9660Level.avISO_L_2;
 				}
 				else
 				{
-					rules.Level = avIso9660Level.avIso9660Level_1;
+					rules.Level = avIso9660Level.avISO_L_1;
 				}
 
 				// If no character set button is checked, CharSet keeps whatever value a new
 				// ISO9660Rules carries.
 				if (radioButtonASCII.Checked)
 				{
-					rules.CharSet = avIso9660CharSet.avIso9660CS_ASCII;
+					rules.CharSet = avIso9660CharSet.avISO_CS_ASCII;
 				} 
 				else if (radioButtonISO.Checked)
 				{
-					rules.CharSet = avIso9660CharSet.avIso9660CS_ISO;
+					rules.CharSet = avIso9660CharSet.avISO_CS_STRICT;
 				} 
 				else if (radioButtonMSDOS.Checked)
 				{
-					rules.CharSet = avIso9660CharSet.avIso9660CS_MSDOS;
+					rules.CharSet = avIso9660CharSet.avISO_CS_MSDOS;
 				}
 
 				if (checkBoxNoTrailingDot.Checked)
 				{
-					rules.Special |= avISOSpecialOptions.avISOOpt_NoTrailingDot;
+					rules.Special |= avISOSpecialOptions.AV_ISO_OMIT_DOT;
 				}
 				else
 				{
 					// The flag is cleared explicitly, so the result does not depend on what a new
 					// ISO9660Rules holds in Special.
-					rules.Special &= ~avISOSpecialOptions.avISOOpt_NoTrailingDot;
+					rules.Special &= ~avISOSpecialOptions.AV_ISO_OMIT_DOT;
 				}
 
 				if (checkBoxNoFileVersionNo.Checked)
 				{
-					rules.Special |= avISOSpecialOptions.avISOOpt_NoVersionNumber;
+					rules.Special |= avISOSpecialOptions.AV_ISO_OMIT_VERSION;
 				}
 				else
 				{
-					rules.Special &= ~avISOSpecialOptions.avISOOpt_NoVersionNumber;
+					rules.Special &= ~avISOSpecialOptions.AV_ISO_OMIT_VERSION;
 				}
 
 				if (checkBoxUnlimitedDirDepth.Checked)
@@ -455,18 +455,18 @@ namespace Publisher.Dialogs
 					return;
 				}
 
-				radioButtonLevel2.Checked = (value.Level == avIso9660Level.avIso9660Level_2);
+				radioButtonLevel2.Checked = (value.Level == avIso9660Level.avISO_L_2);
 				radioButtonLevel1.Checked = !radioButtonLevel2.Checked;
 
 				switch(value.CharSet)
 				{
-					case avIso9660CharSet.avIso9660CS_ASCII:
+					case avIso9660CharSet.avISO_CS_ASCII:
 						radioButtonASCII.Checked = true;
 						break;
-					case avIso9660CharSet.avIso9660CS_ISO:
+					case avIso9660CharSet.avISO_CS_STRICT:
 						radioButtonISO.Checked = true;
 						break;
-					case avIso9660CharSet.avIso9660CS_MSDOS:
+					case avIso9660CharSet.avISO_CS_MSDOS:
 						radioButtonMSDOS.Checked = true;
 						break;
 					// An unknown character set falls back to ISO, the same as the designer
@@ -476,8 +476,8 @@ namespace Publisher.Dialogs
 						break;
 				}
 
-				checkBoxNoTrailingDot.Checked = ((value.Special & avISOSpecialOptions.avISOOpt_NoTrailingDot) != 0);
-				checkBoxNoFileVersionNo.Checked = ((value.Special & avISOSpecialOptions.avISOOpt_NoVersionNumber) != 0);
+				checkBoxNoTrailingDot.Checked = ((value.Special & avISOSpecialOptions.AV_ISO_OMIT_DOT) != 0);
+				checkBoxNoFileVersionNo.Checked = ((value.Special & avISOSpecialOptions.AV_ISO_OMIT_VERSION) != 0);
 				// Any stored depth above 9 shows as unlimited, and the getter turns it back into
 				// UInt32.MaxValue. A depth from 1 to 9 shows unchecked and comes back as 0, so a
 				// round trip does not keep it.
@@ -491,18 +491,18 @@ namespace Publisher.Dialogs
 			// Null rules count as level-1 compatible.
 			if (isoRules != null)
 			{
-				if (isoRules.Level != avIso9660Level.avIso9660Level_1)
+				if (isoRules.Level != avIso9660Level.avISO_L_1)
 				{
 					ret = false;
 				}
-				if (isoRules.CharSet != avIso9660CharSet.avIso9660CS_ISO)
+				if (isoRules.CharSet != avIso9660CharSet.avISO_CS_STRICT)
 				{
 					ret = false;
 				}
 				// Only these two bits of Special are checked; any other bits do not affect the
 				// result.
-				ret &= ((isoRules.Special & avISOSpecialOptions.avISOOpt_NoTrailingDot) == 0 &&
-						(isoRules.Special & avISOSpecialOptions.avISOOpt_NoVersionNumber) == 0 &&
+				ret &= ((isoRules.Special & avISOSpecialOptions.AV_ISO_OMIT_DOT) == 0 &&
+						(isoRules.Special & avISOSpecialOptions.AV_ISO_OMIT_VERSION) == 0 &&
 						(isoRules.MaxDirLevel == 0));
 			}
 			return ret;

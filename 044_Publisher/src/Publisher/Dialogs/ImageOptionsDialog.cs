@@ -496,7 +496,7 @@ namespace Publisher.Dialogs
       // 
       // Do ISO settings
       // 
-      if( ( (uint) fileSystems & (uint) avFileSystems.ISO9660 ) > 0 )
+      if( ( (uint) fileSystems & (uint) avFileSystems.AV_VOFS_ISO ) > 0 )
       {
         PoINT.AVSDK.Attributes.Iso9660Options iso9660Options = null;
         // An options object is used only when an ID is typed, and the existing one is reused so
@@ -539,13 +539,13 @@ namespace Publisher.Dialogs
         // AllowLowerCase when reading the choice back.
         if( radioButtonConvertNames.Checked == true )
         {
-          m_isoRules.Special |= avISOSpecialOptions.AllowLowerCase;
-          m_isoRules.Special |= avISOSpecialOptions.AllowBlanks;
+          m_isoRules.Special |= avISOSpecialOptions.AV_ISO_ENAB_AUTO_CONV;
+          m_isoRules.Special |= avISOSpecialOptions.AV_ISO_AUTO_CONV_CRC;
         }
         else
         {
-          m_isoRules.Special &= ~avISOSpecialOptions.AllowLowerCase;
-          m_isoRules.Special &= ~avISOSpecialOptions.AllowBlanks;
+          m_isoRules.Special &= ~avISOSpecialOptions.AV_ISO_ENAB_AUTO_CONV;
+          m_isoRules.Special &= ~avISOSpecialOptions.AV_ISO_AUTO_CONV_CRC;
         }
         // 0 means the path length is limited and 1023 means it is not. SetVolumeAttributes reads 0
         // back as checked, so both places must change together.
@@ -574,7 +574,7 @@ namespace Publisher.Dialogs
       // 
       // Do Joliet Settings
       // 
-      if( ( (uint) fileSystems & (uint) avFileSystems.Joliet ) > 0 )
+      if( ( (uint) fileSystems & (uint) avFileSystems.AV_VOFS_JOLIET ) > 0 )
       {
         PoINT.AVSDK.Attributes.JolietOptions jolietOptions = null;
         if( textBoxAppId.Text.Length > 0 )
@@ -613,13 +613,13 @@ namespace Publisher.Dialogs
 
         if( radioButtonConvertNames.Checked == true )
         {
-          jolietRules.Special |= avJolietSpecialOptions.AllowLowerCase;
-          jolietRules.Special |= avJolietSpecialOptions.AllowBlanks;
+          jolietRules.Special |= avJolietSpecialOptions.AV_JOLIET_ENAB_AUTO_CONV;
+          jolietRules.Special |= avJolietSpecialOptions.AV_JOLIET_AUTO_CONV_CRC;
         }
         else
         {
-          jolietRules.Special &= ~avJolietSpecialOptions.AllowLowerCase;
-          jolietRules.Special &= ~avJolietSpecialOptions.AllowBlanks;
+          jolietRules.Special &= ~avJolietSpecialOptions.AV_JOLIET_ENAB_AUTO_CONV;
+          jolietRules.Special &= ~avJolietSpecialOptions.AV_JOLIET_AUTO_CONV_CRC;
         }
         if( checkBoxLimitPathLength.Checked )
         {
@@ -646,7 +646,7 @@ namespace Publisher.Dialogs
       // 
       // Do UDF Settings
       // 
-      if( ( (uint) fileSystems & (uint) avFileSystems.Udf ) > 0 )
+      if( ( (uint) fileSystems & (uint) avFileSystems.AV_VOFS_UDF ) > 0 )
       {
         // 
         // Create the UDF rules object to manipulate if necessary
@@ -658,13 +658,13 @@ namespace Publisher.Dialogs
 
         if( radioButtonConvertNames.Checked == true )
         {
-          m_udfRules.Special |= avUdfSpecialOptions.AllowLowerCase;
-          m_udfRules.Special |= avUdfSpecialOptions.AllowBlanks;
+          m_udfRules.Special |= avUdfSpecialOptions.AV_UDF_ENAB_AUTO_CONV;
+          m_udfRules.Special |= avUdfSpecialOptions.AV_UDF_AUTO_CONV_CRC;
         }
         else
         {
-          m_udfRules.Special &= ~avUdfSpecialOptions.AllowLowerCase;
-          m_udfRules.Special &= ~avUdfSpecialOptions.AllowBlanks;
+          m_udfRules.Special &= ~avUdfSpecialOptions.AV_UDF_ENAB_AUTO_CONV;
+          m_udfRules.Special &= ~avUdfSpecialOptions.AV_UDF_AUTO_CONV_CRC;
         }
 
         // 
@@ -679,21 +679,21 @@ namespace Publisher.Dialogs
 
     private void SetFileSystems( avFileSystems fileSystems )
     {
-      checkBoxISO9660.Checked = ( fileSystems & avFileSystems.ISO9660 ) == avFileSystems.ISO9660;
-      checkBoxJoliet.Checked = ( fileSystems & avFileSystems.Joliet ) == avFileSystems.Joliet;
-      checkBoxUDF.Checked = ( fileSystems & avFileSystems.Udf ) == avFileSystems.Udf;
+      checkBoxISO9660.Checked = ( fileSystems & avFileSystems.AV_VOFS_ISO ) == avFileSystems.AV_VOFS_ISO;
+      checkBoxJoliet.Checked = ( fileSystems & avFileSystems.AV_VOFS_JOLIET ) == avFileSystems.AV_VOFS_JOLIET;
+      checkBoxUDF.Checked = ( fileSystems & avFileSystems.AV_VOFS_UDF ) == avFileSystems.AV_VOFS_UDF;
     }
 
     private avFileSystems GetFileSystems()
     {
       // The seed value only keeps the variable assigned. The first checked box replaces it instead
       // of being OR-ed in, so ISO9660 is never returned unless its box is checked.
-      avFileSystems fileSystems = avFileSystems.ISO9660;
+      avFileSystems fileSystems = avFileSystems.AV_VOFS_ISO;
       bool bOptionSelected = false;
 
       if( checkBoxISO9660.Checked )
       {
-        fileSystems = avFileSystems.ISO9660;
+        fileSystems = avFileSystems.AV_VOFS_ISO;
         bOptionSelected = true;
       }
 
@@ -701,11 +701,11 @@ namespace Publisher.Dialogs
       {
         if( !bOptionSelected )
         {
-          fileSystems = avFileSystems.Joliet;
+          fileSystems = avFileSystems.AV_VOFS_JOLIET;
         }
         else
         {
-          fileSystems |= avFileSystems.Joliet;
+          fileSystems |= avFileSystems.AV_VOFS_JOLIET;
         }
         bOptionSelected = true;
       }
@@ -714,11 +714,11 @@ namespace Publisher.Dialogs
       {
         if( !bOptionSelected )
         {
-          fileSystems = avFileSystems.Udf;
+          fileSystems = avFileSystems.AV_VOFS_UDF;
         }
         else
         {
-          fileSystems |= avFileSystems.Udf;
+          fileSystems |= avFileSystems.AV_VOFS_UDF;
         }
         bOptionSelected = true;
       }
@@ -749,7 +749,7 @@ namespace Publisher.Dialogs
           textBoxPubId.Text = attributes.Iso9660Options.PublisherId;
         }
 
-        radioButtonConvertNames.Checked = ( attributes.Iso9660Rules != null ) && ( attributes.Iso9660Rules.Special & avISOSpecialOptions.AllowLowerCase ) != 0;
+        radioButtonConvertNames.Checked = ( attributes.Iso9660Rules != null ) && ( attributes.Iso9660Rules.Special & avISOSpecialOptions.AV_ISO_ENAB_AUTO_CONV ) != 0;
 
         radioButtonDisplayError.Checked = !radioButtonConvertNames.Checked;
         checkBoxLimitPathLength.Checked = ( attributes.Iso9660Rules != null ) && ( attributes.Iso9660Rules.MaxPathLength == 0 );
@@ -762,7 +762,7 @@ namespace Publisher.Dialogs
           textBoxPubId.Text = attributes.JolietOptions.PublisherId;
         }
 
-        radioButtonConvertNames.Checked = ( attributes.JolietRules != null ) && ( attributes.JolietRules.Special & avJolietSpecialOptions.AllowLowerCase ) != 0;
+        radioButtonConvertNames.Checked = ( attributes.JolietRules != null ) && ( attributes.JolietRules.Special & avJolietSpecialOptions.AV_JOLIET_ENAB_AUTO_CONV ) != 0;
         radioButtonDisplayError.Checked = !radioButtonConvertNames.Checked;
         checkBoxLimitPathLength.Checked = ( attributes.JolietRules != null ) && ( attributes.JolietRules.MaxPathLength == 0 );
       }
@@ -770,7 +770,7 @@ namespace Publisher.Dialogs
       {
         textBoxAppId.Text = string.Empty;
         textBoxPubId.Text = string.Empty;
-        radioButtonConvertNames.Checked = ( attributes.UdfRules != null ) && ( attributes.UdfRules.Special & avUdfSpecialOptions.AllowLowerCase ) != 0;
+        radioButtonConvertNames.Checked = ( attributes.UdfRules != null ) && ( attributes.UdfRules.Special & avUdfSpecialOptions.AV_UDF_ENAB_AUTO_CONV ) != 0;
 
         radioButtonDisplayError.Checked = !radioButtonConvertNames.Checked;
         checkBoxLimitPathLength.Checked = false;

@@ -380,7 +380,7 @@ namespace Publisher.Tools
                     {
                         // Only FILE_OPERATION status events carry image byte progress. Other
                         // operations never set cancel, even when cancellation is pending.
-                        if (args.Operation == avStatOperation.FILE_OPERATION)
+                        if (args.Operation == avStatOperation.avSTO_Writing)
                         {
                             // Range and Position are counted in 2048-byte blocks. For example,
                             // Range 1000 and Position 250 give 2,048,000 total bytes and 512,000
@@ -447,7 +447,7 @@ namespace Publisher.Tools
             }
             catch (AvException avEx)
             {
-                bool isUserAbortedException = avEx.ErrorCode == avErr.ERR_USER_CANCEL;
+                bool isUserAbortedException = avEx.ErrorCode == avErr.AVE_CANCELLED;
                 //check if exception is user q. we dont't want to report errors that are user aborted
                 Reporting.WriteLogMessage(isUserAbortedException ? LogType.Info : LogType.Error, LogLevel.Normal,
                                           MessageID.ErrorImageFormatFailed, avEx, jobID);
@@ -625,72 +625,24 @@ namespace Publisher.Tools
             TransferError result = TransferError.Internal;
             switch (avErr)
             {
-                case avErr.ERR_OK:
-                case avErr.ERR_NOT_INIT:
-                case avErr.ERR_ALREADY_INITED:
-                case avErr.ERR_NO_MEMORY:
-                case avErr.ERR_INVALID_PARAM:
-                case avErr.ERR_INVALID_SOURCE:
-                case avErr.ERR_INVALID_SINK:
-                case avErr.ERR_BUFFER_UNDERFLOW:
-                case avErr.ERR_BUFFER_OVERFLOW:
-                case avErr.ERR_TIMEOUT:
-                case avErr.ERR_PAGE_SENDER_FAILURE:
-                case avErr.ERR_INVALID_BUFFER:
-                case avErr.ERR_CGM_UNSUPPORTED:
-                case avErr.ERR_CGM_FUNCTION_UNSUPPORTED:
-                case avErr.ERR_NO_FONTS:
-                case avErr.ERR_INVALID_GRAPHNODE:
-                case avErr.ERR_INVALID_BITMAP:
-                case avErr.ERR_INVALID_SIZE:
-                case avErr.ERR_FILE_NOT_FOUND:
-                case avErr.ERR_FILE_EXISTS:
-                case avErr.ERR_CANNOT_MAKE:
-                case avErr.ERR_INVALID_IFF_FILE:
-                case avErr.ERR_PCX_WRONG_VERSION:
-                case avErr.ERR_JPEG_BAD_MARKER:
-                case avErr.ERR_JPEG_SEGMENT_TOO_SMALL:
-                case avErr.ERR_JPEG_SEGMENT_TOO_LARGE:
-                case avErr.ERR_JPEG_COMPONENT_COUNT_MISMATCH:
-                case avErr.ERR_JPEG_UNSUPPORTED_FEATURE:
-                case avErr.ERR_JPEG_INVALID_SEGMENT:
-                case avErr.ERR_JPEG_BAD_SOS:
-                case avErr.ERR_JPEG_SIZE_MISMATCH:
-                case avErr.ERR_TIFF_ERROR:
-                case avErr.ERR_TIFF_BAD_MAGIC_NTR:
-                case avErr.ERR_TIFF_BAD_VERSION_NTR:
-                case avErr.ERR_TIFF_BAD_DIRECTORY_ENTRY:
-                case avErr.ERR_TIFF_UNSUPPORTED_VERSION:
-                case avErr.ERR_TIFF_UNKNOWN_TAG:
-                case avErr.ERR_TIFF_MISSING_TAG:
-                case avErr.ERR_TIFF_UNSUPPORTED_ORIENTATION:
-                case avErr.ERR_TIFF_UNSUPPORTED_COMPRESSION:
-                case avErr.ERR_FONT_HEADER_NOT_FOUND:
-                case avErr.ERR_INVALID_HANDLER:
-                case avErr.ERR_INVALID_CIS:
-                case avErr.ERR_INTERNAL:
-                case avErr.ERR_UNSUPPORTED:
-                case avErr.ERR_NOT_IMPLEMENTED:
+                case avErr.AVE_NO_ERROR:
+                case avErr.AVE_OUT_OF_MEMORY:
+                case avErr.AVE_BAD_PARM:
+                case avErr.AVE_FD_NOT_FOUND:
+                case avErr.AVE_I_F_EXISTS:
+                case avErr.AVE_INTERNAL:
                     result = TransferError.Internal;
                     break;
-                case avErr.ERR_USER_CANCEL:
+                case avErr.AVE_CANCELLED:
                     result = TransferError.Aborted;
                     break;
-                case avErr.ERR_NO_MATCH:
-                case avErr.ERR_CANNOT_OPEN:
-                case avErr.ERR_FILE_ERROR:
-                case avErr.ERR_NO_MORE_DATA:
-                case avErr.ERR_OPERATION_MISSING:
+                case avErr.AVE_FD_IO_ERROR:
                     result = TransferError.IO;
                     break;
-                case avErr.ERR_SYSTEM:
-                case avErr.ERR_DISK_FULL:
-                case avErr.ERR_BOF:
+                case avErr.AVE_FD_NO_SPACE:
                     result = TransferError.NoSpace;
                     break;
-                case avErr.ERR_DIRCTORY_NOT_FOUND:
-                case avErr.ERR_READ_ONLY:
-                case avErr.ERR_PERMISSION_DENIED:
+                case avErr.AVE_FD_NO_ACCESS:
                     result = TransferError.AccessDenied;
                     break;
                 default:

@@ -262,14 +262,14 @@ namespace Publisher.Tools
         /// </summary>
         public static avFileSystems GetPreferredFileSystems(avMediaType mediaType)
         {
-            avFileSystems supportedFileSystems = avFileSystems.avFileSystemUDF;
+            avFileSystems supportedFileSystems = avFileSystems.AV_VOFS_UDF;
 
             switch (mediaType)
             {
                 case avMediaType.avMT_CdR:
                 case avMediaType.avMT_CdRW:
                 case avMediaType.avMT_CdRom:
-                    supportedFileSystems = avFileSystems.avFileSystemISO9660 | avFileSystems.avFileSystemJoliet;
+                    supportedFileSystems = avFileSystems.AV_VOFS_ISO | avFileSystems.AV_VOFS_JOLIET;
                     break;
 
                 case avMediaType.avMT_DvdR:
@@ -278,19 +278,19 @@ namespace Publisher.Tools
                 case avMediaType.avMT_DvdPlusRW:
                 case avMediaType.avMT_DvdPlusRDL:
                 case avMediaType.avMT_DvdRom:
-                    supportedFileSystems = avFileSystems.avFileSystemUDF;
+                    supportedFileSystems = avFileSystems.AV_VOFS_UDF;
                     break;
 
                 case avMediaType.avMT_BdRSR:
                 case avMediaType.avMT_BdRam:
                 case avMediaType.avMT_BdRom:
-                    supportedFileSystems = avFileSystems.avFileSystemUDF;
+                    supportedFileSystems = avFileSystems.AV_VOFS_UDF;
                     break;
 
                 case avMediaType.avMT_HdDvdR:
                 case avMediaType.avMT_HdDvdRam:
                 case avMediaType.avMT_HdDvdRom:
-                    supportedFileSystems = avFileSystems.avFileSystemUDF;
+                    supportedFileSystems = avFileSystems.AV_VOFS_UDF;
                     break;
 
                 case avMediaType.avMT_Unknown:

@@ -36,7 +36,7 @@ namespace PoINT.DORRODOR.UI
             get
             {
                 // Attributes is a flag set; any set Directory bit marks a folder.
-                return (_volumeObject.Attributes & PoINT.AVSDK.Base.avFileAttributes.Directory) > 0;
+                return (_volumeObject.Attributes & PoINT.AVSDK.Base.avFileAttributes.OBJ_ATTRIBUTE_DIRECTORY) > 0;
             }
         }
 
@@ -237,7 +237,7 @@ namespace PoINT.DORRODOR.UI
                 folder.DestinationName = fileName;
                 // Fail makes a name clash raise ItemExistsError, which the loop below turns into a
                 // new name.
-                folder.Action = avDupNameAction.Fail;
+                folder.Action = avDupNameAction.avDNA_Error;
                 while (retry)
                 {
                     try
@@ -325,7 +325,7 @@ namespace PoINT.DORRODOR.UI
                 AvDirectory folder = new AvDirectory(false);
                 folder.SourcePath = dirName;
                 folder.DestinationPath = parentPath;
-                folder.Action = avDupNameAction.Fail;
+                folder.Action = avDupNameAction.avDNA_Error;
 
                 while (retry)
                 {
@@ -396,7 +396,7 @@ namespace PoINT.DORRODOR.UI
                 AvDirectory folder = new AvDirectory();
                 folder.SourcePath = dirToCreate;
                 folder.DestinationPath = parentPath;
-                folder.Action = avDupNameAction.Fail;
+                folder.Action = avDupNameAction.avDNA_Error;
 
                 _volume.CreateDirectory(folder);
             }
@@ -408,7 +408,7 @@ namespace PoINT.DORRODOR.UI
 
             // With the ISO 9660 flag set the suffix has no space or parentheses, for example
             // "Data2" instead of "Data (2)".
-            if ((_volume.FileSystems & avFileSystems.Iso660314) != 0)
+            if ((_volume.FileSystems & avFileSystems.AV_VOFS_ISO) != 0)
             {
                 extendedDir = "{0}{1}";
             }
@@ -453,7 +453,7 @@ namespace PoINT.DORRODOR.UI
                     foreach (AvVolumeObject directory in fileList)
                     {
                         // Any directory in the result means the path exists.
-                        if ((directory.Attributes & avFileAttributes.Directory) > 0)
+                        if ((directory.Attributes & avFileAttributes.OBJ_ATTRIBUTE_DIRECTORY) > 0)
                         {
                             found = true;
                             break;
@@ -648,17 +648,17 @@ namespace PoINT.DORRODOR.UI
 
             if ((fileSystems & FileSystem.ISO9660) != 0)
             {
-                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.Iso660314;
+                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.AV_VOFS_ISO;
             }
 
             if ((fileSystems & FileSystem.Joliet) != 0)
             {
-                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.Joliet;
+                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.AV_VOFS_JOLIET;
             }
 
             if ((fileSystems & FileSystem.UDF) != 0)
             {
-                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.Udf;
+                avFileSystems |= PoINT.AVSDK.Base.avFileSystems.AV_VOFS_UDF;
             }
 
             return avFileSystems;
@@ -668,17 +668,17 @@ namespace PoINT.DORRODOR.UI
         {
             FileSystem fileSystems = 0;
 
-            if ( (avFileSystems & avFileSystems.Iso660314) !=0 )
+            if ( (avFileSystems & avFileSystems.AV_VOFS_ISO) !=0 )
             {
                 fileSystems |= FileSystem.ISO9660;
             }
 
-            if ( (avFileSystems & avFileSystems.Joliet) !=0 )
+            if ( (avFileSystems & avFileSystems.AV_VOFS_JOLIET) !=0 )
             {
                 fileSystems |= FileSystem.Joliet;
             }
 
-            if ( (avFileSystems & avFileSystems.Udf) !=0 )
+            if ( (avFileSystems & avFileSystems.AV_VOFS_UDF) !=0 )
             {
                 fileSystems |= FileSystem.UDF;
             }
