@@ -116,26 +116,24 @@ namespace PoINT.RegSvc.Admin
 
         /// <summary>
         /// Wired to Click, not CheckedChanged, so showing another user's rights is no change.
-        /// Only the box's own right is set or cleared; the user's other rights stay.
+        /// Only the box's own right is set or cleared, in the group the box sits in; the user's
+        /// other rights stay.
         /// </summary>
-        private void checkBoxOwnRight_Click(object sender, EventArgs e)
+        private void checkBoxRight_Click(object sender, EventArgs e)
         {
             CheckBox checkBox = (CheckBox)sender;
+            UserRights right = (UserRights)checkBox.Tag;
             UserInfo userInfo = SelectedUser;
             if (userInfo != null)
             {
-                userInfo.OwnRights = checkBox.Checked ? userInfo.OwnRights | (UserRights)checkBox.Tag : userInfo.OwnRights & ~(UserRights)checkBox.Tag;
-                SetModified(true);
-            }
-        }
-
-        private void checkBoxAlienRight_Click(object sender, EventArgs e)
-        {
-            CheckBox checkBox = (CheckBox)sender;
-            UserInfo userInfo = SelectedUser;
-            if (userInfo != null)
-            {
-                userInfo.AlienRights = checkBox.Checked ? userInfo.AlienRights | (UserRights)checkBox.Tag : userInfo.AlienRights & ~(UserRights)checkBox.Tag;
+                if (checkBox.Parent == groupBoxOwnRights)
+                {
+                    userInfo.OwnRights = checkBox.Checked ? userInfo.OwnRights | right : userInfo.OwnRights & ~right;
+                }
+                else
+                {
+                    userInfo.AlienRights = checkBox.Checked ? userInfo.AlienRights | right : userInfo.AlienRights & ~right;
+                }
                 SetModified(true);
             }
         }
@@ -152,7 +150,7 @@ namespace PoINT.RegSvc.Admin
         /// <summary>
         /// Adds one box per right to a group, one under the other.
         /// </summary>
-        private void AddRightCheckBoxes(GroupBox groupBox, EventHandler clickHandler, params object[] rightsAndTexts)
+        private void AddRightCheckBoxes(GroupBox groupBox, params object[] rightsAndTexts)
         {
             for (int i = 0; i < rightsAndTexts.Length; i += 2)
             {
@@ -162,7 +160,7 @@ namespace PoINT.RegSvc.Admin
                 checkBox.Location = new Point(10, 20 + 11 * i);
                 checkBox.Size = new Size(groupBox.Width - 20, 20);
                 checkBox.UseVisualStyleBackColor = true;
-                checkBox.Click += clickHandler;
+                checkBox.Click += new EventHandler(this.checkBoxRight_Click);
                 groupBox.Controls.Add(checkBox);
             }
         }
@@ -190,7 +188,7 @@ namespace PoINT.RegSvc.Admin
             this.groupBoxOwnRights.Name = "groupBoxOwnRights";
             this.groupBoxOwnRights.Size = new Size(210, 160);
             this.groupBoxOwnRights.Text = "Own jobs";
-            AddRightCheckBoxes(this.groupBoxOwnRights, new EventHandler(this.checkBoxOwnRight_Click),
+            AddRightCheckBoxes(this.groupBoxOwnRights,
                 UserRights.Connect, "Connect", UserRights.Add, "Add jobs", UserRights.Delete, "Delete",
                 UserRights.Modify, "Modify", UserRights.Start, "Start", UserRights.Stop, "Stop");
             // 
@@ -201,7 +199,7 @@ namespace PoINT.RegSvc.Admin
             this.groupBoxAlienRights.Name = "groupBoxAlienRights";
             this.groupBoxAlienRights.Size = new Size(210, 116);
             this.groupBoxAlienRights.Text = "Jobs of other users";
-            AddRightCheckBoxes(this.groupBoxAlienRights, new EventHandler(this.checkBoxAlienRight_Click),
+            AddRightCheckBoxes(this.groupBoxAlienRights,
                 UserRights.Delete, "Delete", UserRights.Modify, "Modify", UserRights.Start, "Start",
                 UserRights.Stop, "Stop");
             // 
