@@ -27,7 +27,7 @@ namespace PoINT.CommSvc
 
             // Ermittlung der zu verwendeten Portnummer an welcher der Dienst laufen soll.
             int portNumber = ConnectionServer.GetPortNumberFromRegistry();
-            Reporting.PrintLog(LogType.ToFile, LogLevel.Info, "Server Info: {0} (Port: {1})", computerName, portNumber);
+            Reporting.PrintLog(LogType.Info, LogLevel.Normal, "Server Info: {0} (Port: {1})", computerName, portNumber);
 
             // Registrieren des tcp channel objects 
             RegisterTcpChannel(portNumber);
@@ -75,7 +75,7 @@ namespace PoINT.CommSvc
             if (_commSvc == null && !string.IsNullOrEmpty(computerName))
             {
                 // Server erstellen
-                Reporting.PrintLog(LogType.ToFile, LogLevel.Notice, "Initializing communication. Host: {0}", computerName);
+                Reporting.PrintLog(LogType.Info, LogLevel.Normal, "Initializing communication. Host: {0}", computerName);
                 try
                 {
                     lock (_padLock)
@@ -92,8 +92,8 @@ namespace PoINT.CommSvc
                 }
                 catch (Exception ex)
                 {
-                    Reporting.PrintLog(LogType.All, LogLevel.Error, "Failed to start communication service! {0}", ex.Message);
-                    Reporting.PrintLog(LogType.All, LogLevel.Block, Properties.Resources.IDS_MSG_PRINT_STACKTRACE, ex.StackTrace);
+                    Reporting.PrintLog(LogType.Error, LogLevel.Error, "Failed to start communication service! {0}", ex.Message);
+                    Reporting.PrintLog(LogType.Error, LogLevel.Full, Properties.Resources.IDS_MSG_PRINT_STACKTRACE, ex.StackTrace);
                 }
             }
         }
@@ -109,14 +109,14 @@ namespace PoINT.CommSvc
             _tcpChannel = new TcpChannel(props, null, serverProvider);
             try
             {
-                // Channel registrieren
-                ChannelServices.RegisterChannel(_tcpChannel, true);
-                Reporting.PrintLog(LogType.ToFile, LogLevel.Info, "Registering tcp channel on port '{0}'.", portNumber);
+                // Channel registrieren (Mono kennt keine gesicherten tcp channels)
+                ChannelServices.RegisterChannel(_tcpChannel, false);
+                Reporting.PrintLog(LogType.Info, LogLevel.Normal, "Registering tcp channel on port '{0}'.", portNumber);
             }
             catch (Exception ex)
             {
-                Reporting.PrintLog(LogType.All, LogLevel.Error, "Failed to register tcp channel! {0}", ex.Message);
-                Reporting.PrintLog(LogType.All, LogLevel.Block, "Stack Trace: {0}", ex.StackTrace);
+                Reporting.PrintLog(LogType.Error, LogLevel.Error, "Failed to register tcp channel! {0}", ex.Message);
+                Reporting.PrintLog(LogType.Error, LogLevel.Full, "Stack Trace: {0}", ex.StackTrace);
                 throw;
             }
         }
@@ -125,7 +125,7 @@ namespace PoINT.CommSvc
         {
             if (_tcpChannel != null)
             {
-                Reporting.PrintLog(LogType.ToFile, LogLevel.Block, "Unregistering tcp channel.");
+                Reporting.PrintLog(LogType.Info, LogLevel.Full, "Unregistering tcp channel.");
                 try
                 {
                     // Channel deregistrieren
@@ -134,8 +134,8 @@ namespace PoINT.CommSvc
                 }
                 catch (Exception ex)
                 {
-                    Reporting.PrintLog(LogType.All, LogLevel.Error, "Failed to unregister tcp channel! {0}", ex.Message);
-                    Reporting.PrintLog(LogType.All, LogLevel.Block, "Stack Trace: {0}", ex.StackTrace);
+                    Reporting.PrintLog(LogType.Error, LogLevel.Error, "Failed to unregister tcp channel! {0}", ex.Message);
+                    Reporting.PrintLog(LogType.Error, LogLevel.Full, "Stack Trace: {0}", ex.StackTrace);
                     throw;
                 }
             }
@@ -153,7 +153,7 @@ namespace PoINT.CommSvc
             }
             catch (SocketException ex)
             {
-                Reporting.PrintLog(LogType.All, LogLevel.Block, "Failed to resolve dns host name. {0}", ex.Message);
+                Reporting.PrintLog(LogType.Error, LogLevel.Full, "Failed to resolve dns host name. {0}", ex.Message);
                 computerName = System.Environment.MachineName;
             }
             return computerName;

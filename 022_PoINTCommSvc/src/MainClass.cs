@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -90,7 +91,7 @@ namespace PoINT.CommSvc
                 }
                 catch (Exception ex)
                 {
-                    Reporting.PrintLog(LogType.All, LogLevel.Error, "Failed to get startup path. {0}", ex.Message);
+                    Reporting.PrintLog(LogType.Error, LogLevel.Error, "Failed to get startup path. {0}", ex.Message);
                 }
                 return path;
             }
@@ -104,6 +105,13 @@ namespace PoINT.CommSvc
             try
             {
                 Process[] runningInstances = Process.GetProcessesByName(current.ProcessName);
+
+                // Under Mono other instances are named after the runtime (mono-sgen):
+                // they are found by this program among their modules.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    runningInstances = GetRuntimeProcessesByModule(current);
+                }
                 foreach (Process p in runningInstances)
                 {
                     if (p.Id != current.Id)
@@ -119,6 +127,35 @@ namespace PoINT.CommSvc
                 isRunning = false;
             }
             return isRunning;
+        }
+
+        private static Process[] GetRuntimeProcessesByModule(Process current)
+        {
+            List<Process> result = new List<Process>();
+
+            string moduleName = current.MainModule.ModuleName;
+            string runtimeName = Path.GetFileNameWithoutExtension(current.MainModule.FileName);
+
+            foreach (Process p in Process.GetProcessesByName(runtimeName))
+            {
+                try
+                {
+                    foreach (ProcessModule module in p.Modules)
+                    {
+                        if (string.Compare(module.ModuleName, moduleName, true) == 0)
+                        {
+                            result.Add(p);
+                            break;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // The process ended or cannot be read: skip it.
+                }
+            }
+
+            return result.ToArray();
         }
 
         private static void SetCulture()

@@ -43,8 +43,8 @@ namespace PoINT.CommSvc {
                 logWriter = new LogWriter(logPath);
 
                 PoINT.Tools.Registry registry = new PoINT.Tools.Registry(PoINT.Tools.MainKey.LocalMachine);
-                // When the LogLevel registry value is absent, Test is the fallback level.
-                logWriter.LogLevel = (PoINT.Tools.Logging.LogLevel)registry.GetProfileInt(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr", "LogLevel", (int)PoINT.Tools.Logging.LogLevel.Test);
+                // When the LogLevel registry value is absent, Full is the fallback level.
+                logWriter.LogLevel = (PoINT.Tools.Logging.LogLevel)registry.GetProfileInt(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr", "LogLevel", (int)PoINT.Tools.Logging.LogLevel.Full);
             } catch (Exception) {
             }
         }
@@ -58,7 +58,7 @@ namespace PoINT.CommSvc {
         public static void WriteInitialLogEntries() {
             CreateLogHeader(logWriter.LogPath, logWriter.IsNewFile);
 
-            PrintLog(PoINT.Tools.Logging.LogType.None, PoINT.Tools.Logging.LogLevel.None, "LogLevel: {0}", logWriter.LogLevel.ToString());
+            PrintLog(PoINT.Tools.Logging.LogType.Info, PoINT.Tools.Logging.LogLevel.Error, "LogLevel: {0}", logWriter.LogLevel.ToString());
         }
         #endregion
 
@@ -70,31 +70,31 @@ namespace PoINT.CommSvc {
         /// </summary>
         private static void CreateLogHeader(string logPath, bool bCreateNew) {
             if (bCreateNew == true) {
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_SEPARATOR);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_TITLE, MainClass.ProductName);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_VERSION, MainClass.ProductName, MainClass.ProductVersion);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_USER, System.Environment.UserName);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_COMPUTER, System.Environment.MachineName);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_OS, System.Environment.OSVersion.ToString());
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_LOGPATH, logPath);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_SEPARATOR);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_SEPARATOR);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_TITLE, MainClass.ProductName);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_VERSION, MainClass.ProductName, MainClass.ProductVersion);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_USER, System.Environment.UserName);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_COMPUTER, System.Environment.MachineName);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_OS, System.Environment.OSVersion.ToString());
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_LOGPATH, logPath);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_SEPARATOR);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
             } else {
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
 
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_SEPARATOR);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_FILEOPEN, MainClass.ProductName, MainClass.ProductVersion);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_USER, System.Environment.UserName);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_COMPUTER, System.Environment.MachineName);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_OS, System.Environment.OSVersion.ToString());
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, Resources.IDS_LOGHEADER_SEPARATOR);
-                Reporting.PrintLog(Tools.Logging.LogType.None, Tools.Logging.LogLevel.None, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_SEPARATOR);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_FILEOPEN, MainClass.ProductName, MainClass.ProductVersion);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_USER, System.Environment.UserName);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_COMPUTER, System.Environment.MachineName);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_OS, System.Environment.OSVersion.ToString());
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, Resources.IDS_LOGHEADER_SEPARATOR);
+                Reporting.PrintLog(Tools.Logging.LogType.Info, Tools.Logging.LogLevel.Error, String.Empty);
             }
         }
         #endregion
@@ -135,30 +135,30 @@ namespace PoINT.CommSvc {
 
         #region LogicLogMessage_Received
         /// <summary>
-        /// A LogId other than NoLogId selects a resource text; NoLogId uses the free text in
+        /// A LogId other than Unknown selects a resource text; Unknown uses the free text in
         /// args.Message. In both cases a suffix names the origin, and args.Arguments fill in the
         /// format placeholders.
         /// </summary>
         internal static void LogicLogMessage_Received(object sender, LogicLogEventArgs args) {
-            if (args.LogId != LogicLogId.NoLogId) {
+            if (args.LogId != LogicLogId.Unknown) {
                 bool bPipeMessage = false;
 
                 // These IDs are always tagged "[Pipe]" whatever the sender, so the pipe check must
                 // stay ahead of the sender-type checks.
-                if (((LogicLogId)args.LogId == LogicLogId.SendMessage_AddJob_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.SendMessage_ChangeJob_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.SendMessage_ChangeStatus_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.SendMessage_ChangeConfig_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.SendMessage_ChangeLoaderData_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.SendMessage_ChangePermissions_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.MessagePipe_ReceivedCompleted) ||
-                    ((LogicLogId)args.LogId == LogicLogId.DebugLogon_CheckPermissions) ||
-                    ((LogicLogId)args.LogId == LogicLogId.DebugLogon_CheckLicense) ||
-                    ((LogicLogId)args.LogId == LogicLogId.DebugLogon_CheckUser) ||
-                    ((LogicLogId)args.LogId == LogicLogId.FileRead_Message) ||
-                    ((LogicLogId)args.LogId == LogicLogId.FileWrite_Message) ||
-                    ((LogicLogId)args.LogId == LogicLogId.ErrorCreateThread_Failed) ||
-                    ((LogicLogId)args.LogId == LogicLogId.ErrorNoMemory))
+                if (((LogicLogId)args.LogId == LogicLogId.PipeErrorSendJobAddedFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeErrorSendJobChangedFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeErrorSendStatusChangedFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeErrorSendConfigChangedFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeErrorSendLdrDataFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeErrorSendPermissionChangedFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageString) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageLogonPermission) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageLogonLicence) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageLogonUser) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageFileRead) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageFileWrite) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageCreateThreadFailed) ||
+                    ((LogicLogId)args.LogId == LogicLogId.PipeMessageNoMemory))
                     bPipeMessage = true;
 
                 string strMessage = null;
@@ -202,183 +202,183 @@ namespace PoINT.CommSvc {
             string strResult = string.Empty;
 
             switch ((LogicLogId)logId) {
-            case LogicLogId.Error_AcknowledgeTransfer_Failed:
+            case LogicLogId.ErrorAcknowledgeFailed:
                 strResult = Resources.IDS_ERROR_ACKNOWLEDGE_TRANSFER_FAILED;
                 break;
-            case LogicLogId.Error_AddDeviceToList_Failed:
+            case LogicLogId.ErrorAddDeviceToListFailed:
                 strResult = Resources.IDS_ERROR_ADD_DEVICETOLIST_FAILED;
                 break;
-            case LogicLogId.Error_AddDeviceToList_FailedEx:
+            case LogicLogId.ErrorAddDeviceToListFailedEx:
                 strResult = Resources.IDS_ERROR_ADD_DEVICETOLIST_FAILED_EX;
                 break;
-            case LogicLogId.Error_AddJob_Failed:
+            case LogicLogId.ErrorAddJobFailed:
                 strResult = Resources.IDS_ERROR_ADD_JOB_FAILED;
                 break;
-            case LogicLogId.Error_AddJobToList_Failed:
+            case LogicLogId.ErrorAddJobToListFailed:
                 strResult = Resources.IDS_ERROR_ADD_JOBTOLIST_FAILED;
                 break;
-            case LogicLogId.Error_Authenticate_Failed:
+            case LogicLogId.ErrorAuthenticateFailed:
                 strResult = Resources.IDS_ERROR_AUTHENTICATE_FAILED;
                 break;
-            case LogicLogId.Error_Connect_EnumServer_Failed:
+            case LogicLogId.ErrorConntectToEnumServerFailed:
                 strResult = Resources.IDS_ERROR_CONNECT_ENUMSERVER_FAILED;
                 break;
-            case LogicLogId.Error_Connect_Failed:
+            case LogicLogId.ErrorConnectFailed:
                 strResult = Resources.IDS_ERROR_CONNECT_FAILED;
                 break;
-            case LogicLogId.Error_CreateConnection_Failed:
+            case LogicLogId.ErrorCreateConnectionFailed:
                 strResult = Resources.IDS_ERROR_CREATE_CONNECTION_FAILED;
                 break;
-            case LogicLogId.Error_CreateJob_Failed:
+            case LogicLogId.ErrorCreateJobFailed:
                 strResult = Resources.IDS_ERROR_CREATE_JOB_FAILED;
                 break;
-            case LogicLogId.Error_CreateServerConnection_Failed:
+            case LogicLogId.ErrorCreateServerConnectionFailed:
                 strResult = Resources.IDS_ERROR_CREATE_SERVERCONNECTION_FAILED;
                 break;
-            case LogicLogId.Error_DisposeConnection_Failed:
+            case LogicLogId.ErrorDisposeConnectionFailed:
                 strResult = Resources.IDS_ERROR_DISPOSE_CONNECTION_FAILED;
                 break;
-            case LogicLogId.Error_GetDefaults_Failed:
+            case LogicLogId.ErrorGetDefaultsFailed:
                 strResult = Resources.IDS_ERROR_GET_DEFAULTS_FAILED;
                 break;
-            case LogicLogId.Error_GetDeviceConfig_Failed:
+            case LogicLogId.ErrorGetDeviceConfigFailed:
                 strResult = Resources.IDS_ERROR_GET_DEVICECONFIG_FAILED;
                 break;
-            case LogicLogId.Error_GetLoaderData_Failed:
+            case LogicLogId.ErrorGetLoaderDataFailed:
                 strResult = Resources.IDS_ERROR_GET_LOADERDATA_FAILED;
                 break;
-            case LogicLogId.Error_GetLicenses_Failed:
+            case LogicLogId.ErrorGetLicensesFailed:
                 strResult = Resources.IDS_ERROR_GET_LICENSES_FAILED;
                 break;
-            case LogicLogId.Error_GetJobInfo_Failed:
+            case LogicLogId.ErrorGetJobInfoFailed:
                 strResult = Resources.IDS_ERROR_GET_JOBINFO_FAILED;
                 break;
-            case LogicLogId.Error_GetMediaCapacities_Failed:
+            case LogicLogId.ErrorGetMediaCapacityFailed:
                 strResult = Resources.IDS_ERROR_GET_MEDIACAPACITIES_FAILED;
                 break;
-            case LogicLogId.Error_GetServerInstances_Failed:
+            case LogicLogId.ErrorGetServerInstancesFailed:
                 strResult = Resources.IDS_ERROR_GET_SERVERINSTANCES_FAILED;
                 break;
-            case LogicLogId.Error_GetServerStatus_Failed:
+            case LogicLogId.ErrorGetServerStatusFailed:
                 strResult = Resources.IDS_ERROR_GET_SERVERSTATUS_FAILED;
                 break;
-            case LogicLogId.Error_IncompatibelProtocol:
+            case LogicLogId.ErrorIncompatibleProtocol:
                 strResult = Resources.IDS_ERROR_INCOMPATIBLE_PROTOCOL;
                 break;
-            case LogicLogId.Error_InvalidNotification:
+            case LogicLogId.ErrorInvalidNotification:
                 strResult = Resources.IDS_ERROR_INVALID_NOTIFICATION;
                 break;
-            case LogicLogId.Error_JobBusy:
+            case LogicLogId.ErrorJobBusy:
                 strResult = Resources.IDS_ERROR_JOB_BUSY;
                 break;
-            case LogicLogId.Error_JobNotFound:
+            case LogicLogId.ErrorJobNotFound:
                 strResult = Resources.IDS_ERROR_JOB_NOTFOUND;
                 break;
-            case LogicLogId.Error_Logon_Failed:
+            case LogicLogId.ErrorLogonFailed:
                 strResult = Resources.IDS_ERROR_LOGON_FAILED;
                 break;
-            case LogicLogId.Error_Logoff_Failed:
+            case LogicLogId.ErrorLogoffFailed:
                 strResult = Resources.IDS_ERROR_LOGOFF_FAILED;
                 break;
-            case LogicLogId.Error_ModifyJob_Failed:
+            case LogicLogId.ErrorModifyJobFailed:
                 strResult = Resources.IDS_ERROR_MODIFY_JOB_FAILED;
                 break;
-            case LogicLogId.Error_NOTREADY:
+            case LogicLogId.ErrorNotReady:
                 strResult = Resources.IDS_ERROR_NOTREADY;
                 break;
-            case LogicLogId.Error_Operation_Failed:
+            case LogicLogId.ErrorOperationFailed:
                 strResult = Resources.IDS_ERROR_OPERATION_FAILED;
                 break;
-            case LogicLogId.Error_Operation_NotLicensed:
+            case LogicLogId.ErrorOperationNotLicensed:
                 strResult = Resources.IDS_ERROR_OPERATION_NOTLICENSED;
                 break;
-            case LogicLogId.Error_Operation_NotPermitted:
+            case LogicLogId.ErrorOperationNotPermitted:
                 strResult = Resources.IDS_ERROR_OPERATION_NOTPERMITTED;
                 break;
-            case LogicLogId.Error_Operation_Rejected:
+            case LogicLogId.ErrorOperationRejected:
                 strResult = Resources.IDS_ERROR_OPERATION_REJECTED;
                 break;
-            case LogicLogId.Error_RemoveJob_Failed:
+            case LogicLogId.ErrorRemoveJobFailed:
                 strResult = Resources.IDS_ERROR_REMOVE_JOB_FAILED;
                 break;
-            case LogicLogId.Error_RemoveJobFromList_Failed:
+            case LogicLogId.ErrorRemoveJobFromList:
                 strResult = Resources.IDS_ERROR_REMOVE_JOBFROMLIST_FAILED;
                 break;
-            case LogicLogId.Error_SendAcknowledgement_Failed:
+            case LogicLogId.ErrorSendAcknowledgementFailed:
                 strResult = Resources.IDS_ERROR_SEND_ACKNOWLEDGEMENT_FAILED;
                 break;
-            case LogicLogId.Error_SendOperatorReply_Failed:
+            case LogicLogId.ErrorSendOperatorReplyFailed:
                 strResult = Resources.IDS_ERROR_SEND_OPERATORREPLY_FAILED;
                 break;
-            case LogicLogId.Error_SendNotification_Failed:
+            case LogicLogId.ErrorSendNotificationFailed:
                 strResult = Resources.IDS_ERROR_SEND_NOTIFICAITON_FAILED;
                 break;
-            case LogicLogId.Error_Unauthenticate_Failed:
+            case LogicLogId.ErrorUnauthenticateFailed:
                 strResult = Resources.IDS_ERROR_UNAUTHENTICATE_FAILED;
                 break;
-            case LogicLogId.Error_UpdateDeviceInList_Failed:
+            case LogicLogId.ErrorUpdateDeviceInListFailed:
                 strResult = Resources.IDS_ERROR_UPDATE_DEVICEINLIST_FAILED;
                 break;
-            case LogicLogId.Error_UpdateJobInList_Failed:
+            case LogicLogId.ErrorUpdateJobInListFailed:
                 strResult = Resources.IDS_ERROR_UPDATE_JOBINLIST_FAILED;
                 break;
-            case LogicLogId.MessageString:
+            case LogicLogId.MessageParameter:
                 strResult = Resources.IDS_MSG_STRING;
                 break;
-            case LogicLogId.SendMessage_AddJob_Failed:
+            case LogicLogId.PipeErrorSendJobAddedFailed:
                 strResult = Resources.IDS_ERROR_SEND_JOBADDED_FAILED;
                 break;
-            case LogicLogId.SendMessage_ChangeJob_Failed:
+            case LogicLogId.PipeErrorSendJobChangedFailed:
                 strResult = Resources.IDS_ERROR_SEND_JOBCHANGED_FAILED;
                 break;
-            case LogicLogId.SendMessage_ChangeStatus_Failed:
+            case LogicLogId.PipeErrorSendStatusChangedFailed:
                 strResult = Resources.IDS_ERROR_SEND_STATUSCHANGED_FAILED;
                 break;
-            case LogicLogId.SendMessage_ChangeConfig_Failed:
+            case LogicLogId.PipeErrorSendConfigChangedFailed:
                 strResult = Resources.IDS_ERROR_SEND_CONFIGCHANGED_FAILED;
                 break;
-            case LogicLogId.SendMessage_ChangeLoaderData_Failed:
+            case LogicLogId.PipeErrorSendLdrDataFailed:
                 strResult = Resources.IDS_ERROR_SEND_LOADERDATACHANGED_FAILED;
                 break;
-            case LogicLogId.SendMessage_ChangePermissions_Failed:
+            case LogicLogId.PipeErrorSendPermissionChangedFailed:
                 strResult = Resources.IDS_ERROR_SEND_PERMISSIONCHANGED_FAILED;
                 break;
             // Shares the generic string resource with MessageString, so its text comes entirely
             // from the event arguments.
-            case LogicLogId.MessagePipe_ReceivedCompleted:
+            case LogicLogId.PipeMessageString:
                 strResult = Resources.IDS_MSG_STRING;
                 break;
-            case LogicLogId.DebugLogon_CheckPermissions:
+            case LogicLogId.PipeMessageLogonPermission:
                 strResult = Resources.IDS_MSG_LOGON_PERMISSION;
                 break;
-            case LogicLogId.DebugLogon_CheckLicense:
+            case LogicLogId.PipeMessageLogonLicence:
                 strResult = Resources.IDS_MSG_LOGON_LICENSE;
                 break;
-            case LogicLogId.DebugLogon_CheckUser:
+            case LogicLogId.PipeMessageLogonUser:
                 strResult = Resources.IDS_MSG_LOGON_USER;
                 break;
-            case LogicLogId.FileRead_Message:
+            case LogicLogId.PipeMessageFileRead:
                 strResult = Resources.IDS_MSG_FILEREAD;
                 break;
-            case LogicLogId.FileWrite_Message:
+            case LogicLogId.PipeMessageFileWrite:
                 strResult = Resources.IDS_MSG_FILEWRITE;
                 break;
-            case LogicLogId.ErrorCreateThread_Failed:
+            case LogicLogId.PipeMessageCreateThreadFailed:
                 strResult = Resources.IDS_ERROR_CREATE_THREAD_FAILED;
                 break;
-            case LogicLogId.ErrorNoMemory:
+            case LogicLogId.PipeMessageNoMemory:
                 strResult = Resources.IDS_ERROR_NOMEMORY;
                 break;
-            case LogicLogId.Information_ConnectedToServerInstance:
+            case LogicLogId.InfoConnectedToPPInstance:
                 strResult = Resources.IDS_INFO_CONNECTED_TO_PPINSTANCE;
                 break;
-            case LogicLogId.Information_CreateConnection:
+            case LogicLogId.InfoCreateConnectionForUser:
                 strResult = Resources.IDS_INFO_CREATE_CONNECTION;
                 break;
-            case LogicLogId.Information_DisconnectedFromServerInstance:
+            case LogicLogId.InfoDisconnectedPPInstance:
                 strResult = Resources.IDS_INFO_DISCONNECTED_PPINSTANCE;
                 break;
-            case LogicLogId.Information_DisposeConnection:
+            case LogicLogId.InfoDisposeConnection:
                 strResult = Resources.IDS_INFO_DISPOSE_CONNECTION;
                 break;
             }
@@ -387,20 +387,20 @@ namespace PoINT.CommSvc {
         }
 
         /// <summary>
-        /// An unmapped type falls back to File.
+        /// An unmapped type falls back to Info.
         /// </summary>
         internal static PoINT.Tools.Logging.LogType MapLogicLogTypeToLogType(LogicLogType type) {
-            PoINT.Tools.Logging.LogType logType = PoINT.Tools.Logging.LogType.File;
+            PoINT.Tools.Logging.LogType logType = PoINT.Tools.Logging.LogType.Info;
 
             switch ((LogicLogType)type) {
-            case LogicLogType.File:
-                logType = PoINT.Tools.Logging.LogType.File;
+            case LogicLogType.Info:
+                logType = PoINT.Tools.Logging.LogType.Info;
                 break;
-            case LogicLogType.None:
-                logType = PoINT.Tools.Logging.LogType.None;
+            case LogicLogType.Error:
+                logType = PoINT.Tools.Logging.LogType.Error;
                 break;
-            case LogicLogType.Screen:
-                logType = PoINT.Tools.Logging.LogType.Screen;
+            case LogicLogType.Warning:
+                logType = PoINT.Tools.Logging.LogType.Warning;
                 break;
             }
 
@@ -414,20 +414,20 @@ namespace PoINT.CommSvc {
             PoINT.Tools.Logging.LogLevel logLevel = PoINT.Tools.Logging.LogLevel.Normal;
 
             switch ((LogicLogLevel)level) {
-            case LogicLogLevel.DebugLog:
-                logLevel = PoINT.Tools.Logging.LogLevel.DebugLog;
+            case LogicLogLevel.Debug:
+                logLevel = PoINT.Tools.Logging.LogLevel.Debug;
                 break;
-            case LogicLogLevel.None:
-                logLevel = PoINT.Tools.Logging.LogLevel.None;
+            case LogicLogLevel.Error:
+                logLevel = PoINT.Tools.Logging.LogLevel.Error;
                 break;
             case LogicLogLevel.Normal:
                 logLevel = PoINT.Tools.Logging.LogLevel.Normal;
                 break;
-            case LogicLogLevel.Test:
-                logLevel = PoINT.Tools.Logging.LogLevel.Test;
+            case LogicLogLevel.Full:
+                logLevel = PoINT.Tools.Logging.LogLevel.Full;
                 break;
-            case LogicLogLevel.VerboseLog:
-                logLevel = PoINT.Tools.Logging.LogLevel.VerboseLog;
+            case LogicLogLevel.Trace:
+                logLevel = PoINT.Tools.Logging.LogLevel.Trace;
                 break;
             }
 

@@ -90,11 +90,11 @@ namespace PoINT.CommSvc {
             }
 
             try {
-                Reporting.PrintLog(PoINT.Tools.Logging.LogType.None, LogLevel.Normal, "Service: Starting Communication Server ...");
+                Reporting.PrintLog(PoINT.Tools.Logging.LogType.Info, LogLevel.Normal, "Service: Starting Communication Server ...");
 
                 m_connectionServer = new ConnectionServer();
 
-                Reporting.PrintLog(PoINT.Tools.Logging.LogType.None, LogLevel.Normal, "Service: Communication Server started ...");
+                Reporting.PrintLog(PoINT.Tools.Logging.LogType.Info, LogLevel.Normal, "Service: Communication Server started ...");
             } catch (System.Exception ex) {
                 // Kept null so that OnStop skips disposing a server that never came up.
                 m_connectionServer = null;
@@ -102,7 +102,7 @@ namespace PoINT.CommSvc {
                 string message = string.Format("Service: Starting the communication server failed. {0}", ex.Message);
 
                 WriteLogMessage(message, System.Diagnostics.EventLogEntryType.Error);
-                Reporting.PrintLog(PoINT.Tools.Logging.LogType.None, LogLevel.Test, message);
+                Reporting.PrintLog(PoINT.Tools.Logging.LogType.Info, LogLevel.Full, message);
             }
         }
         #endregion
@@ -124,12 +124,12 @@ namespace PoINT.CommSvc {
                 try {
                     m_connectionServer.Dispose();
 
-                    Reporting.PrintLog(PoINT.Tools.Logging.LogType.None, LogLevel.Normal, "Service: Communication Server stopped ...");
+                    Reporting.PrintLog(PoINT.Tools.Logging.LogType.Info, LogLevel.Normal, "Service: Communication Server stopped ...");
                 } catch (System.Exception ex) {
                     string message = string.Format("Service: Stopping the communication server failed. - {0}", ex.Message);
 
                     WriteLogMessage(message, System.Diagnostics.EventLogEntryType.Error);
-                    Reporting.PrintLog(PoINT.Tools.Logging.LogType.None, LogLevel.Test, message);
+                    Reporting.PrintLog(PoINT.Tools.Logging.LogType.Info, LogLevel.Full, message);
                 }
             }
         }
