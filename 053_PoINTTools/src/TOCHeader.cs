@@ -1127,6 +1127,7 @@ namespace PoINT.Tools
     Unknown,    // Unknown Printing Method
     Raw,        // Raw Data Printing
     BarTender,  // BarTender Printing
-    CommandLine // Command Line Printing
+    CommandLine, // Command Line Printing
+    UserDefined // User Defined Printing
   }
 }	

@@ -1151,7 +1151,7 @@ namespace Publisher
 						fields.Add(string.Format("*     Length (data): '{0}'", job.PrintJob.LabelData.Data.Length));
 					}
 				}
-				else if (job.PrintJob.Type == PrintType.PlotCommands)
+				else if (job.PrintJob.Type == PrintType.Raw)
 				{
 					fields.Add(string.Format("*   Print file (raw): '{0}'", job.PrintJob.RawData.File));
 					fields.Add(string.Format("*   Computer (raw): '{0}'", job.PrintJob.RawData.Computer));
@@ -1167,7 +1167,7 @@ namespace Publisher
 					fields.Add(string.Format("*   Offset (cmd): '{0}'", job.PrintJob.UserDefinedData.Offset));
 					fields.Add(string.Format("*   Length (cmd): '{0}'", job.PrintJob.UserDefinedData.Length));
 				}
-				else if (job.PrintJob.Type == PrintType.Simple)
+				else if (job.PrintJob.Type == PrintType.CommandLine)
 				{
 					fields.Add(string.Format("*   Command line: '{0}'", job.PrintJob.CommandLine));
 				}

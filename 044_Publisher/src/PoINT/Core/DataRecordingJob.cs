@@ -182,7 +182,7 @@ namespace PoINT.Core
     private Volume InitVolume(avFileSystems fileSystems, avMediaType mediaType, uint capacity)
     {
       Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageInitializeDataVolume);
-      DataVolumeOptions dataVolumeOptions = new DataVolumeOptions(avVolFormat.avVolFormatAV);
+      DataVolumeOptions dataVolumeOptions = new DataVolumeOptions(avVolFormat.avVF_GENDATA);
       dataVolumeOptions.FileSystems = fileSystems;
       bool haveIso9660 = false;
       Volume volume = new Volume(dataVolumeOptions, mediaType, capacity);

@@ -202,12 +202,12 @@ namespace PoINT.Core
 
 				if(bStandardCompliant)
 				{
-					m_volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.Udf2_50;
-					m_volume.Attributes.UdfRules.PartitionFlags = AVSDK.Base.avUdfPartitionFlags.OverwritablePartition;
+					m_volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.avUDF_R_2_50;
+					m_volume.Attributes.UdfRules.PartitionFlags = AVSDK.Base.avUdfPartitionFlags.AV_UDF_PF_REWRITABLE;
 				}
 				else
 				{
-					m_volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.Udf1_02;
+					m_volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.avUDF_R_1_02;
 				}
 			}
 		}
@@ -291,21 +291,21 @@ namespace PoINT.Core
 				case VideoJobType.VCD:
 				{
 					AVSDK.VideoCDVolumeOptions opt = new AVSDK.VideoCDVolumeOptions(
-						AVSDK.Base.avVolFormat.VideoCD);
+						AVSDK.Base.avVolFormat.avVF_VCD20);
 					volume = new Volume(opt, mediaType, capacity);
 					break;
 				}
 				case VideoJobType.SVCD:
 				{
 					AVSDK.VideoCDVolumeOptions opt = new AVSDK.VideoCDVolumeOptions(
-						AVSDK.Base.avVolFormat.SVCD);
+						AVSDK.Base.avVolFormat.avVF_SVCD10);
 					volume = new Volume(opt, mediaType, capacity);
 					break;
 				}
 				case VideoJobType.DVDVideo:
 				{
 					AVSDK.DVDVolumeOptions opt = new AVSDK.DVDVolumeOptions(
-						AVSDK.Base.avVolFormat.DVDVideo);
+						AVSDK.Base.avVolFormat.avVF_DVDV11);
 					volume = new Volume(opt, mediaType, capacity);
 					AVSDK.IO.AvDirectory dir = new AVSDK.IO.AvDirectory();
 					// A DVD-Video volume always gets an AUDIO_TS directory, even when the source
@@ -317,7 +317,7 @@ namespace PoINT.Core
 				case VideoJobType.BDVideo:
 				{
 					AVSDK.DataVolumeOptions opt = new AVSDK.DataVolumeOptions(
-						AVSDK.Base.avVolFormat.BDVideo);
+						AVSDK.Base.avVolFormat.avVF_GENDATA);
 					opt.FileSystems = AVSDK.Base.avFileSystems.AV_VOFS_UDF;
 					volume = new Volume(opt, mediaType, capacity);
 
@@ -327,8 +327,8 @@ namespace PoINT.Core
 					}
 					// BD-Video starts as UDF 2.50 with an overwritable partition, the same as the
 					// standard compliant setting.
-					volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.Udf2_50;
-					volume.Attributes.UdfRules.PartitionFlags = AVSDK.Base.avUdfPartitionFlags.OverwritablePartition;
+					volume.Attributes.UdfRules.Revision = AVSDK.Base.avUdfRevision.avUDF_R_2_50;
+					volume.Attributes.UdfRules.PartitionFlags = AVSDK.Base.avUdfPartitionFlags.AV_UDF_PF_REWRITABLE;
                   
 					break;
 				}

@@ -419,7 +419,7 @@ namespace Publisher.Controls
 
             if (result)
             {
-                if ( printJob.Type == DORRODOR.Net.PrintType.FileList )
+                if ( printJob.Type == DORRODOR.Net.PrintType.Advanced )
                 {
                     result &= (String.Compare(printJob.LabelData.Computer, printJob_2.LabelData.Computer, false) == 0);
                     result &= (String.Compare(printJob.LabelData.File, printJob_2.LabelData.File, false) == 0);
@@ -442,7 +442,7 @@ namespace Publisher.Controls
                         result &= (String.Compare(printJob.LabelData.Data.User, printJob_2.LabelData.Data.User, false) == 0);
                     }
                 }
-                else if ( printJob.Type == DORRODOR.Net.PrintType.RawData )
+                else if ( printJob.Type == DORRODOR.Net.PrintType.Raw )
                 {
                     result &= (String.Compare(printJob.RawData.Computer, printJob_2.RawData.Computer, false) == 0);
                     result &= (String.Compare(printJob.RawData.File, printJob_2.RawData.File, false) == 0);
@@ -450,7 +450,7 @@ namespace Publisher.Controls
                     result &= (printJob.RawData.Length == printJob_2.RawData.Length);
                     result &= (String.Compare(printJob.RawData.User, printJob_2.RawData.User, false) == 0);
                 }
-                if (printJob.Type == DORRODOR.Net.PrintType.UserDefinedData)
+                if (printJob.Type == DORRODOR.Net.PrintType.UserDefined)
                 {
                     result &= (String.Compare(printJob.UserDefinedData.Computer, printJob_2.UserDefinedData.Computer, false) == 0);
                     result &= (String.Compare(printJob.UserDefinedData.File, printJob_2.UserDefinedData.File, false) == 0);
@@ -510,7 +510,7 @@ namespace Publisher.Controls
                 // that embedded file lists are set to zero otherwise we don't sent
                 // this data to the printer engine.
 
-                if ( printJob.Type != DORRODOR.Net.PrintType.FileList )
+                if ( printJob.Type != DORRODOR.Net.PrintType.Advanced )
                 {
                     // Data-file details matter only for file-list jobs, so they are emptied for
                     // every other type.
@@ -521,7 +521,7 @@ namespace Publisher.Controls
                 // can open it. Types without files need no conversion.
                 switch (printJob.Type)
                 {
-                    case DORRODOR.Net.PrintType.FileList:
+                    case DORRODOR.Net.PrintType.Advanced:
 
                         // Here we convert the file names to UNC format so the printer can
                         // find the file we send.  This applies also to the data file specified
@@ -530,21 +530,21 @@ namespace Publisher.Controls
                         printJob.LabelData.File = NativeTools.GetUNCName(printJob.LabelData.File);
                         printJob.LabelData.Data.File = NativeTools.GetUNCName(printJob.LabelData.Data.File);
                         break;
-                    case DORRODOR.Net.PrintType.RawData:
+                    case DORRODOR.Net.PrintType.Raw:
 
                         // Here we convert the file names to UNC format so the printer can
                         // find the file we send.
 
                         printJob.RawData.File = NativeTools.GetUNCName(printJob.RawData.File);
                         break;
-                    case DORRODOR.Net.PrintType.UserDefinedData:
+                    case DORRODOR.Net.PrintType.UserDefined:
 
                         // Here we convert the file names to UNC format so the printer can
                         // find the file we send.
 
                         printJob.UserDefinedData.File = NativeTools.GetUNCName(printJob.UserDefinedData.File);
                         break;
-                    case DORRODOR.Net.PrintType.PrintDefault:
+                    case DORRODOR.Net.PrintType.Off:
                         // No parameters needed.
                         break;
                     case DORRODOR.Net.PrintType.CommandLine:
@@ -579,7 +579,7 @@ namespace Publisher.Controls
                 // Check to see if the file is temporary or not.
 
                 var containsEmbeddedPrintFile = PrintJobInfo.ContainsEmbeddedPrintFile(job.PrintJob);
-                var isTemporaryPrintFile = ( job.PrintJob.Type == DORRODOR.Net.PrintType.FileList
+                var isTemporaryPrintFile = ( job.PrintJob.Type == DORRODOR.Net.PrintType.Advanced
                                              && ! job.PrintJob.LabelData.IsOdbc
                                              && job.PrintJob.LabelData.Data.Offset > 0 );
 
@@ -632,7 +632,7 @@ namespace Publisher.Controls
             // block is cleared, so no earlier file lingers.
             if (String.IsNullOrEmpty(fileName))
             {
-                _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.PrintDefault;
+                _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.Off;
                 _printJobInfo.PrintJob.LabelData.Clear();
                 _printJobInfo.PrintJob.RawData.Clear();
                 _printJobInfo.PrintJob.UserDefinedData.Clear();
@@ -646,7 +646,7 @@ namespace Publisher.Controls
                 {
                     if (printLabelInfo.IsAdvancedFile)
                     {
-                        _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.FileList;
+                        _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.Advanced;
                         _printJobInfo.PrintJob.LabelData.File = fileName;
                         // Offset and Length of 0 mark the file as external.
                         // ContainsEmbeddedPrintFile treats any Length above 0 as embedded.
@@ -668,7 +668,7 @@ namespace Publisher.Controls
                     {
                         if (printLabelInfo.IsRawFile)
                         {
-                            _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.RawData;
+                            _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.Raw;
                             _printJobInfo.PrintJob.RawData.File = fileName;
                             _printJobInfo.PrintJob.RawData.Offset = 0;
                             _printJobInfo.PrintJob.RawData.Length = 0;
@@ -677,7 +677,7 @@ namespace Publisher.Controls
                         }
                         else
                         {
-                            _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.UserDefinedData;
+                            _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.UserDefined;
                             _printJobInfo.PrintJob.UserDefinedData.File = fileName;
                             _printJobInfo.PrintJob.UserDefinedData.Offset = 0;
                             _printJobInfo.PrintJob.UserDefinedData.Length = 0;
@@ -688,7 +688,7 @@ namespace Publisher.Controls
                 }
                 else
                 {
-                    _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.UserDefinedData;
+                    _printJobInfo.PrintJob.Type = DORRODOR.Net.PrintType.UserDefined;
                     _printJobInfo.PrintJob.UserDefinedData.File = fileName;
                     _printJobInfo.PrintJob.UserDefinedData.Offset = 0;
                     _printJobInfo.PrintJob.UserDefinedData.Length = 0;
@@ -738,7 +738,7 @@ namespace Publisher.Controls
         private void UpdateDataLink(Boolean licensed)
         {
             // The data-set link applies only to file-list jobs.
-            linkLabelDataSet.Enabled = (_enabled && licensed) && (_printJobInfo.PrintJob.Type == DORRODOR.Net.PrintType.FileList);
+            linkLabelDataSet.Enabled = (_enabled && licensed) && (_printJobInfo.PrintJob.Type == DORRODOR.Net.PrintType.Advanced);
         }
 
         private void UpdatePreviewImage()
@@ -761,7 +761,7 @@ namespace Publisher.Controls
         {
             if (printJob != null)
             {
-                printJob.Type = DORRODOR.Net.PrintType.PrintDefault;
+                printJob.Type = DORRODOR.Net.PrintType.Off;
                 printJob.EnableRotation = false;
                 printJob.EnablePrintBefore = false;
                 printJob.RotationAngle = 0;
@@ -1057,16 +1057,16 @@ namespace Publisher.Controls
                 {
                     switch (printJob.Type)
                     {
-                        case DORRODOR.Net.PrintType.FileList:
+                        case DORRODOR.Net.PrintType.Advanced:
                             result = (printJob.LabelData.Length > 0);
                             break;
-                        case DORRODOR.Net.PrintType.RawData:
+                        case DORRODOR.Net.PrintType.Raw:
                             result = printJob.RawData.Length > 0;
                             break;
-                        case DORRODOR.Net.PrintType.UserDefinedData:
+                        case DORRODOR.Net.PrintType.UserDefined:
                             result = printJob.UserDefinedData.Length > 0;
                             break;
-                        case DORRODOR.Net.PrintType.PrintDefault:
+                        case DORRODOR.Net.PrintType.Off:
                             // No embedded print file.
                             break;
                         case DORRODOR.Net.PrintType.CommandLine:
@@ -1087,16 +1087,16 @@ namespace Publisher.Controls
                 {
                     switch (printJob.Type)
                     {
-                        case DORRODOR.Net.PrintType.FileList:
+                        case DORRODOR.Net.PrintType.Advanced:
                             result = printJob.LabelData.File;
                             break;
-                        case DORRODOR.Net.PrintType.RawData:
+                        case DORRODOR.Net.PrintType.Raw:
                             result = printJob.RawData.File;
                             break;
-                        case DORRODOR.Net.PrintType.UserDefinedData:
+                        case DORRODOR.Net.PrintType.UserDefined:
                             result = printJob.UserDefinedData.File;
                             break;
-                        case DORRODOR.Net.PrintType.PrintDefault:
+                        case DORRODOR.Net.PrintType.Off:
                             // No print file.
                             break;
                         case DORRODOR.Net.PrintType.CommandLine:

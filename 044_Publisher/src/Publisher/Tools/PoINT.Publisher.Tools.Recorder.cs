@@ -67,7 +67,7 @@ namespace Publisher.Tools
                     // it is harmless that the print command is callable multiple times
                     if (!string.IsNullOrEmpty(((PrintJob.PrintFileInfo)printJob.LabelData).File))
                     {
-                        imageManager.SetPrintfile(((PrintJob.PrintFileInfo)printJob.LabelData).File, PrintFileType.LabelFile);
+                        imageManager.SetPrintfile(((PrintJob.PrintFileInfo)printJob.LabelData).File, PrintFileType.BarTender);
                         if (!string.IsNullOrEmpty(printJob.LabelData.Data.File))
                         {
                             imageManager.SetDATFile(printJob.LabelData.Data.File);
@@ -75,11 +75,11 @@ namespace Publisher.Tools
                     }
                     else if (!string.IsNullOrEmpty(printJob.RawData.File))
                     {
-                        imageManager.SetPrintfile(printJob.RawData.File, PrintFileType.RawPrintFile);
+                        imageManager.SetPrintfile(printJob.RawData.File, PrintFileType.Raw);
                     }
                     else if (!string.IsNullOrEmpty(printJob.UserDefinedData.File))
                     {
-                        imageManager.SetPrintfile(printJob.UserDefinedData.File, PrintFileType.UserDefinedFile);
+                        imageManager.SetPrintfile(printJob.UserDefinedData.File, PrintFileType.UserDefined);
                     }
                     imageManager.PrePrint = printJob.EnablePrintBefore;
                     imageManager.PrintAlign = printJob.EnableRotation;
@@ -382,11 +382,11 @@ namespace Publisher.Tools
         /// <param name="job">the Job whose print data is embedded into the copy file</param>
         private static void FormatImage(string volumeDefinitionPath, PoINT.DORRODOR.Tools.MediaItem mediaType, string targetPath, string copyPath, bool finalize, Job job)
         {
-            using (PoINT.AVSDK.Volume volume = new PoINT.AVSDK.Volume(volumeDefinitionPath))
+            using (PoINT.AVSDK.Volume volume = new PoINT.AVSDK.Volume(volumeDefinitionPath, System.IO.Path.GetTempPath()))
             {
                 bool ret = false;
-                volume.MediaType = (avMediaType)mediaType;
-                volume.Capacity = mediaType.CapacityInBlocks;
+                volume.ImageOptions.MediaType = (avMediaType)mediaType;
+                volume.ImageOptions.Capacity = mediaType.CapacityInBlocks;
                 if (!string.IsNullOrEmpty(targetPath) && string.IsNullOrEmpty(copyPath))
                 {
                     FormatImage(volume, targetPath, finalize);
@@ -417,7 +417,7 @@ namespace Publisher.Tools
                     }
                     catch (ArgumentNullException)
                     {
-                        throw new AvException(MessageId.AVSDK_MSG_INVALID_FILE_PATH, avErr.avILLEGAL_PARAM);
+                        throw new AvException(MessageId.CreateImageFailed, avErr.AVE_BAD_PARM);
                     }
                     finally
                     {
@@ -452,7 +452,7 @@ namespace Publisher.Tools
         /// <param name="volume">the Volume</param>
         /// <param name="targetPath">the location to keep the image file</param>
         /// <param name="finalize">indicator if to finalize the image</param>
-        private static void FormatImage(Volume volume, string targetPath, bool finalize)
+        private static void FormatImage(PoINT.AVSDK.Volume volume, string targetPath, bool finalize)
         {
             if (volume != null && targetPath != null)
             {
@@ -604,12 +604,12 @@ namespace Publisher.Tools
                 uint capacity = device.DiscInfo.Capacity;
                 switch (device.DiscInfo.Media)
                 {
-                    case avMediaType.avMT_DvdR:
-                    case avMediaType.avMT_DvdRW:
-                    case avMediaType.avMT_DvdRom:
-                    case avMediaType.avMT_DvdRam:
+                    case avMediaType.avMT_BdRSR:
+                    case avMediaType.avMT_BdRRR:
+                    case avMediaType.avMT_BdRom:
+                    case avMediaType.avMT_BdRam:
 
-                        if ((device.DeviceInfo.Features & avDevFeature.avDUALLAYER) > 0)
+                        if ((device.DeviceInfo.Features & avDeviceFeatures.AV_CAPA_DEFECT_MGMT) > 0)
                         {
                             if (capacity <= 11826176u)
                             {
@@ -702,7 +702,7 @@ namespace Publisher.Tools
             // try to determine media type of destination, if fail then use DVD, else use CD
             bool isCD = MediaTypeInDeviceIsCD(sourceDevice);
             using (PoINT.AVSDK.Volume volume = new PoINT.AVSDK.Volume(
-                new ImageVolumeOptions(isCD ? avVolFormat.avCD : avVolFormat.avDVD)))
+                new ImageVolumeOptions(isCD ? avVolFormat.avVF_CDIMAGE : avVolFormat.avVF_GENIMAGE)))
             {
                 bool ret = false;
 
@@ -776,7 +776,7 @@ namespace Publisher.Tools
         /// <param name="sourceDevice">The media to read from</param>
         /// <param name="job">The Job the result should origin from</param>
         /// <param name="targetPath">The file the image should be written to</param>
-        private void FormatImage(Volume volume, Device sourceDevice, Job job, string targetPath)
+        private void FormatImage(PoINT.AVSDK.Volume volume, Device sourceDevice, Job job, string targetPath)
         {
             try
             {
@@ -785,7 +785,7 @@ namespace Publisher.Tools
 
                 // create a logical device
                 Device targetDevice = new Device(targetPath, 
-                    new ImageOptions(avImageType.avIMAGEUDF, 
+                    new ImageOptions(avImageType.avIT_Raw, 
                         PoINT.DORRODOR.Tools.MediaItem.MapPublisherToAVSDKMediaType(job.MediaType.Type),
                         uint.MaxValue, job.MediaType.CapacityInBlocks));
 
@@ -859,7 +859,7 @@ namespace Publisher.Tools
                 }
                 catch (AvException aex)
                 {
-                    if (aex.ErrorCode == avErr.avALREADY_OPEN && retryCount > 0)
+                    if (aex.ErrorCode == avErr.AVE_BUSY && retryCount > 0)
                     {
                         Thread.Sleep(500);
                         retryCount--;

@@ -62,7 +62,7 @@ namespace Publisher.Tools
 
 		private void ExtractPrintFileToDisc(TOCHeader header, string fileName)
 		{
-			if (!String.IsNullOrEmpty(fileName) && (header != null) && (header.PrintFileType != PrintFileType.None))
+			if (!String.IsNullOrEmpty(fileName) && (header != null) && (header.PrintFileType != PrintFileType.Unknown))
 			{
 				// create a valid temp filename
 				string tempDir = Path.GetTempPath();

@@ -51,7 +51,7 @@ namespace Publisher.Tools
           else //no print file path set
           {
             // A job without a print file is valid only when it has no printing at all.
-            isValidAndSupported = job.PrintJob.Type == PoINT.DORRODOR.Net.PrintType.None; 
+            isValidAndSupported = job.PrintJob.Type == PoINT.DORRODOR.Net.PrintType.Off; 
           }
         }
       }
@@ -72,7 +72,7 @@ namespace Publisher.Tools
       {
         switch (job.PrintJob.Type)
         {
-          case PoINT.DORRODOR.Net.PrintType.File:
+          case PoINT.DORRODOR.Net.PrintType.Advanced:
             PrintFilePath = ((PoINT.DORRODOR.Net.PrintJob.PrintFileInfo)job.PrintJob.LabelData).File;
             break;
           case PoINT.DORRODOR.Net.PrintType.UserDefined:

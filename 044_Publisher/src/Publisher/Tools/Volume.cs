@@ -512,7 +512,7 @@ namespace Publisher.Tools
                     "Creating temporary image device at '{0}'. (Media Type: {1}, Capacity: {2})", tempDevicePath, mediaType, capacity);
                 try
                 {
-                    var tempDevice = new Device(tempDevicePath, new ImageOptions(avImageType.Image, mediaType, uint.MaxValue, capacity));
+                    var tempDevice = new Device(tempDevicePath, new ImageOptions(avImageType.avIT_Raw, mediaType, uint.MaxValue, capacity));
                     // The volume is mounted before the fields are set, so if mounting throws,
                     // _device and _devicePath keep their null values and Unmount has no device to
                     // dispose.

@@ -548,8 +548,8 @@ namespace Publisher.Views
                 {
                     switch (header.PrintFileType)
                     {
-                        case PrintFileType.LabelData:
-                            result.Type = PrintType.LabelData;
+                        case PrintFileType.BarTender:
+                            result.Type = PrintType.Advanced;
 
                             result.LabelData.File = header.PrintFile;
                             result.LabelData.Offset = header.PrintFileOffset;
@@ -574,8 +574,8 @@ namespace Publisher.Views
                             }
                             break;
 
-                        case PrintFileType.RawData:
-                            result.Type = PrintType.RawData;
+                        case PrintFileType.Raw:
+                            result.Type = PrintType.Raw;
 
                             result.RawData.File = header.PrintFile;
                             result.RawData.Offset = header.PrintFileOffset;
@@ -584,8 +584,8 @@ namespace Publisher.Views
                             result.RawData.User = header.UserName;
                             break;
 
-                        case PrintFileType.UserDefinedData:
-                            result.Type = PrintType.UserDefinedData;
+                        case PrintFileType.UserDefined:
+                            result.Type = PrintType.UserDefined;
 
                             result.UserDefinedData.File = header.PrintFile;
                             result.UserDefinedData.Offset = header.PrintFileOffset;
@@ -597,7 +597,7 @@ namespace Publisher.Views
                         case PrintFileType.CommandLine:
                             // A command-line print file maps to no print type, with every file
                             // section and the command line left empty.
-                            result.Type = PrintType.NONE;
+                            result.Type = PrintType.Off;
 
                             result.LabelData.Clear();
                             result.RawData.Clear();

@@ -1095,7 +1095,7 @@ namespace Publisher.Views
                         // A parameter error shows a balloon hint instead of an error dialog. In
                         // every error case, the text reverts to the job's current name, which
                         // raises this handler again with a valid value.
-                        if (ex.ErrorCode == avErr.avParamError)
+                        if (ex.ErrorCode == avErr.AVE_BAD_PARM)
                         {
                             // Don't show error if invalid Volume Name
                             toolTip1.ToolTipTitle = Application.ProductName;

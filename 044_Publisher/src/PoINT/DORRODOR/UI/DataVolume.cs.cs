@@ -247,7 +247,7 @@ namespace PoINT.DORRODOR.UI
                     }
                     catch (PoINT.AVSDK.AvException ex)
                     {
-                        if (ex.ErrorCode == PoINT.AVSDK.Base.AvExceptionDefs.ItemExistsError)
+                        if (ex.ErrorCode == PoINT.AVSDK.Base.avErr.AVE_VOL_FD_EXISTS)
                         {
                             // Without an explicit name the suffix is built from the source file's
                             // name, which is the name that clashed.
@@ -336,7 +336,7 @@ namespace PoINT.DORRODOR.UI
                     }
                     catch (PoINT.AVSDK.AvException ex)
                     {
-                        if (ex.ErrorCode == PoINT.AVSDK.Base.AvExceptionDefs.ItemExistsError)
+                        if (ex.ErrorCode == PoINT.AVSDK.Base.avErr.AVE_VOL_FD_EXISTS)
                         {
                             // Directory clashes get the same counted suffix without an extension,
                             // for example "Data (2)", then "Data (3)".
@@ -484,7 +484,7 @@ namespace PoINT.DORRODOR.UI
             {
                 // A missing folder gives the items collected so far; any other SDK error gives an
                 // empty result.
-                if (e.ErrorCode != PoINT.AVSDK.Base.AvExceptionDefs.FileOrDirectoryNotFoundError)
+                if (e.ErrorCode != PoINT.AVSDK.Base.avErr.AVE_VOL_FD_NOT_FOUND)
                 {
                     folderlist.Clear();
                 }
@@ -507,7 +507,7 @@ namespace PoINT.DORRODOR.UI
             }
             catch (PoINT.AVSDK.AvException e)
             {
-                if (e.ErrorCode != PoINT.AVSDK.Base.AvExceptionDefs.FileOrDirectoryNotFoundError)
+                if (e.ErrorCode != PoINT.AVSDK.Base.avErr.AVE_VOL_FD_NOT_FOUND)
                 {
                     folderList.Clear();
                 }
@@ -530,7 +530,7 @@ namespace PoINT.DORRODOR.UI
             }
             catch (PoINT.AVSDK.AvException e)
             {
-                if (e.ErrorCode != PoINT.AVSDK.Base.AvExceptionDefs.FileOrDirectoryNotFoundError)
+                if (e.ErrorCode != PoINT.AVSDK.Base.avErr.AVE_VOL_FD_NOT_FOUND)
                 {
                     fileList.Clear();
                 }
@@ -553,7 +553,7 @@ namespace PoINT.DORRODOR.UI
             }
             catch (PoINT.AVSDK.AvException e)
             {
-                if (e.ErrorCode != PoINT.AVSDK.Base.AvExceptionDefs.FileOrDirectoryNotFoundError)
+                if (e.ErrorCode != PoINT.AVSDK.Base.avErr.AVE_VOL_FD_NOT_FOUND)
                 {
                     fileList.Clear();
                 }
