@@ -32,6 +32,8 @@ namespace PoINT.AVSDK.Base {
 		AVE_NO_MORE_LICENSES,
 		/// <summary>This operation requires a User ID (serial number), e.g. DVD+RW.</summary>
 		AVE_NO_UID,
+		/// <summary>The UID path has already been set.</summary>
+		ErrAlreadyConfigured,
 		/// <summary>This device is not supported by the AVSDK lib</summary>
 		AVE_DRIVE_NOT_SUPPORTED = 100,
 		/// <summary>This operation requires a ready drive</summary>

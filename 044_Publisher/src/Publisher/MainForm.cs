@@ -26,6 +26,7 @@ using PrintJob = PoINT.DORRODOR.Net.PrintJob;
 using TreeNode = Publisher.Controls.TreeClasses.TreeNode;
 using HelpProvider = Publisher.Tools.HelpProvider;
 using Device = PoINT.DORRODOR.Net.Device;
+using Base = PoINT.AVSDK.Base;
 
 namespace Publisher
 {
@@ -665,22 +666,22 @@ namespace Publisher
 
 			switch (e.Type)
 			{
-				case Base.avMsgType.Error:
-				case Base.avMsgType.Fatal:
+				case Base.avMsgType.avMT_Error:
+				case Base.avMsgType.avMT_Panic:
 					Reporting.WriteLogMessage(LogType.Error, LogLevel.Normal, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
-				case Base.avMsgType.Warning:
+				case Base.avMsgType.avMT_Warning:
 					Reporting.WriteLogMessage(LogType.Warning, LogLevel.Full, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
-				case Base.avMsgType.Information:
+				case Base.avMsgType.avMT_Info:
 					Reporting.WriteLogMessage(LogType.Info, LogLevel.Full, MessageID.MessageUnlocalizedString,
 				                              builder.ToString());
 					break;
 			}
 
-			if (e.Type== Base.avMsgType.Fatal)
+			if (e.Type== Base.avMsgType.avMT_Panic)
 			{
 				PanicClose();
 			}
@@ -793,7 +794,7 @@ namespace Publisher
 			splashScreen.Show();
 
 			PerformConnectionDelegate processFinder = new PerformConnectionDelegate(AsyncPerformConnection); 
-			processFinder.BeginInvoke(PublisherError.Success, splashScreen, new AsyncCallback(EndAsyncPerformConnection), processFinder);
+			processFinder.BeginInvoke(PublisherError.NotSet, splashScreen, new AsyncCallback(EndAsyncPerformConnection), processFinder);
 
 			// delay main interaction to allow splash screen to be displayed properly!
 			System.Threading.Thread.Sleep(800);
@@ -834,7 +835,7 @@ namespace Publisher
 
 			splashScreen.Close();
 
-			if (errorCode != PublisherError.Success)
+			if (errorCode != PublisherError.NotSet)
 			{
 				Thread.Sleep(200);
 
@@ -1206,7 +1207,7 @@ namespace Publisher
 
 			switch (args.MessageType)
 			{
-				case MessageType.DeviceStatus:
+				case MessageType.StatusChanged:
 					StatusInfo statusInfo = args.Element as StatusInfo;
 
 					if (statusInfo != null)
@@ -1218,7 +1219,7 @@ namespace Publisher
 					}
 					break;
 
-				case MessageType.DeviceNew:
+				case MessageType.DeviceChanged:
 					Device device = args.Element as Device;
 
 					if (device != null)
@@ -1230,7 +1231,7 @@ namespace Publisher
 					}
 					break;
 
-				case MessageType.JobNew:
+				case MessageType.JobAdded:
 					Job job = args.Element as Job;
 
 					if (job != null)
@@ -1241,7 +1242,7 @@ namespace Publisher
 					}
 					break;
 
-				case MessageType.JobModified:
+				case MessageType.JobChanged:
 
 					// A failure while applying a job change is only written to debug output, so
 					// one bad update does not stop notification handling.
@@ -1262,7 +1263,7 @@ namespace Publisher
 					}
 					break;
 
-				case MessageType.JobList:
+				case MessageType.JobListChanged:
 					panelJobList.UpdateList();
 					panelJobListOverview.UpdateList();
 					break;
@@ -1277,13 +1278,13 @@ namespace Publisher
 					FileTransferManager.RemovePendingTransfer(args.Element as JobId);
 					break;
 
-				case MessageType.AbortFileRequest:
+				case MessageType.AbortFile:
 					AbortFileRequest(args.Element as JobId);
 					break;
 
 				// The server asks this client to upload a source file to a target share for a job.
 				// The transfer itself is left to FileTransferManager.
-				case MessageType.FileRequest:
+				case MessageType.GetFile:
 					ProcessFileRequest(args.Element as FileRequest);
 					break;
 			}
@@ -1815,7 +1816,7 @@ namespace Publisher
 				try
 				{
 					Authorization sdkAuthorization = new Authorization();
-					Base.avErr errorCode = Base.avErr.ErrNone;
+					Base.avErr errorCode = Base.avErr.AVE_NO_ERROR;
 
 					// If the first attempt fails, the UID path is set to the startup directory and
 					// authorization is tried once more.
@@ -1825,7 +1826,7 @@ namespace Publisher
 						{
                             result = Base.AvCommon.AvAuthorize(sdkAuthorization.GetByteArray());
                         }
-                        else if (errorCode != Base.avErr.ErrNone && errorCode != Base.avErr.ErrAlreadyConfigured)
+                        else if (errorCode != Base.avErr.AVE_NO_ERROR && errorCode != Base.avErr.ErrAlreadyConfigured)
                         {
                             result = false;
 						}

@@ -15,6 +15,7 @@ using PoINT.DORRODOR;
 using PoINT.DORRODOR.Net;
 using PoINT.DORRODOR.Tools;
 using System.Diagnostics;
+using OemInfo = PoINT.DORRODOR.Tools.OemInfo;
 
 namespace Publisher
 {
@@ -220,7 +221,7 @@ namespace Publisher
         /// </summary>
         private static void CreateUserRegistryKey()
         {
-            PoINT.Tools.Registry regis = new PoINT.Tools.Registry(PoINT.Tools.MainKey.HKCU);
+            PoINT.Tools.Registry regis = new PoINT.Tools.Registry(PoINT.Tools.MainKey.LocalUsers);
             regis.WriteProfileValue("SOFTWARE\\PoINT\\PoINT Publisher", "", "");
         }
 

@@ -13,7 +13,7 @@ namespace PoINT.Core
 		{
 			// At least one verification flag must be set; flags beyond the three read below still
 			// pass this check.
-			if( verificationTypes == VerificationTypes.None )
+			if( verificationTypes == VerificationTypes.NotSet )
 				throw new System.ArgumentException("Bad verification type.", "verificationTypes");
 			if( productionUnit== null )
 				throw new System.ArgumentNullException("productionUnit");

@@ -994,7 +994,7 @@ namespace Publisher.Controls
                 {
                     if (_tocPrintFile != null)
                     {
-                        _tocPrintFile.Dispose();
+                        ((IDisposable)_tocPrintFile).Dispose();
                         _tocPrintFile = null;
                     }
                 }

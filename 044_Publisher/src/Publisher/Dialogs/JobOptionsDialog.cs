@@ -620,7 +620,7 @@ namespace Publisher.Dialogs
             m_job.EnableFastMediaCheck = checkBoxFastMediaCheck.Enabled && checkBoxFastMediaCheck.Checked;
             m_job.EnableFullMediaCheck = checkBoxFullMediaCheck.Enabled && checkBoxFullMediaCheck.Checked;
             m_job.NumberOfCopies = (int)numericUpDownCopies.Value;
-            m_job.SpareType = checkBoxNumSpare.Checked ? SpareType.Spare : SpareType.NoSpare;
+            m_job.SpareType = checkBoxNumSpare.Checked ? SpareType.Limited : SpareType.Unlimited;
             // The spare count is written only when spares are on. Otherwise the job keeps its
             // earlier count and only SpareType changes.
             if (checkBoxNumSpare.Checked)
@@ -803,7 +803,7 @@ namespace Publisher.Dialogs
                 numericUpDownCopies.Minimum = job.NumberOfCompletedMedia + 1;
                 StaticTools.SetNumericUpDownValue(numericUpDownCopies, (decimal)job.NumberOfCopies); 
 
-                checkBoxNumSpare.Checked = (job.SpareType == SpareType.Spare);
+                checkBoxNumSpare.Checked = (job.SpareType == SpareType.Limited);
                 numericUpDownSpare.Enabled = checkBoxNumSpare.Checked;
                 StaticTools.SetNumericUpDownValue(numericUpDownSpare, (decimal)job.NumberOfSpareMedia);
 

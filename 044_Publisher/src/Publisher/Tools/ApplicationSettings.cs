@@ -259,7 +259,7 @@ namespace Publisher.Tools
                 }
                 else
                 {
-                    job.SpareType = SpareType.None;
+                    job.SpareType = SpareType.Unlimited;
                 }
 
                 job.Speed = ApplicationSettingsConstants.UNDEFINED_JOB_SPEED;

@@ -28,7 +28,7 @@ namespace Publisher.Tools
       bool isLocal = false;
       if (null != jobID)
       {
-        isLocal = string.Compare("_local_gui_client_", jobID.ServerName) == 0 && 100 == jobID.ServerNumber;
+        isLocal = string.Compare("_local_gui_client_", ((ServerInfo)jobID).ServerName) == 0 && 100 == ((ServerInfo)jobID).ServerNumber;
       }
       return isLocal;
     }

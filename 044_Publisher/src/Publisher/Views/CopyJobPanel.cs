@@ -14,7 +14,6 @@ namespace Publisher.Views
     using PoINT.DORRODOR.Net;
     using PoINT.DORRODOR.Tools;
 	using PoINT.Core;
-    using Tools;
     using PoINT.Tools.Logging;
     using PoINT.AVSDK.Base;
     using AvDevice = PoINT.AVSDK.Device;

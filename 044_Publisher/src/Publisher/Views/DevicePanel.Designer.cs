@@ -695,18 +695,18 @@ namespace Publisher.Views
                         result = Resources.IDS_UNKNOWN;
                     break;
                 case BinTypes.Import:
-                case BinTypes.EditedImport:
+                case BinTypes.ImportExport:
                         result = Resources.BinImport;
                         break;
                 case BinTypes.Export:
-                case BinTypes.Prioritized:
+                case BinTypes.ExportReject:
                         result = Resources.BinExport;
                         break;
                 case BinTypes.Sorter:
                     result = Resources.BinSorter;
                     break;
-                case BinTypes.Reprint:
-                case BinTypes.Trash:
+                case BinTypes.PreferedReject:
+                case BinTypes.Reject:
                         result = Resources.BinReject;
                         break;
 
@@ -811,12 +811,12 @@ namespace Publisher.Views
 
         private static bool IsInputBin(BinTypes binType)
         {
-            return ((binType & BinTypes.Import) != 0) || ((binType & BinTypes.EditedImport) != 0);
+            return ((binType & BinTypes.Import) != 0) || ((binType & BinTypes.ImportExport) != 0);
         }
 
         private static bool IsSequentialMode(OperatingMode operatingMode)
         {
-            return operatingMode == OperatingMode.SequentialWithBadDirect || operatingMode == OperatingMode.Sequential;
+            return operatingMode == OperatingMode.SequentiellNoReject || operatingMode == OperatingMode.SequentiellReject;
         }
 
         void pictureBox1_MouseLeave(object sender, EventArgs e)
@@ -936,17 +936,17 @@ namespace Publisher.Views
                     string imagePath = null;
                     switch (_device.OperatingMode)
                     {
-                        case OperatingMode.Individual:
-                        case OperatingMode.IndividualWithBadDirect:
+                        case OperatingMode.IndividualReject:
+                        case OperatingMode.IndividualNoReject:
                             imagePath = bin.IndImage;
                             break;
-                        case OperatingMode.SequentialWithBadDirect:
+                        case OperatingMode.SequentiellNoReject:
                             imagePath = bin.SeqNoRejImage;
                             break;
-                        case OperatingMode.Sequential:
+                        case OperatingMode.SequentiellReject:
                             imagePath = bin.SeqImage;
                             break;
-                        case OperatingMode.Undefined:
+                        case OperatingMode.NotSet:
                             // Do nothing
                             break;
                     }
@@ -1051,7 +1051,7 @@ namespace Publisher.Views
         private DeviceTableAutoloader GetAutoloaderDisplayInfosByType(AutoloaderType autoloaderType)
         {
             DeviceTableAutoloader autoloader = null;
-            if (autoloaderType != AutoloaderType.None)
+            if (autoloaderType != AutoloaderType.Unknown)
             {
                 DeviceTable deviceTable = LoadAutoloaderInfos();
                 if (deviceTable != null)
@@ -1158,19 +1158,19 @@ namespace Publisher.Views
                     type = AutoloaderTypes.LSK_Shuttle;
                     break;
                 case AutoloaderType.Primera_DP_II:
-                    type = AutoloaderTypes.Primera_DP_II;
+                    type = AutoloaderTypes.Torlafen_DP_II;
                     break;
                 case AutoloaderType.Primera_DP_PRO:
-                    type = AutoloaderTypes.Primera_DP_PRO;
+                    type = AutoloaderTypes.Torlafen_DP_PRO;
                     break;
                 case AutoloaderType.Primera_DP_XR:
-                    type = AutoloaderTypes.Primera_DP_XR;
+                    type = AutoloaderTypes.Torlafen_DP_XR;
                     break;
                 case AutoloaderType.Primera_DP_XRP:
-                    type = AutoloaderTypes.Primera_DP_XRP;
+                    type = AutoloaderTypes.Torlafen_DP_XRP;
                     break;
                 case AutoloaderType.Primera_DP_4100:
-                    type = AutoloaderTypes.Primera_DP_4100;
+                    type = AutoloaderTypes.Torlafen_DP_4100;
                     break;
                 case AutoloaderType.Rimage_2000i:
                     type = AutoloaderTypes.Rimage_2000i;
@@ -1190,7 +1190,7 @@ namespace Publisher.Views
                 case AutoloaderType.Pelbevan_Samurai8:
                     type = AutoloaderTypes.Pelbevan_Samurai8;
                     break;
-                case AutoloaderType.Pelbevan_Sprinter:
+                case AutoloaderType.Pelbevan_WP3100:
                     type = AutoloaderTypes.Pelbevan_Sprinter;
                     break;
                 case AutoloaderType.Pelbevan_WP55B:
@@ -1215,7 +1215,7 @@ namespace Publisher.Views
                     type = AutoloaderTypes.Trace_PW4;
                     break;
                 case AutoloaderType.Primera_DP_PRO_XI:
-                    type = AutoloaderTypes.Primera_DP_PRO_XI;
+                    type = AutoloaderTypes.Torlafen_DP_PRO_XI;
                     break;
                 case AutoloaderType.LSK_OmegaPro:
                     type = AutoloaderTypes.LSK_OmegaPro;

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Publisher.Wizards;
 using Publisher.Wizards.Base;
 
 namespace Publisher.Wizards.Pages

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Publisher.Wizards;
 using Publisher.Wizards.Base;
 
 namespace Publisher.Wizards.Pages
