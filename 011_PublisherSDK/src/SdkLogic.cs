@@ -19,7 +19,8 @@ namespace Publisher.SDK
     class SdkLogic : IDisposable
     {
         #region "Class SdkLogic - locals"
-        private const int REGISTRATION_SERVER_PORT = 8090;
+        // The registration service's port (a test serves it on a free one).
+        private static int _registrationServerPort = 8090;
 
         private CommandLineParser _parser;
         private LogWriter _logWriter;
@@ -117,7 +118,7 @@ namespace Publisher.SDK
             _communicationClient.NotificationReceived += new RemoteEventHandler(CommunicationClient_NotificationReceived);
             try
             {
-                _communicationClient.SelectRegistrationServer(_parser.ServerName, REGISTRATION_SERVER_PORT);
+                _communicationClient.SelectRegistrationServer(_parser.ServerName, _registrationServerPort);
             }
             catch (PublisherException ex)
             {
