@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -13,9 +14,15 @@ namespace PoINT.DORRODOR.Net.Tests
 {
   // Remoting on loopback: a free port, a server channel bound to one loopback address, and the
   // registration service (048) hosted here as its remoting configuration hosts it, on its own server list.
+  // The registry is the test process's own (Mono reads MONO_REGISTRY_PATH once, at the first access).
   internal static class Loopback
   {
     private static readonly Assembly RegSvc = Assembly.Load("RegSvc");
+
+    static Loopback()
+    {
+      Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Path.GetTempPath(), "dorrodor-registry-" + Process.GetCurrentProcess().Id));
+    }
 
     public static int FreePort()
     {

@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Runtime.Remoting;
+using System.Threading;
+using Microsoft.Win32;
+using Xunit;
+
+namespace PoINT.DORRODOR.Net.Tests
+{
+  // The Communication Server (022) runs here on a free loopback port, the registration service is
+  // reached through its channel and names it; the job goes through the client library only.
+  public class JobTests : IDisposable
+  {
+    private readonly string dir = Path.Combine(Path.GetTempPath(), "dorrodor-" + Guid.NewGuid().ToString("N"));
+    private readonly int port = Loopback.FreePort();
+    private readonly AutoResetEvent changed = new AutoResetEvent(false);
+    private IDisposable connectionServer;
+    private MarshalByRefObject registration;
+    private Job lastChange;
+
+    public void Dispose()
+    {
+      if (connectionServer != null)
+        connectionServer.Dispose();
+      if (registration != null)
+        RemotingServices.Disconnect(registration);
+      Directory.Delete(dir, true);
+      Directory.Delete(Environment.GetEnvironmentVariable("MONO_REGISTRY_PATH"), true);
+    }
+
+    [Fact]
+    public void AJobAddedThroughTheLibraryIsTakenToDone()
+    {
+      Directory.CreateDirectory(dir);
+      using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr"))
+        key.SetValue("Port", port);
+      connectionServer = (IDisposable)Activator.CreateInstance(Type.GetType("PoINT.CommSvc.ConnectionServer, PoINT.CommSvc", true), true);
+      registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"127.0.0.1\" PortNumber=\"" + port + "\" />");
+      // ConnectionServer publishes Server.rem from a background start.
+      Stopwatch started = Stopwatch.StartNew();
+      while (RemotingServices.GetServerTypeForUri("Server.rem") == null && started.Elapsed.TotalSeconds < 20)
+        Thread.Sleep(100);
+
+      using (ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate { }, false))
+      {
+        client.NotificationReceived += delegate(object sender, RemoteEventArgs args)
+        {
+          if (args.MessageType == MessageType.JobChanged)
+          {
+            lastChange = (Job)args.Element;
+            changed.Set();
+          }
+        };
+        client.SelectRegistrationServer("127.0.0.1", port);
+        IProductionUnit unit = Assert.Single(client.ProductionUnits);
+
+        Job job = new Job();
+        job.Type = JobType.Publisher;
+        job.NumberOfCopies = 2;
+        job.MediaType = new MediaType(MediaTypes.CD_R, 359847);
+        unit.AddJob(job);
+
+        while (changed.WaitOne(30000) && lastChange.Status != JobStatus.Finished)
+        {
+        }
+        Assert.True(lastChange.IsSame(job));
+        Assert.Equal(JobStatus.Finished, lastChange.Status);
+        Assert.Equal(2, lastChange.NumberOfCompletedMedia);
+      }
+    }
+  }
+}
