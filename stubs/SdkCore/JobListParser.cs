@@ -134,7 +134,7 @@ namespace dllsdk
                     return value.Length > 0 && SetPath(value, p->barTender.btd.file);
                 case "COMMANDLINE":
                     p->kind = (int)PrJobKind.PR_JOB_COMMANDLINE;
-                    return value.Length > 0 && SetString(value, p->free, 1632);
+                    return value.Length > 0 && SetString(value, p->free.text, 256);
                 case "STARTSERNUM":
                     // The core keeps the number before the first one.
                     if (!Int64.TryParse(value, out number) || number < 1)

@@ -50,52 +50,75 @@ namespace dllsdk
     }
 
     /// <summary>
+    /// The core's character arrays; SdkManager reads a string from the address of such a field.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    internal unsafe struct PrString64_t
+    {
+        public fixed sbyte text[64];
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    internal unsafe struct PrString256_t
+    {
+        public fixed sbyte text[256];
+    }
+
+    /// <summary>
+    /// The ODBC source of a label's data: query, user id and password at 8, 268 and 528.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential, Size = 788)]
+    internal struct PrOdbc_t
+    {
+    }
+
+    /// <summary>
     /// A print file: the file name at byte 0.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 400)]
+    [StructLayout(LayoutKind.Explicit, Size = 408)]
     internal unsafe struct PrRaw_t
     {
         [FieldOffset(0)] public fixed sbyte file[260];
         [FieldOffset(264)] public long offset;
         [FieldOffset(272)] public long length;
-        [FieldOffset(280)] public fixed sbyte computer[64];
-        [FieldOffset(344)] public fixed sbyte user[56];
+        [FieldOffset(280)] public PrString64_t computer;
+        [FieldOffset(344)] public PrString64_t user;
     }
 
     /// <summary>
     /// The merge data of a BarTender label, laid out as PrRaw_t.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 400)]
+    [StructLayout(LayoutKind.Explicit, Size = 408)]
     internal unsafe struct PrBtd_t
     {
         [FieldOffset(0)] public fixed sbyte file[260];
         [FieldOffset(264)] public long offset;
         [FieldOffset(272)] public long length;
-        [FieldOffset(280)] public fixed sbyte computer[64];
-        [FieldOffset(344)] public fixed sbyte user[56];
+        [FieldOffset(280)] public PrString64_t computer;
+        [FieldOffset(344)] public PrString64_t user;
     }
 
     /// <summary>
-    /// A BarTender label: the file name 4 bytes in; its data come from the ODBC block (query,
-    /// user id and password at 8, 268 and 528) when dataLink is set, else from the BTD file.
+    /// A BarTender label: the file name 4 bytes in; its data come from the ODBC block when dataLink
+    /// is set, else from the BTD file.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 1592)]
+    [StructLayout(LayoutKind.Explicit, Size = 1608)]
     internal unsafe struct PrBarTender_t
     {
         [FieldOffset(4)] public fixed sbyte file[260];
         [FieldOffset(264)] public long offset;
         [FieldOffset(272)] public long length;
-        [FieldOffset(280)] public fixed sbyte computer[64];
-        [FieldOffset(344)] public fixed sbyte user[56];
-        [FieldOffset(400)] public int dataLink;
-        [FieldOffset(404)] public fixed sbyte odbc[788];
-        [FieldOffset(1192)] public PrBtd_t btd;
+        [FieldOffset(280)] public PrString64_t computer;
+        [FieldOffset(344)] public PrString64_t user;
+        [FieldOffset(408)] public int dataLink;
+        [FieldOffset(412)] public PrOdbc_t odbc;
+        [FieldOffset(1200)] public PrBtd_t btd;
     }
 
     /// <summary>
     /// The print part of a job; kind selects which of raw, barTender and free is meant.
     /// </summary>
-    [StructLayout(LayoutKind.Explicit, Size = 3920)]
+    [StructLayout(LayoutKind.Explicit, Size = 2568)]
     internal unsafe struct PrJob_t
     {
         [FieldOffset(0)] public int kind;
@@ -106,10 +129,10 @@ namespace dllsdk
         [FieldOffset(20)] public int rotationAngle;
         [FieldOffset(24)] public int recordNumber;
         [FieldOffset(32)] public long serialNumber;
-        [FieldOffset(40)] public fixed sbyte name[256];
-        [FieldOffset(296)] public fixed sbyte free[1632];
-        [FieldOffset(1928)] public PrRaw_t raw;
-        [FieldOffset(2328)] public PrBarTender_t barTender;
+        [FieldOffset(40)] public PrString256_t name;
+        [FieldOffset(296)] public PrString256_t free;
+        [FieldOffset(552)] public PrRaw_t raw;
+        [FieldOffset(960)] public PrBarTender_t barTender;
     }
 
     /// <summary>

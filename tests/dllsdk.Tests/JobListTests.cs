@@ -20,7 +20,7 @@ namespace dllsdk.Tests
             {
                 reader.LoadFile(list, "localhost");
 
-                Assert.Equal(2, reader.JobList.Count);
+                Assert.Equal(3, reader.JobList.Count);
                 Job label = reader.JobList[0];
                 Assert.Equal(JobType.Sdk, label.Type);
                 Assert.Equal(Path.Combine(folder, "sample.iso"), label.ImageFile);
@@ -29,6 +29,7 @@ namespace dllsdk.Tests
                 Assert.Equal(PrintType.Advanced, label.PrintJob.Type);
                 Assert.Equal(Path.Combine(folder, "label.btw"), label.PrintJob.LabelData.File);
                 Assert.Equal(Path.Combine(folder, "label.dat"), label.PrintJob.LabelData.Data.File);
+                Assert.Equal("", label.PrintJob.LabelData.Computer);
                 Assert.False(label.PrintJob.LabelData.IsOdbc);
                 Assert.Equal(100, label.PrintJob.SerialNumber);
                 Assert.True(label.PrintJob.EnableRotation);
@@ -40,6 +41,11 @@ namespace dllsdk.Tests
                 Assert.Equal(Path.Combine(folder, "archive.prn"), raw.PrintJob.RawData.File);
                 Assert.Equal(1, raw.PrintJob.SerialNumber);
                 Assert.True(raw.PrintJob.EnablePrintBefore);
+
+                Job commandLine = reader.JobList[2];
+                Assert.Equal(3, commandLine.NumberOfCopies);
+                Assert.Equal(PrintType.CommandLine, commandLine.PrintJob.Type);
+                Assert.Equal("lpr -P discprinter notes.prn", commandLine.PrintJob.CommandLine);
                 Assert.False(reader.HasCompleted);
             }
         }
