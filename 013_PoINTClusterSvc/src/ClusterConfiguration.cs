@@ -16,7 +16,7 @@ public class ClusterConfiguration
 
     private Parameters parametersField;
 
-    private ServerInfo[] recentListField;
+    private ClusterServerInfo[] recentListField;
 
     [XmlArrayItem(IsNullable = false)]
     public Permission[] Permissions
@@ -32,7 +32,7 @@ public class ClusterConfiguration
     }
 
     [XmlArrayItem(IsNullable = false)]
-    public ServerInfo[] RecentList
+    public ClusterServerInfo[] RecentList
     {
         get { return this.recentListField; }
         set { this.recentListField = value; }
@@ -77,15 +77,15 @@ public class Permission
 [Serializable]
 [DebuggerStepThrough]
 [DesignerCategory("code")]
-[XmlType(Namespace = "schema.vendor.example/ClusterConfiguration.xsd")]
+[XmlType(TypeName = "ServerInfo", Namespace = "schema.vendor.example/ClusterConfiguration.xsd")]
 [GeneratedCode("xsd", "2.0.50727.42")]
-public class ServerInfo
+public class ClusterServerInfo
 {
     private string nameField;
 
     private int portNumberField;
 
-    public ServerInfo()
+    public ClusterServerInfo()
     {
         this.portNumberField = 8089;
     }

@@ -1,9 +1,7 @@
 using PoINT.Net;
 using System;
 using System.Diagnostics;
-using PoINT.Net.Log;
 using PoINT.ClusterSvc.Core;
-using Message = PoINT.Net.Enums.MessageType;
 
 using LogLevel = ClusterInterfaces.LogLevel;
 using LogType = ClusterInterfaces.LogType;
@@ -56,7 +54,7 @@ namespace PoINT.ClusterSvc
                 }
                 catch (Exception ex)
                 {
-                    ClusterInterfaces.Reporting.LogException(this, LogType.CONSOLE, LogLevel.WARN, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_WARN_FAILED_TO_REMOVE_CLUSTER_MEMBER, ex, _commSvcClientInfo.ServerName);
+                    ClusterInterfaces.Reporting.LogException(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorReleaseClusterMemberFailed, ex, _commSvcClientInfo.ServerName);
                 }
             }
         }
@@ -84,7 +82,7 @@ namespace PoINT.ClusterSvc
                     {
                         PublisherException pubException = e as PublisherException;
 
-                        if ((int)pubException.ErrorCode == (int)Message.MsgExcServerIsClusterMember)
+                        if ((int)pubException.ErrorCode == (int)PoINT.Net.Enums.ErrorCodes.ClusterServerAvailable)
                         {
                             if (string.Compare(clusterName, pubException.ComputerName, true) == 0)
                             {
@@ -95,7 +93,7 @@ namespace PoINT.ClusterSvc
                     
                     if (reportException)
                     {
-                        ClusterInterfaces.Reporting.LogException(this, LogType.CONSOLE, LogLevel.WARN, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_WARN_FAILED_TO_REGISTER_CLUSTER, e, _commSvcClientInfo.ServerName);
+                        ClusterInterfaces.Reporting.LogException(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorAssignClusterMemberFailed, e, _commSvcClientInfo.ServerName);
                     }
                 }
             }

@@ -26,17 +26,17 @@ namespace PoINT.ClusterSvc
 			if (timer.Elapsed)
 			{
 				Reporting.LogMessage(this,
-					LogType.ALL,LogLevel.MAX, 
+					LogType.Info,LogLevel.Trace, 
 					"ClusterFileRequest.ProgressHandler(): JobNumber={0}, {1} of {2} bytes transferred ",
 					transferInfo.JobID.JobNumber, bytesTransferred, totalBytes
 					);
 				try
 				{
-					transferInfo.Status = TransferStatus.Inprogress;
+					transferInfo.Status = TransferStatus.Continue;
 					// The unit returns false to request an abort.
 					abortTransfer = !srvJob.Unit.UpdateTransferProgress(transferInfo);
 					Reporting.LogMessage(this,
-						LogType.ALL,LogLevel.MAX, 
+						LogType.Info,LogLevel.Trace, 
 						"ClusterFileRequest.ProgressHandler(): JobNumber={0}, abortTransfer={1}",
 						transferInfo.JobID.JobNumber, 
 						abortTransfer ? "true" : "false");
@@ -50,7 +50,7 @@ namespace PoINT.ClusterSvc
 				catch
 				{
 					Reporting.LogMessage(this,
-						LogType.ERR,LogLevel.ERR, 
+						LogType.Error,LogLevel.Error, 
 						"ClusterFileRequest.ProgressHandler() exception: JobNumber={0}",
 						transferInfo.JobID.JobNumber
 						);
@@ -67,11 +67,11 @@ namespace PoINT.ClusterSvc
 				transferInfo.Error = error;
 				srvJob.Unit.UpdateTransferProgress(transferInfo);
 				// Other final statuses leave the job's transfer flag unchanged.
-				if (transferInfo.Status == TransferStatus.Completed)
+				if (transferInfo.Status == TransferStatus.Complete)
 				{
 					srvJob.TransferSucceeded = true;
 				}
-				else if (transferInfo.Status == TransferStatus.Failded)
+				else if (transferInfo.Status == TransferStatus.Failed)
 				{
 					srvJob.TransferSucceeded = false;
 				}
@@ -79,7 +79,7 @@ namespace PoINT.ClusterSvc
 			catch
 			{
 				Reporting.LogMessage(this,
-					LogType.ERR,LogLevel.ERR, 
+					LogType.Error,LogLevel.Error, 
 					"ClusterFileRequest.SignalCompletion() exception: JobNumber={0}",
 					transferInfo.JobID.JobNumber
 					);

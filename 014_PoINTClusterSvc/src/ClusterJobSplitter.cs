@@ -1,6 +1,6 @@
 using PoINT.Net;
 using PoINT.Net.Enums;
-using PoINT.Net.Job;
+using JobId = PoINT.Net.Job.JobId;
 using System.Collections.Generic;
 using System;
 using ClusterInterfaces;
@@ -60,11 +60,11 @@ namespace PoINT.ClusterSvc
 
             if (LogFileName != null)
             {
-                ClusterInterfaces.Reporting.LogMessage(this, LogFileName, LogType.FILE, LogLevel.INFORMATION,
-                    LogMessageID.INFO_JOB_INTO_QUEUE, job.NumCopies);
+                ClusterInterfaces.Reporting.LogMessage(this, LogFileName, LogType.Info, LogLevel.Normal,
+                    LogMessageID.AssigningJobToUnit, job.NumCopies);
             }
-            ClusterInterfaces.Reporting.LogMessage(this, LogType.FILE, LogLevel.INFORMATION,
-                LogMessageID.INFO_JOB_INTO_QUEUE, job.NumCopies);
+            ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Normal,
+                LogMessageID.AssigningJobToUnit, job.NumCopies);
 
             // The pass is repeated only when sorting throws; lists are cleared first so a repeated
             // pass never keeps units from the one before.
@@ -87,22 +87,22 @@ namespace PoINT.ClusterSvc
 
                         if (LogFileName != null)
                         {
-                            ClusterInterfaces.Reporting.LogMessage(this, LogFileName, LogType.FILE, LogLevel.INFORMATION,
-                                LogMessageID.INFO_JOBCHECK_RESULT,
+                            ClusterInterfaces.Reporting.LogMessage(this, LogFileName, LogType.Info, LogLevel.Normal,
+                                LogMessageID.EstimatedExecutionTime,
                                 unit.ServerInfo.ServerName,
                                 DateTime.Now + (checkResult.StartTime - DateTime.FromFileTimeUtc(0)), checkResult.EstimatedTimeInSeconds,
                                 checkResult.Forecast, unit.ProducedMedia);
                         }
 
-                        ClusterInterfaces.Reporting.LogMessage(this, LogType.FILE, LogLevel.INFORMATION,
-                                LogMessageID.INFO_JOBCHECK_RESULT,
+                        ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Normal,
+                                LogMessageID.EstimatedExecutionTime,
                                 unit.ServerInfo.ServerName,
                                 DateTime.Now + (checkResult.StartTime - DateTime.FromFileTimeUtc(0)), checkResult.EstimatedTimeInSeconds,
                                 checkResult.Forecast, unit.ProducedMedia);
 
                         switch (checkResult.Forecast)
                         {
-                            case JobForecast.OK:
+                            case JobForecast.NoError:
                                 {
                                     bSureThatFits = true;
                                     // An OK forecast still fails when a wait state is not Ok,
@@ -112,9 +112,9 @@ namespace PoINT.ClusterSvc
                                     {
                                         foreach (WaitState state in checkResult.WaitState)
                                         {
-                                            if (state.RequestCode != OIRequestCode.Ok)
+                                            if (state.RequestCode != OIRequestCode.NoInterventionRequired)
                                             {
-                                                if (state.RequestCode != OIRequestCode.OutputEmpty || state.BinNumber != 32 /*recycle*/)
+                                                if (state.RequestCode != OIRequestCode.RejectBinFull || state.BinNumber != 32 /*recycle*/)
                                                 {
                                                     bSureThatFits = false;
                                                     break;
@@ -124,12 +124,12 @@ namespace PoINT.ClusterSvc
                                     }
                                 }
                                 break;
-                            case JobForecast.JobContainsTooManyPagesForDriver:
+                            case JobForecast.OutOfMedia:
                             // These forecasts mean the job itself cannot be produced as given;
                             // such units are kept only when the caller asks for units with errors.
-                            case JobForecast.JobContainsTooManyPagesForJobConfiguration:
-                            case JobForecast.JobContainsTooManyPrintImages:
-                            case JobForecast.JobStreamValidationFailed:
+                            case JobForecast.OutOfPrinterInk:
+                            case JobForecast.OutputBinFull:
+                            case JobForecast.RejectBinFull:
                                 {
                                     if (includeUnitsWithError)
                                     {
@@ -171,7 +171,7 @@ namespace PoINT.ClusterSvc
             return lSuitableUnits.ToArray();
         }
 
-        void IClusterJobSplitter.SplitJob(ClusterJob clusterJob, IProductionUnit[] availableUnits, PoINT.ClusterSvc.Core.ClusterParameters param, out ServerJob[] partialJobs)
+        void IClusterJobSplitter.SplitJob(ClusterJob clusterJob, IProductionUnit[] availableUnits, ClusterParameters param, out ServerJob[] partialJobs)
         {
             int nMinProducingTimeInSeconds = param.MinimalExecutionTimeInMinutes * 60;
             // A single copy is never split, whatever the Splittable flag says.
@@ -320,8 +320,8 @@ namespace PoINT.ClusterSvc
 
                 switch (x.EstimatedResult.Forecast)
                 {
-                    case JobForecast.OK:
-                        if (y.EstimatedResult.Forecast == JobForecast.OK)
+                    case JobForecast.NoError:
+                        if (y.EstimatedResult.Forecast == JobForecast.NoError)
                         {
                             nRes = startTimeX.CompareTo(startTimeY);
                         }
@@ -332,7 +332,7 @@ namespace PoINT.ClusterSvc
                         }
                         break;
                     default:
-                        if (y.EstimatedResult.Forecast == JobForecast.OK)
+                        if (y.EstimatedResult.Forecast == JobForecast.NoError)
                         {
                             nRes = 1;
                         }

@@ -213,7 +213,7 @@ namespace PoINT.ClusterSvc
         {
             // Always an empty result with forecast Null and no wait states, whatever job is
             // passed.
-            return new JobCheckResult(JobForecast.Null, 0, DateTime.Now, new WaitState[] { });
+            return new JobCheckResult(JobForecast.NoError, 0, DateTime.Now, new WaitState[] { });
         }
 
         /// <summary>
@@ -231,8 +231,8 @@ namespace PoINT.ClusterSvc
         void IProductionUnit.RemoveJob(int jobNo)
         {
             this.LogMessage(
-                    LogType.FILE,
-                    LogLevel.DEBUG,
+                    LogType.Info,
+                    LogLevel.Debug,
                     "Remove Job received {0}",
                     (int)jobNo);
 
@@ -360,18 +360,18 @@ namespace PoINT.ClusterSvc
                 catch (FileNotFoundException)
                 {
                     // A missing log file is reported as a missing job, like an unknown job number.
-                    throw new PublisherException(ErrorCodes.JO_NOT_FOUND);
+                    throw new PublisherException(ErrorCodes.JobNotFound);
                 }
                 catch
                 {
                     // Any other failure, including one in the output stream, is turned into
                     // LOG_FILE_ERROR and the inner exception is dropped.
-                    throw new PublisherException(ErrorCodes.LOG_FILE_ERROR);
+                    throw new PublisherException(ErrorCodes.Internal);
                 }
             }
             else
             {
-                throw new PublisherException(ErrorCodes.JO_NOT_FOUND);
+                throw new PublisherException(ErrorCodes.JobNotFound);
             }
         }
 
@@ -398,13 +398,13 @@ namespace PoINT.ClusterSvc
             ServerNotificationEventArgs clusterArgs = null;
             switch (args.MessageId)
             {
-                case MessageType.New:
-                case MessageType.Progress:
-                case MessageType.End:
-                case MessageType.Priority:
+                case MessageType.JobAdded:
+                case MessageType.JobChanged:
+                case MessageType.JobRemoved:
+                case MessageType.JobListChanged:
                     // Progress messages are handed to the job manager even when the element is not
                     // a Job; the other three types are only handled when a Job is attached.
-                    if (args.Element is Job || args.MessageId == MessageType.Progress)
+                    if (args.Element is Job || args.MessageId == MessageType.JobChanged)
                     {
                         if (args.Element is Job)
                         {
@@ -421,14 +421,14 @@ namespace PoINT.ClusterSvc
                     }
                     notifyUser = true;
                     break;
-                case MessageType.Production:
-                case MessageType.Device:
-                case MessageType.Pause:
-                case MessageType.Continue:
+                case MessageType.StatusChanged:
+                case MessageType.ConfigChanged:
+                case MessageType.DeviceAdded:
+                case MessageType.DeviceRemoved:
                     ((IProductionUnitConnector)this).UpdateProductionUnitList();
                     notifyUser = true;
                     break;
-                case MessageType.OICreate:
+                case MessageType.OperatorRequest:
                     if (args.Element is OperatorInterventionRequest)
                     {
                         clusterArgs = jobManager.SetNotification(args);
@@ -455,7 +455,7 @@ namespace PoINT.ClusterSvc
                         }
                         else
                         {
-                            this.LogMessage(LogType.SYS_ERR, LogLevel.DEBUG, "Notification Write Log received with invalid job ID {0} {1} ",
+                            this.LogMessage(LogType.Error, LogLevel.Debug, "Notification Write Log received with invalid job ID {0} {1} ",
                                 orgId.ServerName, orgId.JobNumber);
                         }
                         // Log messages from units are never passed on as they are; only the
@@ -467,7 +467,7 @@ namespace PoINT.ClusterSvc
 						// bad message format or unhandled exceptions in LogMessage()
                     }
                     break;
-                case MessageType.GetFiles:
+                case MessageType.GetFile:
                     IFileRequest request = (IFileRequest)args.Element;
                     // The file request is handled here and not passed on; a wrong element type
                     // throws out of this method.
@@ -682,7 +682,7 @@ namespace PoINT.ClusterSvc
         {
             if (NotificationReceived != null)
             {
-                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.New, job);
+                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.JobAdded, job);
                 NotificationReceived(this, args);
             }
         }
@@ -691,7 +691,7 @@ namespace PoINT.ClusterSvc
         {
             if (NotificationReceived != null)
             {
-                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.Progress, job);
+                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.JobChanged, job);
                 NotificationReceived(this, args);
             }
         }
@@ -700,7 +700,7 @@ namespace PoINT.ClusterSvc
         {
             if (NotificationReceived != null)
             {
-                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.GetFiles, fileRequeset);
+                ServerNotificationEventArgs args = new ServerNotificationEventArgs(clusterId, MessageType.GetFile, fileRequeset);
                 NotificationReceived(this, args);
             }
         }
@@ -708,7 +708,7 @@ namespace PoINT.ClusterSvc
         internal void ForwardOIRequest(ClusterJob clusterJob, string message, OIRequestCode oiCode, UInt32 attribute,
             string originalServerName)
         {
-            ServerNotificationEventArgs nArgs = new ServerNotificationEventArgs(clusterId, MessageType.OICreate,
+            ServerNotificationEventArgs nArgs = new ServerNotificationEventArgs(clusterId, MessageType.OperatorRequest,
                 new OperatorInterventionRequest(message, clusterJob.Job.Id, oiCode, attribute, originalServerName));
             // Unlike the Forward methods above, this raises the event without a null check, so it
             // throws when no handler is attached.
@@ -718,7 +718,7 @@ namespace PoINT.ClusterSvc
         internal void ForwardOIRequest(ClusterJob clusterJob, string message, OIRequestCode oiCode, UInt32 attribute)
         {
             // The request names the server of the cluster job itself as the original server.
-            ServerNotificationEventArgs nArgs = new ServerNotificationEventArgs(clusterId, MessageType.OICreate,
+            ServerNotificationEventArgs nArgs = new ServerNotificationEventArgs(clusterId, MessageType.OperatorRequest,
                 new OperatorInterventionRequest(message, clusterJob.Job.Id, oiCode, attribute, clusterJob.Job.Id.ServerName));
             NotificationReceived(this, nArgs);
         }

@@ -162,11 +162,11 @@ namespace PoINT.ClusterSvc
                 if (suitableUnits.Length <= 0)
                 {
                     ((IClusterJobManager)this).RemoveJob(jobNo);
-                    Reporting.LogMessage(this, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG66);
-                    throw new PublisherException(ErrorCodes.EC_CLUSTER_NO_SUIT_UNIT);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Error, LogMessageID.ErrorAssignLBJobFailed);
+                    throw new PublisherException(ErrorCodes.NoSuitableServer);
                 }
 
-                Reporting.LogMessage(this, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG10);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Error, LogMessageID.AssignLBJobSucceeded);
 
                 jobList.Add(newJob);
                 ((IClusterJobManager)this).SerializeJobList();
@@ -174,7 +174,7 @@ namespace PoINT.ClusterSvc
 
                 if (startImmediatly)
                 {
-                    newJob.SetJobStatus(JobAction.JOB_START);
+                    newJob.SetJobStatus(JobAction.Start);
                 }
             }
 
@@ -206,7 +206,7 @@ namespace PoINT.ClusterSvc
 
                 jobSplitter.SplitJob(newJob, suitableUnits, clusterUnit.Parameters, out jobParts);
 
-                Reporting.LogMessage(this, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG11);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Error, LogMessageID.AssignLBJobSucceeded);
                 newJob.AddJobParts(jobParts, false);
                 jobList.Add(newJob);
 
@@ -214,7 +214,7 @@ namespace PoINT.ClusterSvc
 
                 if (startImmediatly)
                 {
-                    newJob.SetJobStatus(JobAction.JOB_START);
+                    newJob.SetJobStatus(JobAction.Start);
                 }
             }
             // signal job to worker thread
@@ -235,7 +235,7 @@ namespace PoINT.ClusterSvc
                 clusterJob = GetClusterJobByNo(job.Id.JobNumber);
                 if (clusterJob == null)
                 {
-                    throw new PublisherException(ErrorCodes.EC_CLUSTER_INVALID_JOBNO);
+                    throw new PublisherException(ErrorCodes.JobNotFound);
                 }
                 
                 clusterJob.ModifyJob(job);
@@ -258,8 +258,8 @@ namespace PoINT.ClusterSvc
 
                     ServerNotificationEventArgs args =  
                         new ServerNotificationEventArgs(
-                            clusterUnit.ServerInfo,
-                            MessageType.MSG_JOB,
+                            ((IProductionUnit)clusterUnit).ServerInfo,
+                            MessageType.JobRemoved,
                             jobNo);
 
                     ((IProductionUnitConnector)clusterUnit).SetNotification(args);
@@ -279,7 +279,7 @@ namespace PoINT.ClusterSvc
 
                     if (clusterJob == null)
                     {
-                        throw new PublisherException(ErrorCodes.EC_CLUSTER_INVALID_JOBNO);
+                        throw new PublisherException(ErrorCodes.JobNotFound);
                     }
 
                     clusterJob.SetJobStatus(action);
@@ -300,7 +300,7 @@ namespace PoINT.ClusterSvc
 
                 if (clusterJob == null)
                 {
-                    throw new PublisherException(ErrorCodes.EC_CLUSTER_INVALID_JOBNO);
+                    throw new PublisherException(ErrorCodes.JobNotFound);
                 }
                 found = true;
             }
@@ -317,7 +317,7 @@ namespace PoINT.ClusterSvc
 
                 if (clusterJob == null)
                 {
-                    throw new PublisherException(ErrorCodes.EC_CLUSTER_INVALID_JOBNO);
+                    throw new PublisherException(ErrorCodes.JobNotFound);
                 }
             }
         }
@@ -356,9 +356,9 @@ namespace PoINT.ClusterSvc
 
                 switch (replyCode)
                 {
-                    case OIReplyCode.RETRY: 
-                    case OIReplyCode.DATA_OK:
-                    case OIReplyCode.OVERWRITE_ALL:
+                    case OIReplyCode.Retry: 
+                    case OIReplyCode.Ok:
+                    case OIReplyCode.PrintRetry:
 
                         units = new List<IProductionUnit>();
                         jobNumbers = GetClusterJobsByProjectListPath(projectListPath, client);
@@ -420,10 +420,10 @@ namespace PoINT.ClusterSvc
                         }
                     break;
 
-                    case OIReplyCode.START_JOB:
-                    case OIReplyCode.PROOF_PRINT:
+                    case OIReplyCode.Stop:
+                    case OIReplyCode.Go:
                     	JobAction jobAction = 
-                            (replyCode == OIReplyCode.PROOF_PRINT) ? JobAction.JOB_START : JobAction.JOB_STOP;
+                            (replyCode == OIReplyCode.Go) ? JobAction.Start : JobAction.Stop;
                         jobNumbers = new int[1];
                         targetComputer = String.Empty;
                         if (0 != jobNo)
@@ -437,7 +437,7 @@ namespace PoINT.ClusterSvc
                         ((IClusterJobManager) this).SetJobStatus(jobNumbers, jobAction);
                                         break;
 
-                    case OIReplyCode.WAIT: // do nothing - server will be reinvoked after the wait interval
+                    case OIReplyCode.Undefined: // do nothing - server will be reinvoked after the wait interval
                      break;
                 }
             }           
@@ -490,7 +490,7 @@ namespace PoINT.ClusterSvc
                 }
                 catch
                 {
-                    Reporting.LogMessage(this, LogType.ERR, LogLevel.NONE, LogMessageID.MSG68, fileName);
+                    Reporting.LogMessage(this, LogType.Error, LogLevel.Error, LogMessageID.ErrorWriteListToConfigFileFailed, fileName);
                     ok = false;
                 }
             }
@@ -527,7 +527,7 @@ namespace PoINT.ClusterSvc
                 }
                 catch
                 {
-                    Reporting.LogMessage(this, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG69, fileName);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Error, LogMessageID.ErrorLoadListFromConfigFileFailed, fileName);
                     ok = false;
                 }
 
@@ -577,11 +577,10 @@ namespace PoINT.ClusterSvc
         {
             ServerNotificationEventArgs notification = null;
 
-            if (args.MessageId == MessageType.MSG_OI)
+            if (args.MessageId == MessageType.OperatorRequest)
             {
                 OperatorInterventionRequest oiRequest = (OperatorInterventionRequest)(args.Element);
-                if (oiRequest.RequestCode != OIRequestCode.INVALIDCODE &&
-                    oiRequest.RequestCode != OIRequestCode.START_PROOF)
+                if (oiRequest.RequestCode != OIRequestCode.NoInterventionRequired)
                 {
                     DateTime now = DateTime.Now;
                     TimeSpan since = now.Subtract(lastTimeRebalanced);
@@ -597,9 +596,9 @@ namespace PoINT.ClusterSvc
             {
                 switch (args.MessageId)
                 {
-                    case MessageType.MSG_READY:
-                    case MessageType.MSG_PROGRESS:
-                    case MessageType.MSG_READY_OK:
+                    case MessageType.JobAdded:
+                    case MessageType.JobChanged:
+                    case MessageType.JobRemoved:
                     {
                         Job job = (Job)args.Element;
                         ClusterJob clusterJob = GetClusterJobBySrvJobId(job.Id);
@@ -607,14 +606,14 @@ namespace PoINT.ClusterSvc
                         {
                             clusterJob.UpdateServerJobStatus(job);
                             notification = new ServerNotificationEventArgs(
-                                clusterUnit.ServerInfo,
+                                ((IProductionUnit)clusterUnit).ServerInfo,
                                 args.MessageId,
                                 clusterJob.Job
                                 );
                         }
                     } break;
 
-                    case MessageType.MSG_OI:
+                    case MessageType.OperatorRequest:
                     {
                         // OI messages are sent from DeviceIf
                         // We have to filter out the DONE messages
@@ -636,7 +635,7 @@ namespace PoINT.ClusterSvc
                                     {
                                         bNoMatchingJobPart = false;
                                         if (job.Status == ServerJobStatus.Reassigned 
-                                            || (oiRequest.RequestCode == OIRequestCode.READY_STOP
+                                            || (oiRequest.RequestCode == OIRequestCode.ProcessingStopped
                                                 && job.Status == ServerJobStatus.Stopped
                                                 && job.StoppedByCluster)
                                             )
@@ -646,7 +645,7 @@ namespace PoINT.ClusterSvc
                                     }
                                 }
                                 if (bNoMatchingJobPart 
-                                    || (oiRequest.RequestCode != OIRequestCode.INVALIDCODE)
+                                    || (oiRequest.RequestCode != OIRequestCode.NoInterventionRequired)
                                    )
                                 {
                                     // If no job part has the same server id as the sender of the
@@ -661,7 +660,7 @@ namespace PoINT.ClusterSvc
                                     clusterJob.LastOIRequestId = oiRequest.JobId;
                                     clusterJob.ForwardNextOIRequest = false;
                                     notification = new ServerNotificationEventArgs(
-                                        clusterUnit.ServerInfo,
+                                        ((IProductionUnit)clusterUnit).ServerInfo,
                                         args.MessageId,
                                         new OperatorInterventionRequest(
                                             oiRequest.Message,
@@ -698,8 +697,8 @@ namespace PoINT.ClusterSvc
                 {
                     Reporting.LogMessage(
                         (object)this,
-                        ClusterInterfaces.LogType.DET,
-                        ClusterInterfaces.LogLevel.DEBUG,
+                        ClusterInterfaces.LogType.Info,
+                        ClusterInterfaces.LogLevel.Debug,
                         "Get File request received with invalid job ID {0} {1} ",
                         fileRequest.JobID.ServerName,
                         fileRequest.JobID.JobNumber);
@@ -712,7 +711,7 @@ namespace PoINT.ClusterSvc
             int jobNo = GetNextJobNo();
             string fileName;
 
-            Job.JobId jobId = new Job.JobId(clusterUnit.ServerInfo, jobNo);
+            Job.JobId jobId = new Job.JobId(((IProductionUnit)clusterUnit).ServerInfo, jobNo);
 
             try
             {
@@ -777,7 +776,7 @@ namespace PoINT.ClusterSvc
                     // The job uses a serial number if the serial flag is set or
                     // low enf figure is activated
                     // Low enf figure is detected if the low enf start number != 0xFFFFFFFF
-                    if (job.PrintJob.Type == PrintType.PRINT_FILE)
+                    if (job.PrintJob.Type != PrintType.Off)
                     {
                         string infoFilePath;
                         string serialFilePath;
@@ -802,7 +801,7 @@ namespace PoINT.ClusterSvc
             }
              catch (Exception e)
              {
-                 Reporting.LogException(this, LogType.ERR, LogLevel.NONE, LogMessageID.MSG70, e, jobNo);
+                 Reporting.LogException(this, LogType.Error, LogLevel.Error, LogMessageID.ErrorCreateLBJobFailed, e, jobNo);
                  newJob = null;
                  jobNo = 0;
                  throw;
@@ -822,26 +821,26 @@ namespace PoINT.ClusterSvc
 
         private void WriteLogHeader(ClusterJob job)
         {
-            Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, "########################################");
-            Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, "# Control Server Job No. {0}", job.Job.Id.JobNumber);
-            Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, " ");
+            Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, "########################################");
+            Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, "# Control Server Job No. {0}", job.Job.Id.JobNumber);
+            Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, " ");
         }
 
         private void WriteInitialLogMessage(ClusterJob job)
         {
-            Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG12);
-            Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG52, job.Splittable ? "enabled" : "disabled", job.FailoverEnabled ? "enabled" : "disabled");
+            Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, LogMessageID.TransmittingJobSucceeded);
+            Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, LogMessageID.JobParameters, job.Splittable ? "enabled" : "disabled", job.FailoverEnabled ? "enabled" : "disabled");
             if (job.Splitted)
             {
-                Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG13, job.JobParts.Length);
+                Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, LogMessageID.JobSplitted, job.JobParts.Length);
                 foreach (ServerJob sj in job.JobParts)
                 {
-                    Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG14, sj.Job.NumCopies, sj.Job.Id.ServerName);
+                    Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, LogMessageID.AssignedPartJob, sj.Job.NumCopies, sj.Job.Id.ServerName);
                 }
             }
             else
             {
-                Reporting.LogMessage(this, job.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG15, job.JobParts[0].Job.Id.ServerName);
+                Reporting.LogMessage(this, job.LogFile, LogType.Info, LogLevel.Error, LogMessageID.AssignedJob, job.JobParts[0].Job.Id.ServerName);
             }
         }
 
@@ -908,7 +907,7 @@ namespace PoINT.ClusterSvc
                         lastTimeRebalanced = DateTime.Now;
                         foreach (ClusterJob clusterJob in jobList)
                         {
-                            if (clusterJob.Job.State != JobState.DONE)
+                            if (clusterJob.Job.State != JobState.Finished)
                             {
                                 clusterJob.UpdateJobStatus();
 
@@ -929,11 +928,11 @@ namespace PoINT.ClusterSvc
                                             }
                                             else
                                             {
-                                                clusterJob.SetJobStatus(JobAction.JOB_STOP);
+                                                clusterJob.SetJobStatus(JobAction.Stop);
                                                 clusterUnit.ForwardOIRequest(clusterJob, 
                                                     "No suitable production units available", 
-                                                    OIRequestCode.READY_STOP, 33);
-                                                Reporting.LogMessage(this, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG66);
+                                                    OIRequestCode.ProcessingStopped, 33);
+                                                Reporting.LogMessage(this, LogType.Info, LogLevel.Error, LogMessageID.ErrorAssignLBJobFailed);
                                             }
                                             ((IClusterJobManager)this).SerializeJobList();
                                         }
@@ -946,7 +945,7 @@ namespace PoINT.ClusterSvc
                                         }
 
                                         if (!ProcessFailover(clusterJob) &&
-                                            clusterJob.Job.State != JobState.ERROR)
+                                            clusterJob.Job.State != JobState.Failed)
                                         {
                                             CreateAndSendOIRequest(clusterJob);
                                         }
@@ -1004,13 +1003,13 @@ namespace PoINT.ClusterSvc
                         try
                         {
                             int[] jobNos = { job.Job.Id.JobNumber };
-                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG16, job.Job.Id.ServerName);
-                            job.Unit.SetJobStatus(jobNos, JobAction.JOB_START);
-                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG17, job.Job.Id.ServerName);
+                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.Info, LogLevel.Error, LogMessageID.RestartingJob, job.Job.Id.ServerName);
+                            job.Unit.SetJobStatus(jobNos, JobAction.Start);
+                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.Info, LogLevel.Error, LogMessageID.RestartJobSucceeded, job.Job.Id.ServerName);
                         }
                         catch
                         {
-                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG71, job.Job.Id.ServerName);
+                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.Info, LogLevel.Error, LogMessageID.RestartJobFailed, job.Job.Id.ServerName);
                         }
                     }
 
@@ -1030,14 +1029,14 @@ namespace PoINT.ClusterSvc
                     }
                     if (needFailover)
                     {
-                        Reporting.LogMessage(this, clusterJob.LogFile, LogType.FILE, LogLevel.MINIMUM, LogMessageID.MSG18, job.Job.Id.ServerName);
+                        Reporting.LogMessage(this, clusterJob.LogFile, LogType.Info, LogLevel.Error, LogMessageID.InitializingFailover, job.Job.Id.ServerName);
                     }
                     if (needFailover || job.Restart)
                     {
                         ServerJob jobPart = new ServerJob(job.Job);
                         IProductionUnit unit = null;
 
-                        jobPart.Job.State = JobState.QUEUED;
+                        jobPart.Job.State = JobState.Virginal;
 
                         if (needFailover)
                         {
@@ -1075,7 +1074,7 @@ namespace PoINT.ClusterSvc
                         else
                         {
                             allJobsDone = false;
-                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.DET, LogLevel.MINIMUM, LogMessageID.MSG72, job.Job.Id.ServerName);
+                            Reporting.LogMessage(this, clusterJob.LogFile, LogType.Info, LogLevel.Error, LogMessageID.ErrorFailoverFailed, job.Job.Id.ServerName);
                         }
                     }
                 }
@@ -1085,7 +1084,7 @@ namespace PoINT.ClusterSvc
 
         private void CreateAndSendOIRequest(ClusterJob clusterJob)
         {
-            OIRequestCode requestCode = OIRequestCode.READY_STOP;
+            OIRequestCode requestCode = OIRequestCode.ProcessingStopped;
 
             Job.JobId id = clusterJob.Job.Id;
             uint binNumber = 32;

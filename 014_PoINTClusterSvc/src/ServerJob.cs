@@ -167,32 +167,30 @@ namespace PoINT.ClusterSvc
 
 			// Fails over only after at least two counted connection errors and only if the caller
 			// allows connection errors as a reason.
-			if ((connectionErrCounter >= 2) && ((reasons & FailoverReasons.ConnectionError) == FailoverReasons.ConnectionError))
+			if ((connectionErrCounter >= 2) && ((reasons & FailoverReasons.ConnectionLost) == FailoverReasons.ConnectionLost))
 			{
 				retVal = true;
 			}
 
 			// A job still in transfer without a successful transfer is always restarted, whatever
 			// reasons are passed.
-			if ((Job.State == JobState.Transfer) && (!TransferSucceeded))
+			if ((Job.State == JobState.FormatInPreparation) && (!TransferSucceeded))
 			{
 				restartJob = true;
 				retVal = true;
 			}
 
-			if (!retVal && (check != null) && (check.Forecast != JobForecast.Ok))
+			if (!retVal && (check != null) && (check.Forecast != JobForecast.NoError))
 			{
 				switch(check.Forecast)
 				{
 					
 					// These forecasts do not cause failover; any other forecast that is not Ok
 					// does.
-					case JobForecast.DoesNotFitWithThisPageLength:
-					case JobForecast.DoesNotFitWithThisInputTraySetting: 
-					case JobForecast.PageNotFittingToSpecifiedPaper:
-					case JobForecast.ShouldFitWithOutPageLength:
-					case JobForecast.ShouldFitWithOnlyCutContinous:
-					case JobForecast.NoCutterOrMarkingDefined :
+					case JobForecast.NoAppropriateMedia:
+					case JobForecast.NoAppropriateBin: 
+					case JobForecast.NoAppropriateRecorder:
+					case JobForecast.NoAppropriatePrinter :
 						break;
 
 					default:
@@ -212,39 +210,39 @@ namespace PoINT.ClusterSvc
 
 				foreach (WaitState state in check.WaitState)
 				{
-					if (state.RequestCode != OIRequestCode.SelectPaper)
+					if (state.RequestCode != OIRequestCode.InputBinEmpty)
 					{
 						onlyWaitState = false;
 					}
 					
-					if ((reasons & FailoverReasons.PaperUnavailable) == FailoverReasons.PaperUnavailable)
+					if ((reasons & FailoverReasons.BinEmptyOrFull) == FailoverReasons.BinEmptyOrFull)
 					{
-						if ((state.RequestCode == OIRequestCode.SelectPaper) || 
-							(state.RequestCode == OIRequestCode.SetC6Output) ||
-							(state.RequestCode == OIRequestCode.LoadStockCutter2) ||
-							(state.RequestCode == OIRequestCode.LoadStockCutter1))
+						if ((state.RequestCode == OIRequestCode.InputBinEmpty) || 
+							(state.RequestCode == OIRequestCode.OutputBinFull) ||
+							(state.RequestCode == OIRequestCode.SorterBinFull) ||
+							(state.RequestCode == OIRequestCode.RejectBinFull))
 						{
 							retVal = true;
 							break;
 						}
 					}
 					
-					if (((reasons & FailoverReasons.DevicesOffline) == FailoverReasons.DevicesOffline) &&
-						((state.RequestCode == OIRequestCode.NeedDevice)))
+					if (((reasons & FailoverReasons.DeviceStopped) == FailoverReasons.DeviceStopped) &&
+						((state.RequestCode == OIRequestCode.IrrecoverableError)))
 					{
 						retVal = true;
 						break;
 					}
 
-					if ((reasons & FailoverReasons.StockjamInDevice) == FailoverReasons.StockjamInDevice)
+					if ((reasons & FailoverReasons.OutOfInk) == FailoverReasons.OutOfInk)
 					{
-						if ((state.RequestCode == OIRequestCode.CutterStockJam) ||
-							(state.RequestCode == OIRequestCode.FinishingStockJam) ||
-							(state.RequestCode == OIRequestCode.SheetEjectorStockJam) ||
-							(state.RequestCode == OIRequestCode.StockJamGeneral))
+						if ((state.RequestCode == OIRequestCode.PrinterError) ||
+							(state.RequestCode == OIRequestCode.RecoverableError) ||
+							(state.RequestCode == OIRequestCode.DoorIsOpen) ||
+							(state.RequestCode == OIRequestCode.PrinterOutOfInk))
 						{
 							// 3.3.3 in cutted output a stockjam is not a FO reason!
-							if (!((state.RequestCode == OIRequestCode.StockJamGeneral) && (state.BinNumber == 32)))
+							if (!((state.RequestCode == OIRequestCode.PrinterOutOfInk) && (state.BinNumber == 32)))
 							{
 								retVal = true;
 								break;
@@ -339,7 +337,7 @@ namespace PoINT.ClusterSvc
 							// A cluster-initiated stop is forgotten once the unit reports the job
 							// in any state other than pending or stopped.
 							if ((status == ServerJobStatus.Stopped) && (stoppedByCluster) && 
-								(job.State != JobState.Pending) && (job.State != JobState.Stopped))
+								(job.State != JobState.Standby) && (job.State != JobState.Stopped))
 							{
 								stoppedByCluster = false;
 							}
@@ -359,13 +357,13 @@ namespace PoINT.ClusterSvc
 					catch
 					{
 						connectionError = true;
-						Reporting.LogMessage(this, LogType.ERR, LogLevel.MIN, LogMessageID.C_ClusterFO_ServerNotResponding, serverJob.Id.ServerName);
+						Reporting.LogMessage(this, LogType.Error, LogLevel.Error, LogMessageID.ErrorProductionUnitConnectionLost, serverJob.Id.ServerName);
 					}
 				}
 				else
 				{
 					connectionError = true;
-					Reporting.LogMessage(this, LogType.ERR, LogLevel.MIN, LogMessageID.C_ClusterFO_ServerUnknown, serverJob.Id.ServerName);
+					Reporting.LogMessage(this, LogType.Error, LogLevel.Error, LogMessageID.ErrorConnectToProductionUnitFailed, serverJob.Id.ServerName);
 				}
 			}
 		}

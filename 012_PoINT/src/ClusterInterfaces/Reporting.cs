@@ -38,62 +38,62 @@ namespace ClusterInterfaces
         /// Marks entries built from free text rather than a message code; it is the value the
         /// string-message constructors assign.
         /// </summary>
-        NotSet,
+        Empty,
 
         #region Normal Messages
 
-        MsgStartFileTransferToLoadBalancingServer,
-        MsgFileTransferSucceeded,
-        MsgRebalancingSucceeded,
-        MsgNumberOfCopiesChanged,
-        MsgNumberOfProducedMedia,
-        MsgJobFinished,
-        MsgAssignedJob,
-        MsgFailoverSucceeded,
-        MsgFailoverSucceededEx,
-        MsgAssignLoadBalancingJobSucceeded,
-        MsgAssignJobToUnit,
-        MsgJobTransmittedToProductioUnits,
-        MsgJobSplitted,
-        MsgJobPartAssignedTo,
-        MsgJobAssignedTo,
-        MsgRestartingStoppedJob,
-        MsgRestartSucceeded,
-        MsgInitFailover,
-        MsgEstimatedExecutionTime,
-        MsgJobProgress,
-        MsgCreateConnection,
-        MsgRestoreLicense,
-        MsgRemoveConnection,
-        MsgNetworkInterfaceCreated,
-        MsgConnectedToCommSvc,
-        MsgConnectionToCommSvcClosed,
-        MsgReceivedNotificationFromProductionUnit,
-        MsgReceivedNotificationFromLoadBalancingUnit,
-        MsgAddJobToLoadBalancingUnit,
-        MsgAddJobToProductionUnit,
-        MsgModifyJobToLoadBalancingUnit,
-        MsgModifyJobToProductionUnit,
-        MsgDeleteJobToLoadBalancingUnit,
-        MsgDeleteJobToProductionUnit,
-        MsgSetStatusToLoadBalancingUnit,
-        MsgSetStatusToProductionUnit,
-        MsgLockJobToLoadBalancingUnit,
-        MsgLockJobToProductionUnit,
-        MsgUnlockJobToLoadBalancingUnit,
-        MsgUnlockJobToProductionUnit,
-        MsgSendOIReplyToLoadBalancingUnit,
-        MsgSendOIReplyToProductionUnit,
-        MsgUpdateLease,
-        MsgGetConnection,
-        MsgRemoveConnectionFromCommSvc,
-        MsgInitialNumberOfLicenses,
-        MsgReclaimLicense,
-        MsgClaimLicense,
-        MsgReleaseLicense,
-        MsgUpdateLicense,
-        MsgSetNumberOfLicenses,
-        MsgJobParameters,
+        StartFileTransferToLBServer,
+        FileTransferSucceeded,
+        RebalancingSucceeded,
+        NumberOfCopiesChanged,
+        NumberOfProducedMedia,
+        JobFinished,
+        AssignJobSucceeded,
+        FailoverSucceeded,
+        FailoverSucceededEx,
+        AssignLBJobSucceeded,
+        AssigningJobToUnit,
+        TransmittingJobSucceeded,
+        JobSplitted,
+        AssignedPartJob,
+        AssignedJob,
+        RestartingJob,
+        RestartJobSucceeded,
+        InitializingFailover,
+        EstimatedExecutionTime,
+        JobProgress,
+        CreatingConnection,
+        RestoringConnection,
+        RemovingConnection,
+        NetworkInterfaceCreated,
+        ConnectedToCommSvc,
+        ConnectionToCommSvcClosed,
+        NotificationFromProductionUnitReceived,
+        NotificationFromLBUnitReceived,
+        AddJobToLBUnit,
+        AddJobToProductionUnit,
+        ModifyJobToLBUnit,
+        ModifyJobToProductionUnit,
+        DeleteJobToLBUnit,
+        DeleteJobToProductionUnit,
+        SetStatusToLBUnit,
+        SetStatusToProductionUnit,
+        LockJobToLBUnit,
+        LockJobToProductionUnit,
+        UnlockJobToLBUnit,
+        UnlockJobToProductionUnit,
+        SendOIReplyToLBUnit,
+        SendOIReplyToProductionUnit,
+        UpdatingLease,
+        GettingConnectionFromCommSvc,
+        RemovingConnectionFromCommSvc,
+        SettingInitialNumberOfLicenses,
+        ReclaimingLicense,
+        ClaimingLicense,
+        ReleasingLicense,
+        UpdatingLicense,
+        SettingNumberOfLicenses,
+        JobParameters,
 
         #endregion
 
@@ -110,14 +110,14 @@ namespace ClusterInterfaces
         ErrorAssignJobFailedEx,
         ErrorFailoverFailed,
         ErrorFailoverFailedEx,
-        ErrorDeleteTemporaryImageFile,
+        ErrorDeleteTemporaryImageFailed,
         ErrorTransferLocalFileFailed,
-        ErrorAssignLoadBalancingJobFailed,
+        ErrorAssignLBJobFailed,
         ErrorStartJobFailed,
         ErrorWriteListToConfigFileFailed,
         ErrorLoadListFromConfigFileFailed,
-        ErrorCreateLoadBalancingJob,
-        ErrorRestartFailed,
+        ErrorCreateLBJobFailed,
+        RestartJobFailed,
         ErrorAbortFailover,
         ErrorLoadConfigFile,
         ErrorSafeConfigFile,
@@ -128,17 +128,17 @@ namespace ClusterInterfaces
         ErrorGetLicense,
         ErrorAddJobNoPermission,
         ErrorModifyJobNoPermission,
-        ErrorRemoveJobNoPermission,
+        ErrorDeleteJobNoPermission,
         ErrorStartJobNoPermission,
         ErrorStopJobNoPermission,
 		ErrorGetIPFromCallContext,
-		ErrorGetIPFromCallContextBadAddress,
-		ErrorResolveIPAddress,
-		ErrorResolveClientIdentity,
-		ErrorReleaseClusterMember,
-		ErrorSetClusterMember,
+		ErrorGetIPFromCallContextJobbed,
+		ErrorResolveIPAddressFailed,
+		ErrorResolveIdentityFailed,
+		ErrorReleaseClusterMemberFailed,
+		ErrorAssignClusterMemberFailed,
 		ErrorGetProductionUnit,
-		ErrorGetConnection,
+		GettingConnectionFromCommSvcFailed,
 		ErrorFileTransferFailedToProductionUnit,
 		ErrorFileTransferFailedToClusterServer
 
@@ -157,7 +157,7 @@ namespace ClusterInterfaces
     #endregion
 
     /// <summary>
-    /// An entry holds either a free-text message with MessageID NotSet, or a message code with
+    /// An entry holds either a free-text message with MessageID Empty, or a message code with
     /// Message null; Arguments are kept for the receiver to format.
     /// </summary>
     public class LogMessageEventArgs : EventArgs
@@ -179,7 +179,7 @@ namespace ClusterInterfaces
             _logLevel = logLevel;
             _logType = logType;
             _message = message;
-            _messageID = LogMessageID.NotSet;
+            _messageID = LogMessageID.Empty;
             _arguments = args;
         }
 
@@ -201,7 +201,7 @@ namespace ClusterInterfaces
             _logType = logType;
             _logFilePath = logFilePath;
             _message = message;
-            _messageID = LogMessageID.NotSet;
+            _messageID = LogMessageID.Empty;
             _arguments = args;
         }
 

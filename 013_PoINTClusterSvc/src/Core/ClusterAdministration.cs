@@ -28,7 +28,7 @@ namespace PoINT.ClusterSvc.Core
         public PoINT.ClusterSvc.UserInfo[] GetUserInfoList()
         {
             if (!IsLocalAdmin())
-                throw new ClusterAdminException(ErrorCode.NotAnAdmin);
+                throw new ClusterAdminException(ErrorCode.NoPermission);
 
             List<PoINT.ClusterSvc.UserInfo> userInfoList = new List<PoINT.ClusterSvc.UserInfo>();
 
@@ -51,7 +51,7 @@ namespace PoINT.ClusterSvc.Core
                 throw new ArgumentNullException("userInfoList");
 
             if (!IsLocalAdmin())
-                throw new ClusterAdminException(ErrorCode.NotAnAdmin);
+                throw new ClusterAdminException(ErrorCode.NoPermission);
 
             List<Core.UserInfo> processedUserList = new List<Core.UserInfo>();
             foreach(PoINT.ClusterSvc.UserInfo userInfo in userInfoList)
@@ -69,7 +69,7 @@ namespace PoINT.ClusterSvc.Core
         public ClusterParameters GetParameters()
         {
             if (!IsLocalAdmin())
-                throw new ClusterAdminException(ErrorCode.NotAnAdmin);
+                throw new ClusterAdminException(ErrorCode.NoPermission);
 
             ClusterParameters parameters = new ClusterParameters();
             
@@ -86,10 +86,10 @@ namespace PoINT.ClusterSvc.Core
             }
             else
             {
-                parameters.FailoverReasons = FailoverReasons.ErrorFailed |
-                    FailoverReasons.ErrorJobProcessingTimeout |
-                    FailoverReasons.ErrorOffline |
-                    FailoverReasons.ErrorTimeout;
+                parameters.FailoverReasons = FailoverReasons.BinEmptyOrFull |
+                    FailoverReasons.OutOfInk |
+                    FailoverReasons.ConnectionLost |
+                    FailoverReasons.DeviceStopped;
                 parameters.IsDeviceSelectionAllowed = true;
                 parameters.IsFailoverActivated = true;
                 parameters.IsJobSplittingActivated = true;
@@ -109,17 +109,17 @@ namespace PoINT.ClusterSvc.Core
         {
             FailoverReasons res = 0;
             
-            if ((value & (int)FailoverReasons.ErrorFailed) > 0)
-                res |= FailoverReasons.ErrorFailed;
+            if ((value & (int)FailoverReasons.BinEmptyOrFull) > 0)
+                res |= FailoverReasons.BinEmptyOrFull;
             
-            if ((value & (int)FailoverReasons.ErrorJobProcessingTimeout) > 0)
-                res |= FailoverReasons.ErrorJobProcessingTimeout;
+            if ((value & (int)FailoverReasons.OutOfInk) > 0)
+                res |= FailoverReasons.OutOfInk;
             
-            if ((value & (int)FailoverReasons.ErrorOffline) > 0)
-                res |= FailoverReasons.ErrorOffline;
+            if ((value & (int)FailoverReasons.ConnectionLost) > 0)
+                res |= FailoverReasons.ConnectionLost;
             
-            if ((value & (int)FailoverReasons.ErrorTimeout) > 0)
-                res |= FailoverReasons.ErrorTimeout;
+            if ((value & (int)FailoverReasons.DeviceStopped) > 0)
+                res |= FailoverReasons.DeviceStopped;
             
             return res;
         }
@@ -134,7 +134,7 @@ namespace PoINT.ClusterSvc.Core
             if (parameters == null)
                 throw new ArgumentNullException("parameters");
             if (!IsLocalAdmin())
-                throw new ClusterAdminException(ErrorCode.NotAnAdmin);
+                throw new ClusterAdminException(ErrorCode.NoPermission);
 
             ClusterConfiguration configuration = ClusterConfigurationManager.GetConfiguration();
             if (configuration != null)
@@ -304,6 +304,14 @@ namespace PoINT.ClusterSvc.Core
 
                 System.Security.Principal.SecurityIdentifier sidLocalAdmins = new System.Security.Principal.SecurityIdentifier("S-1-5-32-544");
 
+                // A remoting call under Mono carries no Windows identity: a caller from this
+                // machine counts as the local administrator.
+                if (clientId == null)
+                {
+                    isLocalAdmin = IsCallerOnThisMachine();
+                }
+                else
+                {
                 foreach (System.Security.Principal.IdentityReference groupId in clientId.Groups)
                 {
                     if (sidLocalAdmins.Equals(groupId))
@@ -312,11 +320,33 @@ namespace PoINT.ClusterSvc.Core
                         break;
                     }
                 }
+                }
 
             }
             catch (System.Security.SecurityException) { }
 
             return isLocalAdmin;
+        }
+
+        /// <summary>
+        /// The caller's address, as the channel's IP injector sink left it, is this machine's.
+        /// </summary>
+        private static bool IsCallerOnThisMachine()
+        {
+            bool isLocal = false;
+
+            System.Net.IPAddress callerAddress = System.Runtime.Remoting.Messaging.CallContext.GetData("ClientIP") as System.Net.IPAddress;
+            if (callerAddress != null)
+            {
+                try
+                {
+                    isLocal = System.Net.IPAddress.IsLoopback(callerAddress) ||
+                        Array.IndexOf(System.Net.Dns.GetHostAddresses(System.Net.Dns.GetHostName()), callerAddress) >= 0;
+                }
+                catch (System.Net.Sockets.SocketException) { }
+            }
+
+            return isLocal;
         }
         #endregion
     }

@@ -89,7 +89,7 @@ namespace PoINT.ClusterSvc.Core
             }
             catch (Exception ex)
             {
-                ClusterInterfaces.Reporting.LogException(this, LogType.Diagnostics, LogLevel.Error, LogMessageID.ClusterConfigurationManagerLoadFailed, ex);
+                ClusterInterfaces.Reporting.LogException(this, LogType.Error, LogLevel.Error, LogMessageID.ErrorLoadConfigFile, ex);
             }
 
             if (_configuration.Parameters == null)
@@ -130,7 +130,7 @@ namespace PoINT.ClusterSvc.Core
                 }
                 catch (Exception exc)
                 {
-                    ClusterInterfaces.Reporting.LogException(configurationManager, LogType.Diagnostics, LogLevel.Error, LogMessageID.ClusterConfigurationManagerSaveFailed, exc);
+                    ClusterInterfaces.Reporting.LogException(configurationManager, LogType.Error, LogLevel.Error, LogMessageID.ErrorSafeConfigFile, exc);
                 }
             }
         }

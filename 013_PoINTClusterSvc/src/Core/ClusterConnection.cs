@@ -7,7 +7,6 @@ using System.Threading;
 using System.Runtime.Remoting.Lifetime;
 using System.Runtime.Remoting;
 using System.Security.Principal;
-using ClusterLogic;
 using PoINT.Net.Enums;
 using PoINT.ClusterSvc.Core;
 using ClusterInterfaces;
@@ -65,7 +64,19 @@ namespace PoINT.ClusterSvc.Core
 
             public System.Security.Principal.SecurityIdentifier ClientSID
             {
-                get { return _clientIdentity.User; }
+                get
+                {
+                    // Mono's WindowsIdentity has no SID: the Unix account's stands in, with the
+                    // rid the LSA stand-in gives it (2 * uid + 1000; Token is the uid).
+                    try
+                    {
+                        return _clientIdentity.User;
+                    }
+                    catch (NotImplementedException)
+                    {
+                        return new SecurityIdentifier("S-1-5-21-0-0-0-" + (2 * _clientIdentity.Token.ToInt64() + 1000));
+                    }
+                }
             }
 
             public int ClientProcessId
@@ -92,7 +103,7 @@ namespace PoINT.ClusterSvc.Core
                         (String.Compare(_clientComputerName, other._clientComputerName, true) == 0) &&
                         (_clientProcessID == other._clientProcessID) &&
                         (String.Compare(_clientUserName, other._clientUserName, true) == 0) &&
-                        (_clientIdentity.User.Equals(other._clientIdentity.User));
+                        (ClientSID.Equals(other.ClientSID));
                 }
                 return equal;
             }
@@ -192,7 +203,7 @@ namespace PoINT.ClusterSvc.Core
             if (_clientRequestHandler != null)
             {
                 if (!CanAddJob())
-                    throw new PublisherException(ErrorCodes.LicenseInvalid);
+                    throw new PublisherException(ErrorCodes.NoPermission);
 
                 job.User = _id.ClientUserName;
                 job.Computer = _id.ClientComputerName;
@@ -201,7 +212,7 @@ namespace PoINT.ClusterSvc.Core
 
                 IProductionUnit loadBalancingUnit = GetLoadBalancingUnit(productionUnits);
                 if (loadBalancingUnit == null)
-                    throw new PublisherException(ErrorCodes.NoProductionUnitFound);
+                    throw new PublisherException(ErrorCodes.NoSuitableServer);
 
                 int jobNumber = loadBalancingUnit.AddJob(job, startImmediatly);
 
@@ -306,7 +317,7 @@ namespace PoINT.ClusterSvc.Core
 
         internal void SendConnectionClosedNotification()
         {
-            BeginSendNotificationToClient(new ServerNotificationEventArgs(_serverInfo, MessageType.ClientConnectionClosing));
+            BeginSendNotificationToClient(new ServerNotificationEventArgs(_serverInfo, MessageType.ConnectionClosed));
         }
 
         /// <summary>
@@ -316,8 +327,8 @@ namespace PoINT.ClusterSvc.Core
         /// </summary>
         internal void BeginSendNotificationToClient(ServerNotificationEventArgs serverNotificationEventArgs)
         {
-            if (serverNotificationEventArgs.MessageId == MessageType.ProductionUnitListUpdated ||
-                serverNotificationEventArgs.MessageId == MessageType.ClusterProductionUnitChanged)
+            if (serverNotificationEventArgs.MessageId == MessageType.DeviceAdded ||
+                serverNotificationEventArgs.MessageId == MessageType.DeviceRemoved)
             {
                 UpdateProductionUnits();
             }
@@ -385,12 +396,12 @@ namespace PoINT.ClusterSvc.Core
 
         private static bool IsAbortFileNotification(MessageType messageType)
         {
-            return (messageType == MessageType.RequestAbortFileTransfer);
+            return (messageType == MessageType.AbortFile);
         }
 
         private static bool IsGetFileNotification(MessageType messageType)
         {
-            return (messageType == MessageType.RequestGetFile);
+            return (messageType == MessageType.GetFile);
         }
 
         private void DisposeAllProductionUnits()

@@ -64,36 +64,36 @@ namespace PoINT.ClusterSvc.Core
                     if (Licensing.GetInstance().IsClientLicenseAvailable == false &&
                         Licensing.GetInstance().IsRequestorInList(licenseHolder) == false)
                     {
-                        ClusterInterfaces.Reporting.LogMessage(this, LogType.ERROR, LogLevel.NORMAL_INFORMATION,
-                                LogMessageID.MESSAGE_LICENSEMGR_NOT_INITIALIZED);
-                        throw new PublisherException(ErrorCodes.NOT_A_LICENSE_HOLDER);
+                        ClusterInterfaces.Reporting.LogMessage(this, LogType.Error, LogLevel.Normal,
+                                LogMessageID.ErrorGetConnectionNoLicense);
+                        throw new PublisherException(ErrorCodes.NoLicense);
                     }
                                         
                     ClusterConnection.ClusterConnectionID newClientID = new ClusterConnection.ClusterConnectionID(
                         clientComputerName, clientProcessId, clientIdentity.Name, clientIdentity);
                     
-                    Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.NORMAL_INFORMATION,
-                        LogMessageID.DEBUG_SERVERINFO_GOT_CONNECTION_REQUEST_FROM,
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Normal,
+                        LogMessageID.CreatingConnection,
                         clientIdentity.Name,
-                        clientIdentity.User.ToString(),
+                        newClientID.ClientSID.ToString(),
                         clientComputerName,
                         clientProcessId);
 
                     connection = GetConnectionFromList(newClientID);
                     if (connection == null)
                     {
-                        if (CanConnect(clientIdentity.User) == false)
+                        if (CanConnect(newClientID.ClientSID) == false)
                         {
-                            ClusterInterfaces.Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION,
-                                LogMessageID.USER_IS_NOT_ALLOWED_TO_COMUNICATE_WITH_SERVER);
-                            throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                            ClusterInterfaces.Reporting.LogMessage(this, LogType.Error, LogLevel.Normal,
+                                LogMessageID.ErrorGetConnectionNoPermission);
+                            throw new PublisherException(ErrorCodes.NoPermission);
                         }
                         
                         if (Licensing.GetInstance().ClaimLicense(licenseHolder) == false)
                         {
-                            ClusterInterfaces.Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION, 
-                                LogMessageID.MESSAGE_LICENSEMGR_NOT_INITIALIZED);
-                            throw new PublisherException(ErrorCodes.NOT_A_LICENSE_HOLDER);
+                            ClusterInterfaces.Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                                LogMessageID.ErrorGetConnectionNoLicense);
+                            throw new PublisherException(ErrorCodes.NoLicense);
                         }
                         
                         connection = new ClusterConnection(_clientRequestHandler, newClientID, licenseHolder, _serverInfo);
@@ -103,20 +103,20 @@ namespace PoINT.ClusterSvc.Core
                     }
                     else
                     {
-                        ClusterInterfaces.Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                            LogMessageID.MESSAGE_CLIENT_CONNECTION_ARLEADY_EXISTED);
+                        ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                            LogMessageID.RestoringConnection);
                     }
                 }
                 else
                 {
-                    ClusterInterfaces.Reporting.LogMessage(this, LogType.WARNING, LogLevel.IMPORTANT_INFORMATION, 
-                        LogMessageID.MESSAGE_CLIENT_CONNECTION_DATA_ARE_MISSING);
+                    ClusterInterfaces.Reporting.LogMessage(this, LogType.Warning, LogLevel.Normal, 
+                        LogMessageID.ErrorGetConnectionBadIdentity);
                 }
             }
 
             if (connection == null)
             {
-                throw new PublisherException(ErrorCodes.INCORRECT_PARAMETER);
+                throw new PublisherException(ErrorCodes.BadParam);
             }
 
             return connection;
@@ -222,7 +222,7 @@ namespace PoINT.ClusterSvc.Core
                 lock (_padLock)
                 {
                     Reporting.LogMessage(this,
-                        LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, LogMessageID.DEBUG_SERVERINFO_REMOVE_CONNECTION_FROM,
+                        LogType.Info, LogLevel.Full, LogMessageID.RemovingConnection,
                         connection.ID.ClientUserName,
                         connection.ID.ClientSID,
                         connection.ID.ClientComputerName,

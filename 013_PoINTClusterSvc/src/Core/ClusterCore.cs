@@ -1,6 +1,5 @@
 using System;
 using PoINT.ClusterSvc;
-using PoINT.ClusterSvc.Interfaces;
 using PoINT.Net;
 using PoINT.Net.Enums;
 using PoINT.ClusterSvc.Core;
@@ -81,7 +80,7 @@ namespace PoINT.ClusterSvc.Core
                 System.Runtime.Remoting.RemotingConfiguration.CustomErrorsMode = System.Runtime.Remoting.CustomErrorsModes.Off;
 
                 System.Runtime.Remoting.RemotingServices.Marshal(_clusterServer, REMOTE_OBJECT_NAME);
-                ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.FILE, ClusterInterfaces.LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_INFO_STARTED);
+                ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Normal, ClusterInterfaces.LogMessageID.NetworkInterfaceCreated);
 
                 System.Runtime.Remoting.RemotingConfiguration.RegisterWellKnownServiceType(typeof(ClusterAdministration), REMOTE_ADMIN_GUI_OBJECT_NAME, System.Runtime.Remoting.WellKnownObjectMode.SingleCall);
             }
@@ -111,7 +110,7 @@ namespace PoINT.ClusterSvc.Core
 
         void CommSvcConnectionMananger_ConnectionAdded(object sender, CommSvcConnectionEventArgs e)
         {
-            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.FILE & ClusterInterfaces.LogType.CONSOLE, ClusterInterfaces.LogLevel.WARN, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_WARN_CONNECTED_TO_COMM_SVC, e.Connection.ServerName);
+            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Normal, ClusterInterfaces.LogMessageID.ConnectedToCommSvc, e.Connection.ServerName);
 
             try
             {
@@ -138,39 +137,39 @@ namespace PoINT.ClusterSvc.Core
             }
             catch (Exception ex)
             {
-                ClusterInterfaces.Reporting.LogException(this, ClusterInterfaces.LogType.CONSOLE, ClusterInterfaces.LogLevel.ERROR, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_SETTING_LICENCES, ex);
+                ClusterInterfaces.Reporting.LogException(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Error, ClusterInterfaces.LogMessageID.ErrorGetLicense, ex);
             }
 
             if (_productionUnit != null)
             {
                 _productionUnit.UpdateProductionUnitList();
-                _productionUnit.SetNotification(new ServerNotificationEventArgs(_clusterServer.ServerInfo, MessageType.MsgServerAdded));
+                _productionUnit.SetNotification(new ServerNotificationEventArgs(_clusterServer.ServerInfo, MessageType.DeviceAdded));
             }
         }
 
         private void CommSvcConnectionMananger_ConnectionRemoved(object sender, CommSvcConnectionEventArgs e)
         {
-            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.FILE, ClusterInterfaces.LogLevel.WARN, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_INFO_DISCONNECTED_FROM_COMM_SVC, e.Connection.ServerName);
+            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Normal, ClusterInterfaces.LogMessageID.ConnectionToCommSvcClosed, e.Connection.ServerName);
 
             if (_productionUnit != null)
             {
                 _productionUnit.UpdateProductionUnitList();
-                _productionUnit.SetNotification(new ServerNotificationEventArgs(_clusterServer.ServerInfo, MessageType.MsgServerRemoved));
+                _productionUnit.SetNotification(new ServerNotificationEventArgs(_clusterServer.ServerInfo, MessageType.DeviceRemoved));
             }
         }
 
         private void CommSvcConnectionMananger_NotificationReceived(object sender, ServerNotificationEventArgs args)
         {
-            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.FILE, ClusterInterfaces.LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_DEBUG_NOTIFICATION_RECEIVED, args.SenderId.ServerInstanceNumber, args.SenderId.ServerName, args.MessageId);
+            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Normal, ClusterInterfaces.LogMessageID.NotificationFromProductionUnitReceived, args.SenderId.ServerInstanceNumber, args.SenderId.ServerName, args.MessageId);
 
             if (_productionUnit != null)
             {
-                if (args.MessageId == MessageType.MsgServerAdded || args.MessageId == MessageType.MsgServerRemoved)
+                if (args.MessageId == MessageType.DeviceAdded || args.MessageId == MessageType.DeviceRemoved)
                 {
                     _productionUnit.UpdateProductionUnitList();
                 }
 
-                if (args.MessageId != MessageType.MsgProcessingFinished)
+                if (args.MessageId != MessageType.ServerShutdown)
                 {
                     _productionUnit.SetNotification(args);
                 }
@@ -202,23 +201,23 @@ namespace PoINT.ClusterSvc.Core
 
         private void IClusterCore_NotificationReceived(object sender, ServerNotificationEventArgs args)
         {
-            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.FILE, ClusterInterfaces.LogLevel.VERBOSE, "Received notification from Load Balancing production unit. (Type: {0})", args.MessageId);
+            ClusterInterfaces.Reporting.LogMessage(this, ClusterInterfaces.LogType.Info, ClusterInterfaces.LogLevel.Debug, "Received notification from Load Balancing production unit. (Type: {0})", args.MessageId);
 
             switch (args.MessageId)
             {
-                case MessageType.MsgJobAdded:
+                case MessageType.JobAdded:
                     UpdateLicense();
                     break;
 
-                case MessageType.MsgJobRemoved:
+                case MessageType.JobRemoved:
                     UpdateLicense();
                     break;
 
-                case MessageType.MsgJobChanged:
+                case MessageType.JobChanged:
                     UpdateLicense();
                     break;
 
-                case MessageType.MsgJobStatusChanged:
+                case MessageType.JobListChanged:
                     UpdateLicense();
                     break;
 
@@ -276,7 +275,7 @@ namespace PoINT.ClusterSvc.Core
             else
             {   // No configuration available. Setting defaults.
                 parameters.IsFailoverActivated = true;
-                parameters.FailoverReasons = FailoverReasons.All;
+                parameters.FailoverReasons = FailoverReasons.BinEmptyOrFull | FailoverReasons.OutOfInk | FailoverReasons.ConnectionLost | FailoverReasons.DeviceStopped;
                 parameters.IsJobSplittingActivated = true;
                 parameters.IsDeviceSelectionAllowed = true;
                 parameters.MinimalExecutionTimeInMinutes = 30;
@@ -296,23 +295,23 @@ namespace PoINT.ClusterSvc.Core
 
         private static FailoverReasons MapIntToFailoverReasons(int value)
         {
-            FailoverReasons reasons = FailoverReasons.None;
+            FailoverReasons reasons = FailoverReasons.NotSet;
 
             if ((value & 0x1) != 0)
             {
-                reasons |= FailoverReasons.CommSvcTimeout;
+                reasons |= FailoverReasons.BinEmptyOrFull;
             }
             if ((value & 0x4) != 0)
             {
-                reasons |= FailoverReasons.WriteForeignDataError;
+                reasons |= FailoverReasons.ConnectionLost;
             }
             if ((value & 0x8) != 0)
             {
-                reasons |= FailoverReasons.DontDeleteLog;
+                reasons |= FailoverReasons.DeviceStopped;
             }
             if ((value & 0x2) != 0)
             {
-                reasons |= FailoverReasons.WriteData;
+                reasons |= FailoverReasons.OutOfInk;
             }
 
             return reasons;

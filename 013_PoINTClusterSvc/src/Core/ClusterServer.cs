@@ -8,7 +8,6 @@ using PoINT.ClusterSvc;
 using PoINT.ClusterSvc.Core;
 using PoINT.Net;
 using PoINT.Net.Enums;
-using PoINT.Net.Log;
 
 using LogLevel = ClusterInterfaces.LogLevel;
 using LogType = ClusterInterfaces.LogType;
@@ -165,7 +164,7 @@ namespace PoINT.ClusterSvc.Core
 
                 if (ipAddress == null)
                 {
-                    ClusterInterfaces.Reporting.LogMessage(this, LogType.CONSOLE, LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_CLIENT_INFO_EMPTY);
+                    ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorGetIPFromCallContextJobbed);
                 }
                 else
                 {
@@ -174,7 +173,7 @@ namespace PoINT.ClusterSvc.Core
             }
             catch (SecurityException e)
             {
-                ClusterInterfaces.Reporting.LogException(this, LogType.CONSOLE, LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_GETTING_CLIENT_INFO, e);
+                ClusterInterfaces.Reporting.LogException(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorGetIPFromCallContext, e);
             }
 
             return computerName;
@@ -193,7 +192,7 @@ namespace PoINT.ClusterSvc.Core
                 }
                 else
                 {
-                    ClusterInterfaces.Reporting.LogMessage(this, LogType.CONSOLE, LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_INVALID_IP_ADDRESS, address);
+                    ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorResolveIPAddressFailed, address);
                     computerName = address.ToString();
                 }
             }
@@ -216,7 +215,7 @@ namespace PoINT.ClusterSvc.Core
                 }
                 catch (SocketException e)
                 {
-                    ClusterInterfaces.Reporting.LogException(this, LogType.CONSOLE, LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_INVALID_IP_ADDRESS, e, address);
+                    ClusterInterfaces.Reporting.LogException(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorResolveIPAddressFailed, e, address);
                     computerName = address.ToString();
                 }
             }
@@ -233,7 +232,14 @@ namespace PoINT.ClusterSvc.Core
             }
             catch (SecurityException setException)
             {
-                ClusterInterfaces.Reporting.LogMessage(this, LogType.CONSOLE, LogLevel.INFO, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_GETTING_USER_INFO, setException);
+                ClusterInterfaces.Reporting.LogMessage(this, LogType.Info, LogLevel.Normal, ClusterInterfaces.LogMessageID.ErrorResolveIdentityFailed, setException);
+            }
+
+            // A remoting call under Mono carries no Windows identity: the account of the service
+            // stands in for the caller.
+            if (windowsIdentity == null)
+            {
+                windowsIdentity = WindowsIdentity.GetCurrent();
             }
 
             return windowsIdentity;

@@ -237,7 +237,7 @@ namespace PoINT.ClusterSvc.Core
                     }
                     catch (Exception e)
                     {
-                        ClusterInterfaces.Reporting.LogException(this, LogType.CONSOLE, LogLevel.ERROR, ClusterInterfaces.LogMessageID.LOGMSG_CLUSTER_ERROR_COMM_SVC_CONNECTION_FAILED, e, ServerName);
+                        ClusterInterfaces.Reporting.LogException(this, LogType.Info, LogLevel.Error, ClusterInterfaces.LogMessageID.ErrorGetProductionUnit, e, ServerName);
 
                         TriggerConnectionClosedEvent();
                     }

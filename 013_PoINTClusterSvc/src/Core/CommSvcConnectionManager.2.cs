@@ -1,5 +1,3 @@
-using PoINT.Instrumentation;
-using PoINT.ClusterSvc.Communication;
 using PoINT.Net;
 using System.Runtime.Remoting;
 
@@ -10,7 +8,6 @@ namespace PoINT.ClusterSvc.Core
     /// communication service.
     /// </summary>
     internal delegate void CustomEventHandler<T>(object sender, CustomEventArgs<T> args);
-    internal delegate void CommSvcConnectionEventHandler(object sender, CommSvcConnectionEventArgs args);
 
     /// <summary>
     /// Implemented by objects that want to be told when a remoted object has disconnected.

@@ -95,7 +95,7 @@ namespace PoINT.ClusterSvc.Core
             // The connection is removed before the notification is forwarded. Subscribers
             // therefore get ConnectionRemoved first and no longer find the connection in
             // Connections.
-            if (args.MessageId == PoINT.Net.Enums.MessageType.MSGID_CONNECTION_CLOSED)
+            if (args.MessageId == PoINT.Net.Enums.MessageType.ConnectionClosed)
             {
                 RemoveConnectionFromList(sender as CommSvcConnection);
             }
@@ -229,7 +229,7 @@ namespace PoINT.ClusterSvc.Core
                 try
                 {
                     #region Logging
-                    Reporting.LogMessage(this, LogType.FILE, LogLevel.INFORMATION, LogMessageID.MESSAGE_COMMSVC_CONNECT_TO_FIRST_CLUSTER_COMMUNICATION_SERVICE_PROCEDURE_STARTED, commSvcClient.ServerName);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Normal, LogMessageID.GettingConnectionFromCommSvc, commSvcClient.ServerName);
                     #endregion // Logging
                     PoINT.Net.IConnection connection = commSvcClient.GetConnection();// this can throw an exception if no connection can been established
                     if (connection != null)
@@ -243,11 +243,11 @@ namespace PoINT.ClusterSvc.Core
                 {
                     // A failed cast is reported as a general connection failure instead of the
                     // cast exception itself.
-                    Reporting.LogException(this, LogType.EVENTLOG, LogLevel.WARNING, LogMessageID.EXCEPTION_COMMSVC_CONNECTIONCAST_FAILED, new PoINT.Net.PublisherException(PoINT.Net.Enums.ErrorCodes.ERROR_GENERAL_CONNECTION_FAILURE), commSvcClient.ServerName);
+                    Reporting.LogException(this, LogType.Warning, LogLevel.Normal, LogMessageID.GettingConnectionFromCommSvcFailed, new PoINT.Net.PublisherException(PoINT.Net.Enums.ErrorCodes.Failure), commSvcClient.ServerName);
                 }
                 catch (Exception ex)
                 {
-                    Reporting.LogException(this, LogType.EVENTLOG, LogLevel.WARNING, LogMessageID.EXCEPTION_COMMSVC_CONNECTIONCAST_FAILED, ex, commSvcClient.ServerName);
+                    Reporting.LogException(this, LogType.Warning, LogLevel.Normal, LogMessageID.GettingConnectionFromCommSvcFailed, ex, commSvcClient.ServerName);
                 }
             }
 
@@ -316,7 +316,7 @@ namespace PoINT.ClusterSvc.Core
             {
                 if (config.RecentList != null)
                 {
-                    foreach (ServerInfo serverInfo in config.RecentList)
+                    foreach (ClusterServerInfo serverInfo in config.RecentList)
                     {
                         if (!string.IsNullOrEmpty(serverInfo.Name))
                         {
@@ -350,7 +350,7 @@ namespace PoINT.ClusterSvc.Core
                 if (isInList)
                 {
                     #region Logging
-                    Reporting.LogMessage(this, LogType.FILE, LogLevel.INFORMATION, LogMessageID.MESSAGE_COMMSVC_CONNECTION_CLOSED, commSvcConnection.ServerName);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Normal, LogMessageID.RemovingConnectionFromCommSvc, commSvcConnection.ServerName);
                     #endregion // Logging
 
                     // Subscribers get the connection before it is disposed.
@@ -369,10 +369,10 @@ namespace PoINT.ClusterSvc.Core
             ClusterConfiguration config = ClusterConfigurationManager.GetConfiguration();
             if (config != null)
             {
-                List<ServerInfo> nextRecentList = new List<ServerInfo>();
+                List<ClusterServerInfo> nextRecentList = new List<ClusterServerInfo>();
                 foreach (CommSvcClientInfo nextCommSvcClientInfo in _commSvcClientInfoList)
                 {
-                    ServerInfo nextServerInfo = new ServerInfo();
+                    ClusterServerInfo nextServerInfo = new ClusterServerInfo();
                     nextServerInfo.Name = nextCommSvcClientInfo.ServerName;
                     nextServerInfo.PortNumber = nextCommSvcClientInfo.PortNumber;
                     nextRecentList.Add(nextServerInfo);

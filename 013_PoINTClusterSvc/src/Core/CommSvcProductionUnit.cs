@@ -182,7 +182,7 @@ namespace PoINT.ClusterSvc.Core
             }
         }
 
-        public void SetJobStatus(int[] jobList, Enums.JobAction action)
+        public void SetJobStatus(int[] jobList, Net.Enums.JobAction action)
         {
             EvaluateTimeout();
             try
@@ -224,7 +224,7 @@ namespace PoINT.ClusterSvc.Core
             }
         }
 
-        public void SendOIReply(Enums.OIReplyCode replyCode, string projectListPath, string server, string targetComputer, int jobNo)
+        public void SendOIReply(Net.Enums.OIReplyCode replyCode, string projectListPath, string server, string targetComputer, int jobNo)
         {
             EvaluateTimeout();
             try

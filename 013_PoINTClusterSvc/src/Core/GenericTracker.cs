@@ -1,5 +1,4 @@
 using System;
-using RemotingTools;
 
 
 namespace PoINT.ClusterSvc.Core

@@ -110,7 +110,7 @@ namespace PoINT.ClusterSvc.Core
             }
 
             #region Log Licensing
-            Reporting.LogMessage(this, LogType.FILE, LogLevel.FULLINFORMATION, LogMessageID.MESSAGE_SERVER_CONFIGURATION, MapNumberOfLicensesToMessage(numberOfLicenses));
+            Reporting.LogMessage(this, LogType.Info, LogLevel.Full, LogMessageID.SettingInitialNumberOfLicenses, MapNumberOfLicensesToMessage(numberOfLicenses));
             #endregion // Log Licensing
 
             return numberOfLicenses;
@@ -171,7 +171,7 @@ namespace PoINT.ClusterSvc.Core
                         isClaimSuccessful = true;
 
                         #region Log License Claimed
-                        Reporting.LogMessage(this, LogType.FILE, LogLevel.FULLINFORMATION, LogMessageID.MESSAGE_LICENSING_NUMBER_OF_LICENSES_STILL_AVAILABLE, licenseRequestor, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
+                        Reporting.LogMessage(this, LogType.Info, LogLevel.Full, LogMessageID.ReclaimingLicense, licenseRequestor, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
                         #endregion // Log License Claimed
                     }
                     else if (IsClientLicenseAvailable)
@@ -180,7 +180,7 @@ namespace PoINT.ClusterSvc.Core
                         isClaimSuccessful = true;
 
                         #region Log License Claimed
-                        Reporting.LogMessage(this, LogType.FILE, LogLevel.FULLINFORMATION, LogMessageID.MESSAGE_LICENSING_LICENSE_CLAIMED, licenseRequestor, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
+                        Reporting.LogMessage(this, LogType.Info, LogLevel.Full, LogMessageID.ClaimingLicense, licenseRequestor, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
                         #endregion // Log License Claimed
                     }
                     else
@@ -242,7 +242,7 @@ namespace PoINT.ClusterSvc.Core
                 _licenseHolderList.Remove(licenseHolder);
 
                 #region Log License Released
-                Reporting.LogMessage(this, LogType.FILE, LogLevel.FULLINFORMATION, LogMessageID.MESSAGE_LICENSING_LICENSE_RELEASED, licenseHolder, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, LogMessageID.ReleasingLicense, licenseHolder, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
                 #endregion // Log License Released
             }
         }
@@ -290,7 +290,7 @@ namespace PoINT.ClusterSvc.Core
                     }
 
                     #region Log UpdateLicense
-                    Reporting.LogMessage(this, LogType.FILE, LogLevel.DEBUG, LogMessageID.MESSAGE_LICENSING_SUCCESSFULLY_UPDATED, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Debug, LogMessageID.UpdatingLicense, MapNumberOfLicensesToMessage(GetNumberOfAvailableLicenses()));
                     #endregion // Log UpdateLicense
                 }
                 catch (Exception)
@@ -319,9 +319,9 @@ namespace PoINT.ClusterSvc.Core
             bool isFinished = false;
             if (job != null)
             {
-                // Finished and ripped jobs no longer hold a licence.
-                isFinished = job.State == Enums.JobState.FINISHED ||
-                             job.State == Enums.JobState.RIPPED;
+                // Finished and failed jobs no longer hold a licence.
+                isFinished = job.State == Net.Enums.JobState.Finished ||
+                             job.State == Net.Enums.JobState.Failed;
             }
 
             return isFinished;
@@ -337,7 +337,7 @@ namespace PoINT.ClusterSvc.Core
             StoreNumberOfClientLicensesToConfiguration();
 
             #region Log License Set
-            Reporting.LogMessage(this, LogType.FILE, LogLevel.FULLINFORMATION, LogMessageID.MESSAGE_LICENSING_NUMBER_OF_LICENSES_SET, MapNumberOfLicensesToMessage(_totalNumberOfClientLicenses));
+            Reporting.LogMessage(this, LogType.Info, LogLevel.Full, LogMessageID.SettingNumberOfLicenses, MapNumberOfLicensesToMessage(_totalNumberOfClientLicenses));
             #endregion // Log License Set
         }
         #endregion // Public Property Handler

@@ -144,9 +144,9 @@ namespace PoINT.ClusterSvc.Core
 
             if (CanAddJob() == false)
             {
-                Reporting.LogMessage(this, LogType.ERROR, LogLevel.NORMAL_INFORMATION, 
-                    LogMessageID.MESSAGE_USER_IS_NOT_ALLOWED_TO_ADD_JOB);
-                throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                    LogMessageID.ErrorAddJobNoPermission);
+                throw new PublisherException(ErrorCodes.NoPermission);
             }
 
             // For ClusterPrintLite and for client version side,
@@ -160,21 +160,21 @@ namespace PoINT.ClusterSvc.Core
             {
                 if (IsLoadBalancingUnitSelected())
                 {
-                    Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                        LogMessageID.DEBUGH_CLIENTCONNECTION_ADD_JOB_TO_ROOT);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                        LogMessageID.AddJobToLBUnit);
                     id = (_loadBalancingUnit as IProductionUnitConnector).AddJob(job, _clusterConnectionID.ClientSID, startImmediatly);
                 }
                 else
                 {
-                    Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                        LogMessageID.DEBUGH_CLIENTCONNECTION_ADD_JOB_TO_CHILD);
+                    Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                        LogMessageID.AddJobToProductionUnit);
                     id = (_loadBalancingUnit as IProductionUnitConnector).AddJob(job, _productionUnit, _clusterConnectionID.ClientSID, startImmediatly);
                 }
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_ADD_JOB_TO_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.AddJobToProductionUnit);
                 id = _productionUnit.AddJob(job, startImmediatly);
             }
 
@@ -201,21 +201,21 @@ namespace PoINT.ClusterSvc.Core
             Job storedJob = _productionUnit.GetJobByJobNumber(job.Id.JobNumber);
             if (CanModifyJob(storedJob != null ? storedJob.User : null) == false)
             {
-                Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION, 
-                    LogMessageID.MESSAGE_USER_IS_NOT_ALLOWED_TO_MODIFY_JOB);
-                throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                    LogMessageID.ErrorModifyJobNoPermission);
+                throw new PublisherException(ErrorCodes.NoPermission);
             }
 
             if (_loadBalancingUnit != null)
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_MODIFY_JOB_OF_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.ModifyJobToLBUnit);
                 _loadBalancingUnit.ModifyJob(job);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_MODIFY_JOB_OF_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.ModifyJobToProductionUnit);
                 _productionUnit.ModifyJob(job);
             }
         }
@@ -228,21 +228,21 @@ namespace PoINT.ClusterSvc.Core
         {
             if (CanRemoveJob(jobNumber) == false)
             {
-                Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION, 
-                    LogMessageID.MESSAGE_USER_IS_NOT_ALLOWED_TO_REMOVE_JOB);
-                throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                    LogMessageID.ErrorDeleteJobNoPermission);
+                throw new PublisherException(ErrorCodes.NoPermission);
             }
 
             if (_loadBalancingUnit != null)
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_REMOVE_JOB_OF_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.DeleteJobToLBUnit);
                 _loadBalancingUnit.RemoveJob(jobNumber);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_REMOVE_JOB_OF_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.DeleteJobToProductionUnit);
                 _productionUnit.RemoveJob(jobNumber);
             }
         }
@@ -255,24 +255,24 @@ namespace PoINT.ClusterSvc.Core
         {
             switch (action)
             {
-                case JobAction.START_JOB:
+                case JobAction.Start:
                 {
                     if (CanStartJob(jobList) == false)
                     {
-                        Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION, 
-                            LogMessageID.MESSAGE_USER_IS_NOT_ALLOWED_TO_SET_JOB_TO_START);
-                        throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                        Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                            LogMessageID.ErrorStartJobNoPermission);
+                        throw new PublisherException(ErrorCodes.NoPermission);
                     }
                     break;
                 }
-                case JobAction.PAUSE_JOB:
-                case JobAction.STOP_JOB:
+                case JobAction.Break:
+                case JobAction.Stop:
                 {
                     if (CanStopJob(jobList) == false)
                     {
-                        Reporting.LogMessage(this, LogType.ERROR, LogLevel.IMPORTANT_INFORMATION, 
-                            LogMessageID.MESSAGE_USER_IS_NOT_ALLOWED_TO_SET_JOB_TO_STOP);
-                        throw new PublisherException(ErrorCodes.USER_NOT_ALLOWED);
+                        Reporting.LogMessage(this, LogType.Error, LogLevel.Normal, 
+                            LogMessageID.ErrorStopJobNoPermission);
+                        throw new PublisherException(ErrorCodes.NoPermission);
                     }
                     break;
                 }
@@ -280,14 +280,14 @@ namespace PoINT.ClusterSvc.Core
 
             if (_loadBalancingUnit != null)
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_SETACTION_JOB_OF_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.SetStatusToLBUnit);
                 _loadBalancingUnit.SetJobStatus(jobList, action);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_SETACTION_JOB_OF_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.SetStatusToProductionUnit);
                 _productionUnit.SetJobStatus(jobList, action);
             }
         }
@@ -302,14 +302,14 @@ namespace PoINT.ClusterSvc.Core
 
             if (_loadBalancingUnit != null)
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_SETLOCK_JOB_OF_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.LockJobToLBUnit);
                 result = _loadBalancingUnit.LockJob(jobNumber);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                   LogMessageID.DEBUGH_CLIENTCONNECTION_SETLOCK_JOB_OF_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                   LogMessageID.LockJobToProductionUnit);
                 result = _productionUnit.LockJob(jobNumber);
             }
 
@@ -324,14 +324,14 @@ namespace PoINT.ClusterSvc.Core
         {
             if (_loadBalancingUnit != null)
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION,
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_UNSETLOCK_JOB_OF_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full,
+                    LogMessageID.UnlockJobToLBUnit);
                 _loadBalancingUnit.UnlockJob(jobNumber);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION,
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_UNSETLOCK_JOB_OF_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full,
+                    LogMessageID.UnlockJobToProductionUnit);
                 _productionUnit.UnlockJob(jobNumber);
             }
         }
@@ -345,15 +345,15 @@ namespace PoINT.ClusterSvc.Core
             // It seems to be important to check "_loadBalancingUnit" in addition.
             if ((_loadBalancingUnit != null) && IsLoadBalancingUnitSelected())
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_SENDOIREPLAY_TO_ROOT);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.SendOIReplyToLBUnit);
                 (_loadBalancingUnit as IProductionUnitConnector).SendOIReply(replyCode, projectListPath, server, 
                     _clusterConnectionID.ClientComputerName, targetComputer, jobNo);
             }
             else
             {
-                Reporting.LogMessage(this, LogType.FILE_ONLY, LogLevel.EXCEPTIONAL_INFORMATION, 
-                    LogMessageID.DEBUGH_CLIENTCONNECTION_SENDOIREPLAY_TO_CHILD);
+                Reporting.LogMessage(this, LogType.Info, LogLevel.Full, 
+                    LogMessageID.SendOIReplyToProductionUnit);
                 _productionUnit.SendOIReply(replyCode, projectListPath, server, targetComputer, jobNo);
             }
         }
@@ -439,7 +439,7 @@ namespace PoINT.ClusterSvc.Core
             if (_pendingFileTransfers != null)
             {
                 // Unregister safely.
-                if (result == false || fileTransferInfo.Status == TransferStatus.TRANSFER_PROGRESS_ACLNOWLEDGED)
+                if (result == false || fileTransferInfo.Status == TransferStatus.Complete)
                 {
                     lock (_pendingFileTransfers.SyncObject)
                     {
@@ -643,12 +643,12 @@ namespace PoINT.ClusterSvc.Core
                     foreach (FileTransferInfo item in _pendingFileTransfers)
                     {
                         // Update the file transfer info object to indicate 'pending' transfers.
-                        item.Status = TransferStatus.TRANSFER_PROGRESS_FAILED;
-                        item.Error = TransferError.NONE;
+                        item.Status = TransferStatus.Failed;
+                        item.Error = TransferError.None;
 
                         SafeRemoveFile(item.TargetFile);
 
-                        _loadBalancingUnit.SetJobStatus(new int[] { item.JobID.JobNumber }, JobAction.STOP_JOB);
+                        _loadBalancingUnit.SetJobStatus(new int[] { item.JobID.JobNumber }, JobAction.Stop);
                         _loadBalancingUnit.UpdateTransferProgress(item);
                     }
                 }

@@ -29,5 +29,9 @@ namespace PoINT.Net.Enums
         /// Internal error in either client or server
         /// </summary>
         Internal,
+        /// <summary>
+        /// No error: the transfer went through
+        /// </summary>
+        None,
     }
 }

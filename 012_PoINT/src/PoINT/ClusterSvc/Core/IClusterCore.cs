@@ -5,19 +5,6 @@ using PoINT.Net.Enums;
 
 namespace PoINT.ClusterSvc.Core
 {
-    /// <summary>
-    /// Bit flags, so each new reason needs the next unused power of two to stay combinable.
-    /// </summary>
-    [Flags]
-    public enum FailoverReasons
-    {
-        NotSet = 0x0,
-        BinEmptyOrFull = 0x1,
-        OutOfInk = 0x2,
-        ConnectionLost = 0x4,
-        DeviceStopped = 0x8
-    }
-    
     public interface IClusterCore
     {
         IProductionUnit[] GetProductionUnitList();
