@@ -89,6 +89,20 @@ namespace Publisher.Dialogs
         }
 
         /// <summary>
+        /// Constructs a job options dialog for a job that is not on a production unit yet
+        /// </summary>
+        /// <param name="job">The job to be modified</param>
+        /// <param name="productionUnit">The unit the job is meant for; it stands in for the job's own</param>
+        /// <param name="bUseOnlyCDMedia">true if only CD media suit the job, e.g. an audio CD</param>
+        public JobOptionsDialog(Job job, IProductionUnit productionUnit, bool bUseOnlyCDMedia)
+            : this(job, false)
+        {
+            m_productionUnit = productionUnit;
+            m_bUseOnlyCDMedia = bUseOnlyCDMedia;
+            UpdateUIFromJob(job);
+        }
+
+        /// <summary>
         /// Clean up any resources being used.
         /// </summary>
         protected override void Dispose(bool disposing)
@@ -741,7 +755,7 @@ namespace Publisher.Dialogs
             {
                 // Media types with no matching MediaItem are left out of the list.
                 MediaItem mti = MediaItem.GetItem(mt);
-                if (mti != null)
+                if (mti != null && (!m_bUseOnlyCDMedia || MediaItem.GetDataModeFromMediaType(mti) == DataMode.CD))
                 {
                     comboBoxMediaType.Items.Add(mti);
                 }
@@ -777,7 +791,8 @@ namespace Publisher.Dialogs
                     textBoxImageFile.Text = job.ImageFile;
                 }
 
-                PoINT.DORRODOR.Net.IProductionUnit pu = CommunicationClient.GetInstance().GetProductionUnitById(job);
+                PoINT.DORRODOR.Net.IProductionUnit pu = m_productionUnit;
+                if (pu == null) pu = CommunicationClient.GetInstance().GetProductionUnitById(job);
                 if (pu != null)
                 {
                     licenseInfo = pu.LicenseInfo;
@@ -843,5 +858,7 @@ namespace Publisher.Dialogs
         #endregion
 
         private bool m_bIsWriteProtected;
+        private IProductionUnit m_productionUnit;     // unit of a job not on one yet
+        private bool m_bUseOnlyCDMedia;               // true to offer CD media only
     }
 }
