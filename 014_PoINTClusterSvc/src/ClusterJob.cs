@@ -542,7 +542,7 @@ namespace PoINT.ClusterSvc
         {
             foreach (ServerJob part in jobParts)
             {
-                if (IsOnUnit(part))
+                if (part.Status != ServerJobStatus.Unassigned && part.Status != ServerJobStatus.Reassigned)
                 {
                     int doneBefore = part.Job.NumDone;
                     part.Update();

@@ -2,6 +2,7 @@ using System;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Services;
+using PoINT.CommSvc;
 
 namespace PoINT.ClusterSvc
 {

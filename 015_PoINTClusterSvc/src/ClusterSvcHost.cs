@@ -41,10 +41,11 @@ namespace PoINT.ClusterSvc
 
                 IDictionary channelProperties = new Hashtable();
                 channelProperties["name"] = "tcp_clustersvc";
-                channelProperties["port"] = 8089;
+                channelProperties["port"] = RegistryAccess.GetValue("SOFTWARE\\PoINT\\PoINT Publisher\\Control Server", "Port", 8089);
 
                 _tcpChannel = new TcpChannel(channelProperties, null, serverProvider);
-                ChannelServices.RegisterChannel(_tcpChannel, true);
+                // Mono knows no secured tcp channels.
+                ChannelServices.RegisterChannel(_tcpChannel, false);
             }
         }
 

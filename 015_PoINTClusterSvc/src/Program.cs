@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 
@@ -30,7 +32,7 @@ namespace PoINT.ClusterSvc
             }
             catch (Exception ex)
             {
-                Reporting.LogException(null, LogType.GLOBAL, LogLevel.ERROR, Properties.Resources.ErrorRegisterTCPChannelFailed, ex);
+                ClusterInterfaces.Reporting.LogException(null, LogType.Error, LogLevel.Error, Properties.Resources.ErrorRegisterTCPChannelFailed, ex);
                 registerTcpChannelSuccess = false;
             }
 
@@ -52,7 +54,7 @@ namespace PoINT.ClusterSvc
                     }
                     catch (Exception ex)
                     {
-                        Reporting.LogException(null, LogType.GLOBAL, LogLevel.ERROR, Properties.Resources.ErrorUnregisterTCPChannelFailed, ex);
+                        ClusterInterfaces.Reporting.LogException(null, LogType.Error, LogLevel.Error, Properties.Resources.ErrorUnregisterTCPChannelFailed, ex);
                     }
                 }
             }
@@ -129,7 +131,7 @@ namespace PoINT.ClusterSvc
                             }
                             else
                             {
-                                Reporting.RegisterLogMessageEventHandler(Reporting_LogMessageGenerated);
+                                ClusterInterfaces.Reporting.RegisterLogMessageEventHandler(Reporting_LogMessageGenerated);
 
                                 // Startet den Service
                                 try
@@ -187,6 +189,13 @@ namespace PoINT.ClusterSvc
                 // Search for other running processes with the same image file name as the current process
                 Process[] sameNameProcesses = Process.GetProcessesByName(currentProcess.ProcessName);
 
+                // Under Mono other instances are named after the runtime (mono-sgen):
+                // they are found by this program among their modules.
+                if (Type.GetType("Mono.Runtime") != null)
+                {
+                    sameNameProcesses = GetRuntimeProcessesByModule(currentProcess);
+                }
+
                 foreach (Process instance in sameNameProcesses)
                 {
                     if (currentProcess.Id != instance.Id)
@@ -201,6 +210,35 @@ namespace PoINT.ClusterSvc
             }
 
             return instanceIsRunning;
+        }
+
+        private static Process[] GetRuntimeProcessesByModule(Process currentProcess)
+        {
+            List<Process> result = new List<Process>();
+
+            string moduleName = currentProcess.MainModule.ModuleName;
+            string runtimeName = Path.GetFileNameWithoutExtension(currentProcess.MainModule.FileName);
+
+            foreach (Process process in Process.GetProcessesByName(runtimeName))
+            {
+                try
+                {
+                    foreach (ProcessModule module in process.Modules)
+                    {
+                        if (string.Compare(module.ModuleName, moduleName, true) == 0)
+                        {
+                            result.Add(process);
+                            break;
+                        }
+                    }
+                }
+                catch (Exception)
+                {
+                    // The process ended or cannot be read: skip it.
+                }
+            }
+
+            return result.ToArray();
         }
     }
 }

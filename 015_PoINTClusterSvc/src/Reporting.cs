@@ -15,6 +15,7 @@ using System.Runtime.Remoting;
 
 using LogLevel = PoINT.Tools.Logging.LogLevel;
 using LogType = PoINT.Tools.Logging.LogType;
+using MessageType = PoINT.Resources.MessageType;
 
 
 namespace PoINT.ClusterSvc {
@@ -129,9 +130,9 @@ namespace PoINT.ClusterSvc {
 		/// </summary>
 		/// <returns>Protokollebene</returns>
 		private static LogLevel GetLogLevelFromRegistry() {
-			// If the registry value is missing, Basic is used. Only messages whose level compares
+			// If the registry value is missing, Normal is used. Only messages whose level compares
 			// less than or equal to this value are written.
-			return (LogLevel) RegistryAccess.GetValue("SOFTWARE\\PoINT\\PoINT Publisher\\Control Server", "LogLevel", (int) LogLevel.Basic);
+			return (LogLevel) RegistryAccess.GetValue("SOFTWARE\\PoINT\\PoINT Publisher\\Control Server", "LogLevel", (int) LogLevel.Normal);
 		}
 
 		/// <summary>
@@ -169,40 +170,40 @@ namespace PoINT.ClusterSvc {
 		/// <param name="logPath">Pfad der Logdatei</param>
 		/// <param name="bCreateNew">true, wenn die Datei neu erstellt wird, false, wenn die Datei nur geöffnet wird</param>
 		private static void CreateLogHeader(string logPath, bool bCreateNew) {
-			// Every header line uses LogLevel.Always, so the registry level does not suppress the
+			// Every header line uses LogLevel.Error, so the registry level does not suppress the
 			// header. The lines go to whichever log the resources object currently targets.
 			Reporting r = GetInstance();
 			if (r != null) {
 				if (bCreateNew) { //Create new or open existing file
 					// Literal separators and empty strings are passed as message IDs. They are
 					// written as they stand alongside the localized Header* entries.
-					PrintMessage(LogType.Info, LogLevel.Always, "############################################################");
-                    PrintMessage(LogType.Info, LogLevel.Always, "HeaderLogTitle", ProductInfo.ProductName);
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderFileCreatedBy", ProductInfo.ProductName, ProductInfo.ProductVersion);
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderUser", Environment.UserName);
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderComputer", Environment.MachineName);
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderOS", Environment.OSVersion.ToString());
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderLogPath", logPath);
-					PrintMessage(LogType.Info, LogLevel.Always, "############################################################");
-					PrintMessage(LogType.Info, LogLevel.Always, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "############################################################");
+                    PrintMessage(LogType.Info, LogLevel.Error, "HeaderLogTitle", ProductInfo.ProductName);
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderFileCreatedBy", ProductInfo.ProductName, ProductInfo.ProductVersion);
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderUser", Environment.UserName);
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderComputer", Environment.MachineName);
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderOS", Environment.OSVersion.ToString());
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderLogPath", logPath);
+					PrintMessage(LogType.Info, LogLevel.Error, "############################################################");
+					PrintMessage(LogType.Info, LogLevel.Error, "");
 				}
 				else {
 					// Two blank lines separate this session's header from the entries of the
 					// previous run in the same file.
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, ""); //new line
-					PrintMessage(LogType.Info, LogLevel.Always, "############################################################");
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderFileOpenedBy", ProductInfo.ProductName, ProductInfo.ProductVersion);
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderUser", Environment.UserName);
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderComputer", Environment.MachineName);
-					PrintMessage(LogType.Info, LogLevel.Always, "HeaderOS", Environment.OSVersion.ToString());
-					PrintMessage(LogType.Info, LogLevel.Always, "");
-					PrintMessage(LogType.Info, LogLevel.Always, "############################################################");
-					PrintMessage(LogType.Info, LogLevel.Always, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, ""); //new line
+					PrintMessage(LogType.Info, LogLevel.Error, "############################################################");
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderFileOpenedBy", ProductInfo.ProductName, ProductInfo.ProductVersion);
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderUser", Environment.UserName);
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderComputer", Environment.MachineName);
+					PrintMessage(LogType.Info, LogLevel.Error, "HeaderOS", Environment.OSVersion.ToString());
+					PrintMessage(LogType.Info, LogLevel.Error, "");
+					PrintMessage(LogType.Info, LogLevel.Error, "############################################################");
+					PrintMessage(LogType.Info, LogLevel.Error, "");
 				}
 			}
 		}
@@ -341,13 +342,13 @@ namespace PoINT.ClusterSvc {
 		/// <param name="logLevel">C#-Protokollebene</param>
 		/// <returns>PoINT-Protokollebene</returns>
 		private static LogLevel MapLogLevel(ClusterInterfaces.LogLevel logLevel) {
-			// Any value not listed below maps to Basic.
-			LogLevel logLevel2 = LogLevel.Basic;
+			// Any value not listed below maps to Normal.
+			LogLevel logLevel2 = LogLevel.Normal;
 			switch (logLevel) {
-				case ClusterInterfaces.LogLevel.Detailed: logLevel2 = LogLevel.Detailed; break;
-				case ClusterInterfaces.LogLevel.Always: logLevel2 = LogLevel.Always; break;
-				case ClusterInterfaces.LogLevel.Basic: logLevel2 = LogLevel.Basic; break;
-				case ClusterInterfaces.LogLevel.JobParameters: logLevel2 = LogLevel.JobParameters; break;
+				case ClusterInterfaces.LogLevel.Full: logLevel2 = LogLevel.Full; break;
+				case ClusterInterfaces.LogLevel.Error: logLevel2 = LogLevel.Error; break;
+				case ClusterInterfaces.LogLevel.Normal: logLevel2 = LogLevel.Normal; break;
+				case ClusterInterfaces.LogLevel.Trace: logLevel2 = LogLevel.Trace; break;
 				case ClusterInterfaces.LogLevel.Debug: logLevel2 = LogLevel.Debug; break;
 			}
 			return logLevel2;
@@ -394,13 +395,13 @@ namespace PoINT.ClusterSvc {
 		/// <returns>Loggingtyp</returns>
 		private LogType MapMessageTypeToLogType(MessageType messageType)
         {
-            // MessageType.Always is reported as Error. Any other unlisted value becomes Info.
+            // MessageType.Panic is reported as Error. Any other unlisted value becomes Info.
             LogType logType = LogType.Info;
             switch (messageType)
             {
                 case MessageType.Error: logType = LogType.Error; break;
                 case MessageType.Info: logType = LogType.Info; break;
-                case MessageType.Always: logType = LogType.Error; break;
+                case MessageType.Panic: logType = LogType.Error; break;
                 case MessageType.Warning: logType = LogType.Warning; break;
             }
             return logType;
@@ -537,19 +538,18 @@ namespace PoINT.ClusterSvc {
 				if (e.GetType() == typeof(PublisherException)) {
 					PublisherException pde = e as PublisherException;
 					switch (pde.ErrorCode) {
-						// Success, Pending and JobRejected add no reason text. An ErrorCode not
+						// NotSet and Processing add no reason text. An ErrorCode not
 						// listed also leaves the text empty.
-						case ErrorCodes.Success: exceptionText = string.Empty; break;
-						case ErrorCodes.Pending: exceptionText = string.Empty; break;
-						case ErrorCodes.OperationRejected: exceptionText = r._controlServerResources.LoadMessage("ErrorOperationRejected"); break;
+						case ErrorCodes.NotSet: exceptionText = string.Empty; break;
+						case ErrorCodes.Processing: exceptionText = string.Empty; break;
+						case ErrorCodes.Rejected: exceptionText = r._controlServerResources.LoadMessage("ErrorOperationRejected"); break;
 						case ErrorCodes.Terminating: exceptionText = r._controlServerResources.LoadMessage("ErrorTeminating"); break;
 						case ErrorCodes.NotReady: exceptionText = r._controlServerResources.LoadMessage("ErrorNotReady"); break;
-						case ErrorCodes.JobRejected: exceptionText = string.Empty; break;
 						case ErrorCodes.Failure: exceptionText = r._controlServerResources.LoadMessage("ErrorFailure"); break;
 						case ErrorCodes.NoPermission: exceptionText = r._controlServerResources.LoadMessage("ErrorNoPermission"); break;
 						case ErrorCodes.NoLicense: exceptionText = r._controlServerResources.LoadMessage("ErrorNoLicense"); break;
 						case ErrorCodes.IncompatibleProtocol: exceptionText = r._controlServerResources.LoadMessage("ErrorIncompatibleProtocol"); break;
-						case ErrorCodes.BadMediaMode: exceptionText = r._controlServerResources.LoadMessage("ErrorBadMediaMode"); break;
+						case ErrorCodes.MediaModeError: exceptionText = r._controlServerResources.LoadMessage("ErrorBadMediaMode"); break;
 						case ErrorCodes.JobBusy: exceptionText = r._controlServerResources.LoadMessage("ErrorJobBusy"); break;
 						case ErrorCodes.NoSuitableServer: exceptionText = r._controlServerResources.LoadMessage("ErrorNoSuitableServer"); break;
 						case ErrorCodes.FileTransferFailed: exceptionText = r._controlServerResources.LoadMessage("ErrorFileTransferFailed"); break;

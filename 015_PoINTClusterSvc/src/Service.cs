@@ -39,7 +39,7 @@ namespace PoINT.ClusterSvc
 			{
 				try
 				{
-					Reporting.RegisterLogMessageEventHandler(Program.Reporting_LogMessageGenerated);
+					ClusterInterfaces.Reporting.RegisterLogMessageEventHandler(Program.Reporting_LogMessageGenerated);
 
 					// Leaves objects made by an earlier attempt in place, so a later start reuses
 					// them.
