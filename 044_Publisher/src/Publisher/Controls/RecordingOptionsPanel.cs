@@ -45,7 +45,6 @@ namespace Publisher.Controls
 
         #region Private data members
 
-        private System.ComponentModel.IContainer components = null;
         private Label labelDevice;
         private Label labelMediaType;
         private Label labelCopies;
@@ -588,15 +587,6 @@ namespace Publisher.Controls
         #endregion
 
         #region Private members
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void RecordingOptionsPanel_Paint(object sender, PaintEventArgs e)
         {

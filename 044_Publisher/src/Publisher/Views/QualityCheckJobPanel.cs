@@ -25,7 +25,6 @@ namespace Publisher.Views
 
         #region Private data members
 
-        private System.ComponentModel.IContainer components = null;
         private Panel panelTitle;
         private PictureBox pictureBoxLogo;
         private Label labelTitle;
@@ -184,15 +183,6 @@ namespace Publisher.Views
         #endregion
 
         #region Private members
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
-        }
 
         private void OnPaintTitle(object sender, PaintEventArgs e)
         {
