@@ -24,6 +24,20 @@ namespace Publisher.Web
         public void Init(HttpApplication context)
         {
             context.PreRequestHandlerExecute += new EventHandler(context_PreRequestHandlerExecute);
+            context.PreSendRequestHeaders += new EventHandler(context_PreSendRequestHeaders);
+        }
+
+        /// <summary>
+        /// Mono announces the length of the buffered page even when its content is suppressed, so
+        /// an upload response would claim a body it never sends: no content, no length.
+        /// </summary>
+        private void context_PreSendRequestHeaders(object sender, EventArgs e)
+        {
+            HttpResponse response = (sender as HttpApplication).Response;
+            if (response.SuppressContent)
+            {
+                response.AppendHeader("Content-Length", "0");
+            }
         }
 
         /// <summary>
