@@ -39,7 +39,7 @@ public class PublisherMobileService : System.Web.Services.WebService
                     // The session id is a fresh GUID string; the same string is used for Connect
                     // and returned, so later calls find the connection by exactly this text.
                     Guid temp = Guid.NewGuid();
-                    commManager.Connect(temp.ToString(), Environment.MachineName);
+                    commManager.Connect(temp.ToString(), Context.Request.UserHostAddress);
                     result = temp.ToString();
                 }
             }
