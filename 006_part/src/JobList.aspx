@@ -9,13 +9,14 @@
 <asp:Panel ID="Panel1" runat="server" CssClass="ListBody" ScrollBars="Auto">
     <asp:Label ID="LabelDeleteFailed" runat="server" Visible="False" ForeColor="Red" Text="<%$ Resources:Resource, ErrorJobListDeleteFailed %>"></asp:Label>
     
-    <asp:GridView ID="GridView1" runat="server" DataSourceID="ObjectDataSource1" CssClass="ListView" AutoGenerateColumns="False" GridLines="None" OnRowDeleted="GridView1_RowDeleted">
+    <asp:GridView ID="GridView1" runat="server" DataSourceID="ObjectDataSource1" CssClass="ListView" AutoGenerateColumns="False" GridLines="None" DataKeyNames="JobId" OnRowDeleted="GridView1_RowDeleted">
         <Columns>
             <asp:BoundField DataField="JobId" HeaderText="JobId" ReadOnly="True" SortExpression="JobId" />
             <asp:BoundField DataField="SubmissionTime" HeaderText="SubmissionTime" ReadOnly="True" SortExpression="SubmissionTime" />
             <asp:BoundField DataField="Status" HeaderText="Status" ReadOnly="True" SortExpression="Status" />
             <asp:BoundField DataField="User" HeaderText="User" ReadOnly="True" SortExpression="User" />
             <asp:BoundField DataField="Message" HeaderText="Message" ReadOnly="True" SortExpression="Message" />
+            <asp:CommandField ShowDeleteButton="True" />
         </Columns>
         <AlternatingRowStyle CssClass="ListViewAlternate" />
     </asp:GridView>
