@@ -94,7 +94,7 @@ namespace PoINT.CommSvc.Net
             SetText(input->szName, 16, "Input");
             input->lCapability = input->lMode = (int)BinType.BT_Input;
             input->lMediaType = (int)JobDefinition.MapFromMediaType(MediaTypes.CD_R);
-            input->lMediaCapacity = 700;
+            input->lMediaCapacity = 359999;
             SetText(input->szMediaTypeName, 64, "CD-R");
             input->ulFillLevel = InputBinDiscs;
             input->lFillLevelSupported = 1;
@@ -113,13 +113,13 @@ namespace PoINT.CommSvc.Net
 
             string[] names = { "CD-R", "DVD-R", "DVD+R", "DVD-R DL", "DVD+R DL" };
             MediaTypes[] types = { MediaTypes.CD_R, MediaTypes.DVD_R, MediaTypes.DVD_PLUS_R, MediaTypes.DVD_R_DL, MediaTypes.DVD_PLUS_R_DL };
-            uint[] megabytes = { 700, 4482, 4482, 8152, 8152 };
+            uint[] sectors = { 359999, 2298496, 2295104, 4171712, 4173824 };
             m_capacityCount = names.Length;
             m_pCapacities = (SCapac_t*)Module1.@new(m_capacityCount * sizeof(SCapac_t));
             for (int i = 0; i < m_capacityCount; i++)
             {
                 m_pCapacities[i].mediaType = JobDefinition.MapFromMediaType(types[i]);
-                m_pCapacities[i].cbCpy = megabytes[i];
+                m_pCapacities[i].cbCpy = sectors[i];
                 SetText(m_pCapacities[i].name, 64, names[i]);
             }
 
@@ -472,7 +472,7 @@ namespace PoINT.CommSvc.Net
                 {
                     forecast = JobForecast.NoAppropriateRecorder;
                 }
-                else if (pCapacity != null && dataLength > (long)pCapacity->cbCpy * 1024 * 1024)
+                else if (pCapacity != null && dataLength > (long)pCapacity->cbCpy * 2048)
                 {
                     forecast = JobForecast.NoAppropriateMedia;
                 }
