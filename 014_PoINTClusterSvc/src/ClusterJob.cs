@@ -320,8 +320,8 @@ namespace PoINT.ClusterSvc
         /// </summary>
         public void ReassignJobPart(ServerJob oldPart, ServerJob newPart)
         {
-            oldPart.Status = ServerJobStatus.Reassigned;
             RemoveFromUnit(oldPart);
+            oldPart.Status = ServerJobStatus.Reassigned;
 
             int done = oldPart.Job.NumDone;
             newPart.Job.NumCopies = oldPart.Job.NumCopies - done;
@@ -336,8 +336,11 @@ namespace PoINT.ClusterSvc
             newPart.Status = ServerJobStatus.Unassigned;
             jobParts.Add(newPart);
 
-            Reporting.LogMessage(this, logFile, LogType.Info, LogLevel.Error, LogMessageID.FailoverSucceeded, oldPart.Job.Id.ServerName, newPart.Unit.ServerInfo.ServerName, newPart.Job.NumCopies);
             StartJobParts();
+            if (newPart.Status == ServerJobStatus.Assigned)
+            {
+                Reporting.LogMessage(this, logFile, LogType.Info, LogLevel.Error, LogMessageID.FailoverSucceeded, oldPart.Job.Id.ServerName, newPart.Job.Id.ServerName, newPart.Job.NumCopies);
+            }
         }
 
         /// <summary>
@@ -449,7 +452,7 @@ namespace PoINT.ClusterSvc
         public void ModifyJob(Job modifiedJob)
         {
             int additionalCopies = modifiedJob.NumCopies - job.NumCopies;
-            Job.JobId jobId = job.Id;
+            Job.JobId jobId = new Job.JobId(job.Id);
 
             job.Copy(modifiedJob);
             job.Id = jobId;
@@ -684,9 +687,10 @@ namespace PoINT.ClusterSvc
                 case TransferStatus.Complete:
                     jobFile.Status = ClusterJobTransferStatus.TransferComplete;
                     Reporting.LogMessage(this, logFile, LogType.Info, LogLevel.Error, LogMessageID.FileTransferSucceeded, jobFile.ClientFilePath, jobFile.LocalFilePath);
-                    if (jobFile.Flag == ClusterJobFileTransferFlags.TransferImageFile)
+                    FileInfo localFile = new FileInfo(jobFile.LocalFilePath);
+                    if (jobFile.Flag == ClusterJobFileTransferFlags.TransferImageFile && localFile.Exists)
                     {
-                        dataLength = new FileInfo(jobFile.LocalFilePath).Length;
+                        dataLength = localFile.Length;
                     }
                     if (jobFiles.TrueForAll(delegate(JobFile f) { return f.Status == ClusterJobTransferStatus.TransferComplete; }))
                     {
@@ -731,6 +735,7 @@ namespace PoINT.ClusterSvc
             }
 
             string sourceFile = GetLocalFilePath(fileRequest.SourceFilePath);
+            string targetFile = fileRequest.TargetFilePath;
             ClusterFileRequest request = new ClusterFileRequest(fileRequest, serverJob);
             serverJob.TransferSucceeded = false;
 
@@ -738,7 +743,7 @@ namespace PoINT.ClusterSvc
             {
                 try
                 {
-                    PoINT.IO.File.CopyFileEx(sourceFile, fileRequest.TargetFilePath, request.ProgressHandler);
+                    PoINT.IO.File.CopyFileEx(sourceFile, targetFile, request.ProgressHandler);
                     request.SignalCompletion(TransferStatus.Complete, TransferError.None);
                 }
                 catch (Win32Exception e)

@@ -4,8 +4,7 @@ using System.Runtime.Remoting;
 namespace PoINT.ClusterSvc.Core
 {
     /// <summary>
-    /// Event handler shapes used for typed custom events and for connection events from the
-    /// communication service.
+    /// Event handler shape used for typed custom events.
     /// </summary>
     internal delegate void CustomEventHandler<T>(object sender, CustomEventArgs<T> args);
 
