@@ -4,4 +4,8 @@ namespace Publisher.Views
     /// Carries job details to views.
     /// </summary>
     internal delegate void JobInfoEventHandler(object sender, JobInfoEventArgs e);
+
+    internal class JobInfoEventArgs : System.EventArgs
+    {
+    }
 }

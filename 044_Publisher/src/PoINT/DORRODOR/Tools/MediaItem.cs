@@ -149,6 +149,14 @@ namespace PoINT.DORRODOR.Tools
         /// ;/summary\u003e
         private const int DMT_NO_MEDIA = 0xFF;
 
+        /// <summary>
+        /// CD media by their capacity in blocks, the value GetItem takes with avMT_CdR.
+        /// </summary>
+        public enum CDMediaID : uint
+        {
+            CD80ProfessionalGreen = 359999
+        }
+
         /// ;summary\u003e
         /// A string which describes the media
         /// ;/summary\u003e
