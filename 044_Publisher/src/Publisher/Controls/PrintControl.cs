@@ -702,8 +702,8 @@ namespace Publisher.Controls
 
         private void GetCheckBoxValuesFromRegistry()
         {
-            checkBoxPrintAlign.Checked = ApplicationSettings.GetProfileBool("Config.Settings", "Printing.PrintBefore", false);
-            checkBoxPrintBefore.Checked = ApplicationSettings.GetProfileBool("Config.Settings", "Printing.Align", false);
+            checkBoxPrintBefore.Checked = ApplicationSettings.GetProfileBool("Config.Settings", "Printing.PrintBefore", false);
+            checkBoxPrintAlign.Checked = ApplicationSettings.GetProfileBool("Config.Settings", "Printing.Align", false);
         }
 
         public static Boolean IsAdvancedPrintingLicensed(DORRODOR.Net.LicenseInfo licenseInfo)

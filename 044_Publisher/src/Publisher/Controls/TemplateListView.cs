@@ -256,6 +256,14 @@ namespace Publisher.Controls
       // The embedded list is created first because the collection constructor receives this view
       // as its owner.
       m_listItemCollection = new ListItemCollection<T>(this);
+      // Mono's collection keeps its own list: the view is given this one, with the handlers of its own.
+      System.Reflection.FieldInfo items = typeof(ListView).GetField("items", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+      if (items != null)
+      {
+        System.Reflection.FieldInfo changed = typeof(ListView.ListViewItemCollection).GetField("Changed", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        changed.SetValue(m_listItemCollection, changed.GetValue(items.GetValue(this)));
+        items.SetValue(this, m_listItemCollection);
+      }
       // ResizeRedraw forces a repaint on resize, which in turn repositions the bars.
       SetStyle(ControlStyles.ResizeRedraw | ControlStyles.OptimizedDoubleBuffer, true);
     }
