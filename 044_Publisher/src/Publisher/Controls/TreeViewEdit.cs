@@ -92,7 +92,16 @@ namespace Publisher.Controls
       NodeLabelEditEventArgs args = new NodeLabelEditEventArgs(m_node, label);
       if (m_afterLabelEdit != null)
       {
-        m_afterLabelEdit(m_treeView, args);
+        try
+        {
+          m_afterLabelEdit(m_treeView, args);
+        }
+        catch (NullReferenceException e) when (e.TargetSite != null && e.TargetSite.DeclaringType == typeof(TreeView))
+        {
+          // Under Mono, setting CancelEdit also cancels the tree's own label edit, which fails
+          // when the tree has never begun one. CancelEdit is set by then, and is the handler's
+          // last word.
+        }
       }
       if (!args.CancelEdit && label != null)
       {
