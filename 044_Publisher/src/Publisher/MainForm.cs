@@ -808,7 +808,8 @@ namespace Publisher
 		/// </summary>
 		private void AsyncPerformConnection(PublisherError errorCode, SplashScreen splashScreen)
 		{
-			if (InvokeRequired)
+			// The splash screen is asked: Mono raises Load before the form knows its own thread.
+			if (splashScreen.InvokeRequired)
 			{
 				// Holds off the connection attempt so the splash screen can finish showing before
 				// the worker starts.
