@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.ServiceProcess;
 using System.Threading;
 
@@ -193,7 +191,7 @@ namespace PoINT.ClusterSvc
                 // they are found by this program among their modules.
                 if (Type.GetType("Mono.Runtime") != null)
                 {
-                    sameNameProcesses = GetRuntimeProcessesByModule(currentProcess);
+                    sameNameProcesses = PoINT.Tools.RuntimeProcesses.GetByModule(currentProcess);
                 }
 
                 foreach (Process instance in sameNameProcesses)
@@ -210,35 +208,6 @@ namespace PoINT.ClusterSvc
             }
 
             return instanceIsRunning;
-        }
-
-        private static Process[] GetRuntimeProcessesByModule(Process currentProcess)
-        {
-            List<Process> result = new List<Process>();
-
-            string moduleName = currentProcess.MainModule.ModuleName;
-            string runtimeName = Path.GetFileNameWithoutExtension(currentProcess.MainModule.FileName);
-
-            foreach (Process process in Process.GetProcessesByName(runtimeName))
-            {
-                try
-                {
-                    foreach (ProcessModule module in process.Modules)
-                    {
-                        if (string.Compare(module.ModuleName, moduleName, true) == 0)
-                        {
-                            result.Add(process);
-                            break;
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                    // The process ended or cannot be read: skip it.
-                }
-            }
-
-            return result.ToArray();
         }
     }
 }

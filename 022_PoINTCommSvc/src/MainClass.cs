@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
@@ -110,7 +109,7 @@ namespace PoINT.CommSvc
                 // they are found by this program among their modules.
                 if (Type.GetType("Mono.Runtime") != null)
                 {
-                    runningInstances = GetRuntimeProcessesByModule(current);
+                    runningInstances = PoINT.Tools.RuntimeProcesses.GetByModule(current);
                 }
                 foreach (Process p in runningInstances)
                 {
@@ -129,34 +128,6 @@ namespace PoINT.CommSvc
             return isRunning;
         }
 
-        private static Process[] GetRuntimeProcessesByModule(Process current)
-        {
-            List<Process> result = new List<Process>();
-
-            string moduleName = current.MainModule.ModuleName;
-            string runtimeName = Path.GetFileNameWithoutExtension(current.MainModule.FileName);
-
-            foreach (Process p in Process.GetProcessesByName(runtimeName))
-            {
-                try
-                {
-                    foreach (ProcessModule module in p.Modules)
-                    {
-                        if (string.Compare(module.ModuleName, moduleName, true) == 0)
-                        {
-                            result.Add(p);
-                            break;
-                        }
-                    }
-                }
-                catch (Exception)
-                {
-                    // The process ended or cannot be read: skip it.
-                }
-            }
-
-            return result.ToArray();
-        }
 
         private static void SetCulture()
         {

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.ServiceProcess;
 using System.Configuration.Install;
@@ -185,7 +184,7 @@ namespace PoINT.RegSvc
 				//they are found by this program among their modules
 				if (Type.GetType("Mono.Runtime") != null)
 				{
-					procList = GetRuntimeProcessesByModule(currentProcess);
+					procList = PoINT.Tools.RuntimeProcesses.GetByModule(currentProcess);
 				}
 
 				//check all running processes for the same process id as the 
@@ -206,37 +205,5 @@ namespace PoINT.RegSvc
 
 			return (result);
 		}//IsInstanceRunning
-
-		/// <summary>
-		/// Processes of the runtime running this program; a process that ends or cannot be read
-		/// meanwhile is skipped.
-		/// </summary>
-		private static Process[] GetRuntimeProcessesByModule(Process currentProcess)
-		{
-			List<Process> result = new List<Process>();
-
-			string moduleName = currentProcess.MainModule.ModuleName;
-			string runtimeName = Path.GetFileNameWithoutExtension(currentProcess.MainModule.FileName);
-
-			foreach (Process p in Process.GetProcessesByName(runtimeName))
-			{
-				try
-				{
-					foreach (ProcessModule module in p.Modules)
-					{
-						if (String.Compare(module.ModuleName, moduleName, true) == 0)
-						{
-							result.Add(p);
-							break;
-						}
-					}
-				}
-				catch (Exception)
-				{
-				}
-			}
-
-			return (result.ToArray());
-		}//GetRuntimeProcessesByModule
 	}//class Program
 }//namespace PoINT.RegSvc
