@@ -23,6 +23,7 @@ namespace PoINT.ClusterSvc.Tests
             // Own jobs: connect, add and start; other users' jobs: delete only.
             SetRights(UserRights.Connect | UserRights.Add | UserRights.Start, UserRights.Delete);
             int jobNo = Wrap("anna").AddJob(ClusterProductionUnitTests.NewJob(1), false);
+            Assert.True(ClusterProductionUnitTests.WaitFor(() => m_unit.GetJobByJobNumber(jobNo) != null));
             string owner = m_unit.GetJobByJobNumber(jobNo).User;
             IProductionUnit asOwner = Wrap(owner);
             IProductionUnit asOther = Wrap("someone else");
