@@ -617,7 +617,8 @@ namespace PoINT.CommSvc
 
                     if (hostEntry != null)
                     {
-                        result = hostEntry.HostName;
+                        // Mono resolves a loopback address to "localhost" where Windows gives this computer's name.
+                        result = IPAddress.IsLoopback(address) ? Dns.GetHostName() : hostEntry.HostName;
                     }
                 }
                 catch (SocketException exception)
