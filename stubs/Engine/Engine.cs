@@ -689,6 +689,7 @@ namespace PoINT.CommSvc.Net
             }
 
             SetText(m_pStatus->status, 256, status);
+            m_pStatus->ulStatusMsg = waiting ? 2 : (m_recording != null ? 1 : 0);
             m_pStatus->lState = (int)(waiting ? ServerState.MediaNotAvailable : ServerState.Normal);
         }
 
