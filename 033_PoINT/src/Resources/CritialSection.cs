@@ -1,0 +1,79 @@
+namespace PoINT.Resources
+{
+    using System;
+    using System.Runtime.InteropServices;
+    
+    /// <summary>
+    /// Sychronisiert den Lockvorgang von <see cref="SRead"/> und <see cref="GRead"/>, damit eindeutige Querys 
+    /// erstellt werden können.
+    /// </summary>
+    /// <remarks>Blockiert andere Threads bis die Id erhalten wurde.</remarks>
+    internal class CritialSection : System.IDisposable
+	{
+		#region Declarations
+
+        #region Member
+
+		/// <summary>
+		/// Lock object created per instance; only code holding this same instance waits on it.
+		/// </summary>
+		private object _padLock;
+
+        #endregion
+
+		#endregion
+
+		#region Constructors
+
+        /// <summary>
+        /// Sperrt die kritische Section und blockiert so alle anderen Threads bis die Section
+        /// wieder frei gegeben wird.
+        /// </summary>
+        public CritialSection()
+        {
+            // Each instance enters its own new object, so two instances never block each other.
+            object padLock = new object();
+            _padLock = padLock;
+            // The lock is owned by the constructing thread, and Monitor.Exit must run on that same
+            // thread or it throws.
+            System.Threading.Monitor.Enter(padLock);
+        }
+
+		#endregion
+
+        #region Protected Functions
+        private void ReleaseLock()
+        {
+            System.Threading.Monitor.Exit(_padLock);
+        }
+
+        /// <summary>
+        /// Both branches exit the monitor once, so a second Dispose throws because the lock is no
+        /// longer held.
+        /// </summary>
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        {
+            if (disposing)
+            {
+                System.Threading.Monitor.Exit(_padLock);
+            }
+            else
+            {
+                // Cleanup code hers, if any.
+                ReleaseLock();
+            }
+        }
+        #endregion
+
+        #region IDisposable Members
+
+        public void Dispose()
+        {
+            // Must be called exactly once, on the thread that created the instance.
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        #endregion
+    } // class
+} // namespace
