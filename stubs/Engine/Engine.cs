@@ -298,6 +298,10 @@ namespace PoINT.CommSvc.Net
                 if (!m_handles.Contains(clientAuthHandle))
                     return Response.NoPermission;
 
+                // Printing, and printing before recording, each need their licence.
+                if ((job.PrintInfo.Type != PrintJobType.Off && m_pLicense->Print == 0) || (job.PrintInfo.PrintBefore && m_pLicense->PrintBefore == 0))
+                    return Response.NoLicense;
+
                 EngineJob added = new EngineJob(clientAuthHandle);
                 added.Job.Copy(job);
                 JobInfo_t* pJob = added.Job.GetStruct();

@@ -71,6 +71,19 @@ namespace PoINT.CommSvc.Tests
             }
         }
 
+        [Fact]
+        public void PrintJobForTheUnitIsRefusedByTheEngineWithoutLicence()
+        {
+            IProductionUnit unit = Assert.Single(m_connection.ProductionUnits);
+            Job print = NewJob(1);
+            print.PrintJob.Type = PrintType.Raw;
+            Job printBefore = NewJob(1);
+            printBefore.PrintJob.PrintBefore = true;
+
+            Assert.Equal(ErrorCodes.NoLicense, Assert.Throws<PublisherException>(() => unit.AddJob(print)).ErrorCode);
+            Assert.Equal(ErrorCodes.NoLicense, Assert.Throws<PublisherException>(() => unit.AddJob(printBefore)).ErrorCode);
+        }
+
         private static Job NewJob(int copies)
         {
             Job job = new Job();
