@@ -67,7 +67,8 @@ namespace PoINT.CommSvc.Net
             m_pConfig->advanced_verify = 1;
             // A disc printer is fitted; printing stays behind the licence, which this engine lacks.
             m_pConfig->printer_present = 1;
-            m_pConfig->alType = (int)eAlType.AlDelta3;
+            // A two-bin model, as the clients' device view draws it with this engine's two bins.
+            m_pConfig->alType = (int)eAlType.AlGamma2;
             // The one recorder writes CD-R and every DVD-R/+R kind.
             m_pConfig->no_of_cd_r_drives = 1;
             m_pConfig->no_of_dvd_minus_r_drives = 1;
@@ -489,13 +490,36 @@ namespace PoINT.CommSvc.Net
             }
         }
 
-        internal Response SetTransferProgress(int jobNumber, ulong authenticationToken)
+        /// <summary>
+        /// The client's transfer of the image the job waits on: once complete the recorder goes on
+        /// with the transferred file, a failed transfer fails the job. A job that waits on no
+        /// transfer (stopped, cancelled) ends the client's transfer through status.
+        /// </summary>
+        internal Response SetTransferProgress(int jobNumber, string targetFileName, ref TransferStatus status, TransferError error, ulong authenticationToken)
         {
             lock (m_sync)
             {
                 if (!m_handles.Contains(authenticationToken))
                     return Response.NoPermission;
-                return (Find(jobNumber) == null) ? Response.Rejected : Response.Sent;
+                EngineJob found = Find(jobNumber);
+                if (found == null)
+                    return Response.Rejected;
+
+                if (found.Transfer == null)
+                {
+                    status = TransferStatus.Failed;
+                }
+                else if (status == TransferStatus.Complete && File.Exists(targetFileName))
+                {
+                    Log(found, "Image " + found.Transfer + " transferred to " + targetFileName + " (" + new FileInfo(targetFileName).Length + " bytes)");
+                    found.Transfer = null;
+                }
+                else if (status != TransferStatus.Continue)
+                {
+                    EndJob(found, JobState.Error, Action.Abort, ExecutionError.InputError, "Transfer of image " + found.Transfer + " failed: " + error);
+                }
+
+                return Response.Sent;
             }
         }
 
@@ -522,11 +546,14 @@ namespace PoINT.CommSvc.Net
                     pStarted->progress = (int)JobProgress.JobRecording;
                     pStarted->noJobBusy = 1;
                     Log(m_recording, "Recording");
+                    string image = m_recording.Job.TocFilePath;
+                    if (image.Length > 0 && !File.Exists(image))
+                        RequestFile(m_recording, image);
                 }
 
                 EngineJob recording = m_recording;
                 JobInfo_t* pJob = recording.Job.GetStruct();
-                if (m_pWaitState->eRequestCode != JobWaitState_t.eOIRequestCode.eInterventionCodeNone)
+                if (m_pWaitState->eRequestCode != JobWaitState_t.eOIRequestCode.eInterventionCodeNone || recording.Transfer != null)
                     return;
 
                 if (!recording.DiscLoaded)
@@ -586,7 +613,21 @@ namespace PoINT.CommSvc.Net
         }
 
         /// <summary>
-        /// Stops or cancels a job; the recorder, if it was on this job, turns to the next one.
+        /// The job's image is not on this computer: the job's client is asked for it and the job
+        /// waits until SetTransferProgress.
+        /// </summary>
+        private void RequestFile(EngineJob recording, string fileName)
+        {
+            recording.Transfer = fileName;
+            int jobNo = recording.Job.JobNumber;
+            Log(recording, "Image " + fileName + " cannot be opened: requested from the client");
+            Send(MessageType.GetData, new DataFileRequest(fileName, String.Empty, 0, 0, recording.Owner, jobNo), jobNo);
+            JobChanged(recording);
+        }
+
+        /// <summary>
+        /// Stops or cancels a job; the recorder, if it was on this job, turns to the next one, and
+        /// the client is told to abort the transfer the job waited on.
         /// </summary>
         private void EndJob(EngineJob job, JobState state, Action action, ExecutionError error, string message)
         {
@@ -596,6 +637,15 @@ namespace PoINT.CommSvc.Net
                 m_recording = null;
                 m_pWaitState->eRequestCode = JobWaitState_t.eOIRequestCode.eInterventionCodeNone;
                 job.DiscProgress = 0;
+            }
+
+            if (job.Transfer != null)
+            {
+                PmsgAbortFile* pAbort = (PmsgAbortFile*)Module1.@new(sizeof(PmsgAbortFile));
+                pAbort->authHandle = (long)job.Owner;
+                pAbort->jobNumber = job.Job.JobNumber;
+                job.Transfer = null;
+                Send(MessageType.AbortFile, (IntPtr)pAbort, job.Job.JobNumber);
             }
 
             pJob->state = (int)state;
@@ -700,7 +750,7 @@ namespace PoINT.CommSvc.Net
 
         /// <summary>
         /// The pipe's side: hands each notification, in order, to every connected client, then
-        /// frees the job record it carried.
+        /// frees the job or abort record it carried.
         /// </summary>
         private void Dispatch()
         {
@@ -718,6 +768,8 @@ namespace PoINT.CommSvc.Net
                 JobDefinition job = notification.Object as JobDefinition;
                 if (job != null)
                     job.Dispose();
+                if (notification.MessageType == MessageType.AbortFile)
+                    Module1.delete((void*)(IntPtr)notification.Object);
             }
         }
 
@@ -732,6 +784,10 @@ namespace PoINT.CommSvc.Net
             internal readonly StringBuilder Log = new StringBuilder();
             internal int DiscProgress;
             internal bool DiscLoaded;
+            /// <summary>
+            /// The file the job waits on from its client; null while it waits on none.
+            /// </summary>
+            internal string Transfer;
 
             internal EngineJob(ulong owner)
             {

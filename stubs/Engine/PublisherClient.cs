@@ -296,7 +296,8 @@ namespace PoINT.CommSvc.Net
         }
 
         /// <summary>
-        /// The engine asks for no files, so it takes note of the progress and leaves the status.
+        /// The progress of a file the engine asked for; the engine may end the transfer through
+        /// status.
         /// </summary>
         public Response SetTransferProgress(int jobNumber, long bytesTransferred, long totalBytes, string sourceFileName, string targetFileName, ref TransferStatus status,
             TransferError error, ulong authenticationToken)
@@ -304,7 +305,7 @@ namespace PoINT.CommSvc.Net
             if (!m_connected)
                 return Response.NotReady;
 
-            return Engine.Instance.SetTransferProgress(jobNumber, authenticationToken);
+            return Engine.Instance.SetTransferProgress(jobNumber, targetFileName, ref status, error, authenticationToken);
         }
 
         public unsafe void Dispose()
@@ -328,11 +329,16 @@ namespace PoINT.CommSvc.Net
         /// Raises one engine notification. A handler that fails is reported to the log handler as
         /// a notification that could not be sent.
         /// </summary>
-        internal void Notify(MessageType messageType, object @object, int value)
+        internal unsafe void Notify(MessageType messageType, object @object, int value)
         {
             PipeEventHandler handler = NotificationReceived;
             if (handler == null)
                 return;
+
+            // An abort request comes as the engine's record, which the engine frees once every
+            // client has read it.
+            if (messageType == MessageType.AbortFile)
+                @object = new DataAbortRequest((PmsgAbortFile*)(IntPtr)@object);
 
             try
             {

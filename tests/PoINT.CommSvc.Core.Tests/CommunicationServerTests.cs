@@ -35,7 +35,7 @@ namespace PoINT.CommSvc.Tests
         public void AddedJobReachesFinishedThroughTheNotifications()
         {
             IProductionUnit unit = Assert.Single(m_connection.ProductionUnits);
-            Assert.Equal(AutoloaderType.LSK_Delta3, unit.Device.AutoloaderType);
+            Assert.Equal(AutoloaderType.LSK_Gamma2, unit.Device.AutoloaderType);
 
             Job.JobId jobId = m_connection.AddJob(NewJob(2));
 

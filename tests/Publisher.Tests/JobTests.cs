@@ -92,6 +92,11 @@ namespace Publisher.Tests
     {
       string image = Path.Combine(m_services.Dir, Guid.NewGuid().ToString("N") + ".iso");
       File.WriteAllBytes(image, new byte[2048 * 32]);
+      return Record(copies, image);
+    }
+
+    private Job Record(int copies, string image)
+    {
       Job job = new Job();
       job.ImageFile = image;
       job.NumberOfCopies = copies;
@@ -160,23 +165,36 @@ namespace Publisher.Tests
     }
 
     [Fact]
-    public void AFileAskedForByTheServerIsCopiedToItsTarget()
+    public void AnImageTheServerCannotOpenIsTransferredByTheClientAndRecorded()
     {
-      Job job = Record(1);
-      string source = Path.Combine(m_services.Dir, "source.dat");
-      string target = Path.Combine(m_services.Dir, "share", "target.dat");
-      Directory.CreateDirectory(Path.GetDirectoryName(target));
-      File.WriteAllBytes(source, Enumerable.Range(0, 100000).Select(i => (byte)i).ToArray());
-
-      Invoke("Publisher.Tools.FileTransferManager", "BeginTransfer", null, job.Id, source, target);
-
-      DateTime end = DateTime.Now.AddSeconds(30);
-      while ((bool)Services.Core("Publisher.Tools.FileTransferManager").GetProperty("AreTransfersInProgress").GetValue(null, null))
+      // In one process the server sees the client's files: the image is written only once the engine,
+      // which could not open it, has asked for it, and the request goes to FileTransferManager as in MainForm.
+      string image = Path.Combine(m_services.Dir, Guid.NewGuid().ToString("N") + ".iso");
+      byte[] data = Enumerable.Range(0, 100000).Select(i => (byte)i).ToArray();
+      string target = null;
+      RemoteEventHandler handler = delegate(object sender, RemoteEventArgs args)
       {
-        Assert.True(DateTime.Now < end);
-        Thread.Sleep(200);
+        FileRequest request = args.Element as FileRequest;
+        if (args.MessageType == MessageType.GetFile && request.SourceFilePath == image)
+        {
+          File.WriteAllBytes(image, data);
+          target = request.TargetSharePath;
+          Invoke("Publisher.Tools.FileTransferManager", "BeginTransfer", null, request.JobID, request.SourceFilePath, target);
+        }
+      };
+      Services.Client.NotificationReceived += handler;
+      try
+      {
+        Job job = WaitFor(j => j.Status == JobStatus.Finished, Record(2, image).ImageFile);
+
+        Assert.Equal(2, job.NumberOfCompletedMedia);
+        Assert.Equal(data, File.ReadAllBytes(target));
+        File.Delete(target);
       }
-      Assert.Equal(File.ReadAllBytes(source), File.ReadAllBytes(target));
+      finally
+      {
+        Services.Client.NotificationReceived -= handler;
+      }
     }
   }
 }
