@@ -71,6 +71,10 @@ internal static class Module1
     private static readonly object writeLock = new object();
     private static readonly Dictionary<LogModuleId, string> resources = new Dictionary<LogModuleId, string>();
     private static readonly DateTimeFormatInfo dateTimeFormat = new DateTimeFormatInfo();
+    /// <summary>
+    /// The type column of an entry, by LogMessageType, as LogWriter and the log viewer name them.
+    /// </summary>
+    private static readonly string[] MessageTypeLabels = { "Notice", "Warning", "ERROR", "FATAL ERROR" };
 
     static Module1()
     {
@@ -79,15 +83,24 @@ internal static class Module1
     }
 
     /// <summary>
-    /// Appends the text as a notice dated now, with an empty title; line breaks in the text become
-    /// spaces so the entry stays one line. The file is created when missing.
+    /// Appends the entry dated now, with an empty title; line breaks in the text become spaces so
+    /// the entry stays one line. An entry the message library printed starts with its type
+    /// ("ERROR\t: text"), which is kept; any other entry is a notice. The file is created when
+    /// missing.
     /// </summary>
     internal static LogFileError LfaWriteEntry(string fileName, string logEntry)
     {
         return Call(delegate
         {
             string text = logEntry.Replace("\r\n", " ").Replace('\r', ' ').Replace('\n', ' ');
-            byte[] line = Encoding.UTF8.GetBytes(string.Format(dateTimeFormat, "Notice\t: {0:G} - - {1}\r\n", DateTime.Now, text));
+            string type = MessageTypeLabels[(int)LogMessageType.LogInfo];
+            int end = text.IndexOf("\t: ");
+            if (end > 0 && Array.IndexOf(MessageTypeLabels, text.Substring(0, end)) >= 0)
+            {
+                type = text.Substring(0, end);
+                text = text.Substring(end + 3);
+            }
+            byte[] line = Encoding.UTF8.GetBytes(string.Format(dateTimeFormat, "{0}\t: {1:G} - - {2}\r\n", type, DateTime.Now, text));
             lock (writeLock)
             {
                 using (FileStream file = new FileStream(fileName, FileMode.Append, FileAccess.Write, FileShare.ReadWrite))

@@ -1,6 +1,6 @@
 // Stands in for the native message library behind PoINT.Resources (NativePPNGRES, ccc_mll.h): the
 // message table (MessageTable.txt, embedded), the native message types and the one callback that
-// each printed message is handed to, as a native string with its MsgLiInfo.
+// each printed message is handed to, as a native string led by its type with its MsgLiInfo.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,6 +40,11 @@ namespace PoINT.Resources
     internal unsafe struct NativePPNGRES
     {
         private static readonly Dictionary<string, string> messageTable = ReadMessageTable();
+        /// <summary>
+        /// The type column of a log entry, by MsgType, as the log-file engine and the log viewer
+        /// read it.
+        /// </summary>
+        private static readonly string[] typeLabels = { "Notice", "Warning", "ERROR", "FATAL ERROR" };
 
         /// <summary>
         /// Returns the text of the message messageID, or null if the table has no such message.
@@ -53,15 +58,15 @@ namespace PoINT.Resources
         }
 
         /// <summary>
-        /// Hands the message to the registered callback and returns its answer; 0 if none is
-        /// registered.
+        /// Hands the message, led by its type as a log entry is ("ERROR\t: text"), to the
+        /// registered callback and returns its answer; 0 if none is registered.
         /// </summary>
         public int PrintMessage(MsgType type, string message)
         {
             if (NativeMethods.msgLiCBFunc == IntPtr.Zero)
                 return 0;
             MsgLiCallback callback = Marshal.GetDelegateForFunctionPointer<MsgLiCallback>(NativeMethods.msgLiCBFunc);
-            IntPtr limp = Marshal.StringToHGlobalAnsi(message);
+            IntPtr limp = Marshal.StringToHGlobalAnsi(typeLabels[(int)type] + "\t: " + message);
             try
             {
                 MsgLiInfo info;

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using PoINT.LogViewer;
 using PoINT.Resources;
 using Xunit;
 
@@ -7,17 +9,25 @@ namespace PoINT.Resources.Tests
   public class MessageTests
   {
     [Fact]
-    public void PrintedMessageComesBackFormattedWithItsType()
+    public void PrintedMessageIsWrittenToTheLogWithItsType()
     {
+      // The programs (Publisher, DiscReader, cluster) write each received message as it stands.
+      string file = Path.GetTempFileName();
+      LogFileHandler log = new LogFileHandler();
+      log.SetFileName(file);
       List<MessageEventArgs> received = new List<MessageEventArgs>();
       using (CSRES resources = new CSRES())
       {
-        resources.MessageReceived += delegate(object sender, MessageEventArgs args) { received.Add(args); };
-        resources.PrintMessage(MessageType.Warning, "MSGID_STRINGCAT", "Copy failed", "(disk full)");
+        resources.MessageReceived += delegate(object sender, MessageEventArgs args)
+        {
+          received.Add(args);
+          foreach (string message in args.Messages)
+            log.WriteEntry(message);
+        };
+        resources.PrintMessage(MessageType.Error, "MSGID_STRINGCAT", "Copy failed", "(disk full)");
       }
-      Assert.Single(received);
-      Assert.Equal(MessageType.Warning, received[0].Type);
-      Assert.Equal(new[] { "Copy failed (disk full)" }, received[0].Messages);
+      Assert.Equal(MessageType.Error, Assert.Single(received).Type);
+      Assert.Matches(@"^ERROR\t: \d\d-\d\d-\d{4} \d\d:\d\d:\d\d - - Copy failed \(disk full\)\r\n$", File.ReadAllText(file));
     }
 
     [Fact]
