@@ -600,7 +600,7 @@ namespace Publisher.Tools
                     messageType = PoINT.Resources.MessageType.Info;
                     break;
                 case PoINT.Tools.Logging.LogType.Warning:
-                    messageType = PoINT.Resources.MessageType.MTDebug;
+                    messageType = PoINT.Resources.MessageType.Warning;
                     break;
                 case PoINT.Tools.Logging.LogType.Error:
                     messageType = PoINT.Resources.MessageType.Error;
