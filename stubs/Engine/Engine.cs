@@ -643,7 +643,8 @@ namespace PoINT.CommSvc.Net
 
         private static void Log(EngineJob job, string message)
         {
-            job.Log.AppendLine(DateTime.Now.ToString("s") + " Job " + job.Job.JobNumber + ": " + message);
+            // A notice in the line format LogWriter writes and the log viewer reads.
+            job.Log.AppendLine("Notice\t: " + DateTime.Now.ToString("MM-dd-yyyy HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) + " - - Job " + job.Job.JobNumber + ": " + message);
         }
 
         private static JobDefinition Snapshot(EngineJob job)

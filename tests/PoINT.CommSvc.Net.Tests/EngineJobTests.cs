@@ -124,6 +124,16 @@ namespace PoINT.CommSvc.Net.Tests
     }
 
     [Fact]
+    public void JobLogLinesAreNoticesWithTheirTime()
+    {
+      m_jobNumber = AddJob(1);
+      string log = null;
+      Assert.Equal(Response.Sent, m_client.QueryJobLogMessages(ref log, m_jobNumber));
+      Assert.Matches(@"^Notice\t: \d\d-\d\d-\d{4} \d\d:\d\d:\d\d - - Job \d+: Job added\r?\n$", log);
+      Assert.Equal(Response.Sent, m_client.RemoveJob(m_jobNumber, m_handle));
+    }
+
+    [Fact]
     public void ComputerNameIsStoredWithoutItsDomainAndMustFitItsField()
     {
       using (JobDefinition job = new JobDefinition())
