@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Runtime.Remoting;
 using System.Threading;
-using Microsoft.Win32;
 using Xunit;
 
 namespace PoINT.DORRODOR.Net.Tests
@@ -33,14 +31,8 @@ namespace PoINT.DORRODOR.Net.Tests
     public void AJobAddedThroughTheLibraryIsTakenToDone()
     {
       Directory.CreateDirectory(dir);
-      using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr"))
-        key.SetValue("Port", port);
-      connectionServer = (IDisposable)Activator.CreateInstance(Type.GetType("PoINT.CommSvc.ConnectionServer, PoINT.CommSvc", true), true);
+      connectionServer = Loopback.ServeCommunication(port);
       registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"127.0.0.1\" PortNumber=\"" + port + "\" />");
-      // ConnectionServer publishes Server.rem from a background start.
-      Stopwatch started = Stopwatch.StartNew();
-      while (RemotingServices.GetServerTypeForUri("Server.rem") == null && started.Elapsed.TotalSeconds < 20)
-        Thread.Sleep(100);
 
       using (ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate { }, false))
       {

@@ -9,6 +9,8 @@ using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Tcp;
 using System.Runtime.Serialization.Formatters;
+using System.Threading;
+using Microsoft.Win32;
 
 namespace PoINT.DORRODOR.Net.Tests
 {
@@ -44,6 +46,18 @@ namespace PoINT.DORRODOR.Net.Tests
       TcpChannel channel = new TcpChannel(props, null, serverSinkProvider);
       ChannelServices.RegisterChannel(channel, false);
       return channel;
+    }
+
+    // The Communication Server (022) on the given port; ConnectionServer publishes Server.rem from a background start.
+    public static IDisposable ServeCommunication(int port)
+    {
+      using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr"))
+        key.SetValue("Port", port);
+      IDisposable connectionServer = (IDisposable)Activator.CreateInstance(Type.GetType("PoINT.CommSvc.ConnectionServer, PoINT.CommSvc", true), true);
+      Stopwatch started = Stopwatch.StartNew();
+      while (RemotingServices.GetServerTypeForUri("Server.rem") == null && started.Elapsed.TotalSeconds < 20)
+        Thread.Sleep(100);
+      return connectionServer;
     }
 
     public static MarshalByRefObject ServeRegistration(string dir, string serverInstances)
