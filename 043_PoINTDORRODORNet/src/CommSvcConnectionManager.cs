@@ -180,28 +180,7 @@ namespace PoINT.DORRODOR.Net
 
     public void Dispose()
     {
-      lock(_padLock)
-      {
-        _commSvcClientInfoList = null;
-
-        // Each pass disposes and removes one connection, then restarts the enumeration, because
-        // removing while enumerating invalidates the enumerator.
-        bool bFinished = false;
-        do
-        {
-          bFinished = true;
-          foreach( CommSvcConnection commSvcConnection in _commSvcConnectionList )
-          {
-            commSvcConnection.Dispose();
-            _commSvcConnectionList.Remove(commSvcConnection);
-            bFinished = false;
-            break;
-          }
-        }
-        while( bFinished == false );
-          
-        _commSvcConnectionList.Clear();
-      }
+      DisposeConnections();
     }
     #endregion
 
@@ -343,16 +322,32 @@ namespace PoINT.DORRODOR.Net
         TriggerConnectionRemovedEvent(connection);
       }
 
+      DisposeConnections();
+    }
+
+    /// <summary>
+    /// The connections are taken from the list under the lock and disposed after we left it,
+    /// unhooked from ConnectionClosed first: disposing one joins its poll thread, which waits for
+    /// its ConnectionClosed handler, and that handler takes the lock and disposes the connection.
+    /// This is done to avoid deadlocks.
+    /// </summary>
+    private void DisposeConnections()
+    {
+      CommSvcConnection[] connections;
       lock(_padLock)
       {
         _commSvcClientInfoList = null;
-
-        foreach (CommSvcConnection connection in _commSvcConnectionList)
-        {
-          connection.Dispose();
-        }
-
+        connections = _commSvcConnectionList.ToArray();
         _commSvcConnectionList.Clear();
+        foreach (CommSvcConnection connection in connections)
+        {
+          connection.ConnectionClosed -= this.CommSvcConnection_ConnectionClosed;
+        }
+      }
+
+      foreach (CommSvcConnection connection in connections)
+      {
+        connection.Dispose();
       }
     }
 
