@@ -61,5 +61,27 @@ namespace PoINT.DORRODOR.Net.Tests
         Assert.Equal(2, lastChange.NumberOfCompletedMedia);
       }
     }
+
+    // The server listed twice, under two names, gives the client two connections that share the one
+    // server-side connection of its process: disposing the first queues ConnectionClosed, which the
+    // second one's poll thread delivers while the client is disposing it.
+    [Fact]
+    public void AClientWithTwoConnectionsToOneServerDisposes()
+    {
+      Directory.CreateDirectory(dir);
+      connectionServer = Loopback.ServeCommunication(port);
+      registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"127.0.0.1\" PortNumber=\"" + port + "\" />"
+        + "<ServerInstance Name=\"localhost\" PortNumber=\"" + port + "\" />");
+
+      ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate { }, false);
+      client.SelectRegistrationServer("127.0.0.1", port);
+      Assert.Equal(2, client.ProductionUnits.Length);
+
+      // Each connection's poll thread ends within one GetNotification call (about 6 s).
+      Thread disposing = new Thread(client.Dispose);
+      disposing.IsBackground = true;
+      disposing.Start();
+      Assert.True(disposing.Join(TimeSpan.FromSeconds(60)), "Dispose did not return");
+    }
   }
 }
