@@ -1,9 +1,7 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Runtime.Remoting;
 using System.Threading;
-using Microsoft.Win32;
 using Xunit;
 
 namespace PoINT.DORRODOR.Net.Tests
@@ -33,14 +31,8 @@ namespace PoINT.DORRODOR.Net.Tests
     public void AJobAddedThroughTheLibraryIsTakenToDone()
     {
       Directory.CreateDirectory(dir);
-      using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\PoINT\PoINT Publisher\CommSvr"))
-        key.SetValue("Port", port);
-      connectionServer = (IDisposable)Activator.CreateInstance(Type.GetType("PoINT.CommSvc.ConnectionServer, PoINT.CommSvc", true), true);
+      connectionServer = Loopback.ServeCommunication(port);
       registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"127.0.0.1\" PortNumber=\"" + port + "\" />");
-      // ConnectionServer publishes Server.rem from a background start.
-      Stopwatch started = Stopwatch.StartNew();
-      while (RemotingServices.GetServerTypeForUri("Server.rem") == null && started.Elapsed.TotalSeconds < 20)
-        Thread.Sleep(100);
 
       using (ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate { }, false))
       {
@@ -68,6 +60,28 @@ namespace PoINT.DORRODOR.Net.Tests
         Assert.Equal(JobStatus.Finished, lastChange.Status);
         Assert.Equal(2, lastChange.NumberOfCompletedMedia);
       }
+    }
+
+    // The server listed twice, under two names, gives the client two connections that share the one
+    // server-side connection of its process: disposing the first queues ConnectionClosed, which the
+    // second one's poll thread delivers while the client is disposing it.
+    [Fact]
+    public void AClientWithTwoConnectionsToOneServerDisposes()
+    {
+      Directory.CreateDirectory(dir);
+      connectionServer = Loopback.ServeCommunication(port);
+      registration = Loopback.ServeRegistration(dir, "<ServerInstance Name=\"127.0.0.1\" PortNumber=\"" + port + "\" />"
+        + "<ServerInstance Name=\"localhost\" PortNumber=\"" + port + "\" />");
+
+      ICommunicationClient client = CommunicationFactory.CreateNewInstance(delegate { }, false);
+      client.SelectRegistrationServer("127.0.0.1", port);
+      Assert.Equal(2, client.ProductionUnits.Length);
+
+      // Each connection's poll thread ends within one GetNotification call (about 6 s).
+      Thread disposing = new Thread(client.Dispose);
+      disposing.IsBackground = true;
+      disposing.Start();
+      Assert.True(disposing.Join(TimeSpan.FromSeconds(60)), "Dispose did not return");
     }
   }
 }
