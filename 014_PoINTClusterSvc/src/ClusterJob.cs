@@ -253,7 +253,8 @@ namespace PoINT.ClusterSvc
         #region Public Methods
 
         /// <summary>
-        /// A unit's job is the same job as long as it has the same id, copies and image.
+        /// A unit's job is the same job as long as it has the same id, copies and image. A part
+        /// of a job without an image holds none (null), the unit's copy an empty path.
         /// </summary>
         public static bool AreJobsEqual(Job job1, Job job2)
         {
@@ -263,7 +264,7 @@ namespace PoINT.ClusterSvc
             {
                 equal = job1.Id.IsEqual(job2.Id) &&
                         job1.NumCopies == job2.NumCopies &&
-                        String.Compare(job1.ImageFile, job2.ImageFile, true) == 0;
+                        String.Compare(job1.ImageFile ?? String.Empty, job2.ImageFile ?? String.Empty, true) == 0;
             }
             return equal;
         }

@@ -81,6 +81,22 @@ namespace PoINT.ClusterSvc.Tests
         }
 
         [Fact]
+        public void PartWithoutImageStaysBoundToItsJobOnTheUnit()
+        {
+            // The unit reports the job without an image with an empty path.
+            IProductionUnit unit = m_units.Connections[0].ProductionUnits[0];
+            ServerJob part = new ServerJob(NewJob(1));
+            part.Unit = unit;
+            part.Job.Id = new Job.JobId(unit.ServerInfo, unit.AddJob(part.Job, false));
+            // The unit lists the job once the engine's notification of it is in.
+            Assert.True(WaitFor(delegate { return unit.GetJobByJobNumber(part.Job.Id.JobNumber) != null; }));
+            part.Update();
+            unit.RemoveJob(part.Job.Id.JobNumber);
+            Assert.True(part.SrvIdValid);
+            Assert.False(part.Restart);
+        }
+
+        [Fact]
         public void PartIsReassignedWhenItsUnitFails()
         {
             m_core.Parameters.IsFailoverActivated = true;
