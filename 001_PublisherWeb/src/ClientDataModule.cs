@@ -118,13 +118,14 @@ namespace Publisher.Web
                 FileManager fileManager = app.Application.Get("FileManager") as FileManager;
                 CommunicationManager communicationManager = app.Application.Get("CommunicationManager") as CommunicationManager;
                 WriteStatus state = WriteStatus.Unknown;
+                string redirectUrl = null;
+                long uploadID = 0;
                 for (int i = 0; i < request.Files.Count; i++)
                 {
                     HttpPostedFile file = request.Files[i];
 
-                    // Reset for every file, so a client-supplied uploadId is reparsed each time;
-                    // invalid text leaves it at zero.
-                    long uploadID = 0;
+                    // A client-supplied uploadId is reparsed for every file; invalid text gives
+                    // zero. Without one, a later file keeps the ID the file before it was given.
                     string uploadQuery = request.QueryString["uploadId"];
                     if (!string.IsNullOrEmpty(uploadQuery))
                     {
@@ -174,9 +175,13 @@ namespace Publisher.Web
                                 newUrl = string.Format("{0}?uploadId={1}", request.Url, uploadID);
                             }
                             Reporting.DebugWriteLogEntry("ClientDataModule", "Redirecting request to '{0}'", newUrl);
-                            response.Redirect(newUrl);
+                            redirectUrl = newUrl;
                         }
                     }
+                }
+                if (redirectUrl != null)
+                {
+                    response.Redirect(redirectUrl);
                 }
             }
         }
