@@ -120,6 +120,11 @@ namespace Publisher.Web
                     }
                     catch (Exception ex)
                     {
+                        if (info != null)
+                        {
+                            info.DeleteFiles();
+                            info = null;
+                        }
                     }
                 }
             }

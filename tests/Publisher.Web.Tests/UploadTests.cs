@@ -62,6 +62,18 @@ namespace Publisher.Web.Tests
       Assert.Equal(status, ClientDataModule.MapStatusCodeToWriteStatus(ClientDataModule.MapWriteStatusToStatusCode(status)));
     }
 
+    // The first block of an upload for a session the file manager does not hold: the upload is
+    // refused and leaves no file behind.
+    [Fact]
+    public void FirstBlockOfAnUnknownSessionIsRefusedWithoutAFile()
+    {
+      long uploadId = 0;
+      HttpPostedFile first = Blocks.Of("disc.iso", new byte[2000], DateTime.UtcNow, 1024).First();
+
+      Assert.Equal(WriteStatus.ErrorTargetFileMissing, fileManager.WriteFile("other", first, folder, ref uploadId));
+      Assert.Empty(Directory.GetFiles(folder, "*", SearchOption.AllDirectories));
+    }
+
     // A block sent twice is a bad block: the upload fails and its file on the server is deleted.
     [Fact]
     public void BlockSentTwiceFailsTheUploadAndDeletesItsFile()
