@@ -18,7 +18,7 @@ namespace ASP
 			try
 			{
 				BinaryServerFormatterSinkProvider chanSinkProvider = new BinaryServerFormatterSinkProvider();
-				chanSinkProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Full;
+				chanSinkProvider.TypeFilterLevel = System.Runtime.Serialization.Formatters.TypeFilterLevel.Low;
 				IDictionary chanProperties = new Hashtable();
 				chanProperties["port"] = 0;
 				chanProperties["timeout"] = 20000;
