@@ -18,6 +18,7 @@ public partial class JobList : System.Web.UI.Page
         if (!HttpContext.Current.User.Identity.IsAuthenticated)
         {
             FormsAuthentication.RedirectToLoginPage();
+            Response.End();
         }
         CommunicationManager communicationManager = Application["CommunicationManager"] as CommunicationManager;
         if ((communicationManager == null) || (!communicationManager.IsConnected(Session.SessionID)))
@@ -26,6 +27,7 @@ public partial class JobList : System.Web.UI.Page
             // back authenticated.
             FormsAuthentication.SignOut();           
             FormsAuthentication.RedirectToLoginPage();
+            Response.End();
         }
     }
 
