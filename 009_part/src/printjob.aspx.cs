@@ -17,6 +17,7 @@ public partial class PrintJob : System.Web.UI.Page
         if (HttpContext.Current.User.Identity.IsAuthenticated == false)
         {
             FormsAuthentication.RedirectToLoginPage();
+            Response.End();
         }
 
         CommunicationManager communicationManager = Application["CommunicationManager"] as CommunicationManager;
@@ -24,15 +25,16 @@ public partial class PrintJob : System.Web.UI.Page
         {
             FormsAuthentication.SignOut();
             FormsAuthentication.RedirectToLoginPage();
+            Response.End();
         }
 
         if (communicationManager != null)
         {
             PoINT.Net.IConnection connection = communicationManager.GetConnectionForSession(Session.SessionID);
-            if (connection != null)
+            if (connection != null && !IsPostBack)
             {
-                // The media list is rebuilt on every load, including postbacks. Its selection
-                // therefore comes from the server defaults and may not be the user's choice.
+                // The media list is built on the first load only. On postbacks the list and the
+                // user's selection are restored from view state.
                 InitMediaTypeList(connection);    
             }
             
