@@ -267,10 +267,9 @@ namespace Publisher.SDK
 				}
 				else if (String.Compare(identifier , TARGETCOMPUTER_TOKEN, true)==0)
 				{
-					// Any value is accepted here, including an empty one. This leaves
-					// processedArgSuccessfully as it was after the previous pair, so
-					// -Targetcomputer as the only pair makes the parse fail.
+					// Any value is accepted here, including an empty one.
 					targetComputer = pair.Value;
+					processedArgSuccessfully = true;
 				}
 				else if (String.Compare(identifier , JOBNO_TOKEN, true)==0)
 				{
