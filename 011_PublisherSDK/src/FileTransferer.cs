@@ -85,9 +85,9 @@ namespace Publisher.SDK
         public void StartTransfer()
         {
             FileTransferArgs parameters = new FileTransferArgs(_sourcePath, _targetPath, _jobId);
-            // Zero makes the first progress callback report at once, unless TickCount has wrapped
-            // negative.
-            _lastProgessTime = 0;
+            // Starting just past the reporting interval makes the first progress callback report
+            // at once.
+            _lastProgessTime = unchecked(Environment.TickCount - 2001);
             // Throws if Worker was never assigned, or if a transfer on this worker is still
             // running.
             this.Worker.RunWorkerAsync(parameters);
@@ -139,7 +139,7 @@ namespace Publisher.SDK
             _totalBytes = totalBytes;
             // The cancel flag is checked again because SendFileTransferInfo may set it from the
             // server's answer.
-            if ((_lastProgessTime + 2000 < Environment.TickCount) || IsTransferCancelled())
+            if ((unchecked(Environment.TickCount - _lastProgessTime) > 2000) || IsTransferCancelled())
             {
                 _lastProgessTime = Environment.TickCount;
                 SendFileTransferInfo(status, TransferError.NoError);
@@ -160,7 +160,8 @@ namespace Publisher.SDK
             IProductionUnit unit = this._communicationClient.GetProductionUnitById(this._jobId);
             // If the unit refuses the update, that is treated as a cancel request, so the next
             // progress callback stops the transfer.
-            this._bCancelTransfer = !unit.UpdateTransferProgress(progressInfo);
+            if (!unit.UpdateTransferProgress(progressInfo))
+                this._bCancelTransfer = true;
         }
         #endregion
 
