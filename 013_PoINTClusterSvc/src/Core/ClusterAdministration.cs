@@ -175,8 +175,8 @@ namespace PoINT.ClusterSvc.Core
         }
 
         /// <summary>
-        /// Returns true whenever the requested path differs from the current one, even if the move
-        /// failed. The path and registry are switched only when the file really moved. An empty
+        /// Returns true only when the requested path differs from the current one and the file
+        /// really moved. The path and registry are switched only in that case. An empty
         /// TmpPath means no relocation.
         /// </summary>
         private bool RelocateConfigurationFiles(ClusterConfiguration currentConfiguration, ClusterParameters parameters)
@@ -195,6 +195,7 @@ namespace PoINT.ClusterSvc.Core
 
                     string currentDirectory = currentConfiguration.Parameters.TemporaryPath;
                     wasCopied = CopyConfigurationFile(currentDirectory, parameters.TmpPath);
+                    hasChanged = wasCopied;
                     if (wasCopied)
                     {
                         ClusterConfigurationManager.ResetConfigFilePath();
