@@ -24,6 +24,10 @@ namespace PoINT.ClusterSvc.Core
         /// assignment in UpdateClientList.
         /// </summary>
         private object _padLock = new object();
+        /// <summary>
+        /// Serializes connect rounds so two threads never connect to the same server at once.
+        /// </summary>
+        private object _connectLock = new object();
         private System.Timers.Timer _connectionTimer;
         private PoINT.Net.ServerNotificationEventHandler _serverNotificationEventHandler;
         private EventHandler _connectionClosedEventHandler;
@@ -59,6 +63,8 @@ namespace PoINT.ClusterSvc.Core
         #region IDisposable Implementation
         public void Dispose()
         {
+            _connectionTimer.Stop();
+            _connectionTimer.Dispose();
             lock (_padLock)
             {
                 foreach (CommSvcConnection commSvcConnection in _commSvcConnectionList)
@@ -165,6 +171,7 @@ namespace PoINT.ClusterSvc.Core
         /// </summary>
         private void ConnectClients()
         {
+            lock (_connectLock)
             if (_commSvcClientInfoList != null)
             {
                 foreach (CommSvcClientInfo commSvcClientInfo in _commSvcClientInfoList)
@@ -370,7 +377,7 @@ namespace PoINT.ClusterSvc.Core
             if (config != null)
             {
                 List<ClusterServerInfo> nextRecentList = new List<ClusterServerInfo>();
-                foreach (CommSvcClientInfo nextCommSvcClientInfo in _commSvcClientInfoList)
+                foreach (CommSvcClientInfo nextCommSvcClientInfo in _commSvcClientInfoList ?? new CommSvcClientInfo[0])
                 {
                     ClusterServerInfo nextServerInfo = new ClusterServerInfo();
                     nextServerInfo.Name = nextCommSvcClientInfo.ServerName;
