@@ -36,7 +36,7 @@ namespace PoINT.ClusterSvc
             if (_tcpChannel == null)
             {
                 BinaryServerFormatterSinkProvider serverProvider = new BinaryServerFormatterSinkProvider();
-                serverProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                serverProvider.TypeFilterLevel = TypeFilterLevel.Low;
                 ClusterSvcHost.LinkIpInjectionSinkProvider(serverProvider);
 
                 IDictionary channelProperties = new Hashtable();
