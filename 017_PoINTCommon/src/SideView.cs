@@ -349,6 +349,11 @@ namespace PoINT.Common
 			
 					// if we can toggle the node and not this node is not expended
 					Expand();
+
+					if (SideViewNodeExpanded != null)
+					{
+						SideViewNodeExpanded(this, e);
+					}
 				}
 			}
 
@@ -512,11 +517,10 @@ namespace PoINT.Common
 				node.Visible = Expanded;
 				node.m_parentNode = this;
 
-				if (m_nodeList.Count > 0)
+				if (m_nodeList.Count > 0 && m_nodeList[m_nodeList.Count - 1].IsBottomChild)
 				{
-					// Inserting at Count - 1 keeps the first child ever added at the end of the
-					// list. For sub-entries that is the bottom piece from AddBottomChild. Adding
-					// A, B, C in turn gives [B, C, A].
+					// Inserting at Count - 1 keeps the bottom piece from AddBottomChild at the
+					// end of the list, below the sub-entries.
 					m_nodeList.Insert(m_nodeList.Count - 1, node);
 				}
 				else
@@ -705,6 +709,7 @@ namespace PoINT.Common
 		private void SideViewNode_Clicked(object sender, SideViewNode.SideViewNodeEventArgs e)
 		{
 			SelectNode(e.Node);
+			m_selectedNode = e.Node;
 			UpdateNodePosition();
 			SendNotification(e.Node);
 		}
@@ -779,9 +784,8 @@ namespace PoINT.Common
 			{
 				SetSubBitmaps(node);
 				
-				// This must run before parentNode.AddChild(node). The bottom piece then becomes
-				// the first child and stays last. In the other order, sub-entry S then bottom
-				// piece would give [bottom, S].
+				// This runs before parentNode.AddChild(node). The bottom piece then becomes
+				// the first child and stays last, as AddChild inserts new entries before it.
 				AddBottomChild(parentNode);
 
 				node.Font = m_childFont;
@@ -795,6 +799,7 @@ namespace PoINT.Common
 			node.SideViewNodeExpanded += new EventHandler(TreeNode_Expanded);
 
 			parentNode.AddChild(node);
+			m_nodeList.Add(node);
 			
 			// Every node, whatever its depth, is a direct child control of SideView. The hierarchy
 			// lives only in the node lists, and UpdateNodePosition sets only Y.
@@ -874,14 +879,14 @@ namespace PoINT.Common
                     Resources.SideViewParentUnselectedRight);
 
                 node.SetSelectedExpandedBitmaps(
-                    Resources.SideViewParentUnselectedExpandedLeft,
-                    Resources.SideViewParentUnselectedExpandedSlice,
-                    Resources.SideViewParentUnselectedExpandedRight);
-
-                node.SetUnselectedExpandedBitmaps(
                     Resources.SideViewParentSelectedExpandedLeft,
                     Resources.SideViewParentSelectedExpandedSlice,
                     Resources.SideViewParentSelectedExpandedRight);
+
+                node.SetUnselectedExpandedBitmaps(
+                    Resources.SideViewParentUnselectedExpandedLeft,
+                    Resources.SideViewParentUnselectedExpandedSlice,
+                    Resources.SideViewParentUnselectedExpandedRight);
             }
         }
 
