@@ -415,9 +415,8 @@ namespace PoINT.Common
             else
             {
                 ulong newValue = AddOneUnit(value);
-                // A step is taken only if the result is at most maxValue / 1024. With the default
-                // 100 TB limit, stepping up stops at about 100 GB.
-                if (newValue <= maxValue / 1024)
+                // A step is taken only if the result is at most maxValue.
+                if (newValue <= maxValue)
                 {
                     value = newValue;
                 }
@@ -454,25 +453,25 @@ namespace PoINT.Common
 
             else if (size <= 1000 * 1024)        // <= 1M: Decrement K
             {
-                size -= (ulong)(stepSize * 1024);
+                size -= Math.Min(size, (ulong)(stepSize * 1024));
             }
 
             else if (size <= 1000 * 1024 * 1024)     // <= 1G: Decrement M's           
             {
                 long MB = 1024 * 1024;
-                size -= (ulong)(stepSize * MB);
+                size -= Math.Min(size, (ulong)(stepSize * MB));
             }
 
             else if (size <= 1000ul * 1024 * 1024 * 1024)      // <= 1T: Decrement G's
             {
                 long GB = 1024 * 1024 * 1024;
-                size -= (ulong)(stepSize * GB);
+                size -= Math.Min(size, (ulong)(stepSize * GB));
             }
 
             else        // Decrement T's
             {
                 long TB = 1024L * 1024 * 1024 * 1024;
-                size -= (ulong)(stepSize * TB);
+                size -= Math.Min(size, (ulong)(stepSize * TB));
             }
 
 
