@@ -21,25 +21,28 @@ namespace PoINT.Common
         #region Eigenschaften
 
         Bitmap _leftBitmap;
+        Bitmap _leftSource;
         public Bitmap LeftBitmap
         {
             get { return _leftBitmap; }
             // Setters do not invalidate; a new image shows on the next paint.
-            set { _leftBitmap = value; }
+            set { _leftBitmap = value; _leftSource = value; }
         }
 
         Bitmap _sliceBitmap;
+        Bitmap _sliceSource;
         public Bitmap SliceBitmap
         {
             get { return _sliceBitmap; }
-            set { _sliceBitmap = value; }
+            set { _sliceBitmap = value; _sliceSource = value; }
         }
 
         Bitmap _rightBitmap;
+        Bitmap _rightSource;
         public Bitmap RightBitmap
         {
             get { return _rightBitmap; }
-            set { _rightBitmap = value; }
+            set { _rightBitmap = value; _rightSource = value; }
         }
 
         #endregion
@@ -59,11 +62,11 @@ namespace PoINT.Common
                 Rectangle clientRect = this.ClientRectangle;
 
                 // Bitmaps auf Panelhöhe bringen
-                AdaptBitmapHeight(ref _leftBitmap, clientRect.Height);
+                AdaptBitmapHeight(_leftSource, ref _leftBitmap, clientRect.Height);
                 // The fields are replaced by scaled copies, so the getters return the scaled
                 // images and later paints rescale only when the height changes.
-                AdaptBitmapHeight(ref _sliceBitmap, clientRect.Height);
-                AdaptBitmapHeight(ref _rightBitmap, clientRect.Height);
+                AdaptBitmapHeight(_sliceSource, ref _sliceBitmap, clientRect.Height);
+                AdaptBitmapHeight(_rightSource, ref _rightBitmap, clientRect.Height);
                 
                 // Both end images are drawn only together, but the fill below leaves room for
                 // whichever one is set.
@@ -91,13 +94,18 @@ namespace PoINT.Common
             }
         }
 
-        static void AdaptBitmapHeight(ref Bitmap bitmap, int height)
+        static void AdaptBitmapHeight(Bitmap source, ref Bitmap bitmap, int height)
         {
             if (bitmap != null && bitmap.Height != height)
             {
+                Bitmap old = bitmap;
                 // Keeps the width and changes only the height, so images are stretched or squeezed
                 // vertically.
-                bitmap = (Bitmap)bitmap.GetThumbnailImage(bitmap.Width, height, null, IntPtr.Zero);
+                bitmap = source.Height == height ? source : (Bitmap)source.GetThumbnailImage(source.Width, height, null, IntPtr.Zero);
+                if (old != source)
+                {
+                    old.Dispose();
+                }
             }
         }
 
