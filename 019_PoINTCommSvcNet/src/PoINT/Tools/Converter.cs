@@ -38,7 +38,7 @@ namespace PoINT.Tools
 						if (*p1 != 0) do
 								++q;
 						while (*q != 0);
-						if (q - p1 > numberOfCharacters)
+						if (q - p1 >= numberOfCharacters)
 							throw new ArgumentOutOfRangeException("managedString");
 						// strcpy_s is given the destination size, so the copy stays within
 						// numberOfCharacters bytes.
