@@ -33,7 +33,7 @@ namespace PoINT.CommSvc.Net.Tools
 		private void ReleaseOnDispose()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null;
+			bool flag = @object != null && Monitor.IsEntered(@object);
 			if (flag)
 			{
 				Monitor.Exit(@object);
