@@ -19,7 +19,7 @@ namespace PoINT.Net
         /// </summary>
         public event ServerNotificationEventHandler NotificationReceived;
         /// <summary>
-        /// One request object is created in the constructor and passed to the same thread on every
+        /// One request object is created in the constructor and passed to the polling thread on every
         /// start.
         /// </summary>
         private AsyncRequest _request;    // Request object used by the background thread
@@ -45,8 +45,8 @@ namespace PoINT.Net
 
             // Initialize our background thread for async polling
             _backgroundWorker = new Thread(new ParameterizedThreadStart(BackgroundWorker_DoWork));
-            // The thread is created once, here; Thread.Start works only once per thread, so
-            // StartPolling cannot be called again after the thread has run.
+            // Thread.Start works only once per thread, so StartPolling creates a new thread
+            // when this one has already run.
             _abortThread = false;
         }
 
@@ -64,6 +64,14 @@ namespace PoINT.Net
             // Start background poll thread
             _abortThread = false;
             // Polling runs until StopPolling is called.
+            if (_backgroundWorker.IsAlive)
+            {
+                return;
+            }
+            if (_backgroundWorker.ThreadState != ThreadState.Unstarted)
+            {
+                _backgroundWorker = new Thread(new ParameterizedThreadStart(BackgroundWorker_DoWork));
+            }
             _backgroundWorker.Start(_request);
         }
 
