@@ -161,9 +161,9 @@ namespace PoINT.CommSvc
                 for (int i = 0; i < array.Length; i++)
                 {
                     string text = array[i];
-                    // The field text is used as a format string, so braces inside a field make
-                    // string.Format throw.
-                    Reporting.PrintMessage(sender, LogicLogType.Info, LogicLogLevel.Full, text, new object[0]);
+                    // The field text is passed as an argument, so braces inside a field are
+                    // logged as they are.
+                    Reporting.PrintMessage(sender, LogicLogType.Info, LogicLogLevel.Full, "{0}", new object[] { text });
                 }
             }
         }

@@ -84,6 +84,20 @@ namespace PoINT.CommSvc.Tests
             Assert.Equal(ErrorCodes.NoLicense, Assert.Throws<PublisherException>(() => unit.AddJob(printBefore)).ErrorCode);
         }
 
+        [Fact]
+        public void AJobWithBracesInItsProjectPathIsAdded()
+        {
+            Job job = NewJob(1);
+            job.ProjectFile = @"C:\Projects\Backup {2024}.ppj";
+
+            m_connection.AddJob(job, false);
+
+            lock (m_log)
+            {
+                Assert.Contains(@"* Project: 'C:\Projects\Backup {2024}.ppj'", m_log);
+            }
+        }
+
         private static Job NewJob(int copies)
         {
             Job job = new Job();
