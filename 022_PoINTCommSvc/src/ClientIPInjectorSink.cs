@@ -61,7 +61,7 @@ namespace PoINT.CommSvc
             // Do stuff before delegating.
             if (sinkStack != null)
             {
-                sinkStack.Push(this, null);
+                sinkStack.Push(this, requestHeaders);
             }
 
             ServerProcessing processing = m_nextSink.ProcessMessage(
