@@ -85,9 +85,12 @@ namespace Publisher.DiscReader
             // raise CopyFinished event
             if (copyFinished != null)
             {
-                // Handlers are called asynchronously on a thread-pool thread; BeginInvoke needs
-                // exactly one subscriber, so a multicast delegate throws ArgumentException here.
-                copyFinished.BeginInvoke(this, new ThreadFinishedEventArgs(error), new AsyncCallback(EndInvokeCopyFinished), copyFinished);
+                // Handlers are called asynchronously on thread-pool threads; BeginInvoke needs
+                // exactly one subscriber, so each handler of the list is invoked on its own.
+                foreach (ThreadFinishedEventHandler handler in copyFinished.GetInvocationList())
+                {
+                    handler.BeginInvoke(this, new ThreadFinishedEventArgs(error), new AsyncCallback(EndInvokeCopyFinished), handler);
+                }
             }
 
         }
