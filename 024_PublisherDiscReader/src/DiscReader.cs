@@ -338,6 +338,7 @@ namespace Publisher.DiscReader
             // Cleared before starting so an Abort from a previous job does not cancel the new one
             // at its first status callback.
             bAbort = false;
+            timer.Stop();
             copyThread.StartCopyJob(copyJob);
         }
 
