@@ -161,14 +161,15 @@ namespace Publisher.DiscReader
         }
 
         /// <summary>
-        /// Sums are read without the lock used by UpdateStatus, so enumerating while the copy
-        /// thread updates can throw InvalidOperationException.
+        /// Sums are read under the lock used by UpdateStatus, so enumerating never overlaps an
+        /// update from the copy thread.
         /// </summary>
         public int NumberOfGoodDirs
         {
             get
             {
                 int numberOfGoodDirs = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     // Each uint is cast to int before adding; a value above int.MaxValue turns
@@ -185,6 +186,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfBadDirs = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     numberOfBadDirs += (int)mv.NumberOfBadDirs;
@@ -198,6 +200,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfGoodFiles = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     numberOfGoodFiles += (int)mv.NumberOfGoodFiles;
@@ -211,6 +214,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfBadFiles = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     numberOfBadFiles += (int)mv.NumberOfBadFiles;
@@ -228,6 +232,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfBadDiscs = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     if (mv.IsDiscBad)
@@ -244,6 +249,7 @@ namespace Publisher.DiscReader
             get
             {
                 int totalNumberOfTracks = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     totalNumberOfTracks += (int)mv.TotalNumberOfTracks;
@@ -257,6 +263,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfGoodTracks = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     numberOfGoodTracks += (int)mv.NumberOfGoodTracks;
@@ -270,6 +277,7 @@ namespace Publisher.DiscReader
             get
             {
                 int numberOfBadTracks = 0;
+                lock (this)
                 foreach (MediumValues mv in statistics.Values)
                 {
                     numberOfBadTracks += (int)mv.NumberOfBadTracks;
