@@ -57,6 +57,7 @@ namespace PoINT.AVSDK
 			// Unlike the VideoCD options, a DVD volume gets a default Volume Id built from the
 			// local creation time.
 			m_volumeOptions.FSO.VolumeId = GetDefaultVolumeString();
+			m_volumeOptions.FSO.Catalog = new char[14];
 		}
 
 		/// <summary>
