@@ -141,7 +141,7 @@ namespace PoINT.AVSDK.IO
 					m_avDirHandle,
 					ref findInfo,
 					sbFileName);
-				if (ret == false)
+				if (ret == false && avResult != avErr.AVE_NO_ERROR)
 				{
 					Resources.ThrowAvException(MessageId.FindNext, avResult);
 				}
