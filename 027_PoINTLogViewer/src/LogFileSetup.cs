@@ -48,8 +48,8 @@ namespace PoINT.LogViewer
             switch (moduleID)
             {
                 case ModuleIdentifier.DorrodorClient: return LogModuleId.ModuleClient;
-                case ModuleIdentifier.DorrodorProductionServer: return LogModuleId.ModuleControlServer;
-                case ModuleIdentifier.DorrodorControlServer: return LogModuleId.ModuleProductionServer;
+                case ModuleIdentifier.DorrodorProductionServer: return LogModuleId.ModuleProductionServer;
+                case ModuleIdentifier.DorrodorControlServer: return LogModuleId.ModuleControlServer;
                 case ModuleIdentifier.DorrodorEcr: return LogModuleId.ModuleDiscReader;
                 case ModuleIdentifier.DorrodorDiscReader: return LogModuleId.ModuleEcr;
                 // SdkBase and any undefined value map to ModuleSdkBase.
