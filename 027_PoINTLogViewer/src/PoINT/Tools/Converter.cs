@@ -47,7 +47,7 @@ namespace PoINT.Tools
                 }
                 // ptr2 - ptr excludes the terminator; strcpy_s receives the full buffer size as
                 // its limit.
-                if (ptr2 - ptr <= numberOfCharacters)
+                if (ptr2 - ptr < numberOfCharacters)
                 {
                     Module1.strcpy_s(unmanagedString, (uint)numberOfCharacters, ptr);
                 }
