@@ -13,6 +13,11 @@ namespace PoINT.Resources
 		/// </summary>
 		private object _padLock;
 
+		/// <summary>
+		/// Lock object shared by all instances
+		/// </summary>
+		private static readonly object _sharedLock = new object();
+
 
 		/// <summary>
 		/// Constructor -- really just sets the locking object
@@ -20,7 +25,7 @@ namespace PoINT.Resources
 		/// </summary>
 		public CritialSection()
 		{
-			_padLock = new object();
+			_padLock = _sharedLock;
 			System.Threading.Monitor.Enter(_padLock);
 		} 
 
