@@ -16,7 +16,12 @@ namespace PoINT.Tools {
                 if (buffer == null) {
                     throw new System.OutOfMemoryException();
                 }
-                Converter.CopyToAnsi(@string, m_str, @string.Length + 1);
+                try {
+                    Converter.CopyToAnsi(@string, m_str, @string.Length + 1);
+                } catch {
+                    FreeString();
+                    throw;
+                }
             }
         }
         private unsafe void FreeString() {
