@@ -35,10 +35,10 @@ namespace PoINT.Tools
             using (RegistryKey subKey = localKey.CreateSubKey(keyName))
             {
                 // An empty list is stored by deleting the value rather than writing an empty
-                // string; DeleteValue throws if the value is already absent.
+                // string; a value that is already absent is left as it is.
                 if (string.IsNullOrEmpty(value))
                 {
-                    subKey.DeleteValue(valueName);
+                    subKey.DeleteValue(valueName, false);
                 }
                 else
                 {
