@@ -54,12 +54,15 @@ namespace PoINT.Tools
         }
 
         /// <summary>
-        /// The finalizer runs share and registry cleanup on the finalizer thread, even after an
-        /// explicit Dispose; no SuppressFinalize call is made.
+        /// The finalizer runs share and registry cleanup on the finalizer thread unless Dispose
+        /// was called explicitly or construction failed before initialization.
         /// </summary>
         ~WindowsShareManager()
         {
-            Dispose();
+            if (_shareDictionary != null)
+            {
+                Dispose();
+            }
         }
 
         //*********************************************************************************
@@ -68,6 +71,7 @@ namespace PoINT.Tools
         void IDisposable.Dispose()
         {
             Dispose();
+            GC.SuppressFinalize(this);
         }
 
         //*********************************************************************************
@@ -197,7 +201,7 @@ namespace PoINT.Tools
                     windowsShare = GetShareFromFactory(shareName);
                     // The share's own directory is used for deletion, so cleanup does not depend
                     // on _baseSharePath.
-                    directoryName = windowsShare.DirectoryName;
+                    directoryName = (null != windowsShare) ? windowsShare.DirectoryName : null;
                 }
                 catch (WindowsShareException e)
                 {

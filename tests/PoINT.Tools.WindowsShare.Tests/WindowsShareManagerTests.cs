@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Security.Principal;
 using Microsoft.Win32;
 using PoINT.Tools;
@@ -59,6 +60,26 @@ namespace PoINT.Tools.WindowsShare.Tests
       Assert.False(WindowsShareFactory.GetNewInstance(_share).Exists);
       Assert.False(Directory.Exists(Path.Combine(_basePath, _share)));
       GC.KeepAlive(earlier);
+    }
+
+    [Fact]
+    public void DisposedManagerLeavesTheSharesOfTheNextAlone()
+    {
+      CreateAndDisposeManager();
+      IWindowsShareManager manager = WindowsShareManagerFactory.GetNewInstance(_basePath);
+      Assert.True(manager.CreateShare(_share, _share, UserMayChange()));
+
+      GC.Collect();
+      GC.WaitForPendingFinalizers();
+
+      Assert.True(WindowsShareFactory.GetNewInstance(_share).Exists);
+      manager.Dispose();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    private void CreateAndDisposeManager()
+    {
+      WindowsShareManagerFactory.GetNewInstance(_basePath).Dispose();
     }
 
     [Fact]
