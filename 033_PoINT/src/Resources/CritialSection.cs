@@ -15,9 +15,14 @@ namespace PoINT.Resources
         #region Member
 
 		/// <summary>
-		/// Lock object created per instance; only code holding this same instance waits on it.
+		/// Lock object shared by all instances, so every instance waits on the same lock.
 		/// </summary>
 		private object _padLock;
+
+		/// <summary>
+		/// Gemeinsames Lock-Objekt aller Instanzen.
+		/// </summary>
+		private static readonly object _sharedPadLock = new object();
 
         #endregion
 
@@ -31,8 +36,8 @@ namespace PoINT.Resources
         /// </summary>
         public CritialSection()
         {
-            // Each instance enters its own new object, so two instances never block each other.
-            object padLock = new object();
+            // All instances enter the same shared object, so they block each other.
+            object padLock = _sharedPadLock;
             _padLock = padLock;
             // The lock is owned by the constructing thread, and Monitor.Exit must run on that same
             // thread or it throws.
