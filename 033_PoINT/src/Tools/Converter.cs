@@ -40,9 +40,9 @@ namespace PoINT.Tools
                 while(*tmpEnd != 0)
                     tmpEnd++;
 
-                // A byte length equal to numberOfCharacters leaves no room for the zero; strcpy_s
-                // then rejects it through its own size check.
-                if (tmpEnd - tmp > numberOfCharacters)
+                // A byte length equal to numberOfCharacters leaves no room for the zero, so it is
+                // rejected here as well.
+                if (tmpEnd - tmp >= numberOfCharacters)
                     throw new ArgumentOutOfRangeException("managedString");
 
                 // 9.11.11. geändert, da Buffers overrun verursacht hat.
