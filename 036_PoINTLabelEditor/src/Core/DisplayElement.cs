@@ -293,7 +293,7 @@ namespace PoINT.LabelEditor.Core
 
         public override int GetHashCode()
         {
-            return _labelElement.GetHashCode() ^ _actualLocationInTenthOfMillimeters.GetHashCode() ^ _actualSizeInTenthOfMillimeter.GetHashCode();
+            return _labelElement.GetHashCode();
         }
         #endregion
     }
