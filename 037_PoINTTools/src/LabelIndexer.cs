@@ -586,8 +586,10 @@ namespace PoINT.Tools
 
             // Components are compared without case, and "C:\Lab" does not contain "C:\Labels"
             // because whole components must match.
-            string[] path1sep = path1.Split(Path.DirectorySeparatorChar);
-            string[] path2sep = path2.Split(Path.DirectorySeparatorChar);
+            string[] path1sep = path1.Split(new char[] { Path.DirectorySeparatorChar },
+                StringSplitOptions.RemoveEmptyEntries);
+            string[] path2sep = path2.Split(new char[] { Path.DirectorySeparatorChar },
+                StringSplitOptions.RemoveEmptyEntries);
 
             for (int i = 0; i < path1sep.Length; i++)
             {
