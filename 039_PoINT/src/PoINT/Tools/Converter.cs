@@ -43,7 +43,7 @@ namespace PoINT.Tools
 
 				// Rechecks the converted byte length; strcpy_s still receives the full buffer size
 				// as its bound.
-				if ((tmp2 - tmp) > numberOfCharacters)
+				if ((tmp2 - tmp) >= numberOfCharacters)
 				{
 					throw new ArgumentOutOfRangeException("managedString");
 				}
