@@ -410,7 +410,7 @@ namespace PoINT.Tools
                         currentLocation.LineNumber = 0; // Reset value
                     }
 
-                    do
+                    while (currentLocation.LineNumber < dEntry.Msg.Length)
                     {
                         string text = dEntry.Msg[currentLocation.LineNumber];
                         string formattedMessage = null;
@@ -423,9 +423,9 @@ namespace PoINT.Tools
                         }
                         else
                         {
-                            // The header is concatenated into the format string, so any brace in
-                            // it is read as a format item.
-                            formattedMessage = string.Format(_dateTimeFormatInfo, "{0}\t: {1:G} - " + dEntry.Header + " - {2}", MapMessageType(actualEntry.Messages[0].MessageType, _language), actualEntry.Messages[0].TimeStamp, text);
+                            // The header is passed as an argument, so any brace in it stays
+                            // plain text.
+                            formattedMessage = string.Format(_dateTimeFormatInfo, "{0}\t: {1:G} - {3} - {2}", MapMessageType(actualEntry.Messages[0].MessageType, _language), actualEntry.Messages[0].TimeStamp, text, dEntry.Header);
                         }
 
                         if (target.WriteLine(formattedMessage))
@@ -439,7 +439,7 @@ namespace PoINT.Tools
                             eot = true;
                             break;
                         }
-                    } while (currentLocation.LineNumber < dEntry.Msg.Length);
+                    }
 
                     if (eot == false)
                     {
@@ -523,6 +523,8 @@ namespace PoINT.Tools
         public void ResetTextLocation()
         {
             currentLocation.Reset();
+            entryList = null;
+            dEntry = null;
         }
 
         public void InitializeListCache()
@@ -687,6 +689,11 @@ namespace PoINT.Tools
                     {
                         break;
                     }
+                    insertIndex++;
+                }
+
+                while (insertIndex + 1 < linesToAdd.Count && linesToAdd[insertIndex + 1].NextEntryOffset == listCache[0].LogOffset)
+                {
                     insertIndex++;
                 }
 
@@ -918,12 +925,12 @@ namespace PoINT.Tools
         {
             float sf = 1;
 
-            // Scrollbar values are int. Files over int.MaxValue bytes are scaled by the integer
-            // quotient. For example, 5e9 bytes gives 2, so the scaled range is 2.5e9 and can still
-            // exceed int.MaxValue.
+            // Scrollbar values are int. Files over int.MaxValue bytes are scaled by the rounded-up
+            // quotient. For example, 5e9 bytes gives 3, so the scaled range is about 1.7e9 and
+            // stays within int.MaxValue.
             if (fileSize > 2147483647)
             {
-                sf = (float)(fileSize / 2147483647);
+                sf = (float)Math.Ceiling((double)fileSize / 2147483647);
             }
 
             this.ScalingFactor = sf;

@@ -105,5 +105,30 @@ namespace LogViewer.Tests
       Assert.Equal("Warnung\t: 12-13-2026 09:00:07 - - Drive slow", written[1]);
       Assert.Equal("FATALER FEHLER\t: 12-13-2026 09:00:35 - - Robot stopped", written[5]);
     }
+
+    [Fact]
+    public void ALogOfThreeGigabytesFitsTheScrollbarRange()
+    {
+      string file = Path.GetTempFileName();
+      try
+      {
+        using (FileStream stream = new FileStream(file, FileMode.Open))
+        {
+          stream.SetLength(3000000000L);
+        }
+        LogViewerCore core = new LogViewerCore();
+        core.SetFileName(file);
+        core.Set_CoreFileSize();
+        core.SetScalingFactor();
+
+        // The scrollbar's Maximum, as DisplayFile sets it.
+        int maximum = (int)(((float)core.FileSize / core.GetScalingFactor()) - 1F);
+        Assert.InRange(maximum, 1000000000, int.MaxValue);
+      }
+      finally
+      {
+        File.Delete(file);
+      }
+    }
   }
 }
