@@ -188,7 +188,9 @@ namespace PoINT.Controls
                     // Minimum is applied last, so it wins if Minimum exceeds Maximum.
                     d = Math.Max(Math.Min(d, Maximum), Minimum);
                     _value = Math.Round(d, _digits, MidpointRounding.AwayFromZero);
+                    UpdateEditText();
                 }
+                textBox.Modified = false;
                 // Raised even when the text is empty, in which case the value is unchanged.
                 TriggerValueChangedEvent();
             }
