@@ -79,10 +79,15 @@ namespace PoINT.DORRODOR.Net
     {
       // Dead connections are dropped first so the following connect pass treats their servers as
       // unconnected and retries them.
-      UpdateConnections();
-      ConnectClients();
-
-      _connectionTimer.Start(); // Retry connections every 10 seconds.
+      try
+      {
+        UpdateConnections();
+        ConnectClients();
+      }
+      finally
+      {
+        _connectionTimer.Start(); // Retry connections every 10 seconds.
+      }
     }
 
     #endregion
