@@ -365,7 +365,7 @@ namespace PoINT.DORRODOR.Net
             if (null == _tcpChannel)
             {
                 BinaryServerFormatterSinkProvider serverSinkProvider = new BinaryServerFormatterSinkProvider();
-                serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Full;
+                serverSinkProvider.TypeFilterLevel = TypeFilterLevel.Low;
 
                 System.Collections.IDictionary props = new System.Collections.Hashtable();
                 props["port"] = 0;
