@@ -345,7 +345,8 @@ namespace PoINT.DORRODOR.Net
             // Find production units that have been removed after connection has been lost.
             foreach (ProductionUnit productionUnit in _productionUnitList)
             {
-              if (!IsProductionUnitInServerList(productionUnit, productionUnitList))
+              if ((productionUnit.GetConnection() == commSvcConnection.GetConnection()) &&
+                  !IsProductionUnitInServerList(productionUnit, productionUnitList))
               {
                 removedProductionUnitList.Add(productionUnit);
               }
