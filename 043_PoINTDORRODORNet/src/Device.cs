@@ -196,14 +196,13 @@ namespace PoINT.DORRODOR.Net
 				{
 					if (Id.ServerNumber > 1)
 					{
-						// The inner Format builds the text and the outer call with no arguments
-						// formats that result again as a format string, so a name containing
-						// braces can throw FormatException here.
-						result = string.Format(string.Format(CultureInfo.CurrentCulture, "{0} [{1} {2}]", Name, Id.ServerName, Id.ServerNumber), new object[0]);
+						// A single Format call builds the text; names are inserted as arguments,
+						// so braces in them are kept as they are.
+						result = string.Format(CultureInfo.CurrentCulture, "{0} [{1} {2}]", Name, Id.ServerName, Id.ServerNumber);
 					}
 					else
 					{
-						result = string.Format(string.Format(CultureInfo.CurrentCulture, "{0} [{1}]", Name, Id.ServerName), new object[0]);
+						result = string.Format(CultureInfo.CurrentCulture, "{0} [{1}]", Name, Id.ServerName);
 					}
 				} else
 				{
