@@ -48,10 +48,10 @@ namespace PoINT.DORRODOR.Net
         /// </summary>
         public void PostLogEntry(LogType logType, LogLevel logLevel, LogMessageId id, params object[] args)
         {
-            // This check records the id with empty args. The reason-code overload then checks
-            // again, this time with the real reason and args, so the two checks disagree and that
-            // post is normally not suppressed.
-            if (!IsLastMessageIdentical(id) && _clientLogEntryHandler != null)
+            // This check records the id with the reason Unknown and the full args. The reason-code
+            // overload then checks again, this time with the real reason and remaining args, so the
+            // two checks disagree and that post is normally not suppressed.
+            if (!IsLastMessageIdentical(id, ErrorReasonCode.Unknown, args) && _clientLogEntryHandler != null)
             {
                 if (args.Length > 0 && args[0] is ErrorReasonCode)
                 {
@@ -74,7 +74,7 @@ namespace PoINT.DORRODOR.Net
         /// </summary>
         public void PostLogEntry(LogType logType, LogLevel logLevel, LogMessageId id, Exception innerException, params object[] args)
         {
-            if (!IsLastMessageIdentical(id) && _clientLogEntryHandler != null)
+            if (!IsLastMessageIdentical(id, ErrorReasonCode.Unknown, args) && _clientLogEntryHandler != null)
             {
                 ClientLogEventArgs p = new ClientLogEventArgs(logType, logLevel, id, args);
                 p.InnerException = innerException;
