@@ -1393,13 +1393,13 @@ namespace Publisher.Controls
                     // process selected files
                     foreach (string path in this.dialogAddFiles.FileNames)
                     {
-                        // The flag holds only the result of the most recent attempt. The loop
+                        // The flag is set once any file has been added. The loop
                         // stops at the first failure, and later files are not attempted.
-                        bIsFilesUpdated = this.AddFileToVolume(path, null, targetLocation);
-                        if (bIsFilesUpdated == false)
+                        if (this.AddFileToVolume(path, null, targetLocation) == false)
                         {
                             break;
                         }
+                        bIsFilesUpdated = true;
                     }
 
                     // update view if anything was added
@@ -2029,9 +2029,9 @@ namespace Publisher.Controls
                 {
                     // Each buffered file is added again from its source path under its current
                     // name. The loop stops at the first failure.
-                    bIsFilesUpdated = this.AddFileToVolume(file.SourcePath, file.Name, targetLocation);
-                    if (bIsFilesUpdated == false)
+                    if (this.AddFileToVolume(file.SourcePath, file.Name, targetLocation) == false)
                         break;
+                    bIsFilesUpdated = true;
                 }
 
                 // update view if anything was added
