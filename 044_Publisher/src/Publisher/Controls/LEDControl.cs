@@ -81,6 +81,12 @@ namespace Publisher.Controls
 
     protected override void Dispose(bool disposing)
     {
+      if (disposing && this.m_timer != null)
+      {
+        this.m_timer.Stop();
+        this.m_timer.Tick -= new EventHandler(this.Timer_Tick);
+        this.m_timer.Dispose();
+      }
       base.Dispose(disposing);
     }
 
