@@ -12,7 +12,7 @@ namespace Publisher.Controls
       this.SetStyle(ControlStyles.SupportsTransparentBackColor, true);
       this.SetStyle(ControlStyles.Opaque, false);
       this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
-      this.BackColor = Color.Blue;
+      this.BackColor = Color.Transparent;
     }
   }
 }
