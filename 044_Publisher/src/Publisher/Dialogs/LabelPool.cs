@@ -911,7 +911,7 @@ namespace Publisher.Dialogs
 		// Hidden whatever the result, so the panel also goes away when the work fails or returns
 		// no response.
 		panelProgress.Visible = false;
-		BackgroundResponse response = e.Result as BackgroundResponse;
+		BackgroundResponse response = (e.Error == null) ? e.Result as BackgroundResponse : null;
 
 		if (response == null)
 		{
@@ -1166,6 +1166,10 @@ namespace Publisher.Dialogs
 					// Remove the item so the error doesn't happen again
 					Publisher.Tools.Reporting.ReportError(Resources.IDS_ERROR_LABEL_DELETED);
 					listViewLabels.Items.Remove(targetItem);
+				}
+				finally
+				{
+					m_bLoading = false;
 				}
 			}
 		}
