@@ -550,7 +550,7 @@ namespace Publisher.Dialogs
                 {
                     // Embedded data (Offset > 0) skips the path check, because the text box holds
                     // the IDS_EMBEDDED placeholder rather than a real path.
-                    if (0 == m_data.Offset)
+                    if (0 == m_data.Offset && !this._isTemporary)
                     {
                         String fileName = textBoxDataFile.Text;
 
