@@ -282,6 +282,7 @@ namespace Publisher.Dialogs
             if (!serverPanel.IsFormValid)
             {
                 ShowTabPage(tabButtonServer);
+                DialogResult = DialogResult.None;
                 return;
             }
 
