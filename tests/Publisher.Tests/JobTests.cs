@@ -196,5 +196,21 @@ namespace Publisher.Tests
         Services.Client.NotificationReceived -= handler;
       }
     }
+
+    [Fact]
+    public void ATransferThatFailsIsNoLongerInProgress()
+    {
+      // No production unit knows the job, so the copy fails on its first progress report.
+      string source = Path.Combine(m_services.Dir, Guid.NewGuid().ToString("N") + ".iso");
+      File.WriteAllBytes(source, new byte[2048]);
+      Invoke("Publisher.Tools.FileTransferManager", "BeginTransfer", null, new Job(1).Id, source, source + ".copy");
+
+      DateTime end = DateTime.Now.AddSeconds(30);
+      while ((bool)Services.Core("Publisher.Tools.FileTransferManager").GetProperty("AreTransfersInProgress").GetValue(null))
+      {
+        Assert.True(DateTime.Now < end);
+        Thread.Sleep(200);
+      }
+    }
   }
 }

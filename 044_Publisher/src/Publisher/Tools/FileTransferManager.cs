@@ -171,13 +171,13 @@ namespace Publisher.Tools
             backgroundWorker.DoWork += _backgroundWorker_DoWork;
             backgroundWorker.RunWorkerCompleted += _backgroundWorker_RunWorkerCompleted;
             BackgroundWorkerRequest request = new BackgroundWorkerRequest(sourcePath, targetPath, jobID);
-            backgroundWorker.RunWorkerAsync(request);
 
             lock (__padLock)
             {
                 // Dictionary.Add throws if a worker for an equal JobId is already registered.
                 GetInstance().workerDictionary.Add(jobID, backgroundWorker);
             }
+            backgroundWorker.RunWorkerAsync(request);
         }
 
         /// <summary>
@@ -199,17 +199,36 @@ namespace Publisher.Tools
         }
 
         /// <summary>
-        /// Runs when DoWork returns. DoWork always sets e.Result to a response carrying the job id,
-        /// and that id is what unregisters the worker here.
+        /// Runs when DoWork returns. When DoWork ends normally it sets e.Result to a response carrying
+        /// the job id, and that id unregisters the worker here. Otherwise the worker is found by reference.
         /// </summary>
         private void _backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            BackgroundWorkerResponse response = e.Result as BackgroundWorkerResponse;
+            BackgroundWorkerResponse response = e.Error == null ? e.Result as BackgroundWorkerResponse : null;
 
             lock (__padLock)
             {
                 var instance = GetInstance();
-                instance.workerDictionary.Remove(response.JobID);
+                if (response != null)
+                {
+                    instance.workerDictionary.Remove(response.JobID);
+                }
+                else
+                {
+                    JobId key = null;
+                    foreach (var pair in instance.workerDictionary)
+                    {
+                        if (ReferenceEquals(pair.Value, sender))
+                        {
+                            key = pair.Key;
+                            break;
+                        }
+                    }
+                    if (key != null)
+                    {
+                        instance.workerDictionary.Remove(key);
+                    }
+                }
             }
         }
 
