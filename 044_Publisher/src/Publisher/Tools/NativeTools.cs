@@ -74,9 +74,9 @@ namespace Publisher.Tools
 			IntPtr pBuffer = Marshal.AllocHGlobal(Marshal.SizeOf(ni.GetType()));
 			try
 			{	
-				// StructureToPtr with true frees the old contents of the block; here the block is
-				// freshly allocated.
-				Marshal.StructureToPtr(ni,pBuffer,true);
+				// StructureToPtr with false leaves the old contents of the block alone; here the
+				// block is freshly allocated.
+				Marshal.StructureToPtr(ni,pBuffer,false);
 
 				/* Now call it know we want
 				 *  Universal Naming Convention (UNC) format
@@ -107,7 +107,7 @@ namespace Publisher.Tools
 				
 					try
 					{
-						Marshal.StructureToPtr(ni,pBuffer,true);
+						Marshal.StructureToPtr(ni,pBuffer,false);
 						// The string the result points to lies inside this same buffer, so it must
 						// be read before the buffer is freed.
 						err = NativeTools.NativeMethods.WNetGetUniversalName(path,NativeTools.NativeMethods.UNIVERSAL_NAME_INFO_LEVEL,
@@ -187,7 +187,7 @@ namespace Publisher.Tools
 
 				IntPtr buffer = IntPtr.Zero;
 				int structSize;
-				int pointer;
+				long pointer;
 
 				try
 				{
@@ -197,14 +197,13 @@ namespace Publisher.Tools
 					/* Keep enumerating until WNetEnumResource returns ERROR_NO_MORE_ITEMS */
 					do
 					{
-						// Any result other than NO_ERROR or ERROR_NO_MORE_ITEMS makes the loop
-						// call again with the same arguments.
+						// Any result other than NO_ERROR ends the loop.
 						err = NativeTools.NativeMethods.WNetEnumResource(hEnum,ref count,buffer,ref size);
 						if (err == NativeTools.NativeMethods.NO_ERROR) 
 						{
-							// ToInt32 keeps only the lower 32 bits of the address, so this
-							// stepping assumes a 32 bit process.
-							pointer = buffer.ToInt32();
+							// ToInt64 keeps the full address, so this stepping works in 32 and
+							// 64 bit processes.
+							pointer = buffer.ToInt64();
 
 							for(int resourceCounter = 0; resourceCounter < count; resourceCounter++) 
 							{
@@ -233,7 +232,7 @@ namespace Publisher.Tools
 							}
 						}
 					}
-					while(err != NativeTools.NativeMethods.ERROR_NO_MORE_ITEMS);
+					while(err == NativeTools.NativeMethods.NO_ERROR);
 				}
 				finally
 				{
@@ -364,7 +363,7 @@ namespace Publisher.Tools
 
 			/* Used to test whether the drive is a remote network drive */
 			[DllImport("kernel32.dll",EntryPoint="GetDriveTypeW",CharSet=CharSet.Unicode)]
-			public static extern long GetDriveType(string driveLetter);
+			public static extern uint GetDriveType(string driveLetter);
 
            
             [DllImport("Mpr.dll")]
