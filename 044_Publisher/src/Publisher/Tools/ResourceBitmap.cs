@@ -16,6 +16,7 @@ namespace Publisher.Tools
   {
     Bitmap m_bitmap;
     Stream m_stream;
+    bool m_ownsBitmap;
 
     public ResourceBitmap(String fileName)
     {
@@ -79,20 +80,22 @@ namespace Publisher.Tools
     }
 
     /// <summary>
-    /// Only a resource-loaded bitmap is disposed here; a bitmap handed to the constructor has no
+    /// Only a resource-loaded or scaled bitmap is disposed here; a bitmap handed to the constructor has no
     /// stream, so it is left to its owner.
     /// </summary>
     void CleanUp()
     {
-      if (m_stream != null)
+      if (m_stream != null || m_ownsBitmap)
       {
         if (m_bitmap != null)
         {
           m_bitmap.Dispose();
           m_bitmap = null;
         }
-        m_stream.Close();
+        if (m_stream != null)
+          m_stream.Close();
         m_stream = null;
+        m_ownsBitmap = false;
       }
     }
 
@@ -137,8 +140,11 @@ namespace Publisher.Tools
         return;
 
       Image.GetThumbnailImageAbort thumbnailCallback = new Image.GetThumbnailImageAbort(ThumbnailCallback);
-      // The thumbnail replaces the current bitmap without disposing the previous one.
-      m_bitmap = (Bitmap)m_bitmap.GetThumbnailImage(width, height, thumbnailCallback, IntPtr.Zero);
+      // The thumbnail replaces the current bitmap; the previous one is released if this object owns it.
+      Bitmap thumbnail = (Bitmap)m_bitmap.GetThumbnailImage(width, height, thumbnailCallback, IntPtr.Zero);
+      CleanUp();
+      m_bitmap = thumbnail;
+      m_ownsBitmap = true;
     }
 
     private bool ThumbnailCallback()
