@@ -129,6 +129,16 @@ namespace Publisher.Tools
 					}
 				}
 
+				// Discard signals from moments when the pool was empty during the loop
+				lock(m_threadPool)
+				{
+					m_listEmptyEvent.Reset();
+					if(m_threadPool.Count == 0)
+					{
+						m_listEmptyEvent.Set();
+					}
+				}
+
 				//Wait until all threads are closed
 				m_listEmptyEvent.WaitOne();
 
