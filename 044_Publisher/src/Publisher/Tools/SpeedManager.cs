@@ -117,8 +117,7 @@ namespace Publisher.Tools
                     ++SpeedManager.m_numBDSpeeds;
                 }
             }
-            // The HD DVD table is built from the same seeds as DVD, but GetHDDVDSpeed reads the BD
-            // table instead.
+            // The HD DVD table is built from the same seeds as DVD and is read by GetHDDVDSpeed.
             if (SpeedManager.m_numHDDVDSpeeds == 00)
             {
                 uint[] speeds = { 91, 182, 220, 364, 546, 728, 1089, 1448 };
@@ -249,30 +248,28 @@ namespace Publisher.Tools
         }
 
         /// <summary>
-        /// Index bounds and values come from the BD table rather than the HD DVD table.
+        /// Index bounds and values come from the HD DVD table.
         /// </summary>
         public static bool GetHDDVDSpeed(int idx, ref uint speedFactor, ref uint speed, ref string text)
         {
             SpeedManager.Initialize();
             bool bRetVal = false;
-            if (idx < SpeedManager.m_numBDSpeeds)
+            if (idx < SpeedManager.m_numHDDVDSpeeds)
             {
                 uint v = 0;
-                float s = (float)SpeedManager.m_BDSpeeds[idx];
+                float s = (float)SpeedManager.m_HDDVDSpeeds[idx];
                 s *= 1000.0f;
                 s /= 2048.0f;
-                // This reads the incoming speed argument before it is overwritten below, so v
-                // depends on the caller's value.
-                v = speed * 40;
-
                 speed = (uint)Math.Round(s);
+                // v is derived from the table-based rate just stored in speed.
+                v = speed * 40;
                 speedFactor = v;
 
                 text = string.Format(Publisher.Properties.Resources.IDS_HDDVD_SPEED,
                      (v / 40), s);
                 bRetVal = true;
             }
-            else if (idx == SpeedManager.m_numBDSpeeds)
+            else if (idx == SpeedManager.m_numHDDVDSpeeds)
             {
                 uint v = 255;
                 uint s = (uint)((v * 75 * 2048) / 1000);
