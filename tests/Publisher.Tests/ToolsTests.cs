@@ -21,5 +21,25 @@ namespace Publisher.Tests
       // eight HD DVD speeds and the maximum
       Assert.Equal(9, offered);
     }
+
+    [Fact]
+    public void TwoImagesWithTheSamePrintFileKeepTheirOwnExtractedCopies()
+    {
+      Type tocPrintFile = Services.Core("Publisher.Tools.TOCPrintFile");
+      IDisposable first = (IDisposable)Activator.CreateInstance(tocPrintFile, NewImageWithPrintFile());
+      IDisposable second = (IDisposable)Activator.CreateInstance(tocPrintFile, NewImageWithPrintFile());
+      first.Dispose();
+
+      string printFile = (string)tocPrintFile.GetProperty("PrintFileName").GetValue(second);
+      Assert.Equal("label", File.ReadAllText(printFile));
+      second.Dispose();
+    }
+
+    private static string NewImageWithPrintFile()
+    {
+      string image = Path.GetTempFileName();
+      File.WriteAllText(image, "TABLE OF CONTENTS (TOC) FILE\r\nPRINTFILE \"\" FROM 100 TO 105 \"label.prn\"\r\nTRACK 1 MODE1\r\n".PadRight(100) + "label");
+      return image;
+    }
   }
 }

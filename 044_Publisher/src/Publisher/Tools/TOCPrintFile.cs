@@ -66,9 +66,9 @@ namespace Publisher.Tools
 			{
 				// create a valid temp filename
 				string tempDir = Path.GetTempPath();
-				// The temp file takes the stored print file's name, so two extractions of the same
-				// name share one path.
-				tempDir = Path.Combine(tempDir, Path.GetFileName(header.PrintFile));
+				// The temp file takes the stored print file's name behind a unique prefix, so each
+				// extraction gets its own path.
+				tempDir = Path.Combine(tempDir, Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(header.PrintFile));
 
 				try
 				{
