@@ -44,6 +44,7 @@ namespace Publisher.Tools
             }
 
             m_volume = new PoINT.AVSDK.Volume(path, GetAndCreateTempPath());
+            m_bHasFiles = !IsEmpty();
             // The mirror fields are read back from the opened volume because no values are passed
             // in.
             m_mediaType = m_volume.ImageOptions.MediaType;
@@ -495,12 +496,18 @@ namespace Publisher.Tools
             public TempDeviceHandler(PoINT.AVSDK.Volume volume, avMediaType mediaType, uint capacity)
             {
                 _volume = volume;
-                Mount(mediaType, capacity);
+                if (!_volume.IsDeviceMounted)
+                {
+                    Mount(mediaType, capacity);
+                }
             }
             
             void IDisposable.Dispose()
             {
-                Unmount();
+                if (_device != null)
+                {
+                    Unmount();
+                }
             }
 
             private void Mount(avMediaType mediaType, uint capacity)
