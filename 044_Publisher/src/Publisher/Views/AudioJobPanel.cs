@@ -1198,6 +1198,7 @@ namespace Publisher.Views
                         break;
                     }
                 }
+                m_lastSelectedIndex = -1;
                 comboBoxVolumes.SelectedIndex = newPos;
                 UpdateUIFromJob();
                 ShowVolumeSelectionPanel(comboBoxVolumes.Items.Count > 1, Visible);
@@ -1307,8 +1308,8 @@ namespace Publisher.Views
                 panelAudioBrowser.Enabled = !bJobActive;
                 buttonRemove.Enabled = (listItem.Tag != null && !bJobActive);
                 int currentlySelectedIndex = comboBoxVolumes.SelectedIndex;
-                // m_lastSelectedIndex may point past the end after a removal. GetRecordingJob then
-                // returns null and the save is skipped.
+                // m_lastSelectedIndex is -1 after a removal. GetRecordingJob then returns null and
+                // the save is skipped.
                 if (currentlySelectedIndex != m_lastSelectedIndex)
                 {
                     PoINT.Core.IAudioRecordingJob lastJob = GetRecordingJob(m_lastSelectedIndex);
