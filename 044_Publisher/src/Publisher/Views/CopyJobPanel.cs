@@ -486,6 +486,11 @@ namespace Publisher.Views
                 job = CreateRecordingJob();
                 device = panelBottom.SelectedDevice;
                 mediaItem = GetMediaItemFromSelectedDevice();
+                if (mediaItem == null)
+                {
+                    Reporting.ReportError(Resources.ErrorAddJob, Resources.ErrorAddJobDetail);
+                    return;
+                }
                 job.MediaType = mediaItem.GetMediaType();
                 imageRecorderSelected = panelBottom.IsImageRecorderSelected;
                 unit = null;
