@@ -221,8 +221,8 @@ namespace Publisher.Views
 			// Leaves room for the scroll bars plus 5 pixels, so the image does not sit under a
 			// scroll bar or touch the edge.
 			graphics.DrawImage ( m_watermark, 
-				Right - watermarkSize.Width - SystemInformation.VerticalScrollBarWidth, 
-				Bottom - watermarkSize.Height - SystemInformation.HorizontalScrollBarHeight - 5, 
+				r.Right - watermarkSize.Width - SystemInformation.VerticalScrollBarWidth, 
+				r.Bottom - watermarkSize.Height - SystemInformation.HorizontalScrollBarHeight - 5, 
 				watermarkSize.Width, watermarkSize.Height );
 		}
 	}
