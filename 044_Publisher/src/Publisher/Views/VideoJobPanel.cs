@@ -888,9 +888,9 @@ namespace Publisher.Views
                 }
                 dialog.ShowDialog();
 
-                // The flag is overwritten rather than combined, so a dialog closed without changes
-                // clears a previous "contains data" state.
-                m_bContainsData = dialog.DataChanged;
+                // The flag is combined rather than overwritten, so a dialog closed without changes
+                // keeps a previous "contains data" state.
+                m_bContainsData |= dialog.DataChanged;
               
                 UpdateUIFromJob();
             }
@@ -979,8 +979,8 @@ namespace Publisher.Views
 
         private void comboBoxDiscType_SelectionChangeCommitted(object sender, EventArgs e)
         {
-            // A volume that already holds data is reset only after confirmation; declining leaves
-            // the combo showing the new type while the job keeps the old one.
+            // A volume that already holds data is reset only after confirmation; declining sets
+            // the combo back to the job's type.
             if (comboBoxDiscType.SelectedIndex == -1) { return; }
 
             IVideoRecordingJob recJob = GetSelectedRecordingJob();
@@ -995,6 +995,7 @@ namespace Publisher.Views
                 DialogResult result = MessageBox.Show(Resources.IDS_QUESTION_VIDEOJOB_RESET_VOLUME, Program.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
                 if (result != DialogResult.Yes)
                 {
+                    comboBoxDiscType.SelectedIndex = (int)recJob.VideoType;
                     return;
                 }
             }
