@@ -212,7 +212,7 @@ public class ServerDevices
     private void AddDevicesFromFile(string pathName)
     {
         // Here the serialization is used to read a xml file.
-        using (Stream stream = new FileStream(pathName, FileMode.Open))
+        using (Stream stream = new FileStream(pathName, FileMode.Open, FileAccess.Read))
         {
             XmlSerializer ser = new XmlSerializer(typeof(ServerDeviceConfiguration));
             ServerDeviceConfiguration servConf =
