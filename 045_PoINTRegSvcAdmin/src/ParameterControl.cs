@@ -128,6 +128,7 @@ namespace PoINT.RegSvc.Admin
                 textBoxWorkingDirectory.Text = folderBrowserDialog1.SelectedPath;
                 // The Text assignment above leaves TextBox.Modified false, so the edit is reported
                 // here instead.
+                _isConfigPathModified = true;
                 SetModified(true);
             }
         }
