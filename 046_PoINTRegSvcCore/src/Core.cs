@@ -246,8 +246,8 @@ namespace PoINT.RegSvc.Core
         {
             bool ret = false;
 
-            // Disposing Registry.LocalMachine here closes the shared static key handle.
-            using (RegistryKey rootKey = Registry.LocalMachine)
+            // Registry.LocalMachine is a shared static key and is not disposed here.
+            RegistryKey rootKey = Registry.LocalMachine;
             {
                 try
                 {
