@@ -64,7 +64,7 @@ namespace PoINT.LabelEditor.Renderer
 
 						// each character is drawn separately, because each is 
 						// located somewhere on the arc.
-						string text = GetTextFromTextElement(textElement, isPrinting);
+						string text = GetTextFromTextElement(textElement, isPrinting) ?? string.Empty;
 
 						// Alignment
 						double textAlignmentAngle = GetAlignmentAngle(graphicContext, text, textElement.Alignment, font, textRadius);
@@ -275,6 +275,16 @@ namespace PoINT.LabelEditor.Renderer
 									// and move the position to the end of the just drawn character
 									currentTextLength += textLength / 2;
 								}
+							}
+
+							// no glyph points (e.g. only spaces) - use the empty bounding box
+							if (topLeft.X > bottomRight.X)
+							{
+								topLeft.X = centerPoint.X - 50;
+								topLeft.Y = centerPoint.Y - 20;
+
+								bottomRight.X = centerPoint.X + 50;
+								bottomRight.Y = centerPoint.Y + 20;
 							}
 						}
 					}
