@@ -512,6 +512,7 @@ namespace PoINT.Tools
         throw new ArgumentNullException("block");
 
       const uint BUFFER_SIZE = 65536;
+      uint scrambledLength = bytesRead;
 
       // Images larger than 65536 bytes are zero padded, so the useful length is found by walking
       // back over trailing zero bytes. If bytes 32764 to 32767 are all zero, the walk starts at
@@ -538,6 +539,8 @@ namespace PoINT.Tools
         if (block[ptr] > 0)
           ptr++;
         bytesRead = ptr;
+        // Scrambled text always has an even length, so a last key byte of zero is kept here.
+        scrambledLength = ptr + (ptr & 1);
       }
 
       // we need a helper array for building the string
@@ -545,12 +548,12 @@ namespace PoINT.Tools
       Array.Copy(block, 0, tempBlock, 0, bytesRead);
 
       // BDT files have no scrambeling info at the end
-      if (block.Length<16 || !Scrambeling.UnScramble(block, bytesRead))
+      if (block.Length<16 || !Scrambeling.UnScramble(block, scrambledLength))
       {
         m_toc = System.Text.Encoding.ASCII.GetString(tempBlock, 0, (int)bytesRead);
       }
       else
-        m_toc = System.Text.Encoding.Unicode.GetString(block, 0, (int)bytesRead-16);
+        m_toc = System.Text.Encoding.Unicode.GetString(block, 0, (int)scrambledLength-16);
       ParseTocToProperties(m_toc);
     }
 

@@ -30,6 +30,21 @@ namespace PoINT.Tests
     }
 
     [Fact]
+    public void HeaderWhoseChecksumEndsInAZeroByteIsReadBack()
+    {
+      // With this computer name the checksum's last byte is zero, so the trimmed length is odd.
+      string file = NewPlainToc();
+      TOCHeader header = new TOCHeader(file);
+      header.NumberOfCopies = 3;
+      header.ComputerName = "host116";
+      header.Write();
+
+      TOCHeader read = new TOCHeader(file);
+      Assert.Equal(3, read.NumberOfCopies);
+      Assert.Equal("host116", read.ComputerName);
+    }
+
+    [Fact]
     public void DamagedHeaderFailsItsChecksum()
     {
       string file = NewPlainToc();
