@@ -84,7 +84,14 @@ namespace PoINT.ClusterSvc.Core
         #region Auto Connect Delegate
         void _connectionTimer_Elapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
-            ConnectClients();
+            try
+            {
+                ConnectClients();
+            }
+            finally
+            {
+                _connectionTimer.Start();
+            }
         }
         #endregion // Auto Connect Delegate
 
