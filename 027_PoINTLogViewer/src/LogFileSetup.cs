@@ -50,8 +50,8 @@ namespace PoINT.LogViewer
                 case ModuleIdentifier.DorrodorClient: return LogModuleId.ModuleClient;
                 case ModuleIdentifier.DorrodorProductionServer: return LogModuleId.ModuleProductionServer;
                 case ModuleIdentifier.DorrodorControlServer: return LogModuleId.ModuleControlServer;
-                case ModuleIdentifier.DorrodorEcr: return LogModuleId.ModuleDiscReader;
-                case ModuleIdentifier.DorrodorDiscReader: return LogModuleId.ModuleEcr;
+                case ModuleIdentifier.DorrodorEcr: return LogModuleId.ModuleEcr;
+                case ModuleIdentifier.DorrodorDiscReader: return LogModuleId.ModuleDiscReader;
                 // SdkBase and any undefined value map to ModuleSdkBase.
                 default: return LogModuleId.ModuleSdkBase;
             }
