@@ -27,7 +27,15 @@ namespace PoINT.Tools
 				{
 					throw new OutOfMemoryException();
 				}
-				Converter.CopyToAnsi(@string, this.m_str, @string.Length + 1);
+				try
+				{
+					Converter.CopyToAnsi(@string, this.m_str, @string.Length + 1);
+				}
+				catch
+				{
+					this.ReleaseOnDispose();
+					throw;
+				}
 			}
 		}
 
