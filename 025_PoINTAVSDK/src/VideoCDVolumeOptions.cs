@@ -50,6 +50,7 @@ namespace PoINT.AVSDK
 			// the native side can tell which layout it was given.
 			m_volumeOptions.StructLength = (uint) Marshal.SizeOf( m_volumeOptions.GetType() );
 			m_volumeOptions.Format = videoCDFormat;
+			m_volumeOptions.FSO.Catalog = new char[14];
 		}
 
 		#endregion
