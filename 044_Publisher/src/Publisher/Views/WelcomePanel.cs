@@ -133,8 +133,8 @@ namespace Publisher.Views
         int horizontalScrollBarHeight = SystemInformation.HorizontalScrollBarHeight;
 
         graphics.DrawImage(m_watermark,
-                           Right - imageSize.Width - verticalScrollBarWidth,
-                           Bottom - imageSize.Height - horizontalScrollBarHeight - 5,
+                           ClientRectangle.Right - imageSize.Width - verticalScrollBarWidth,
+                           ClientRectangle.Bottom - imageSize.Height - horizontalScrollBarHeight - 5,
                            imageSize.Width,
                            imageSize.Height);
       }
