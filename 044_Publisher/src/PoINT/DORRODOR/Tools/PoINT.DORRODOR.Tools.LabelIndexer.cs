@@ -208,7 +208,7 @@ namespace PoINT.DORRODOR.Tools
 
                 try
                 {
-                    using (FileStream reader = new FileStream(_indexPath, FileMode.Open))
+                    using (FileStream reader = new FileStream(_indexPath, FileMode.Open, FileAccess.Read))
                     {
 
                         bool owner = false;
