@@ -122,8 +122,7 @@ namespace Publisher.Tools
                 fileStream.Close();
             }
             m_bPlaying = false;
-            bool success = true; ;
-            return success;
+            return true;
 		}
 
 		#endregion
