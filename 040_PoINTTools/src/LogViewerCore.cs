@@ -928,9 +928,9 @@ namespace PoINT.Tools
             // Scrollbar values are int. Files over int.MaxValue bytes are scaled by the rounded-up
             // quotient. For example, 5e9 bytes gives 3, so the scaled range is about 1.7e9 and
             // stays within int.MaxValue.
-            if (fileSize > 2147483647)
+            if (fileSize > int.MaxValue)
             {
-                sf = (float)Math.Ceiling((double)fileSize / 2147483647);
+                sf = (float)Math.Ceiling((double)fileSize / int.MaxValue);
             }
 
             this.ScalingFactor = sf;
