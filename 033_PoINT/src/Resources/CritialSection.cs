@@ -15,12 +15,12 @@ namespace PoINT.Resources
         #region Member
 
 		/// <summary>
-		/// Lock object shared by all instances, so every instance waits on the same lock.
+		/// Gemeinsames Lock-Objekt aller Instanzen.
 		/// </summary>
 		private object _padLock;
 
 		/// <summary>
-		/// Gemeinsames Lock-Objekt aller Instanzen.
+		/// Lock object shared by all instances, so every instance waits on the same lock.
 		/// </summary>
 		private static readonly object _sharedPadLock = new object();
 
@@ -37,11 +37,10 @@ namespace PoINT.Resources
         public CritialSection()
         {
             // All instances enter the same shared object, so they block each other.
-            object padLock = _sharedPadLock;
-            _padLock = padLock;
+            _padLock = _sharedPadLock;
             // The lock is owned by the constructing thread, and Monitor.Exit must run on that same
             // thread or it throws.
-            System.Threading.Monitor.Enter(padLock);
+            System.Threading.Monitor.Enter(_padLock);
         }
 
 		#endregion
