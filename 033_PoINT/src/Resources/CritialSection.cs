@@ -15,7 +15,7 @@ namespace PoINT.Resources
         #region Member
 
 		/// <summary>
-		/// Gemeinsames Lock-Objekt aller Instanzen.
+		/// The lock object this instance entered: the shared one.
 		/// </summary>
 		private object _padLock;
 
