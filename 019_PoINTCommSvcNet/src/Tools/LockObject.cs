@@ -13,8 +13,7 @@ namespace PoINT.CommSvc.Net.Tools
 		public LockObject(object @object, bool bLock)
 		{
 			this.m_object = @object;
-			bool flag = bLock && @object != null;
-			if (flag)
+			if (bLock && @object != null)
 			{
 				Monitor.Enter(@object);
 			}
@@ -23,8 +22,7 @@ namespace PoINT.CommSvc.Net.Tools
 		public LockObject(object @object)
 		{
 			this.m_object = @object;
-			bool flag = @object != null;
-			if (flag)
+			if (@object != null)
 			{
 				Monitor.Enter(@object);
 			}
@@ -33,8 +31,7 @@ namespace PoINT.CommSvc.Net.Tools
 		private void ReleaseOnDispose()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null && Monitor.IsEntered(@object);
-			if (flag)
+			if (@object != null && Monitor.IsEntered(@object))
 			{
 				Monitor.Exit(@object);
 				// Nulling the field after the exit keeps a repeated Dispose from exiting the
@@ -46,8 +43,7 @@ namespace PoINT.CommSvc.Net.Tools
 		private void ReleaseOnFinalize()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null;
-			if (flag)
+			if (@object != null)
 			{
 				Monitor.Exit(@object);
 				this.m_object = null;
@@ -57,8 +53,7 @@ namespace PoINT.CommSvc.Net.Tools
 		public void Lock()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null;
-			if (flag)
+			if (@object != null)
 			{
 				Monitor.Enter(@object);
 			}
@@ -71,8 +66,7 @@ namespace PoINT.CommSvc.Net.Tools
 		public void Unlock()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null;
-			if (flag)
+			if (@object != null)
 			{
 				Monitor.Exit(@object);
 			}
@@ -81,8 +75,7 @@ namespace PoINT.CommSvc.Net.Tools
 		private void FreeResource()
 		{
 			object @object = this.m_object;
-			bool flag = @object != null;
-			if (flag)
+			if (@object != null)
 			{
 				Monitor.Exit(@object);
 				this.m_object = null;
@@ -91,8 +84,7 @@ namespace PoINT.CommSvc.Net.Tools
 
 		protected void Dispose(bool p)
 		{
-			bool flag = p;
-			if (flag)
+			if (p)
 			{
 				this.ReleaseOnDispose();
 			}
