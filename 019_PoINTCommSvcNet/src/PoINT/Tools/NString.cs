@@ -12,8 +12,7 @@ namespace PoINT.Tools
 
 		public unsafe NStringA(string @string)
 		{
-			bool flag = @string == null;
-			if (flag)
+			if (@string == null)
 			{
 				this.m_str = null;
 			}
@@ -22,8 +21,7 @@ namespace PoINT.Tools
 				// Length + 1 leaves room for the terminating zero, so "abc" takes 4 bytes.
 				sbyte* ptr = (sbyte*)Marshal.AllocHGlobal(@string.Length + 1);
 				this.m_str = ptr;
-				bool flag2 = ptr == null;
-				if (flag2)
+				if (ptr == null)
 				{
 					throw new OutOfMemoryException();
 				}
@@ -42,8 +40,7 @@ namespace PoINT.Tools
 		private unsafe void ReleaseOnDispose()
 		{
 			sbyte* ptr = this.m_str;
-			bool flag = ptr != null;
-			if (flag)
+			if (ptr != null)
 			{
 				// Clearing the pointer after freeing makes a second Dispose do nothing.
 				Marshal.FreeHGlobal((IntPtr)ptr);
@@ -54,8 +51,7 @@ namespace PoINT.Tools
 		private unsafe void ReleaseOnFinalize()
 		{
 			sbyte* ptr = this.m_str;
-			bool flag = ptr != null;
-			if (flag)
+			if (ptr != null)
 			{
 				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
@@ -72,8 +68,7 @@ namespace PoINT.Tools
 
 		protected virtual void Dispose(bool p)
 		{
-			bool flag = p;
-			if (flag)
+			if (p)
 			{
 				this.ReleaseOnDispose();
 			}
@@ -99,8 +94,7 @@ namespace PoINT.Tools
 
 		public unsafe NStringW(string @string)
 		{
-			bool flag = @string == null;
-			if (flag)
+			if (@string == null)
 			{
 				this.m_str = null;
 			}
@@ -120,8 +114,7 @@ namespace PoINT.Tools
 				}
 				char* ptr = (char*)Marshal.AllocHGlobal((IntPtr)(long)s);
 				this.m_str = ptr;
-				bool flag2 = ptr == null;
-				if (flag2)
+				if (ptr == null)
 				{
 					throw new OutOfMemoryException();
 				}
@@ -132,8 +125,7 @@ namespace PoINT.Tools
 		private unsafe void ReleaseOnDispose()
 		{
 			char* ptr = this.m_str;
-			bool flag = ptr != null;
-			if (flag)
+			if (ptr != null)
 			{
 				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
@@ -143,8 +135,7 @@ namespace PoINT.Tools
 		private unsafe void ReleaseOnFinalize()
 		{
 			char* ptr = this.m_str;
-			bool flag = ptr != null;
-			if (flag)
+			if (ptr != null)
 			{
 				Marshal.FreeHGlobal((IntPtr)ptr);
 				this.m_str = null;
@@ -158,8 +149,7 @@ namespace PoINT.Tools
 
 		protected virtual void Dispose(bool p)
 		{
-			bool flag = p;
-			if (flag)
+			if (p)
 			{
 				this.ReleaseOnDispose();
 			}
