@@ -104,7 +104,7 @@ namespace PoINT.Tools
 				// saturates at uint.MaxValue instead of wrapping to a small buffer.
 				uint num = (uint)(@string.Length + 1);
 				uint s;
-				if (num <= 2147483647u)
+				if (num <= int.MaxValue)
 				{
 					s = num << 1;
 				}

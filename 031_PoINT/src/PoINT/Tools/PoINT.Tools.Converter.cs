@@ -73,7 +73,7 @@ namespace PoINT.Tools {
                 uint byteCount;
                 // The size is doubled only while the doubling fits in a uint. Larger counts are
                 // clamped to uint.MaxValue rather than wrapping to a small size.
-                if (length <= 2147483647u) {
+                if (length <= int.MaxValue) {
                     byteCount = length << 1;
                 } else {
                     byteCount = uint.MaxValue;
