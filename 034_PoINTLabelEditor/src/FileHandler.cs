@@ -2,6 +2,8 @@ namespace PoINT.LabelEditor
 {
   using System;
   using System.Drawing;
+  using System.Reflection;
+  using System.Runtime.Serialization;
   using System.Runtime.Serialization.Formatters.Binary;
   using System.IO;
   using System.Text;
@@ -50,6 +52,7 @@ namespace PoINT.LabelEditor
         if (!isOldFileFormat)
         {
           BinaryFormatter formatter = new BinaryFormatter();
+          formatter.Binder = new LabelBinder();
           fileStream.Seek(0, SeekOrigin.Begin);
           try
           {
@@ -389,5 +392,28 @@ namespace PoINT.LabelEditor
     }
 
     #endregion
+
+    /// <summary>
+    /// Lets the formatter build the label's own types and the framework types that they hold,
+    /// and refuses any other type that a file names.
+    /// </summary>
+    private sealed class LabelBinder : SerializationBinder
+    {
+      private static readonly string[] drawingTypes = { "System.Drawing.Color", "System.Drawing.Point", "System.Drawing.Size", "System.Drawing.ContentAlignment" };
+
+      public override Type BindToType(string assemblyName, string typeName)
+      {
+        string assembly = new AssemblyName(assemblyName).Name;
+        string labelAssembly = typeof(Label).Assembly.GetName().Name;
+        if (assembly == labelAssembly
+          || (assembly == "System.Drawing" && Array.IndexOf(drawingTypes, typeName) >= 0)
+          || typeName.StartsWith("System.Collections.Generic.List`1[[" + typeof(ILabelElement).FullName + ", " + labelAssembly + ",", StringComparison.Ordinal))
+        {
+          // null leaves the lookup of an allowed type to the formatter, as before.
+          return null;
+        }
+        throw new SerializationException(typeName);
+      }
+    }
   }
 }
