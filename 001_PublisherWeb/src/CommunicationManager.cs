@@ -53,14 +53,13 @@ namespace Publisher.Web
         #region IDisposable Member
 
         /// <summary>
-        /// Lock order is connection list, then session map; Disconnect takes them the other way
-        /// round, so a concurrent Disconnect and Dispose can deadlock.
+        /// Lock order is session map, then connection list, as in Disconnect and ConnectViaCode.
         /// </summary>
         public void Dispose()
         {
-            lock (m_connectionList)
+            lock (m_sessionConnectionMap)
             {
-                lock (m_sessionConnectionMap)
+                lock (m_connectionList)
                 {
                     // Each distinct connection is disposed once here, because shared connections
                     // appear only once in the list.
