@@ -43,8 +43,8 @@ namespace Publisher.SDK
                 }
                 catch (SdkException sdkEx)
                 {
-                    // Only OK and the logfile error are mapped. Every other SDK code falls to
-                    // NoError, so the run exits 0.
+                    // OK and the logfile error have their own codes; every other SDK code gives
+                    // Error (1).
                     exitCode = MapSdkExceptionError(sdkEx.ErrorCode);
                 }
                 catch (PublisherException publisherEx)
@@ -90,6 +90,9 @@ namespace Publisher.SDK
                     break;
                 case SdkErrorCode.LoadLogWriterFailed:
                     exitCode = ExitCode.LogfileError;
+                    break;
+                default:
+                    exitCode = ExitCode.Error;
                     break;
             }
             return (exitCode);

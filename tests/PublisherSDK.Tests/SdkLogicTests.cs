@@ -65,6 +65,16 @@ namespace PublisherSDK.Tests
         }
 
         [Fact]
+        public void AJobListTheReaderRefusesEndsWithError()
+        {
+            string list = Path.Combine(m_dir, "list.txt");
+            File.WriteAllText(list, "JOB \"img.iso\"\nCOLOR red\n");
+            string log = Path.Combine(m_dir, "sdk.log");
+
+            Assert.Equal(1, RunSdk("-Computer", "localhost", "-List", list, "-Log", log));
+        }
+
+        [Fact]
         public void CancelRemovesTheJob()
         {
             IConnection connection = m_server.GetConnection(Process.GetCurrentProcess().Id);
