@@ -1,8 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Security.Principal;
 using System.Threading;
+using System.Threading.Tasks;
 using PoINT.ClusterSvc.Core;
 using PoINT.Net;
 using PoINT.Net.Enums;
@@ -12,13 +15,14 @@ using Xunit;
 namespace PoINT.ClusterSvc.Tests
 {
     [Collection("Member units")]
-    public class ClusterProductionUnitTests : IDisposable
+    public class ClusterProductionUnitTests : IDisposable, IClientRequestHandler
     {
         private readonly MemberUnits m_units;
         private readonly MemberCore m_core = new MemberCore();
         private readonly List<ClusterProductionUnit> m_clusterUnits = new List<ClusterProductionUnit>();
         private readonly SecurityIdentifier m_sid = new SecurityIdentifier("S-1-5-21-0-0-0-1000");
         private ClusterProductionUnit m_clusterUnit;
+        private IProductionUnit[] m_clientUnits;
 
         public ClusterProductionUnitTests(MemberUnits units)
         {
@@ -151,6 +155,32 @@ namespace PoINT.ClusterSvc.Tests
             Assert.Equal(3, job.NumCopies);
             Assert.Equal("cluster", job.Id.ServerName);
             Assert.Null(((IProductionUnit)restarted).GetJobByJobNumber(dropped));
+        }
+
+        [Fact]
+        public void AClientConnectsWhileAUnitCannotBeReached()
+        {
+            // The unit's server is gone: every call to the unit fails.
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            m_clientUnits = new IProductionUnit[] { Start(), (IProductionUnit)Activator.GetObject(typeof(IProductionUnit), "tcp://127.0.0.1:" + port + "/unit.rem") };
+
+            Task<ClusterConnection> connecting = Task.Run(() => new ClusterConnection(this,
+                new ClusterConnection.ClusterConnectionID("pc1", 1, "anna", WindowsIdentity.GetCurrent()),
+                new LicenseHolder("pc1", "anna"), new ServerInfo("cluster", 2000, 1)));
+
+            Assert.True(connecting.Wait(TimeSpan.FromSeconds(20)));
+        }
+
+        IProductionUnit[] IClientRequestHandler.GetProductionUnits()
+        {
+            return m_clientUnits;
+        }
+
+        void IClientRequestHandler.UpdateLicense()
+        {
         }
 
         private ClusterProductionUnit Start()

@@ -417,9 +417,9 @@ namespace PoINT.ClusterSvc.Core
         }
 
         /// <summary>
-        /// Restarts its scan after every removal or addition, because the list cannot change while
-        /// it is being enumerated. Stale wrappers are disposed first, then wrappers are added for
-        /// new units.
+        /// Restarts its scan after every removal, because the list cannot change while it is being
+        /// enumerated. Stale wrappers are disposed first, then wrappers are added for new units,
+        /// one pass over the current units.
         /// </summary>
         private void UpdateProductionUnits()
         {
@@ -452,8 +452,6 @@ namespace PoINT.ClusterSvc.Core
                         if (!IsProductionUnitInList(_productionUnitList.ToArray(), newProductionUnit))
                         {
                             _productionUnitList.Add(new ProductionUnitWrapper(newProductionUnit, loadBalancingUnit, _id));
-                            finished = false;
-                            break;
                         }
                     }
                 } while (!finished);
