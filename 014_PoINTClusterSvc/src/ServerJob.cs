@@ -223,7 +223,7 @@ namespace PoINT.ClusterSvc
 							(state.RequestCode == OIRequestCode.RejectBinFull))
 						{
 							retVal = true;
-							break;
+							continue;
 						}
 					}
 					
@@ -231,7 +231,7 @@ namespace PoINT.ClusterSvc
 						((state.RequestCode == OIRequestCode.IrrecoverableError)))
 					{
 						retVal = true;
-						break;
+						continue;
 					}
 
 					if ((reasons & FailoverReasons.OutOfInk) == FailoverReasons.OutOfInk)
@@ -245,7 +245,7 @@ namespace PoINT.ClusterSvc
 							if (!((state.RequestCode == OIRequestCode.PrinterOutOfInk) && (state.BinNumber == 32)))
 							{
 								retVal = true;
-								break;
+								continue;
 							}
 						}
 					}
