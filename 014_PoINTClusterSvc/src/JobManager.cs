@@ -645,7 +645,7 @@ namespace PoINT.ClusterSvc
                                     }
                                 }
                                 if (bNoMatchingJobPart 
-                                    || (oiRequest.RequestCode != OIRequestCode.NoInterventionRequired)
+                                    || (oiRequest.RequestCode == OIRequestCode.NoInterventionRequired)
                                    )
                                 {
                                     // If no job part has the same server id as the sender of the
