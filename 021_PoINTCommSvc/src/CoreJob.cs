@@ -1329,9 +1329,8 @@ namespace PoINT.CommSvc
             {
                 Net.MediaTypes petraMediaTypes = Net.MediaTypes.Unknown;
 
-                // This is a switch on exact values, not a bit-by-bit mapping. A combination such
-                // as CD_R with DVD_R matches no case and becomes Unknown, unlike the forward
-                // MapMediaType, which keeps every bit.
+                // A switch on exact values; a combination such as DVD_R with DVD_PLUS_R keeps its
+                // bits through the default, as both enums give each media type the same bit.
                 switch (mediaTypes)
                 {
                     case PoINT.Net.Flags.MediaTypes.Unknown:
@@ -1363,6 +1362,9 @@ namespace PoINT.CommSvc
                         break;
                     case PoINT.Net.Flags.MediaTypes.RecordedDisc:
                         petraMediaTypes = Net.MediaTypes.RecordedDisc;
+                        break;
+                    default:
+                        petraMediaTypes = (Net.MediaTypes)mediaTypes;
                         break;
                 }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Net;
 using System.Runtime.Remoting.Messaging;
+using System.Threading;
 using PoINT.Net;
 using PoINT.Net.Enums;
 using PoINT.Net.Flags;
@@ -96,6 +97,25 @@ namespace PoINT.CommSvc.Tests
             {
                 Assert.Contains(@"* Project: 'C:\Projects\Backup {2024}.ppj'", m_log);
             }
+        }
+
+        [Fact]
+        public void AJobForEitherOfTwoMediaKeepsBoth()
+        {
+            IProductionUnit unit = Assert.Single(m_connection.ProductionUnits);
+            Job job = NewJob(1);
+            job.MediaType = new MediaType(MediaTypes.DVD_R | MediaTypes.DVD_PLUS_R, 4700);
+
+            int jobNo = unit.AddJob(job, false);
+
+            // The unit lists the job once the engine's notification of it is in.
+            Job added = null;
+            for (DateTime end = DateTime.Now.AddSeconds(30); added == null && DateTime.Now < end; Thread.Sleep(100))
+            {
+                added = unit.GetJobByJobNumber(jobNo);
+            }
+            Assert.Equal(MediaTypes.DVD_R | MediaTypes.DVD_PLUS_R, added.MediaType.Type);
+            unit.RemoveJob(jobNo);
         }
 
         private static Job NewJob(int copies)
