@@ -275,7 +275,7 @@ namespace PoINT.CommSvc
         }
 
         /// <summary>
-        /// Reads the map without the lock; returns null when uninitialized, identity null, or no share
+        /// Reads the map under the lock; returns null when uninitialized, identity null, or no share
         /// exists. Example: share DORRODOR_anna on host SRV gives local basePath\DORRODOR_anna and
         /// \\SRV\DORRODOR_anna.
         /// </summary>
@@ -284,9 +284,12 @@ namespace PoINT.CommSvc
             SharePathInfo pathInfo = null;
             ShareObject shareObject;
 
-            if ((((IUserShareManager)this).IsInitialized == true) && (windowsIdentity != null) && (this._sidToShareNameMap.TryGetValue(windowsIdentity.Name, out shareObject) == true))
+            lock (this._padLock)
             {
-                pathInfo = new SharePathInfo(Path.Combine(this._basePath, shareObject.ShareName), string.Format(@"\\{0}\{1}", Environment.MachineName, shareObject.ShareName));
+                if ((((IUserShareManager)this).IsInitialized == true) && (windowsIdentity != null) && (this._sidToShareNameMap.TryGetValue(windowsIdentity.Name, out shareObject) == true))
+                {
+                    pathInfo = new SharePathInfo(Path.Combine(this._basePath, shareObject.ShareName), string.Format(@"\\{0}\{1}", Environment.MachineName, shareObject.ShareName));
+                }
             }
 
             return pathInfo;
