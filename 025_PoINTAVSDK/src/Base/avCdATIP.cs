@@ -7,12 +7,11 @@ namespace PoINT.AVSDK.Base {
 	public struct avCdATIP
 	{
 		/// <summary>
-		/// Data holds raw ATIP bytes as a fixed 28-char string; nData tells how many of them are
-		/// valid.
+		/// Data holds 28 raw ATIP bytes; nData tells how many of them are valid.
 		/// </summary>
 		public uint StructLength;
 		public uint nData;
-		[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 28)]
-		public string Data;
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst = 28, ArraySubType = UnmanagedType.U1)]
+		public byte[] Data;
 	}
 }
