@@ -222,8 +222,8 @@ namespace dllsdk
         }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool e)
         {
-            // True releases managed state only; false, used from finalisation, frees the native
-            // resources.
+            // True releases the managed state and then the native resources; false, used from
+            // finalisation, frees the native resources only.
             if (e)
                 ReleaseManaged();
             else
