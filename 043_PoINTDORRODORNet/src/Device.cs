@@ -384,12 +384,11 @@ namespace PoINT.DORRODOR.Net
 		}
 
 		/// <summary>
-		/// This hash is reference-based, so two devices that Equals treats as equal can still have
-		/// different hash codes. Keep that in mind before using devices as dictionary or set keys.
+		/// The server's instance number, which Equals compares, so equal devices hash alike.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _serverInfo.ServerNumber;
 		}
 
 		/// <summary>
