@@ -357,8 +357,8 @@ namespace PoINT.DORRODOR.Net
     }
 
     /// <summary>
-    /// Connections found dead are removed but not disposed and raise no ConnectionRemoved event;
-    /// the next connect pass replaces them.
+    /// Connections found dead are removed, announced and disposed as a closed one is; the next
+    /// connect pass replaces them.
     /// </summary>
     public void UpdateConnections()
     {
@@ -374,7 +374,7 @@ namespace PoINT.DORRODOR.Net
           {
             // Remove the connection and start a new enumeration, because the 
             // enumerated list has been modified.
-            _commSvcConnectionList.Remove( commSvcConnection );
+            CommSvcConnection_ConnectionClosed( commSvcConnection, EventArgs.Empty );
             bFinished = false;
             break;
           }
