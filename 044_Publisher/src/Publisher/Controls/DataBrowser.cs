@@ -1115,11 +1115,12 @@ namespace Publisher.Controls
                         // something changed, let's update the filesystem at the end of this operation
                         bIsFilesUpdated = true;
                     }
-                    catch (AvException avException)
+                    catch (Exception exception) when (exception is AvException || exception is IOException || exception is ArgumentException)
                     {
+                        // A dropped text that names no file or folder fails here too.
                         Reporting.ReportError(Resources.ErrorInsertFDFailed);
-                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorDataBuilderAddFileFailed, avException, path);
-                        // The first AvException stops the remaining paths. Paths added before it
+                        Reporting.WriteLogMessage(LogType.Error, LogLevel.Error, MessageID.ErrorDataBuilderAddFileFailed, exception, path);
+                        // The first failure stops the remaining paths. Paths added before it
                         // stay in the volume, and the views are still refreshed because the flag
                         // is already set.
                         break;
