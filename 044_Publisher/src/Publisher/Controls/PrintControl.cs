@@ -276,12 +276,21 @@ namespace Publisher.Controls
 
         private void checkBox_CheckedChanged(object sender, EventArgs e)
         {
-            // The event fires only when a box differs from the stored job. UpdateUI sets both
-            // boxes from the job, so those programmatic changes stay silent.
+            // The event fires only when a box differs from the stored job, which then takes the
+            // box that changed, so UpdateUI keeps it. UpdateUI sets both boxes from the job, so
+            // those programmatic changes stay silent.
             Boolean changed = (_printJobInfo.PrintJob.EnablePrintBefore != checkBoxPrintBefore.Checked)
                               || (_printJobInfo.PrintJob.EnableRotation != checkBoxPrintAlign.Checked);
             if (changed)
             {
+                if (sender == checkBoxPrintBefore)
+                {
+                    _printJobInfo.PrintJob.EnablePrintBefore = checkBoxPrintBefore.Checked;
+                }
+                else
+                {
+                    _printJobInfo.PrintJob.EnableRotation = checkBoxPrintAlign.Checked;
+                }
                 this.TriggerPropertiesChangedEvent();
             }
         }
