@@ -56,7 +56,11 @@ namespace ASP
 
 		private void Application_Error(object sender, EventArgs e)
 		{
+			// The error goes to the log, and the request ends with status 500 instead of a partial page.
+			Reporting.WriteLogEntry("global.asax", "Request '{0}' failed. {1}", Request.Path, Server.GetLastError());
 			Context.ClearError();
+			Response.Clear();
+			Response.StatusCode = 500;
 		}
 		
 		void Application_EndRequest(object sender, EventArgs e)
