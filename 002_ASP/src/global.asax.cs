@@ -56,11 +56,13 @@ namespace ASP
 
 		private void Application_Error(object sender, EventArgs e)
 		{
-			// The error goes to the log, and the request ends with status 500 instead of a partial page.
-			Reporting.WriteLogEntry("global.asax", "Request '{0}' failed. {1}", Request.Path, Server.GetLastError());
+			// The error goes to the log, and the request ends with the error's status (500, or e.g.
+			// 404 for a page that does not exist) instead of a partial page.
+			Exception error = Server.GetLastError();
+			Reporting.WriteLogEntry("global.asax", "Request '{0}' failed. {1}", Request.Path, error);
 			Context.ClearError();
 			Response.Clear();
-			Response.StatusCode = 500;
+			Response.StatusCode = (error is System.Web.HttpException) ? ((System.Web.HttpException)error).GetHttpCode() : 500;
 		}
 		
 		void Application_EndRequest(object sender, EventArgs e)
