@@ -149,13 +149,16 @@ namespace PoINT.Tools
         }
 
         /// <summary>
-        /// Japanese and unknown languages fall through to the initial value, or keep the English
-        /// label for types that set nothing for them. An unlisted type gives "Unknown message
-        /// type".
+        /// Japanese and unknown languages get the English labels. An unlisted type gives
+        /// "Unknown message type".
         /// </summary>
         public string MapMessageType(MessageType messageType, Language language)
         {
             string messageText = "Notice";
+            if (language != Language.German && language != Language.French)
+            {
+                language = Language.English;
+            }
 
             switch (messageType)
             {

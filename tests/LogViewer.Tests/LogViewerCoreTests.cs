@@ -91,19 +91,29 @@ namespace LogViewer.Tests
     {
       LogViewerCore core = Open(lines);
       core.Language = Language.German;
-      string file = Path.GetTempFileName();
 
-      // menuItemSaveAs_Click with the text filter.
+      string[] written = Export(core);
+      Assert.Equal(lines.Length, written.Length);
+      Assert.Equal("Warnung\t: 12-13-2026 09:00:07 - - Drive slow", written[1]);
+      Assert.Equal("FATALER FEHLER\t: 12-13-2026 09:00:35 - - Robot stopped", written[5]);
+
+      // Japanese has no labels of its own and takes the English ones.
+      core.Language = Language.Japanese;
+      written = Export(core);
+      Assert.StartsWith("Error\t: ", written[4]);
+      Assert.StartsWith("FATAL ERROR\t: ", written[5]);
+    }
+
+    // menuItemSaveAs_Click with the text filter.
+    private static string[] Export(LogViewerCore core)
+    {
+      string file = Path.GetTempFileName();
       using (StreamWriter writer = new StreamWriter(file))
       {
         core.ResetTextLocation();
         core.SendEntriesAsText(new LogViewerForm.TextEntryTarget(writer));
       }
-
-      string[] written = File.ReadAllLines(file);
-      Assert.Equal(lines.Length, written.Length);
-      Assert.Equal("Warnung\t: 12-13-2026 09:00:07 - - Drive slow", written[1]);
-      Assert.Equal("FATALER FEHLER\t: 12-13-2026 09:00:35 - - Robot stopped", written[5]);
+      return File.ReadAllLines(file);
     }
 
     [Fact]
