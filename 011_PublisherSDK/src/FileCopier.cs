@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using PoINT.Tools.Logging;
 using PoINT.DORRODOR.Net;
@@ -40,21 +41,24 @@ namespace Publisher.SDK
                 // to stop, unless CopyFileEx threw.
                 this.SendFileTransferInfo(TransferStatus.Complete, TransferError.NoError);
             }
-            catch (Win32Exception win32ex)
+            catch (Exception ex)
             {
-                // Only Win32Exception is caught. Any other exception skips the error report and
-                // the flag below.
+                // A failure other than a Win32 one, e.g. of the progress report, counts as internal.
+                Win32Exception win32ex = ex as Win32Exception;
                 _sdkLogic.WriteLogEntry(
                 LogType.Error,
                 LogLevel.Error,
                 Publisher.SDK.Properties.Resources.ErrorFileTransferFailed,
                 fileArgs.SourcePath, fileArgs.TargetPath, fileArgs.JobId.JobNumber,
-                win32ex.Message);
-                this.SendFileTransferInfo(TransferStatus.Failed, MapToTransferError(win32ex.NativeErrorCode));
+                ex.Message);
+                this.SendFileTransferInfo(TransferStatus.Failed, win32ex != null ? MapToTransferError(win32ex.NativeErrorCode) : TransferError.Internal);
             }
-            // Marks the transfer ended for IsTransferTerminated. This is reached after success or
-            // a Win32 error.
-            _bTerminated = true;
+            finally
+            {
+                // Marks the transfer ended for IsTransferTerminated, even when the failure could
+                // not be reported.
+                _bTerminated = true;
+            }
         }
         #endregion
     }
