@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using PoINT.IO;
 using PoINT.Tools.Logging;
@@ -44,11 +45,19 @@ namespace Publisher.SDK
             }
             catch (SdkException sdkEx)
             {
-                // Only SdkException is caught. Anything else ends the worker without a final
-                // report or the terminated flag.
                 this.SendFileTransferInfo(TransferStatus.Failed, this.MapToTransferError(sdkEx.ErrorCode));
             }
-            _bTerminated = true;
+            catch (Exception ex)
+            {
+                this._sdkLogic.WriteLogEntry(LogType.Error, LogLevel.Error,
+                    Publisher.SDK.Properties.Resources.ErrorFileTransferFailed,
+                    fileArgs.SourcePath, fileArgs.TargetPath, fileArgs.JobId.JobNumber, ex.Message);
+                this.SendFileTransferInfo(TransferStatus.Failed, TransferError.Internal);
+            }
+            finally
+            {
+                _bTerminated = true;
+            }
         }
         #endregion
     }
